@@ -1,4 +1,5 @@
 using UnityEngine;
+using LantaRa;
 
 /// <summary>
 /// OnSpawnPoint fires once both the reference spawn point is reached and the key is collected, in

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using LantaRa;
 
 /// <summary>
 /// Based on spawn point, this object activate,deactivate or move objects.

@@ -331,7 +331,7 @@ public class CursorManager : MonoBehaviour
     void SetCursorVisibility(InputType eInputType)
     {
         // The system cursor is shown only for touch input and hidden for every other input type.
-        if (eInputType == InputType.Touch)
+        if (eInputType == InputType.TOUCH)
         {
             Cursor.visible = true;
         }

@@ -180,7 +180,7 @@ public class FSM : MonoBehaviour
         m_oaFSMStates.Add(sStateName, oNewState);
     }
 
-    protected void AddTransition(string sFromState, string sToState, FSMTransitionEvent oOnTransition)
+    protected void AddTransition(string sFromState, string sToState, FSMTransitionEvent oOnTransition = null)
     {
         // Both states must be added before a transition between them can be registered.
         if(!m_oaFSMStates.ContainsKey(sFromState) || !m_oaFSMStates.ContainsKey(sToState))

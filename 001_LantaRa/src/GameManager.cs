@@ -730,8 +730,8 @@ public class GameManager : FSM {
 
     private void BackToPlayFromMap()
     {
-        // Leaving the map resumes play only for the Water input type.
-        if ( m_oOptions.InputType == eInputType.Water )
+        // Leaving the map resumes play only for touch input; otherwise the game stays paused.
+        if ( m_oOptions.InputType == TBR.InputType.TOUCH )
             GoToPlay();
     }
 

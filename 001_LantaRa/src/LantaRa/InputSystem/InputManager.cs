@@ -194,7 +194,7 @@ namespace LantaRa.InputSystem
       // i isn't link to touch but numer of finger
       if( m_oEventSystem.enabled == true && m_oEventSystem.currentInputModule != null )
       {
-        PointerInputModule oPointerInputModule = m_oEventSystem.currentInputModule as PointerInputModule;
+        PlatformPointerInputModule oPointerInputModule = m_oEventSystem.currentInputModule as PlatformPointerInputModule;
         return oPointerInputModule.GetPointerData( iID, out oPointerEventData );
       }
 
