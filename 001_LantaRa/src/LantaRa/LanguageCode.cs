@@ -1,0 +1,11 @@
+namespace LantaRa
+{
+    /// <summary>
+    /// The languages of the game's texts. Menu buttons name them by their value names, and the
+    /// upper-cased name picks the localised intro film.
+    /// </summary>
+    public enum LanguageCode
+    {
+        English
+    }
+}
