@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Caches the game's downloadable content; GUI_Cacher shows how far it has got.
+/// Caches the game's downloadable content; GUI_Cacher shows how far it has got. This build ships
+/// all its content and downloads none, so everything counts as cached.
 /// </summary>
 public class ABCacher : MonoBehaviour
 {
@@ -11,7 +12,7 @@ public class ABCacher : MonoBehaviour
     /// </summary>
     public float CachingRatio
     {
-        get { return 0f; }
+        get { return 1f; }
     }
     #endregion
 }

@@ -1,13 +1,13 @@
 /// <summary>
 /// The game's achievements. Statistics indexes its done flags and its mk_afStatsLimit array with
 /// (int)AchievementType, so the values follow that array: the ones with a limit there sit at its
-/// index (collectables 2-6, secret areas 8, portals 11, rain 12, ride eternal 14, swim 16, moon 17,
-/// deaths 18) and the rest take the -1 slots.
+/// index (collectables 2-6, secret areas 8, portals 11, rain 12, the 10 miles walked 14, swim 16,
+/// moon 17, deaths 18) and the ones without a numeric maximum take the -1 slots.
 /// </summary>
 public enum AchievementType
 {
     DIE_BEGIN = 0,
-    WALK_FOR_MILES = 1,
+    RIDE_ETERNAL = 1,
     CATCH_COLLECTIBLE_LEVEL_1 = 2,
     CATCH_COLLECTIBLE_LEVEL_2a = 3,
     CATCH_COLLECTIBLE_LEVEL_3 = 4,
@@ -20,7 +20,7 @@ public enum AchievementType
     USE_PORTALS = 11,
     RAIN_FOREVER = 12,
     GOD_SPEED = 13,
-    RIDE_ETERNAL = 14,
+    WALK_FOR_MILES = 14,
     FINAL_BOSS_TWICE = 15,
     SWIM_FOR_TIME = 16,
     PLAY_BY_NIGHT = 17,

@@ -1,24 +1,42 @@
+using System.Collections.Generic;
 using UnityEngine;
 using DarkTonic.MasterAudio;
 
 /// <summary>
 /// The game's static front to MasterAudio: sounds, 3D sounds, voice-over, muting and the sound and
-/// music switches.
+/// music switches (kept in Options). Music groups follow the music switch, every other group the
+/// sound switch.
 /// </summary>
 public static class AudioManager
 {
+    #region Variables
+    /// <summary>
+    /// The groups played so far, and which of them were played as music.
+    /// </summary>
+    private static readonly HashSet<string> s_asPlayed = new HashSet<string>();
+    private static readonly HashSet<string> s_asMusic = new HashSet<string>();
+    private static string s_sCurrentVO;
+    #endregion
+
     #region Methods
     public static void PlaySound(string sName, Vector3 v3Position)
     {
+        PlaySound(sName, v3Position, false);
     }
 
-    public static void PlaySound(string sName, Vector3 v3Position, bool bFlag)
+    /// <summary>
+    /// Plays the sound at the position; bIsMusic puts it under the music switch.
+    /// </summary>
+    public static void PlaySound(string sName, Vector3 v3Position, bool bIsMusic)
     {
+        Prepare(sName, bIsMusic);
+        MasterAudio.PlaySound3DAtVector3(sName, v3Position);
     }
 
     public static PlaySoundResult PlaySound(string sName, Vector3 v3Position, float fVolume, float fPitch)
     {
-        return null;
+        Prepare(sName, false);
+        return MasterAudio.PlaySound3DAtVector3(sName, v3Position, fVolume, fPitch);
     }
 
     /// <summary>
@@ -26,26 +44,43 @@ public static class AudioManager
     /// </summary>
     public static void Play3DSound(string sName, Transform oTransform)
     {
+        Prepare(sName, false);
+        MasterAudio.PlaySound3DAtTransform(sName, oTransform);
     }
 
     public static void Play3DSoundAtPosition(string sName, Vector3 v3Position)
     {
+        PlaySound(sName, v3Position, false);
     }
 
     public static void Stop3DSound(string sName, Transform oTransform)
     {
+        MasterAudio.StopSoundGroupOfTransform(oTransform, sName);
     }
 
+    /// <summary>
+    /// Plays a voice-over, stopping the one before.
+    /// </summary>
     public static void PlayVO(string sName)
     {
+        StopVO();
+        Prepare(sName, false);
+        MasterAudio.PlaySound(sName);
+        s_sCurrentVO = sName;
     }
 
     public static void StopVO()
     {
+        if (s_sCurrentVO != null)
+        {
+            MasterAudio.StopAllOfSound(s_sCurrentVO);
+            s_sCurrentVO = null;
+        }
     }
 
     /// <summary>
-    /// Changes the voice-over volume for a transition.
+    /// Called once a voice-over faded in (GameManager): its fader has already brought it to full
+    /// volume and the level music down, so nothing is left to change here.
     /// </summary>
     public static void PlayVOChangeVolumeTransition()
     {
@@ -53,33 +88,83 @@ public static class AudioManager
 
     public static void MuteSound(string sName)
     {
+        MasterAudio.MuteGroup(sName);
     }
 
     public static void UnMuteSound(string sName)
     {
+        MasterAudio.UnmuteGroup(sName);
     }
 
+    /// <summary>
+    /// Mutes every group played so far (one by one, so that a group can be unmuted again).
+    /// </summary>
     public static void MuteAll()
     {
+        foreach (string sName in s_asPlayed)
+        {
+            MasterAudio.MuteGroup(sName);
+        }
     }
 
     public static void UnmuteAll()
     {
+        foreach (string sName in s_asPlayed)
+        {
+            MasterAudio.UnmuteGroup(sName);
+        }
     }
 
     public static void SetMusicOn(bool bOn)
     {
+        Options.SetMusicOn(bOn);
+        ApplySwitches();
     }
 
     public static void SetSoundOn(bool bOn)
     {
+        Options.SetSoundOn(bOn);
+        ApplySwitches();
+    }
+
+    /// <summary>
+    /// Notes the group (and whether it is music) and mutes or unmutes it by its switch before it plays.
+    /// </summary>
+    private static void Prepare(string sName, bool bIsMusic)
+    {
+        s_asPlayed.Add(sName);
+        if (bIsMusic)
+        {
+            s_asMusic.Add(sName);
+        }
+        ApplySwitch(sName);
+    }
+
+    private static void ApplySwitches()
+    {
+        foreach (string sName in s_asPlayed)
+        {
+            ApplySwitch(sName);
+        }
+    }
+
+    private static void ApplySwitch(string sName)
+    {
+        if (s_asMusic.Contains(sName) ? Options.IsMusicOn() : Options.IsSoundOn())
+        {
+            MasterAudio.UnmuteGroup(sName);
+        }
+        else
+        {
+            MasterAudio.MuteGroup(sName);
+        }
     }
     #endregion
 
     #region Properties
     public static bool MusicOn
     {
-        get { return false; }
+        get { return Options.IsMusicOn(); }
     }
     #endregion
 }

@@ -1,14 +1,32 @@
+using Steamworks;
+
 /// <summary>
-/// The game's side of the platform's cloud save.
+/// The game's side of the platform's cloud save (Steam Cloud). The cloud service is not rebuilt: its
+/// stand-in (stubs/Steamworks, SteamRemoteStorage) holds no cloud file, so there is never a cloud
+/// save to take or to ask the player about.
 /// </summary>
 public static class CloudSaveLoadManager
 {
+    #region Constants
+    private const string mk_sCloudSaveFile = "savegame";
+    #endregion
+
     #region Methods
     /// <summary>
-    /// The dialog used to ask the player about the cloud save; null when the menu goes.
+    /// The dialog used to ask the player about a cloud save; null when the menu goes. With no cloud
+    /// save to ask about, it is not kept.
     /// </summary>
     public static void SetGuiAdvice(GUI_Advice oAdvice)
     {
+    }
+
+    /// <summary>
+    /// Asks the platform's cloud for the save; true when it holds one. Taking it over the local save
+    /// is not rebuilt.
+    /// </summary>
+    public static bool LoadFromCloud()
+    {
+        return SteamRemoteStorage.FileExists(mk_sCloudSaveFile);
     }
     #endregion
 }

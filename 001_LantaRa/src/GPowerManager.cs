@@ -1,4 +1,5 @@
 using UnityEngine;
+using LantaRa;
 
 /// <summary>
 /// Knows which god powers the player owns and hands out the power objects.
@@ -14,9 +15,20 @@ public class GPowerManager : MonoBehaviour
     #endregion
 
     #region Methods
+    /// <summary>
+    /// A power is owned once its mask is saved as ACTIVE (the main menu reads the same keys).
+    /// </summary>
     public bool IsPowerOwned(EPower ePower)
     {
-        return false;
+        return SaveLoad.GetInt(Savenames.GodPowerPrefix + ePower, 0) == (int)EMask.ACTIVE;
+    }
+
+    /// <summary>
+    /// Gives the player the power: its mask is saved as ACTIVE.
+    /// </summary>
+    public void SetPowerOwned(EPower ePower)
+    {
+        SaveLoad.SetInt(Savenames.GodPowerPrefix + ePower, (int)EMask.ACTIVE);
     }
     #endregion
 

@@ -71,7 +71,7 @@ public class GUI_DropdownNavigation : GUI_ButtonNavigation
 	public void SelectDropdownItem(GUI_DropdownItemNavigation oItem)
 	{
 		// Only scrolls when the mouse cursor is hidden, meaning pad navigation. Scrollbar value 1
-		// is the top: item i of n maps to 1 - i/(n-1). A single item divides by zero.
+		// is the top: item i of n maps to 1 - i/(n-1); a single item is the top.
 		if(!Cursor.visible)
 		{
 			bool bFound = false;
@@ -81,7 +81,7 @@ public class GUI_DropdownNavigation : GUI_ButtonNavigation
 				if(m_aoDropdownItem[i] == oItem)
 				{
 					bFound = true;
-					MyScrollbar.value = 1.0f - ((float)i / (float)(m_aoDropdownItem.Length - 1));
+					MyScrollbar.value = m_aoDropdownItem.Length > 1 ? 1.0f - ((float)i / (float)(m_aoDropdownItem.Length - 1)) : 1.0f;
 				}
 			}
 		}

@@ -188,6 +188,8 @@ public class GUI_StoryMenu : MonoBehaviour
                 m_oJoystickNavigation.SetMenuFirstSelectedObject(m_oLastSelectable, m_v3LastSelectable, true);
             }
         }
+        m_bChapterShowed = false;
+        m_iChapterShown = -1;
         m_oGUIOption.PlayMusicIfEnabled();
     }
     #endregion

@@ -236,10 +236,10 @@ public class GameManager : FSM {
         // Create States
         CreateFSM(); 
 
-        // s_oSVCollection is static and is never assigned here. Warm-up runs at most once because
-        // of the isWarmedUp check.
-        if (s_oSVCollection != null && !s_oSVCollection.isWarmedUp ) {
-            s_oSVCollection.WarmUp();
+        // The inspector's collection is warmed up. Warm-up runs at most once because of the
+        // isWarmedUp check.
+        if (m_oSVCollection != null && !m_oSVCollection.isWarmedUp ) {
+            m_oSVCollection.WarmUp();
         }
 
         m_oLoading = FindObjectOfType<LevelLoader>();

@@ -1,24 +1,57 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using InControl;
 using LantaRa.InputSystem;
 
 /// <summary>
-/// Gamepad navigation of the menus and of the world's selectables: the selected object, the
-/// gamepad cursor and the axes that move it.
+/// Gamepad navigation of the menus and of the world's selectables. With the cursor on, the left stick or the d-pad
+/// moves the selection between the menu's buttons and Action1 submits the selected one; with it off, they step
+/// through the world's selectables and Action1 presses the selected one.
 /// </summary>
 public class JoystickNavigation : MonoBehaviour
 {
+    #region Variables
+    /// <summary>
+    /// How far a stick or d-pad must be pushed to move the selection once; it must come back before the next move.
+    /// </summary>
+    private const float mk_fAxisThreshold = 0.5f;
+    private const int mk_iNone = 0;
+    private const int mk_iUp = 1;
+    private const int mk_iDown = 2;
+    private const int mk_iLeft = 3;
+    private const int mk_iRight = 4;
+
+    private PlatformPointerInputModule m_oPlatformPointerInputModule;
+    private UnityInputDevice m_oDevice;
+    private GUI_ButtonNavigation m_oCurrentSelectable;
+    private List<BaseComponent> m_aoSelectables = new List<BaseComponent>();
+    private int m_iSelected = -1;
+    private bool m_bCursorActive;
+    private int m_iLastDirection = mk_iNone;
+    #endregion
+
     #region Methods
     public void ActivateCursor(bool activate)
     {
+        m_bCursorActive = activate;
     }
 
+    /// <summary>
+    /// Turns the cursor off and drops the menu's selection.
+    /// </summary>
     public void DeactivateCursor()
     {
+        m_bCursorActive = false;
+        DropMenuSelection();
     }
 
+    /// <summary>
+    /// The debug panel closed: its selection is dropped.
+    /// </summary>
     public void DeactivateDebugGUI()
     {
+        DropMenuSelection();
     }
 
     /// <summary>
@@ -26,23 +59,68 @@ public class JoystickNavigation : MonoBehaviour
     /// </summary>
     public void SetMenuFirstSelectedObject(GUI_ButtonNavigation oSelectable, Vector3 v3Position, bool removeOldSelection)
     {
+        if (removeOldSelection)
+        {
+            DropMenuSelection();
+        }
+        SelectMenu(oSelectable);
     }
 
     public GUI_ButtonNavigation GetCurrentSelectable()
     {
-        return null;
+        return m_oCurrentSelectable;
     }
 
+    /// <summary>
+    /// Adds a world selectable at the end; the first one added is selected.
+    /// </summary>
     public void AddSelectableGameObject(BaseComponent oSelectable)
     {
+        if (!m_aoSelectables.Contains(oSelectable))
+        {
+            m_aoSelectables.Add(oSelectable);
+        }
+        if (m_iSelected == -1)
+        {
+            SelectWorld(m_aoSelectables.IndexOf(oSelectable));
+        }
     }
 
+    /// <summary>
+    /// Adds a world selectable as the first one and selects it.
+    /// </summary>
     public void AddSelectableGameObjectAsFirst(BaseComponent oSelectable)
     {
+        SelectWorld(-1);
+        m_aoSelectables.Remove(oSelectable);
+        m_aoSelectables.Insert(0, oSelectable);
+        SelectWorld(0);
     }
 
+    /// <summary>
+    /// Removes a world selectable; when it was the selected one, the first left is selected.
+    /// </summary>
     public void RemoveSelectableGameObject(BaseComponent oSelectable)
     {
+        int iIndex = m_aoSelectables.IndexOf(oSelectable);
+        if (iIndex == -1)
+        {
+            return;
+        }
+        bool bWasSelected = iIndex == m_iSelected;
+        if (bWasSelected)
+        {
+            SelectWorld(-1);
+        }
+        m_aoSelectables.RemoveAt(iIndex);
+        if (bWasSelected)
+        {
+            SelectWorld(m_aoSelectables.Count > 0 ? 0 : -1);
+        }
+        else if (iIndex < m_iSelected)
+        {
+            m_iSelected--;
+        }
     }
 
     /// <summary>
@@ -50,28 +128,145 @@ public class JoystickNavigation : MonoBehaviour
     /// </summary>
     public void ProcessNavigation(UnityInputDevice oDevice)
     {
+        m_oDevice = oDevice;
+        int iDirection = ReadDirection();
+        if (iDirection != mk_iNone && iDirection != m_iLastDirection)
+        {
+            if (m_bCursorActive)
+            {
+                if (m_oCurrentSelectable != null)
+                {
+                    GUI_ButtonNavigation oNext = m_oCurrentSelectable.GetNextButton(iDirection);
+                    if (oNext != null)
+                    {
+                        SelectMenu(oNext);
+                    }
+                }
+            }
+            else if (m_aoSelectables.Count > 0)
+            {
+                int iStep = (iDirection == mk_iRight || iDirection == mk_iDown) ? 1 : -1;
+                SelectWorld((Mathf.Max(m_iSelected, 0) + iStep + m_aoSelectables.Count) % m_aoSelectables.Count);
+            }
+        }
+        m_iLastDirection = iDirection;
+
+        string sSubmit = oDevice.GetString(InputControlType.Action1);
+        if (sSubmit == null)
+        {
+            return;
+        }
+        if (m_bCursorActive)
+        {
+            if (m_oCurrentSelectable != null && Input.GetKeyDown(sSubmit))
+            {
+                ExecuteEvents.Execute(m_oCurrentSelectable.gameObject, new BaseEventData(CurrentEventSystem), ExecuteEvents.submitHandler);
+            }
+        }
+        else if (m_iSelected != -1)
+        {
+            IGOSelectable oSelectable = m_aoSelectables[m_iSelected] as IGOSelectable;
+            if (oSelectable != null && Input.GetKeyDown(sSubmit))
+            {
+                oSelectable.StartPressed();
+            }
+            else if (oSelectable != null && Input.GetKeyUp(sSubmit))
+            {
+                oSelectable.StopPressed();
+            }
+        }
     }
 
     public void SetPlatformPointerInputModule(PlatformPointerInputModule oModule)
     {
+        m_oPlatformPointerInputModule = oModule;
+    }
+
+    /// <summary>
+    /// The direction the left stick or the d-pad is pushed past the threshold (the larger axis wins), or none.
+    /// </summary>
+    private int ReadDirection()
+    {
+        float fX = ReadAxis(InputControlType.LeftStickX) + ReadAxis(InputControlType.DPadX);
+        float fY = ReadAxis(InputControlType.LeftStickY) + ReadAxis(InputControlType.DPadY);
+        if (Mathf.Abs(fX) >= Mathf.Abs(fY) && Mathf.Abs(fX) >= mk_fAxisThreshold)
+        {
+            return fX > 0f ? mk_iRight : mk_iLeft;
+        }
+        if (Mathf.Abs(fY) >= mk_fAxisThreshold)
+        {
+            return fY > 0f ? mk_iUp : mk_iDown;
+        }
+        return mk_iNone;
+    }
+
+    private float ReadAxis(InputControlType eControl)
+    {
+        string sAxis = m_oDevice.GetString(eControl);
+        return sAxis != null ? Input.GetAxis(sAxis) : 0f;
+    }
+
+    private void SelectMenu(GUI_ButtonNavigation oSelectable)
+    {
+        m_oCurrentSelectable = oSelectable;
+        EventSystem oEventSystem = CurrentEventSystem;
+        if (oEventSystem != null)
+        {
+            oEventSystem.SetSelectedGameObject(oSelectable != null ? oSelectable.gameObject : null);
+        }
+    }
+
+    private void DropMenuSelection()
+    {
+        SelectMenu(null);
+    }
+
+    /// <summary>
+    /// Deselects the selected world selectable and selects the one at iIndex (-1: none).
+    /// </summary>
+    private void SelectWorld(int iIndex)
+    {
+        if (m_iSelected != -1 && m_iSelected < m_aoSelectables.Count)
+        {
+            SetWorldSelected(m_aoSelectables[m_iSelected], false);
+        }
+        m_iSelected = iIndex;
+        if (m_iSelected != -1)
+        {
+            SetWorldSelected(m_aoSelectables[m_iSelected], true);
+        }
+    }
+
+    private static void SetWorldSelected(BaseComponent oSelectable, bool bSelected)
+    {
+        IGOSelectable oGameObjectSelectable = oSelectable as IGOSelectable;
+        IngameUISelectable oUISelectable = oSelectable as IngameUISelectable;
+        if (oGameObjectSelectable != null)
+        {
+            oGameObjectSelectable.SetSelected(bSelected);
+        }
+        else if (oUISelectable != null)
+        {
+            oUISelectable.SetSelected(bSelected);
+        }
     }
     #endregion
 
     #region Properties
     /// <summary>
-    /// Name of the input axis that navigates horizontally.
+    /// Name of the input axis that navigates horizontally (null until a pad is used).
     /// </summary>
     public string Horizontal
     {
-        get { return null; }
+        get { return m_oDevice != null ? m_oDevice.GetString(InputControlType.LeftStickX) : null; }
     }
 
     /// <summary>
-    /// Name of the input axis that navigates vertically.
+    /// Name of the input axis that navigates vertically (null until a pad is used).
     /// </summary>
     public string Vertical
     {
-        get { return null; }
+        get { return m_oDevice != null ? m_oDevice.GetString(InputControlType.LeftStickY) : null; }
     }
 
     /// <summary>
@@ -79,7 +274,7 @@ public class JoystickNavigation : MonoBehaviour
     /// </summary>
     public float HorizontalInvertedValue
     {
-        get { return 0f; }
+        get { return m_oDevice != null && m_oDevice.IsAxisInverted(InputControlType.LeftStickX) ? -1f : 1f; }
     }
 
     /// <summary>
@@ -87,7 +282,12 @@ public class JoystickNavigation : MonoBehaviour
     /// </summary>
     public float VerticalInvertedValue
     {
-        get { return 0f; }
+        get { return m_oDevice != null && m_oDevice.IsAxisInverted(InputControlType.LeftStickY) ? -1f : 1f; }
+    }
+
+    private EventSystem CurrentEventSystem
+    {
+        get { return m_oPlatformPointerInputModule != null ? m_oPlatformPointerInputModule.PlatformEventSystem : EventSystem.current; }
     }
     #endregion
 }

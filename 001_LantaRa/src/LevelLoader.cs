@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Loads a level scene.
@@ -7,10 +8,11 @@ public class LevelLoader : MonoBehaviour
 {
     #region Methods
     /// <summary>
-    /// Loads the scene of that name.
+    /// Loads the scene of that name through the scene manager.
     /// </summary>
     public void LoadMidLevel(string sLevel)
     {
+        SceneManager.LoadScene(sLevel);
     }
     #endregion
 }

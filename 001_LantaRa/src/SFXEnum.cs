@@ -1,9 +1,12 @@
 /// <summary>
-/// Kinds of effect in the SFX pools; the effects are chosen in the Inspector (SFXData). INVALID and
-/// COUNT are no effect.
+/// Kinds of effect in the SFX pools; each pool's kind is chosen in the Inspector (SFXData), and the
+/// kinds here are those the scenes place. INVALID and COUNT are no effect.
 /// </summary>
 public enum SFXEnum
 {
     INVALID = -1,
+    DUST_IMPACT,
+    WATER_SPLASH,
+    ELECTRIC_SPARKS,
     COUNT
 }

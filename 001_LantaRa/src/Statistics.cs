@@ -655,8 +655,8 @@ public class Statistics : GameComponent
 			{
 				LantaRa.SaveLoad.SetFloat(mk_sSaveDataPrefix + eAchievement.ToString(), fUnityAch);
 			}
-			else if (UnityAchievementManager.SetAchievementProgress(eAchievement, fUnityAch, (float)(m_oAchievementsLimit[eAchievement])) && 
-			    fUnityAch >= (float)(m_oAchievementsLimit[eAchievement]))
+			else if (UnityAchievementManager.SetAchievementProgress(eAchievement, fLocalValue, (float)(m_oAchievementsLimit[eAchievement])) && 
+			    fLocalValue >= (float)(m_oAchievementsLimit[eAchievement]))
 			{
 				m_abAchievementDone[(int) eAchievement] = true;
 			}

@@ -11,8 +11,8 @@ public class SunRay : GameComponent
     #region constants
     private const int m_kiValidButton = 0;
     /// <summary>
-    /// Caps both the reflected segment pool and the hit-object list. The list takes the first hit
-    /// plus one per bounce, so at most 1 + 6 = 7 entries can be written.
+    /// Caps the reflected segment pool. The hit-object list takes the first hit plus one per
+    /// bounce, so it holds mk_iMaxRays + 1 entries.
     /// </summary>
     private const int mk_iMaxRays = 6;
     private const float mk_fMaxRayDistance = 200f;
@@ -127,9 +127,8 @@ public class SunRay : GameComponent
         transform.parent = null;
         transform.localScale = Vector3.one;
 
-        // Sized to mk_iMaxRays; IsObjectHitBySun and ClearHitObjectList scan exactly this many
-        // entries.
-        m_aoObjectHitBySun = new GameObject[mk_iMaxRays];
+        // The first hit and one per bounce; IsObjectHitBySun and ClearHitObjectList scan them all.
+        m_aoObjectHitBySun = new GameObject[mk_iMaxRays + 1];
 
         m_oGraphicRayRenderer = m_oRayGraphic.GetComponent<Renderer>();
         CreateGraphicRays();
@@ -163,10 +162,10 @@ public class SunRay : GameComponent
     #region Methods
     public bool IsObjectHitBySun(GameObject oObject)
     {
-        for (int i = 0; i < mk_iMaxRays; ++i)
+        for (int i = 0; i < m_aoObjectHitBySun.Length; ++i)
         {
             // Unused entries are null, so passing null returns true whenever fewer than
-            // mk_iMaxRays objects are recorded.
+            // mk_iMaxRays + 1 objects are recorded.
             if (m_aoObjectHitBySun[i] == oObject) return true;
         }
         return false;
@@ -453,7 +452,7 @@ public class SunRay : GameComponent
 
     void ClearHitObjectList()
     {
-        for (int i = 0; i < mk_iMaxRays; ++i)
+        for (int i = 0; i < m_aoObjectHitBySun.Length; ++i)
         {
             m_aoObjectHitBySun[i] = null;
         }

@@ -4,17 +4,19 @@ using UnityEngine;
 /// <summary>
 /// Tells when objects of the set layers enter, stay in and leave its trigger.
 /// </summary>
-public class TriggeredByLayer : MonoBehaviour
+public class TriggeredByLayer : TriggeredByLayerNoStay
 {
     #region Events
-    public event Action<GameObject> OnTriggerLayerEnter;
-    public event Action<GameObject> OnTriggerLayerExit;
     public event Action<GameObject> OnTriggerLayerUpdate;
     #endregion
 
-    #region Methods
-    public void SetLayer(LayerMask lmLayer)
+    #region Unity Methods
+    private void OnTriggerStay(Collider oOther)
     {
+        if (OnTriggerLayerUpdate != null && IsInLayer(oOther))
+        {
+            OnTriggerLayerUpdate(oOther.gameObject);
+        }
     }
     #endregion
 }

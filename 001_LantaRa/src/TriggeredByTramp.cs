@@ -1,4 +1,5 @@
 using System;
+using TBR;
 using UnityEngine;
 
 /// <summary>
@@ -8,5 +9,15 @@ public class TriggeredByTramp : MonoBehaviour
 {
     #region Events
     public event Action OnTriggerTrampEnter;
+    #endregion
+
+    #region Unity Methods
+    private void OnTriggerEnter(Collider oOther)
+    {
+        if (OnTriggerTrampEnter != null && oOther.GetComponentInParent<FSMTrampController>() != null)
+        {
+            OnTriggerTrampEnter();
+        }
+    }
     #endregion
 }

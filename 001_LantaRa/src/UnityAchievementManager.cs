@@ -1,51 +1,129 @@
+using System.Text;
+using UnityEngine;
+
 /// <summary>
-/// The game's side of the platform's achievements: done flags and progress of each achievement.
+/// The game's side of the platform's achievements: done flags and progress of each achievement,
+/// kept through SaveLoad under "Achievement_" plus the AchievementType name. The platform's own
+/// achievement service is not part of this build, so every record is taken here and the game's
+/// record is what ShowAchievement shows.
 /// </summary>
 public static class UnityAchievementManager
 {
+    #region Variables
+    private const string mk_sKeyPrefix = "Achievement_";
+    private const string mk_sProgressSuffix = "_Progress";
+    private const string mk_sTotalSuffix = "_Total";
+    private const string mk_sDoneSuffix = "_Done";
+    private const string mk_sTitle = "Achievements";
+
+    private static GUI_Advice s_oAdvice = null;
+    #endregion
+
     #region Methods
     /// <summary>
     /// The dialog used to tell the player about achievements; null when the menu goes.
     /// </summary>
     public static void SetGuiAdvice(GUI_Advice oAdvice)
     {
+        s_oAdvice = oAdvice;
     }
 
     /// <summary>
-    /// Shows the platform's achievements.
+    /// Shows every achievement, done or with its progress, in the advice dialog; with no dialog set
+    /// (outside the main menu) it writes them to the log.
     /// </summary>
     public static void ShowAchievement()
     {
+        StringBuilder oText = new StringBuilder();
+        for (int i = 0; i < (int)AchievementType.DIE_MANY_TIMES + 1; ++i)
+        {
+            AchievementType eAchievement = (AchievementType)i;
+            oText.Append(eAchievement.ToString()).Append(": ");
+            if (IsAchievementDone(eAchievement))
+            {
+                oText.Append("done");
+            }
+            else
+            {
+                oText.Append(GetAchievementProgress(eAchievement)).Append(" / ").Append(LantaRa.SaveLoad.GetFloat(Key(eAchievement, mk_sTotalSuffix), 0f));
+            }
+            oText.Append('\n');
+        }
+
+        if (s_oAdvice != null)
+        {
+            s_oAdvice.ShowAdvice(mk_sTitle, oText.ToString(), null, false);
+        }
+        else
+        {
+            Debug.Log(mk_sTitle + "\n" + oText.ToString());
+        }
     }
 
+    /// <summary>
+    /// Wipes the done flag and progress of every achievement.
+    /// </summary>
     public static void ClearStatsAndAchievements()
     {
+        for (int i = 0; i < (int)AchievementType.DIE_MANY_TIMES + 1; ++i)
+        {
+            AchievementType eAchievement = (AchievementType)i;
+            LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sProgressSuffix), 0f);
+            LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sTotalSuffix), 0f);
+            LantaRa.SaveLoad.SetInt(Key(eAchievement, mk_sDoneSuffix), 0);
+        }
+        LantaRa.SaveLoad.Save(true);
+        Debug.Log("Stats and achievements cleared");
     }
 
     public static float GetAchievementProgress(AchievementType eAchievement)
     {
-        return 0f;
+        return LantaRa.SaveLoad.GetFloat(Key(eAchievement, mk_sProgressSuffix), 0f);
     }
 
     /// <summary>
-    /// Records fProgress out of fTotal; true when it was recorded.
+    /// Records fProgress out of fTotal; reaching fTotal marks the achievement done. True when it
+    /// was recorded.
     /// </summary>
     public static bool SetAchievementProgress(AchievementType eAchievement, float fProgress, float fTotal)
     {
-        return false;
+        LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sProgressSuffix), fProgress);
+        LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sTotalSuffix), fTotal);
+        if (fProgress >= fTotal && !IsAchievementDone(eAchievement))
+        {
+            SetDone(eAchievement);
+        }
+        return true;
     }
 
     /// <summary>
-    /// Marks the achievement done; true when it was recorded.
+    /// Marks the achievement done, with iValue as its progress; true when it was recorded.
     /// </summary>
     public static bool SetAchievementDone(AchievementType eAchievement, int iValue)
     {
-        return false;
+        LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sProgressSuffix), iValue);
+        LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sTotalSuffix), iValue);
+        if (!IsAchievementDone(eAchievement))
+        {
+            SetDone(eAchievement);
+        }
+        return true;
     }
 
     public static bool IsAchievementDone(AchievementType eAchievement)
     {
-        return false;
+        return LantaRa.SaveLoad.GetInt(Key(eAchievement, mk_sDoneSuffix), 0) != 0;
+    }
+
+    private static void SetDone(AchievementType eAchievement)
+    {
+        LantaRa.SaveLoad.SetInt(Key(eAchievement, mk_sDoneSuffix), 1);
+        Debug.Log("Achievement unlocked: " + eAchievement.ToString());
+    }
+
+    private static string Key(AchievementType eAchievement, string sSuffix)
+    {
+        return mk_sKeyPrefix + eAchievement.ToString() + sSuffix;
     }
     #endregion
 }

@@ -1,11 +1,12 @@
 namespace LantaRa
 {
     /// <summary>
-    /// The languages of the game's texts. Menu buttons name them by their value names, and the
-    /// upper-cased name picks the localised intro film.
+    /// The languages of the game's texts: the two its code is written in. Menu buttons name them by
+    /// their value names, and the upper-cased name picks the localised intro film.
     /// </summary>
     public enum LanguageCode
     {
-        English
+        English,
+        Spanish
     }
 }

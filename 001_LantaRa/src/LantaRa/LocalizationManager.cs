@@ -1,20 +1,57 @@
+using System;
+
 namespace LantaRa
 {
     /// <summary>
-    /// The current language and the texts of the localisation keys in it.
+    /// The current language (kept in the save) and the texts of the localisation keys in it.
     /// </summary>
     public static class LocalizationManager
     {
+        #region Constants
+        /// <summary>
+        /// Save key of the language, kept as its LanguageCode name.
+        /// </summary>
+        public const string LanguageKey = "Language";
+
+        private const LanguageCode mk_eDefaultLanguage = LanguageCode.English;
+
+        /// <summary>
+        /// The texts: one row per LanguageCode, one column per LocalizationKey, in their orders.
+        /// </summary>
+        private static readonly string[,] mk_asTexts =
+        {
+            {
+                "",
+                "Start a new game? The saved game will be lost.",
+                "Quit the game?",
+                "Go back to the main menu?",
+                "Travel to this place?",
+                "The game will close to use the new resolution. Go on?"
+            },
+            {
+                "",
+                "¿Empezar una partida nueva? Se perderá la partida guardada.",
+                "¿Salir del juego?",
+                "¿Volver al menú principal?",
+                "¿Viajar a este lugar?",
+                "El juego se cerrará para usar la nueva resolución. ¿Seguir?"
+            }
+        };
+        #endregion
+
         #region Methods
         public static void SetLanguage(LanguageCode eCode)
         {
+            SaveLoad.SetString(LanguageKey, eCode.ToString());
         }
 
         /// <summary>
-        /// Sets the language that was saved last.
+        /// Sets the language that was saved last; a saved name that is no LanguageCode gives way to
+        /// the default language.
         /// </summary>
         public static void SetSavedLanguage()
         {
+            SetLanguage(CurrentLanguage);
         }
 
         /// <summary>
@@ -22,14 +59,18 @@ namespace LantaRa
         /// </summary>
         public static string GetKeyText(LocalizationKey eKey)
         {
-            return null;
+            return mk_asTexts[(int)CurrentLanguage, (int)eKey];
         }
         #endregion
 
         #region Properties
         public static LanguageCode CurrentLanguage
         {
-            get { return default(LanguageCode); }
+            get
+            {
+                string sSaved = SaveLoad.GetString(LanguageKey, mk_eDefaultLanguage.ToString());
+                return Enum.IsDefined(typeof(LanguageCode), sSaved) ? (LanguageCode)Enum.Parse(typeof(LanguageCode), sSaved) : mk_eDefaultLanguage;
+            }
         }
         #endregion
     }

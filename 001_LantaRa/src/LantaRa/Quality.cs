@@ -1,13 +1,25 @@
+using UnityEngine;
+
 namespace LantaRa
 {
     /// <summary>
-    /// The graphics quality level and anti-aliasing in use, and the screen's size class.
+    /// The graphics quality level and anti-aliasing as saved by the graphic settings (the keys of
+    /// GUI_GraphicSettings), and the screen's size class.
     /// </summary>
     public static class Quality
     {
+        #region Constants
+        private const string mk_sAntialiasingKey = "Antialiasing";
+        private const string mk_sQualityKey = "Quality";
+        #endregion
+
         #region Methods
+        /// <summary>
+        /// Switches the engine to the level (LOW, MEDIUM, HIGH are the engine's levels 0, 1, 2).
+        /// </summary>
         public static void SetQuality(QualityLevel eLevel)
         {
+            QualitySettings.SetQualityLevel((int)eLevel - 1, true);
         }
 
         /// <summary>
@@ -15,22 +27,25 @@ namespace LantaRa
         /// </summary>
         public static bool IsBigScreen()
         {
-            return false;
+            return !Application.isMobilePlatform;
         }
         #endregion
 
         #region Properties
         /// <summary>
-        /// Anti-aliasing samples: 0, 2, 4 or 8.
+        /// Anti-aliasing samples: 0, 2, 4 or 8 (the engine's until one is saved).
         /// </summary>
         public static int AALevel
         {
-            get { return 0; }
+            get { return SaveLoad.GetInt(mk_sAntialiasingKey, QualitySettings.antiAliasing); }
         }
 
+        /// <summary>
+        /// The saved level; the engine's until one is saved.
+        /// </summary>
         public static QualityLevel QualityLevel
         {
-            get { return default(QualityLevel); }
+            get { return (QualityLevel)SaveLoad.GetInt(mk_sQualityKey, QualitySettings.GetQualityLevel() + 1); }
         }
         #endregion
     }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace TBR
 {
     /// <summary>
@@ -5,5 +7,20 @@ namespace TBR
     /// </summary>
     public class FSMCharData
     {
+        #region Variables
+        /// <summary>
+        /// Where the last move or jump order points.
+        /// </summary>
+        public Vector3 m_v3PointToReach;
+        /// <summary>
+        /// True while the character walks to m_v3PointToReach.
+        /// </summary>
+        public bool m_bMoving;
+        /// <summary>
+        /// True when the virtual stick drives the character.
+        /// </summary>
+        public bool m_bUsingVS;
+        public Vector3 m_v3VSDirection;
+        #endregion
     }
 }

@@ -23,16 +23,36 @@ namespace TBR
         /// True once a trigger has been set and its transition has not happened yet.
         /// </summary>
         protected bool m_bTriggerChangeRequested;
-
-        private Vector3 m_v3Position;
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Called once by the controller: links the state to the character, then SetupStateType.
+        /// </summary>
+        public void Setup(Animator oAnimator, Transform oTargetTransform, FSMCharData oCharData)
+        {
+            m_oAnimator = oAnimator;
+            m_oTargetTransform = oTargetTransform;
+            m_oCharData = oCharData;
+            SetupStateType();
+        }
+
+        /// <summary>
+        /// Called by the controller each time the state is entered, before EnterBegin.
+        /// </summary>
+        public void SetupState(ref FSMCharController.FSMCharControllerMoveEvent OnMoveEvent, ref FSMCharController.FSMCharControllerJumpEvent OnJumpEvent)
+        {
+            m_bTriggerChangeRequested = false;
+            SetupStateInternal(ref OnMoveEvent, ref OnJumpEvent);
+        }
+
         /// <summary>
         /// Sets an Animator trigger that leads to another state.
         /// </summary>
         protected void SetTrigger(string sTrigger)
         {
+            m_oAnimator.SetTrigger(sTrigger);
+            m_bTriggerChangeRequested = true;
         }
 
         /// <summary>
@@ -49,6 +69,9 @@ namespace TBR
         {
         }
 
+        /// <summary>
+        /// Runs on the state's first frame, UpdateState on the later ones.
+        /// </summary>
         public virtual void UpdateTransitionIn()
         {
         }
@@ -67,17 +90,23 @@ namespace TBR
 
         public virtual void Reset()
         {
+            m_bTriggerChangeRequested = false;
         }
         #endregion
 
         #region Properties
+        public string State
+        {
+            get { return m_sState; }
+        }
+
         /// <summary>
-        /// The character's position as the state keeps it.
+        /// The character's position.
         /// </summary>
         protected Vector3 Position
         {
-            get { return m_v3Position; }
-            set { m_v3Position = value; }
+            get { return m_oTargetTransform.position; }
+            set { m_oTargetTransform.position = value; }
         }
         #endregion
     }

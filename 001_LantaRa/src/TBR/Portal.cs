@@ -10,12 +10,21 @@ namespace TBR
         #region Variables
         [SerializeField]
         private Portal m_oDestinationPortal;
+
+        /// <summary>
+        /// Where the tramp stands to go in.
+        /// </summary>
+        [SerializeField]
+        private Transform m_oPointToReach;
         #endregion
 
         #region Methods
+        /// <summary>
+        /// A portal can be used while it is switched on and leads somewhere.
+        /// </summary>
         public bool CanBeUsed()
         {
-            return false;
+            return enabled && gameObject.activeInHierarchy && m_oDestinationPortal != null;
         }
         #endregion
 
@@ -30,7 +39,7 @@ namespace TBR
         /// </summary>
         public Vector3 PointToReach
         {
-            get { return Vector3.zero; }
+            get { return m_oPointToReach.position; }
         }
         #endregion
     }

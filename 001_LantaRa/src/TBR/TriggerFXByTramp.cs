@@ -7,13 +7,20 @@ namespace TBR
     /// </summary>
     public class TriggerFXByTramp : MonoBehaviour
     {
+        #region Variables
+        [SerializeField]
+        private ParticleSystem m_oFX;
+        #endregion
+
         #region Methods
         public void PlayFX()
         {
+            m_oFX.Play();
         }
 
         public void StopFX()
         {
+            m_oFX.Stop();
         }
         #endregion
     }

@@ -1,15 +1,78 @@
+using UnityEngine;
 using UnityEngine.EventSystems;
 
 namespace LantaRa.InputSystem
 {
     /// <summary>
-    /// The event system's input module: runs the input controllers and keeps the pointers' data.
+    /// The event system's input module: gives the input controllers the dispatcher, the Settings and the Commands,
+    /// runs them each frame (touch, mouse, keyboard, joystick, as listed) and keeps the pointers' data. The controller
+    /// processed last is the one whose input was sent last.
     /// </summary>
     public class PlatformPointerInputModule : PointerInputModule
     {
+        #region Variables
+        [SerializeField]
+        private InputDispatcher m_oInputDispatcher;
+
+        [SerializeField]
+        private Settings m_oSettings;
+
+        [SerializeField]
+        private Commands m_oCommands;
+
+        [SerializeField]
+        private BaseInputController[] m_aoInputControllers;
+
+        /// <summary>
+        /// Pointer slots of each controller: mouse buttons and fingers by their ids.
+        /// </summary>
+        [SerializeField]
+        private int m_iPointerCount = 10;
+
+        private eInputController m_eCurrentInputControllerProcessed = eInputController.MOUSE;
+        private Vector3 m_v3LastMousePosition;
+        #endregion
+
         #region Methods
+        protected override void Awake()
+        {
+            base.Awake();
+            m_oCommands.FillMapping();
+            for (int i = 0; i < m_aoInputControllers.Length; i++)
+            {
+                // The keyboard controller sizes its slots from the commands, so this goes first.
+                m_aoInputControllers[i].SetInputDispatcherAndSettings(m_oInputDispatcher, m_oSettings, m_oCommands);
+                m_aoInputControllers[i].SetPlatformPointerInputModule(this);
+            }
+            m_v3LastMousePosition = Input.mousePosition;
+        }
+
         public override void Process()
         {
+            eInputController eLastUsed = m_eCurrentInputControllerProcessed;
+            for (int i = 0; i < m_aoInputControllers.Length; i++)
+            {
+                BaseInputController oController = m_aoInputControllers[i];
+                if (!oController.ShouldActivateModule())
+                {
+                    continue;
+                }
+                // Handlers called from this controller's input ask which controller is processed.
+                m_eCurrentInputControllerProcessed = oController.InputController;
+                int iDispatchCount = m_oInputDispatcher.DispatchCount;
+                oController.UpdateExtraData();
+                oController.Process();
+                if (iDispatchCount != m_oInputDispatcher.DispatchCount)
+                {
+                    eLastUsed = oController.InputController;
+                }
+                else if (oController.InputController == eInputController.MOUSE && Input.mousePosition != m_v3LastMousePosition)
+                {
+                    eLastUsed = eInputController.MOUSE;
+                }
+            }
+            m_v3LastMousePosition = Input.mousePosition;
+            m_eCurrentInputControllerProcessed = eLastUsed;
         }
 
         /// <summary>
@@ -17,7 +80,7 @@ namespace LantaRa.InputSystem
         /// </summary>
         public eInputController GetCurrentInputControllerProcessed()
         {
-            return default(eInputController);
+            return m_eCurrentInputControllerProcessed;
         }
 
         /// <summary>
@@ -28,6 +91,22 @@ namespace LantaRa.InputSystem
             GetPointerData(iID, out oPointerEventData, false);
             return oPointerEventData != null;
         }
+
+        /// <summary>
+        /// The mouse and touch controllers keep pointer iID's screen position here (and where a press starts).
+        /// </summary>
+        public void SetPointerPosition(int iID, Vector3 v3ScreenPosition, bool bStart)
+        {
+            PointerEventData oPointerEventData;
+            GetPointerData(iID, out oPointerEventData, true);
+            Vector2 v2Position = new Vector2(v3ScreenPosition.x, v3ScreenPosition.y);
+            oPointerEventData.delta = v2Position - oPointerEventData.position;
+            oPointerEventData.position = v2Position;
+            if (bStart)
+            {
+                oPointerEventData.pressPosition = v2Position;
+            }
+        }
         #endregion
 
         #region Properties
@@ -36,7 +115,7 @@ namespace LantaRa.InputSystem
         /// </summary>
         public int PointerCount
         {
-            get { return 0; }
+            get { return m_iPointerCount; }
         }
 
         public EventSystem PlatformEventSystem

@@ -220,9 +220,10 @@ namespace LantaRa.InputSystem {
 			AddInputPriority(eInputPriority);
 		}
 		private void DownUp(Vector3 v3ScreenPos, int iID) {
-			// Vertical commands are ignored while the mouse is the processed controller. Only
-			// horizontal keys drive the stick then.
-			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE) return;
+			// Vertical commands are ignored while the mouse or a touch is the processed controller
+			// (a pointer's press gives UP and DOWN too, and GetInputPriority has no slot for it).
+			// Only horizontal keys drive the stick then.
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
 
 			m_bResetY = false;
 			InputPriority eInputPriority = GetInputPriority();
@@ -234,7 +235,7 @@ namespace LantaRa.InputSystem {
 			AddInputPriority(eInputPriority);
 		}
 		private void DownDown(Vector3 v3ScreenPos, int iID) {
-			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE) return;
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
 
 			m_bResetY = false;
 			InputPriority eInputPriority = GetInputPriority();
@@ -296,7 +297,7 @@ namespace LantaRa.InputSystem {
 			RemoveInputPriority(eInputPriority);
 		}
 		private void UpUp(Vector3 v3ScreenPos, int iID) {
-			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE) return;
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
 
 			InputPriority eInputPriority = GetInputPriority();
 
@@ -309,7 +310,7 @@ namespace LantaRa.InputSystem {
 			RemoveInputPriority(eInputPriority);
 		}
 		private void UpDown(Vector3 v3ScreenPos, int iID) {
-			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE) return;
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
 
 			InputPriority eInputPriority = GetInputPriority();
 

@@ -1,0 +1,264 @@
+// The level scene's character part (issue 9): the tramp's Animator states, state machine, gravity and input links, and
+// what it meets: the ground (rock, a sand pit, a wall), two portals, the final boss with its door, props (boulders, a
+// crate, an activate trigger, a skateboard) and grabbable terrain. Left of the tramp's start (x 0 to -27), so the level
+// flow's path on the right stays clear; props off the path stand at z 2 to 3.
+using DarkTonic.MasterAudio;
+using TBR;
+using UnityEngine;
+
+namespace LantaRa.Start
+{
+	public static partial class LevelScene
+	{
+		#region Character
+		private const int mk_iGroundLayer = 9;
+		private const int mk_iPortalLayer = 10;
+
+		static partial void BuildCharacter(GameObject oRoot)
+		{
+			Keeper oKeeper = Object.FindObjectOfType<Keeper>();
+			GameObject oTramp = oKeeper.TrampTransform.gameObject;
+			FSMTrampController oController = oTramp.GetComponent<FSMTrampController>();
+			TrampPlayerInput oPlayerInput = oTramp.GetComponent<TrampPlayerInput>();
+			GameObject oWorld = SceneKit.Child("CharacterWorld", oRoot);
+			LayerMask lmGround = 1 << mk_iGroundLayer;
+			LayerMask lmTramp = 1 << oTramp.layer;
+
+			// The ground: rock from x -18 on, a sand pit left of it, a wall at its end.
+			Solid("Ground", oWorld, new Vector3(91f, -0.5f, 0f), new Vector3(218f, 1f, 10f), "Rock");
+			Solid("SandPit", oWorld, new Vector3(-22f, -0.5f, 0f), new Vector3(8f, 1f, 10f), "Sand");
+			Solid("Wall", oWorld, new Vector3(-26.5f, 2.5f, 0f), new Vector3(1f, 5f, 4f), "Rock");
+			MasterAudio oAudio = Object.FindObjectOfType<MasterAudio>();
+			foreach (string sGround in new string[] { "sand", "rock", "wood", "crystal", "grass", "water_deep" })
+			{
+				Sound(oAudio, "sfx_char_land_" + sGround);
+				Sound(oAudio, "sfx_char_land_" + sGround + "_high");
+			}
+
+			// The tramp's body (the level flow may have given it one), gravity, turning and portal sensor.
+			SphereCollider oBody = oTramp.GetComponent<SphereCollider>();
+			if (oBody == null)
+			{
+				oBody = oTramp.AddComponent<SphereCollider>();
+			}
+			oBody.center = new Vector3(0f, 0.5f, 0f);
+			CharGravity oGravity = oTramp.AddComponent<CharGravity>();
+			SceneKit.Set(oGravity, "m_oCharTransform", oTramp.transform, "m_lmGroundLayer", lmGround);
+			CharRotation oRotation = oTramp.AddComponent<CharRotation>();
+			SceneKit.Set(oRotation, "m_oCharTransform", oTramp.transform);
+			GameObject oSensor = SceneKit.Child("PortalTrigger", oTramp);
+			oSensor.layer = oTramp.layer;
+			BoxCollider oSensorBox = oSensor.AddComponent<BoxCollider>();
+			oSensorBox.isTrigger = true;
+			oSensorBox.center = new Vector3(0f, 1f, 0f);
+			oSensorBox.size = new Vector3(2f, 2f, 1f);
+			TriggeredByLayer oPortalTrigger = oSensor.AddComponent<TriggeredByLayer>();
+
+			// Two portals leading to each other.
+			Portal oPortalA = PortalAt("PortalA", oWorld, -6f);
+			Portal oPortalB = PortalAt("PortalB", oWorld, -14f);
+			SceneKit.Set(oPortalA, "m_oDestinationPortal", oPortalB);
+			SceneKit.Set(oPortalB, "m_oDestinationPortal", oPortalA);
+			PortalsManager oPortals = SceneKit.Add<PortalsManager>("PortalsManager", oWorld);
+			SceneKit.Set(oPortals, "m_aoPortals", new Portal[] { oPortalA, oPortalB });
+
+			// The walk state.
+			CharStateTrampWalk oWalk = oTramp.AddComponent<CharStateTrampWalk>();
+			SceneKit.Set(oWalk, "m_oCharGravity", oGravity, "m_lmObstacleLayer", lmGround, "m_oPortalManager", oPortals,
+				"m_oPlayerInput", oPlayerInput, "m_oPortalTrigger", oPortalTrigger, "m_lmPortalLayer", (LayerMask)(1 << mk_iPortalLayer));
+			oTramp.AddComponent<StatisticsLink>();
+
+			// The final boss: beaten, the tramp walks to x -2, then through the door along the path into the depth.
+			Transform[] aoPath = new Transform[3];
+			for (int i = 0; i < aoPath.Length; i++)
+			{
+				aoPath[i] = SceneKit.Child("FinalPath_" + i, oWorld).transform;
+				aoPath[i].position = new Vector3(-2f - i, 0f, 2f * i);
+			}
+			GameObject oDoor = SceneKit.Child("FinalBossDoor", oWorld);
+			oDoor.transform.position = new Vector3(-4f, 0f, 4f);
+			FinalBoss_Animation oBossAnimation = oDoor.AddComponent<FinalBoss_Animation>();
+			SceneKit.Set(oBossAnimation, "m_oAnimator", oDoor.AddComponent<Animator>());
+			GameObject oEndFX = SceneKit.Child("FX_EndGame", oDoor);
+			SceneKit.Set(oEndFX.AddComponent<Animation>(), "m_oClip", AnimClip("FX_EndGame", 2f));
+			oEndFX.SetActive(false);
+			ActivateAndPlayObjFXAnim oEndFXPlayer = oDoor.AddComponent<ActivateAndPlayObjFXAnim>();
+			SceneKit.Set(oEndFXPlayer, "m_oFXObject", oEndFX);
+			CharGoToFinalWinCinematicAction oFinalAction = oTramp.AddComponent<CharGoToFinalWinCinematicAction>();
+			SceneKit.Set(oFinalAction, "m_oGameManager", Object.FindObjectOfType<GameManager>());
+			CharStateWalkThroughFinalDoor oDoorState = oTramp.AddComponent<CharStateWalkThroughFinalDoor>();
+			SceneKit.Set(oDoorState, "m_oCharRotation", oRotation, "m_oCharGoToFinalWinCinematicAction", oFinalAction,
+				"m_oFinalBoss_Animation", oBossAnimation, "m_oFX_EndGame", oEndFXPlayer, "m_aoPathPoints", aoPath);
+			SceneKit.Set(SceneKit.Add<FinalBoss>("FinalBoss", oWorld), "m_oTrampController", oController, "m_oFinalWinPoint", aoPath[0]);
+
+			// The Animator's states (as its controller asset holds them). The code has no portal, power or key states:
+			// their triggers lead back into the walk.
+			Animator oAnimator = oTramp.AddComponent<Animator>();
+			oAnimator.AddControllerState("Walk", Mecanim("CharWalk"));
+			oAnimator.AddControllerState("WalkThroughFinalDoor", Mecanim("CharWalkThroughFinalDoor"));
+			oAnimator.AddControllerTransition("Walk", "WalkToFinalWin", "WalkThroughFinalDoor");
+			foreach (string sTrigger in new string[] { "PortalInFromWalk", "PAFromWalk", "KeyInteraction" })
+			{
+				oAnimator.AddControllerTransition("Walk", sTrigger, "Walk");
+			}
+			SceneKit.Set(oController, "m_oAnimator", oAnimator, "m_aoStates", new FSMCharState[] { oWalk, oDoorState },
+				"m_oCharTransform", oTramp.transform);
+
+			// The input's stick curve, the hints of each input type (the first ones until the level's spawn point) and
+			// the mask.
+			BasedOnSpawnPoint oTutorial = SceneKit.Add<BasedOnSpawnPoint>("TutorialProgression", oWorld);
+			SceneKit.Set(oTutorial, "m_oReferenceSpawnPoint", Object.FindObjectOfType<SpawnPoint>(),
+				"m_aoObjectToDeactivate", new GameObject[0], "m_aoObjectToActivate", new GameObject[0],
+				"m_aoObjectsToMove", new Transform[0], "m_avPositionsToAssign", new Vector3[0], "m_avRotationToAssign", new Vector3[0],
+				"m_avScaleToAssign", new Vector3[0], "m_aoRiftToDisableResetPosition", new Rift[0]);
+			TriggerFXByTramp oHintFX = SceneKit.Add<TriggerFXByTramp>("TrampHintFX", oTramp);
+			ParticleSystem oHintParticles = oHintFX.gameObject.AddComponent<ParticleSystem>();
+			oHintParticles.playOnAwake = false;
+			SceneKit.Set(oHintFX, "m_oFX", oHintParticles);
+			SceneKit.Set(oPlayerInput, "m_acVSGroundMoveMapping", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)),
+				"m_aoTouchTutorialObjects", new GameObject[] { SceneKit.Child("HintMouseKeyboard", oWorld) },
+				"m_aoVSTutorialObjects", new GameObject[] { SceneKit.Child("HintGamepad", oWorld) },
+				"m_aoOtherTouchTutorialObjects", new GameObject[] { SceneKit.Child("HintMouseKeyboardJump", oWorld) },
+				"m_aoOtherVSTutorialObjects", new GameObject[] { SceneKit.Child("HintGamepadJump", oWorld) },
+				"m_oTrampFXSystem", oHintFX, "m_oFirstReferenceProgression", oTutorial);
+			SceneKit.Set(Object.FindObjectOfType<NewMaskInput>(), "m_oKeeper", oKeeper, "m_oTrampCollider", oBody);
+
+			// Props: a boulder to climb (put back on respawn), a portal boulder behind the path, a crate, a trigger that
+			// shows a sign, a skateboard pushed when the tramp steps on it.
+			GameObject oBoulder = Solid("Boulder", oWorld, new Vector3(-10f, 0.5f, 0f), Vector3.one, "Rock");
+			oBoulder.AddComponent<Rigidbody>();
+			SceneKit.Set(oBoulder.AddComponent<Boulder>(), "m_bResetAtRespawn", true);
+
+			GameObject oPortalBoulder = SceneKit.Child("PortalBoulder", oWorld);
+			oPortalBoulder.transform.position = new Vector3(-9f, 0.5f, 3f);
+			oPortalBoulder.AddComponent<Rigidbody>();
+			oPortalBoulder.AddComponent<BoxCollider>();
+			AnimationClip oRoll = AnimClip("PortalBoulder01", 1.5f);
+			SceneKit.Set(oPortalBoulder.AddComponent<Animation>(), "m_oClip", oRoll,
+				"m_aoClips", new AnimationClip[] { AnimClip("PortalBoulder02", 1.5f) });
+			Transform oSnap = SceneKit.Child("PortalBoulderSnap", oWorld).transform;
+			oSnap.position = new Vector3(-6f, 0.5f, 3f);
+			SceneKit.Set(oPortalBoulder.AddComponent<PortalBoulder>(), "m_aoPossiblePortalSnapPosition", new Transform[] { oSnap },
+				"m_aoPortals", new Portal[] { oPortalA });
+
+			GameObject oCrate = SceneKit.Child("Crate", oWorld);
+			oCrate.transform.position = new Vector3(-12f, 3f, 3f);
+			oCrate.AddComponent<Rigidbody>();
+			oCrate.AddComponent<BoxCollider>();
+			oCrate.AddComponent<RigidbodyGravity>();
+
+			BoxCollider oSignArea = SceneKit.Add<BoxCollider>("SignTrigger", oWorld);
+			oSignArea.transform.position = new Vector3(-20f, 1f, 0f);
+			oSignArea.isTrigger = true;
+			GameObject oSign = SceneKit.Child("Sign", oWorld);
+			oSign.transform.position = new Vector3(-20f, 3f, 2f);
+			oSign.SetActive(false);
+			SceneKit.Set(oSignArea.gameObject.AddComponent<ActivateTrigger>(), "m_lmTrampLayer", lmTramp,
+				"m_aoObjectsToActivate", new GameObject[] { oSign }, "m_bReset", true);
+
+			BoxCollider oBoard = SceneKit.Add<BoxCollider>("Skateboard", oWorld);
+			oBoard.transform.position = new Vector3(-24f, 0.15f, 0f);
+			oBoard.size = new Vector3(1f, 0.3f, 1f);
+			oBoard.isTrigger = true;
+			Rigidbody oBoardBody = oBoard.gameObject.AddComponent<Rigidbody>();
+			oBoardBody.isKinematic = true;
+			SceneKit.Set(oBoard.gameObject.AddComponent<SkateImpulse>(), "m_oRigidBody", oBoardBody,
+				"m_vForceImpulse", new Vector3(-300f, 0f, 0f), "m_fDrag", 0.5f);
+			ParticleSystem oDust = SceneKit.Add<ParticleSystem>("SkateDust", oBoard.gameObject);
+			oDust.playOnAwake = false;
+			SceneKit.Set(oBoard.gameObject.AddComponent<SkateSFX>(), "m_oRigidBody", oBoardBody, "m_lmRayMask", lmGround,
+				"m_oParticles", oDust);
+
+			// Grabbable terrain: a ledge near the start, one far off, a floating log in the sand pit.
+			GrabbableManager oGrabbables = SceneKit.Add<GrabbableManager>("GrabbableManager", oWorld);
+			SceneKit.Set(oGrabbables, "m_oTrampTransform", oTramp.transform);
+			Terrain("Ledge", oWorld, oGrabbables, new Vector3(3f, 2f, 2f), GFTerrain.eTerrainType.GRABBABLE_ANGLE);
+			Terrain("FarLedge", oWorld, oGrabbables, new Vector3(40f, 2f, 2f), GFTerrain.eTerrainType.GRABBABLE_PART);
+			Terrain("FloatingLog", oWorld, oGrabbables, new Vector3(-22f, 0f, 2f), GFTerrain.eTerrainType.FLOATABLE)
+				.gameObject.AddComponent<BaseMovement>();
+
+			foreach (BaseComponent oComponent in oWorld.GetComponentsInChildren<BaseComponent>(true))
+			{
+				SceneKit.Set(oComponent, "m_oKeeper", oKeeper);
+			}
+		}
+
+		/// <summary>
+		/// A box of the ground layer, with a ground tag.
+		/// </summary>
+		private static GameObject Solid(string sName, GameObject oParent, Vector3 v3Center, Vector3 v3Size, string sTag)
+		{
+			GameObject oSolid = SceneKit.Child(sName, oParent);
+			oSolid.transform.position = v3Center;
+			oSolid.layer = mk_iGroundLayer;
+			oSolid.tag = sTag;
+			oSolid.AddComponent<BoxCollider>().size = v3Size;
+			return oSolid;
+		}
+
+		/// <summary>
+		/// A usable portal at (x, 0, 0): a trigger of the portal layer; the tramp goes in at its place.
+		/// </summary>
+		private static Portal PortalAt(string sName, GameObject oParent, float fX)
+		{
+			GameObject oPortal = SceneKit.Child(sName, oParent);
+			oPortal.transform.position = new Vector3(fX, 0f, 0f);
+			oPortal.layer = mk_iPortalLayer;
+			BoxCollider oBox = oPortal.AddComponent<BoxCollider>();
+			oBox.isTrigger = true;
+			oBox.center = new Vector3(0f, 1f, 0f);
+			oBox.size = new Vector3(1f, 2f, 1f);
+			Portal oResult = oPortal.AddComponent<Portal>();
+			SceneKit.Set(oResult, "m_oPointToReach", oPortal.transform);
+			return oResult;
+		}
+
+		private static GFTerrain Terrain(string sName, GameObject oParent, GrabbableManager oManager, Vector3 v3Position, GFTerrain.eTerrainType eType)
+		{
+			GameObject oPiece = SceneKit.Child(sName, oParent);
+			oPiece.transform.position = v3Position;
+			oPiece.AddComponent<BoxCollider>().size = new Vector3(2f, 0.5f, 1f);
+			GFTerrain oTerrain = oPiece.AddComponent<GFTerrain>();
+			SceneKit.Set(oTerrain, "m_oGrabbableManager", oManager, "m_eType", eType);
+			return oTerrain;
+		}
+
+		private static MecanimState Mecanim(string sFSMState)
+		{
+			MecanimState oState = ScriptableObject.CreateInstance<MecanimState>();
+			SceneKit.Set(oState, "m_sFSMState", sFSMState);
+			return oState;
+		}
+
+		/// <summary>
+		/// A sound group of one variation (a second long) in the scene's MasterAudio.
+		/// </summary>
+		private static void Sound(MasterAudio oAudio, string sName)
+		{
+			AudioClip oClip = new AudioClip();
+			oClip.name = sName;
+			EngineHost.SetField(oClip, "m_fLength", 1f);
+			SceneKit.Add<AudioSource>("Variation", SceneKit.Child(sName, oAudio.gameObject)).clip = oClip;
+		}
+
+		private static AnimationClip AnimClip(string sName, float fLength)
+		{
+			AnimationClip oClip = new AnimationClip();
+			oClip.name = sName;
+			EngineHost.SetField(oClip, "m_fLength", fLength);
+			return oClip;
+		}
+
+		/// <summary>
+		/// Gives the walk state the scene's Statistics, which the world part builds after this part.
+		/// </summary>
+		private class StatisticsLink : MonoBehaviour
+		{
+			private void Awake()
+			{
+				EngineHost.SetField(GetComponent<CharStateTrampWalk>(), "m_oStats", FindObjectOfType<Statistics>());
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,290 @@
+// The god-state powers' objects of a level (issue 10): the sun and its ray, the moon and its platform, the clouds and
+// the sluice, the rock slabs, the earth rotation and the cursor. Positions are in world units; the camera looks
+// along +z at the plane z = 0, where the ray, the clouds and the slabs move.
+using System.Collections.Generic;
+using LantaRa.InputSystem;
+using UnityEngine;
+
+namespace LantaRa.Start
+{
+	public static partial class LevelScene
+	{
+		#region Constants
+		public const int mk_iSunLayer = 20;
+		public const int mk_iCloudLayer = 21;
+		public const int mk_iRiftLayer = 22;
+
+		/// <summary>
+		/// What the sun's ray hits and bounces off (mirrors, reactive elements); it also hides the sun and the moon.
+		/// </summary>
+		public const int mk_iRayLayer = 23;
+		#endregion
+
+		#region Methods
+		static partial void BuildPowers(GameObject oRoot)
+		{
+			Keeper oKeeper = Object.FindObjectOfType<Keeper>();
+			GameObject oPowers = SceneKit.Child("Powers", oRoot);
+
+			// The sun and the slabs measure the view at their Start: the camera stands where it follows the tramp.
+			oKeeper.CameraManager.ForceCameraPosition(oKeeper.TrampTransform.position);
+			CursorManager oCursorManager = BuildCursorManager(oPowers);
+
+			Sun oSun = BuildSun(oPowers, oKeeper, oCursorManager);
+			SceneKit.Set(oCursorManager, "m_oSun", oSun);
+			BuildMoon(oPowers, oKeeper, oCursorManager);
+			BuildRain(oPowers, oKeeper, oSun);
+			RiftPower oRiftPower = BuildRift(oPowers, oKeeper, oSun, oCursorManager);
+			EarthRotatePower oEarthRotatePower = BuildEarthRotation(oPowers, oKeeper, oSun);
+
+			GPowerManager oGPManager = Object.FindObjectOfType<GPowerManager>();
+			if (oGPManager != null)
+			{
+				SceneKit.Set(oGPManager, "m_oEarthRotatePower", oEarthRotatePower, "m_oRiftPower", oRiftPower);
+			}
+
+			NewMaskInput oMaskInput = Object.FindObjectOfType<NewMaskInput>();
+			if (oMaskInput != null)
+			{
+				SceneKit.Set(oMaskInput.gameObject.AddComponent<TrampCursorSelect>(), "m_oMaskInput", oMaskInput, "m_oCursorManager", oCursorManager);
+			}
+		}
+
+		/// <summary>
+		/// The hardware cursor's textures for default, over, drag and the sun's target, and the fake cursor's sprites.
+		/// </summary>
+		private static CursorManager BuildCursorManager(GameObject oPowers)
+		{
+			CursorManager oCursorManager = SceneKit.Add<CursorManager>("CursorManager", oPowers);
+			CursorData oCursorData = oCursorManager.gameObject.AddComponent<CursorData>();
+			SceneKit.Set(oCursorData, "m_aoCursorImages", new Sprite[] { new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite() });
+			SceneKit.Set(oCursorManager, "m_oCursorData", oCursorData,
+				"m_txtDefault", Texture("cursor_default"), "m_txtOver", Texture("cursor_over"),
+				"m_txtDrag", Texture("cursor_drag"), "m_txtTarget", Texture("cursor_target"),
+				"m_oInputManager", Object.FindObjectOfType<InputManager>(),
+				"m_oMaskManager", Object.FindObjectOfType<MaskManager>(),
+				"m_oGUI_Options", Object.FindObjectOfType<GUI_Options>());
+			return oCursorManager;
+		}
+
+		/// <summary>
+		/// The sun (dragged within the band between its limits, aimed up to 60 degrees), its ray, a mirror that sends
+		/// the ray right onto a reactive element, a target for the gamepad and the gamepad's aiming cursor.
+		/// </summary>
+		private static Sun BuildSun(GameObject oPowers, Keeper oKeeper, CursorManager oCursorManager)
+		{
+			GameObject oSunObject = Place(SceneKit.Child("Sun", oPowers), new Vector3(-3f, 3.5f, 0f));
+			oSunObject.layer = mk_iSunLayer;
+			oSunObject.AddComponent<SphereCollider>();
+			Sun oSun = Keep(oSunObject.AddComponent<Sun>(), oKeeper);
+			Transform trReference = SceneKit.Child("SunRayReference", oSunObject).transform;
+
+			SunRay oSunRay = Keep(SceneKit.Add<SunRay>("SunRay", oSunObject), oKeeper);
+			SceneKit.Set(oSunRay, "m_oSun", oSun, "m_iSunLayer", (LayerMask)(1 << mk_iSunLayer),
+				"m_oSunRayReferencePoint", trReference, "m_oRayGraphic", Graphic("RayGraphic", oSunRay.gameObject).gameObject,
+				"m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer),
+				"m_oBaseRayParticle", Fx("RayBaseFX", oSunRay.gameObject), "m_oEndRayParticle", Fx("RayEndFX", oSunRay.gameObject));
+
+			SceneKit.Set(oSun, "m_iSunLayer", (LayerMask)(1 << mk_iSunLayer), "m_fMaxRotation", 60f, "m_oSunRay", oSunRay,
+				"m_oMaxLimitY", Place(SceneKit.Child("SunLimitMaxY", oPowers), new Vector3(0f, 6f, 0f)),
+				"m_oMinLimitY", Place(SceneKit.Child("SunLimitMinY", oPowers), new Vector3(0f, 0.5f, 0f)),
+				"m_oGodSFX", Fx("SunGodFX", oSunObject), "m_oGodSFX_SmallScreen", Fx("SunGodFXSmall", oSunObject),
+				"m_oSunSFX", Fx("SunFX", oSunObject), "m_oActiveSunSFX", Fx("SunActiveFX", oSunObject));
+
+			SceneKit.Set(Keep(oSunObject.AddComponent<SunSelectable>(), oKeeper), "m_oSun", oSun,
+				"m_oSelectionRenderer", Graphic("SunSelection", oSunObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));
+			SceneKit.Set(oSunObject.AddComponent<SunCursorSelect>(), "m_oSun", oSun, "m_oCursorManager", oCursorManager);
+
+			// The ray leaves the sun downwards, meets the mirror at (-3, 1) and goes right onto the stone at (2, 1.5).
+			GameObject oMirror = Block("SunMirror", oPowers, new Vector3(-3f, 1f, 0f), mk_iRayLayer);
+			Transform trReflection = Place(SceneKit.Child("Reflection", oMirror), oMirror.transform.position).transform;
+			trReflection.rotation = Quaternion.Euler(0f, 0f, 90f);
+			SceneKit.Set(oMirror.AddComponent<SunReflectionSurface>(), "m_trReflection", trReflection, "m_oReflectionEffect", Fx("MirrorFX", oMirror));
+			Block("SunStone", oPowers, new Vector3(2f, 1.5f, 0f), mk_iRayLayer).AddComponent<SunReactiveElement>();
+
+			GameObject oTarget = Place(SceneKit.Child("SunTarget", oPowers), new Vector3(3f, -1f, 0f));
+			SceneKit.Set(Keep(oTarget.AddComponent<SunTarget>(), oKeeper), "m_oSun", oSun, "m_oSelectionRenderer", Graphic("SunTargetSelection", oTarget));
+
+			SunCursorTarget oCursorTarget = Keep(SceneKit.Add<SunCursorTarget>("SunCursorTarget", oPowers), oKeeper);
+			SceneKit.Set(oCursorTarget, "m_oSun", oSun, "m_vJoyPadCursorSpeed", new Vector3(10f, 10f, 0f),
+				"m_crvJoypadCursorsSpeedX", AnimationCurve.Linear(-1f, -1f, 1f, 1f), "m_crvJoypadCursorsSpeedY", AnimationCurve.Linear(-1f, -1f, 1f, 1f),
+				"m_oJoystickInputController", Object.FindObjectOfType<JoystickInputController>());
+
+			Keep(SceneKit.Add<SunMoonSwitchSelectable>("SunMoonSwitch", oPowers), oKeeper);
+			SceneKit.Button("SunRotate", oPowers, oSun.SunRotate);
+			return oSun;
+		}
+
+		/// <summary>
+		/// The moon (named "Moon", hidden at first), its gamepad selectable, the moon platform with an effect and an
+		/// arrow per phase, and a light seen only with the sun.
+		/// </summary>
+		private static void BuildMoon(GameObject oPowers, Keeper oKeeper, CursorManager oCursorManager)
+		{
+			GameObject oMoonObject = Place(SceneKit.Child("Moon", oPowers), new Vector3(4f, 3.5f, 0f));
+			Moon oMoon = oMoonObject.AddComponent<Moon>();
+			SceneKit.Set(Keep(oMoonObject.AddComponent<MoonSelectable>(), oKeeper), "m_oMoon", oMoon,
+				"m_oSelectionRenderer", Graphic("MoonSelection", oMoonObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));
+			SceneKit.Set(oMoonObject.AddComponent<MoonCursorSelect>(), "m_oMoon", oMoon, "m_oCursorManager", oCursorManager);
+
+			GameObject oPlatform = Place(SceneKit.Child("MoonPlatform", oPowers), new Vector3(6f, -2f, 0f));
+			List<object> aoFields = new List<object> { "m_oBaseSFX", Fx("MoonBaseFX", oPlatform), "m_oActivationSFX", Fx("MoonActivationFX", oPlatform) };
+			string[] asPhases = { "New", "Waxing", "Full", "Waning" };
+			for (int i = 0; i < asPhases.Length; i++)
+			{
+				ParticleSystem oPhase = Fx(asPhases[i] + "MoonFX", oPlatform);
+				oPhase.transform.position = new Vector3(5f + i, -2f, 0f);
+				aoFields.AddRange(new object[] { "m_o" + asPhases[i] + "MoonSFX", oPhase, "m_o" + asPhases[i] + "MoonArrowSFX", Fx(asPhases[i] + "MoonArrowFX", oPlatform) });
+			}
+			SceneKit.Set(Keep(oPlatform.AddComponent<SFX_MoonPlatform>(), oKeeper), aoFields.ToArray());
+
+			GameObject oDaylight = SceneKit.Child("Daylight", oPowers);
+			oDaylight.AddComponent<Renderer>();
+			SceneKit.Set(Keep(oDaylight.AddComponent<HideInGodState>(), oKeeper), "m_aoObjectsToHide", new GameObject[0],
+				"m_oMoon", oMoon, "m_bVisibleOnlyWithSun", true);
+		}
+
+		/// <summary>
+		/// Two clouds (two make rain over the mill), the mill under them once they are dragged right, and the sluice
+		/// between the mill's two pools (the right one higher).
+		/// </summary>
+		private static void BuildRain(GameObject oPowers, Keeper oKeeper, Sun oSun)
+		{
+			RainPower oRainPower = Keep(SceneKit.Add<RainPower>("RainPower", oPowers), oKeeper);
+			SceneKit.Set(oRainPower, "m_ePower", EPower.RAIN, "m_iCloudLayer", (LayerMask)(1 << mk_iCloudLayer), "m_oSun", oSun,
+				"m_fMinDistanceForEffect", 1.5f, "m_iNumCloudForRain", 2, "m_iNumCloudForStorm", 3, "m_iNumCloudForThunderStorm", 4);
+
+			Cloud[] aoClouds = new Cloud[2];
+			for (int i = 0; i < aoClouds.Length; i++)
+			{
+				GameObject oCloud = Block("Cloud" + (i + 1), oPowers, new Vector3(-8f + 1.5f * i, 4.5f, 0f), mk_iCloudLayer);
+				aoClouds[i] = oCloud.AddComponent<Cloud>();
+				SceneKit.Set(aoClouds[i], "m_oRainPower", oRainPower);
+			}
+
+			RainMillMove oMill = Place(SceneKit.Child("RainMill", oPowers), new Vector3(7f, 1f, 0f)).AddComponent<RainMillMove>();
+			SceneKit.Set(oMill, "m_oRainPower", oRainPower, "m_aoClouds", aoClouds);
+
+			GFWaterSimply oLeftPool = Place(SceneKit.Child("LeftPool", oPowers), new Vector3(5f, -4f, 0f)).AddComponent<GFWaterSimply>();
+			GFWaterSimply oRightPool = Place(SceneKit.Child("RightPool", oPowers), new Vector3(9f, -3f, 0f)).AddComponent<GFWaterSimply>();
+			SceneKit.Set(SceneKit.Add<Sluice>("Sluice", oPowers), "m_oLeftPool", oLeftPool, "m_oRightPool", oRightPool, "m_oRainMill", oMill,
+				"m_fLeftIncreasePerSecond", 0.5f, "m_fRightDecreasePerSecond", 0.5f);
+		}
+
+		/// <summary>
+		/// Two rock slabs of one group: the first moves up to 3 right and stops at the wall it meets, and goes back on
+		/// a respawn unless the level's spawn point fired; the second moves up to 2 up, into the trigger of a
+		/// breaking rift, which then drops its rock and shows the climbing hold.
+		/// </summary>
+		private static RiftPower BuildRift(GameObject oPowers, Keeper oKeeper, Sun oSun, CursorManager oCursorManager)
+		{
+			RiftPower oRiftPower = Keep(SceneKit.Add<RiftPower>("RiftPower", oPowers), oKeeper);
+			SceneKit.Set(oRiftPower, "m_ePower", EPower.RIFT, "m_iRiftLayer", (LayerMask)(1 << mk_iRiftLayer), "m_oSun", oSun);
+
+			Rift oRift1 = Slab("Rift1", oPowers, oKeeper, new Vector3(-2f, -3f, 0f), new Vector2(3f, 0f), oRiftPower, oCursorManager, oSun);
+			Rift oRift2 = Slab("Rift2", oPowers, oKeeper, new Vector3(-4f, -9f, 0f), new Vector2(0f, 2f), oRiftPower, oCursorManager, oSun);
+			SceneKit.Set(SceneKit.Add<RiftGroup>("RiftGroup", oPowers), "m_aoRiftToCheck", new Rift[] { oRift1, oRift2 });
+
+			GameObject oContact = SceneKit.Child("Rift1Contact", oRift1.gameObject);
+			oContact.AddComponent<BoxCollider>().isTrigger = true;
+			SceneKit.Set(oContact.GetComponent<BoxCollider>(), "m_vSize", new Vector3(1.1f, 1.1f, 1.1f));
+			SceneKit.Set(oRift1, "m_oCollidedWithColliders", oContact.AddComponent<CollidedWithColliders>(), "m_bStopAtCollisionWithMax", true,
+				"m_bRestoreOnPlayerRespawn", true);
+			SceneKit.Set(oContact.GetComponent<CollidedWithColliders>(), "m_lmColliders", (LayerMask)(1 << 0));
+			Block("RiftWall", oPowers, new Vector3(0.5f, -3f, 0f), 0);
+
+			SpawnPoint oSpawnPoint = Object.FindObjectOfType<SpawnPoint>();
+			if (oSpawnPoint != null)
+			{
+				BasedOnSpawnPoint oBased = Keep(SceneKit.Add<BasedOnSpawnPoint>("Rift1SpawnState", oPowers), oKeeper);
+				SceneKit.Set(oBased, "m_oReferenceSpawnPoint", oSpawnPoint, "m_aoObjectToDeactivate", new GameObject[0],
+					"m_aoObjectToActivate", new GameObject[0], "m_aoObjectsToMove", new Transform[0], "m_avPositionsToAssign", new Vector3[0],
+					"m_avRotationToAssign", new Vector3[0], "m_avScaleToAssign", new Vector3[0], "m_aoRiftToDisableResetPosition", new Rift[] { oRift1 });
+				SceneKit.Set(oRift1, "m_oBasedOnSpawnPoint", oBased);
+			}
+
+			GameObject oBreaking = Place(SceneKit.Child("BreakingRift", oPowers), new Vector3(-4f, -6.7f, 0f));
+			GameObject oTrigger = Block("BreakTrigger", oBreaking, oBreaking.transform.position, 0);
+			oTrigger.GetComponent<BoxCollider>().isTrigger = true;
+			Rigidbody oRock = Block("FallingRock", oBreaking, new Vector3(-4f, -5.5f, 0f), 0).AddComponent<Rigidbody>();
+			oRock.isKinematic = true;
+			GameObject oHold = SceneKit.Child("ClimbHold", oBreaking);
+			SceneKit.Set(Keep(oBreaking.AddComponent<BreakingRift>(), oKeeper), "m_oElementToDrop", oRock, "m_lmRockLayer", (LayerMask)(1 << mk_iRiftLayer),
+				"m_oTriggerCollider", oTrigger.GetComponent<BoxCollider>(), "m_aoGrabToActive", new GameObject[] { oHold });
+			return oRiftPower;
+		}
+
+		/// <summary>
+		/// The earth-rotation power turning the world by keys, the right stick and a two-finger twist.
+		/// </summary>
+		private static EarthRotatePower BuildEarthRotation(GameObject oPowers, Keeper oKeeper, Sun oSun)
+		{
+			GameObject oObject = SceneKit.Child("EarthRotatePower", oPowers);
+			EarthRotatePower oPower = Keep(oObject.AddComponent<EarthRotatePower>(), oKeeper);
+			EarthRotateBase[] aoInputs = { Keep(oObject.AddComponent<EarthRotateKey>(), oKeeper), Keep(oObject.AddComponent<EarthRotateStick>(), oKeeper),
+				Keep(oObject.AddComponent<EarthRotateTouch>(), oKeeper) };
+			SceneKit.Set(oPower, "m_ePower", EPower.EARTHROTATE, "m_trWorld", SceneKit.Child("World", oPowers).transform, "m_aoInputs", aoInputs, "m_oSun", oSun);
+			return oPower;
+		}
+
+		/// <summary>
+		/// A rock slab: a box on the rift layer that moves within the offset, with its gamepad selectable and cursor.
+		/// </summary>
+		private static Rift Slab(string sName, GameObject oPowers, Keeper oKeeper, Vector3 v3Position, Vector2 v2Offset, RiftPower oRiftPower,
+			CursorManager oCursorManager, Sun oSun)
+		{
+			GameObject oSlab = Block(sName, oPowers, v3Position, mk_iRiftLayer);
+			Rift oRift = Keep(oSlab.AddComponent<Rift>(), oKeeper);
+			SceneKit.Set(oRift, "m_fPositionOffset", v2Offset, "m_fMaxSpeed", 6f, "m_aoRigidbodyToWakeUp", new Rigidbody[0], "m_oSun", oSun);
+			SceneKit.Set(Keep(oSlab.AddComponent<RiftSelectable>(), oKeeper), "m_oMyRift", oRift, "m_oSelectionRenderer", Graphic(sName + "Selection", oSlab));
+			SceneKit.Set(oSlab.AddComponent<RiftCursorSelect>(), "m_oRiftPower", oRiftPower, "m_oCursorManager", oCursorManager);
+			return oRift;
+		}
+
+		private static T Keep<T>(T oComponent, Keeper oKeeper) where T : BaseComponent
+		{
+			SceneKit.Set(oComponent, "m_oKeeper", oKeeper);
+			return oComponent;
+		}
+
+		private static GameObject Place(GameObject oObject, Vector3 v3Position)
+		{
+			oObject.transform.position = v3Position;
+			return oObject;
+		}
+
+		/// <summary>
+		/// An object with a unit box collider, on the layer.
+		/// </summary>
+		private static GameObject Block(string sName, GameObject oParent, Vector3 v3Position, int iLayer)
+		{
+			GameObject oObject = Place(SceneKit.Child(sName, oParent), v3Position);
+			oObject.layer = iLayer;
+			oObject.AddComponent<BoxCollider>();
+			return oObject;
+		}
+
+		private static ParticleSystem Fx(string sName, GameObject oParent)
+		{
+			return SceneKit.Add<ParticleSystem>(sName, oParent);
+		}
+
+		/// <summary>
+		/// A renderer with its own material (blank art).
+		/// </summary>
+		private static Renderer Graphic(string sName, GameObject oParent)
+		{
+			Renderer oRenderer = SceneKit.Add<Renderer>(sName, oParent);
+			oRenderer.material = new Material(Shader.Find("Standard"));
+			return oRenderer;
+		}
+
+		private static Texture2D Texture(string sName)
+		{
+			Texture2D oTexture = new Texture2D(32, 32);
+			oTexture.name = sName;
+			return oTexture;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,194 @@
+// The level scene's world part (issue 11): SFX pools and collision effects, god-state graphics and lightmaps,
+// statistics with its areas, the debug overlay. Placed away from the tramp's path (x from 100), so only what meets
+// them on purpose sets them off.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace LantaRa.Start
+{
+	public static partial class LevelScene
+	{
+		#region World
+		static partial void BuildWorld(GameObject oRoot)
+		{
+			Keeper oKeeper = Object.FindObjectOfType<Keeper>();
+			MaskManager oMaskManager = Object.FindObjectOfType<MaskManager>();
+			Transform oTramp = oKeeper != null ? oKeeper.TrampTransform : null;
+			LayerMask lmTramp = 1 << (oTramp != null ? oTramp.gameObject.layer : 0);
+			GameObject oWorld = SceneKit.Child("World", oRoot);
+
+			BuildSFX(oWorld, lmTramp);
+			BuildGodStateGraphics(oWorld, oKeeper, oMaskManager);
+			BuildStatistics(oWorld, lmTramp);
+			foreach (BaseComponent oComponent in oWorld.GetComponentsInChildren<BaseComponent>(true))
+			{
+				SceneKit.Set(oComponent, "m_oKeeper", oKeeper);
+			}
+			BuildDebugGUI(oRoot);
+		}
+
+		/// <summary>
+		/// Below the Keeper's SFX manager, one tagged pool parent per effect kind; a rock that plays dust and a sound
+		/// when hit, water that splashes when the tramp enters it, and sparks shown while on screen.
+		/// </summary>
+		private static void BuildSFX(GameObject oWorld, LayerMask lmTramp)
+		{
+			SFXManager oSFXManager = Object.FindObjectOfType<SFXManager>();
+			SFXPoolParent(oSFXManager, SFXEnum.DUST_IMPACT, 3);
+			SFXPoolParent(oSFXManager, SFXEnum.WATER_SPLASH, 2);
+			SFXPoolParent(oSFXManager, SFXEnum.ELECTRIC_SPARKS, 1);
+
+			GameObject oRock = SceneKit.Child("ShatterRock", oWorld);
+			oRock.transform.position = new Vector3(100f, 0f, 0f);
+			oRock.AddComponent<Rigidbody>();
+			oRock.AddComponent<BoxCollider>();
+			SceneKit.Set(oRock.AddComponent<TBR.CollisionSoundAndFX>(),
+				"m_sSoundToTrigger", "sfx_ambience_rockShatter",
+				"m_cCollisionVolume", new AnimationCurve(new Keyframe(0f, 0.2f), new Keyframe(25f, 1f)),
+				"m_cCollisionPitchValue", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(25f, 1f)),
+				"m_eFX", SFXEnum.DUST_IMPACT);
+
+			SoundGroup("sfx_ambience_rockShatter");
+			SoundGroup("sfx_char_land_water_deep");
+
+			GameObject oWater = SceneKit.Child("Water", oWorld);
+			oWater.transform.position = new Vector3(110f, 0f, 0f);
+			oWater.AddComponent<BoxCollider>().size = new Vector3(4f, 1f, 4f);
+			SceneKit.Set(oWater.AddComponent<SFX_EmitterOnCollision>(),
+				"m_eSFX", SFXEnum.WATER_SPLASH, "m_fTimeSpan", 1f, "m_kLayer", lmTramp,
+				"m_kSFXManager", oSFXManager, "m_sSoundToPlayOnCollision", "sfx_char_land_water_deep");
+
+			GameObject oSparks = SceneKit.Child("Sparks", oWorld);
+			oSparks.transform.position = new Vector3(120f, 2f, 0f);
+			oSparks.AddComponent<Renderer>();
+			SceneKit.Set(oSparks.AddComponent<FX_EmitOnVisible>(), "m_oFXManager", oSFXManager, "eType", SFXEnum.ELECTRIC_SPARKS);
+		}
+
+		/// <summary>
+		/// A sound group of the scene's MasterAudio (one variation, a second long), unless it has one of that name.
+		/// </summary>
+		private static void SoundGroup(string sName)
+		{
+			DarkTonic.MasterAudio.MasterAudio oAudio = Object.FindObjectOfType<DarkTonic.MasterAudio.MasterAudio>();
+			if (oAudio != null && oAudio.transform.Find(sName) == null)
+			{
+				AudioClip oClip = new AudioClip();
+				oClip.name = sName;
+				EngineHost.SetField(oClip, "m_fLength", 1f);
+				SceneKit.Add<AudioSource>("Variation", SceneKit.Child(sName, oAudio.gameObject)).clip = oClip;
+			}
+		}
+
+		private static void SFXPoolParent(SFXManager oSFXManager, SFXEnum eType, int iCount)
+		{
+			GameObject oParent = SceneKit.Child("SFX_" + eType, oSFXManager.gameObject);
+			oParent.tag = "SFX";
+			ParticleSystem oParticles = oParent.AddComponent<ParticleSystem>();
+			SceneKit.Set(oParticles, "m_bLoop", false, "m_bPlayOnAwake", false, "m_fDuration", 1f, "m_fStartLifetime", 1f);
+			oParent.AddComponent<Renderer>();
+			SceneKit.Set(oParent.AddComponent<SFXData>(), "m_eEmitterType", eType, "m_iEmitterCount", iCount);
+		}
+
+		/// <summary>
+		/// What the god state changes: a wall's materials and glyph pulse, a bridge hidden in god state, glyphs and
+		/// particles shown only in it, fireflies' material and colour, and the lightmaps, lights and ambient light.
+		/// </summary>
+		private static void BuildGodStateGraphics(GameObject oWorld, Keeper oKeeper, MaskManager oMaskManager)
+		{
+			Material oHumanRock = NewMaterial("Rock_Human");
+			Material oGodRock = NewMaterial("Rock_God");
+			oGodRock.SetFloat("_EmissiveIntensity", 0f);
+
+			GameObject oWall = SceneKit.Child("GlyphWall", oWorld);
+			oWall.AddComponent<Renderer>().materials = new Material[] { oHumanRock };
+			GraphicStateSwitch oSwitch = oWall.AddComponent<GraphicStateSwitch>();
+			SceneKit.Set(oSwitch, "m_oNormalStateMaterials", new Material[] { oHumanRock }, "m_oGodStateMaterials", new Material[] { oGodRock });
+			SceneKit.Set(oWall.AddComponent<SFX_GlyphsPulse>(),
+				"m_cPulse", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 2f), new Keyframe(2f, 0f)),
+				"m_amMats", new Material[] { oGodRock });
+			SceneKit.Set(SceneKit.Add<GraphicStateSwitchManager>("GraphicStateSwitchManager", oWorld),
+				"m_oMaskManager", oMaskManager, "m_aoSwitches", new GraphicStateSwitch[] { oSwitch });
+
+			GameObject oBridge = SceneKit.Child("HumanBridge", oWorld);
+			oBridge.AddComponent<Renderer>();
+			GameObject oRailing = SceneKit.Child("Railing", oWorld);
+			SceneKit.Set(oBridge.AddComponent<HideInGodState>(), "m_aoObjectsToHide", new GameObject[] { oRailing });
+
+			GameObject oGlyphs = SceneKit.Child("GodGlyphs", oWorld);
+			oGlyphs.AddComponent<Renderer>().enabled = false;
+			ParticleSystem oGodDust = SceneKit.Add<ParticleSystem>("GodDust", oWorld);
+			SceneKit.Set(oGodDust, "m_bPlayOnAwake", false);
+			SceneKit.Set(oGlyphs.AddComponent<ActivateByState>(), "m_bHumanStateActive", false, "m_bGodStateActive", true,
+				"m_aoGameObject", new GameObject[] { oGlyphs }, "m_aoParticles", new ParticleSystem[] { oGodDust },
+				"m_aoVisibleParticles", new FX_PlayOnVisibleNoManager[0]);
+
+			GameObject oFireflies = SceneKit.Child("Fireflies", oWorld);
+			oFireflies.AddComponent<ParticleSystem>();
+			oFireflies.AddComponent<Renderer>();
+			SceneKit.Set(oFireflies.AddComponent<SFX_StateSwitch>(), "m_mHumanMat", NewMaterial("Firefly_Human"),
+				"m_mGodMat", NewMaterial("Firefly_God"), "m_cHumanCol", Color.yellow, "m_cGodCol", Color.cyan, "m_kKeeper", oKeeper);
+
+			GameObject oHumanLights = SceneKit.Child("HumanLights", oWorld);
+			GameObject oGodLights = SceneKit.Child("GodLights", oWorld);
+			SceneKit.Set(SceneKit.Add<LightmapLoader>("LightmapLoader", oWorld),
+				"m_oHumanLights", oHumanLights, "m_oGodLights", oGodLights,
+				"m_atxtHumanLightMaps", new Texture2D[] { NewTexture("Lightmap_Human") },
+				"m_atxtGodLightMaps", new Texture2D[] { NewTexture("Lightmap_God") },
+				"m_cHumanAmbientColor", new Color(0.5f, 0.45f, 0.4f, 1f), "m_fHumanAmbientIntesity", 1f,
+				"m_cGodAmbientColor", new Color(0.2f, 0.3f, 0.6f, 1f), "m_fGodAmbientIntesity", 1.5f);
+		}
+
+		/// <summary>
+		/// Statistics with the moon and boss of the scene (if any), the skate park and the fall-from-height area.
+		/// </summary>
+		private static void BuildStatistics(GameObject oWorld, LayerMask lmTramp)
+		{
+			GameObject oSkatePark = SceneKit.Child("SkatePark", oWorld);
+			oSkatePark.transform.position = new Vector3(130f, 0f, 0f);
+			BoxCollider oSkateArea = oSkatePark.AddComponent<BoxCollider>();
+			oSkateArea.size = new Vector3(6f, 2f, 6f);
+			oSkateArea.isTrigger = true;
+
+			Statistics oStatistics = SceneKit.Add<Statistics>("Statistics", oWorld);
+			SceneKit.Set(oStatistics, "m_oMoon", Object.FindObjectOfType<Moon>(), "m_oFinalBoss", Object.FindObjectOfType<FinalBoss>(),
+				"m_oSkatePArkWalkCollider", oSkateArea, "m_lmTrampLayer", lmTramp);
+
+			GameObject oFallArea = SceneKit.Child("FallFromHeightArea", oWorld);
+			oFallArea.transform.position = new Vector3(140f, -20f, 0f);
+			oFallArea.AddComponent<BoxCollider>().isTrigger = true;
+			SceneKit.Set(oFallArea.AddComponent<StatsHeightAchiArea>(), "m_oStats", oStatistics, "m_lmTrampLayer", lmTramp);
+		}
+
+		/// <summary>
+		/// The debug overlay (shown with X): its canvas with the log text, the button that shows or hides the text
+		/// and the one that clears the statistics and achievements. The main menu has one too.
+		/// </summary>
+		internal static DebugGUI BuildDebugGUI(GameObject oRoot)
+		{
+			GameObject oCanvas = SceneKit.Child("DebugCanvas", oRoot);
+			DebugGUI oDebugGUI = SceneKit.Add<DebugGUI>("DebugGUI", oRoot);
+			Button oDebugButton = SceneKit.Button("DebugButton", oCanvas, oDebugGUI.ShowOrHideDebugText);
+			SceneKit.Button("ClearStatsButton", oCanvas, oDebugGUI.ClearStatsAndAchievements);
+			SceneKit.Set(oDebugGUI, "m_oCanvas", oCanvas, "m_oDebugButton", oDebugButton.GetComponent<Image>(),
+				"m_oDebugButtonText", SceneKit.Text("DebugButtonText", oDebugButton.gameObject),
+				"m_oDebugText", SceneKit.Text("DebugText", oCanvas),
+				"m_oFirstButton", oDebugButton.gameObject.AddComponent<GUI_ButtonNavigation>());
+			return oDebugGUI;
+		}
+
+		private static Material NewMaterial(string sName)
+		{
+			Material oMaterial = new Material(Shader.Find("Standard"));
+			oMaterial.name = sName;
+			return oMaterial;
+		}
+
+		private static Texture2D NewTexture(string sName)
+		{
+			Texture2D oTexture = new Texture2D(256, 256);
+			oTexture.name = sName;
+			return oTexture;
+		}
+		#endregion
+	}
+}

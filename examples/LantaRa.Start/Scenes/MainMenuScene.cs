@@ -1,0 +1,198 @@
+// The main menu scene (Savenames.MainMenu) as the start builds it.
+using System.Collections.Generic;
+using LantaRa.InputSystem;
+using TBR;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace LantaRa.Start
+{
+	/// <summary>
+	/// Builds the main menu's objects (jobs-lantara.md section 2); the other parts join theirs through the partial
+	/// methods at the end. Buttons: PlayButton, OptionsButton, StoryButton, AchievementsButton, FacebookButton,
+	/// TwitterButton, ExitButton; ContinueButton, NewGameButton, NewGameBackButton; InputTouchButton,
+	/// InputGamepadButton; the options' and the advice's (CommonObjects); GraphicSettingsButton and the story menu's.
+	/// </summary>
+	public static partial class MainMenuScene
+	{
+		#region Methods
+		public static void Build(string sName)
+		{
+			GameObject oRoot = SceneKit.Child("MainMenu", null);
+			InputManager oInput = CommonObjects.BuildInput(oRoot);
+			JoystickNavigation oNavigation = Object.FindObjectOfType<JoystickNavigation>();
+			JoystickInputController oJoystick = oInput.GetComponent<JoystickInputController>();
+			CommonObjects.BuildLoader(oRoot);
+			CommonObjects.BuildAdvice(oRoot);
+			GUI_Options oOptions = CommonObjects.BuildOptions(oRoot, oInput);
+			GameObject oOptionsPanel = oOptions.transform.Find("OptionsPanel").gameObject;
+			CommonObjects.BuildToolTip(oRoot);
+
+			GUI_MainMenu oMenu = SceneKit.Add<GUI_MainMenu>("GUI_MainMenu", oRoot);
+			GameObject oCanvas = SceneKit.Child("MenuCanvas", oRoot);
+			Canvas oMenuCanvas = oCanvas.AddComponent<Canvas>();
+
+			GameObject oMain = SceneKit.Panel("MainMenuComponents", oCanvas, true);
+			Button oPlay = SceneKit.Button("PlayButton", oMain, oMenu.PlayPressed);
+			Button oOptionsButton = SceneKit.Button("OptionsButton", oMain, delegate
+			{
+				oMenu.GenericButtonPressed();
+				oOptionsPanel.GetComponent<GUI_Animator>().PlayIn();
+				oOptions.ShowOption();
+			});
+			SceneKit.Button("OptionsBackButton", oOptionsPanel, delegate
+			{
+				oOptionsPanel.GetComponent<GUI_Animator>().PlayOut();
+				oMenu.BackToMenu();
+			});
+			Button oAchievements = SceneKit.Button("AchievementsButton", oMain, oMenu.AchievementsPressed);
+			Button oFacebook = SceneKit.Button("FacebookButton", oMain, oMenu.FacebookPressed);
+			Button oTwitter = SceneKit.Button("TwitterButton", oMain, oMenu.TwitterPressed);
+			SceneKit.Button("ExitButton", oMain, oMenu.Exit);
+
+			GameObject oNewGame = SceneKit.Panel("NewGame", oCanvas, true);
+			Button oContinue = SceneKit.Button("ContinueButton", oNewGame, oMenu.ContinuePressed);
+			SceneKit.Button("NewGameButton", oNewGame, oMenu.NewGamePressed);
+			SceneKit.Button("NewGameBackButton", oNewGame, delegate
+			{
+				oNewGame.GetComponent<GUI_Animator>().PlayOut();
+				oMenu.BackToMenu();
+			});
+
+			GameObject oInputChoice = SceneKit.Panel("InputChoice", oCanvas, true);
+			Button oInputTouch = SceneKit.Button("InputTouchButton", oInputChoice, delegate { oMenu.OnInputTap((int)InputType.TOUCH); });
+			Button oInputGamepad = SceneKit.Button("InputGamepadButton", oInputChoice, delegate { oMenu.OnInputTap((int)InputType.JOYSTICK); });
+
+			GameObject oFXs = SceneKit.Child("MaskFXs", oCanvas);
+			Image oMaskRain = SceneKit.Image("MaskRain", oFXs);
+			Image oMaskEarthquake = SceneKit.Image("MaskEarthquake", oFXs);
+			Image oMaskRift = SceneKit.Image("MaskRift", oFXs);
+			Image oMaskCelestial = SceneKit.Image("MaskCelestial", oFXs);
+
+			Button oStoryButton = BuildStoryMenu(oCanvas, oMenu, oOptions, oNavigation);
+			Button oGraphicButton = BuildGraphicSettings(oRoot, oOptionsPanel, oOptions, oInput, oNavigation);
+
+			SceneKit.Set(oMenu, "m_oMainMenuComponents", oMain, "m_oMenuCanvas", oMenuCanvas, "m_oOptionMenu", oOptions,
+				"m_oNewGame", oNewGame, "m_oInputChoice", oInputChoice, "m_oOptions", oOptionsPanel,
+				"m_oCredits", oOptionsPanel.transform.Find("Credits").gameObject,
+				"m_oBTN_GraphicSettings", oGraphicButton.gameObject, "m_oBTN_Facebook", oFacebook.gameObject,
+				"m_oBTN_Twitter", oTwitter.gameObject, "m_oBTN_Achievements", oAchievements.gameObject,
+				"m_oInputGamepad", CommonObjects.TransitionOn(oInputGamepad, oInput), "m_oGamepadButton", oInputGamepad,
+				"m_oFXs", oFXs, "m_oMaskRain", oMaskRain,
+				"m_oMaskEarthquake", oMaskEarthquake, "m_oMaskEarthquakeFX", SceneKit.Add<ParticleSystem>("MaskEarthquakeFX", oFXs),
+				"m_oMaskRift", oMaskRift, "m_oMaskRiftFX", SceneKit.Add<ParticleSystem>("MaskRiftFX", oFXs),
+				"m_oMaskCelestial", oMaskCelestial, "m_oMaskCelestialFX", SceneKit.Add<ParticleSystem>("MaskCelestialFX", oFXs),
+				"m_cMaskActiveColor", Color.white, "m_cMaskInactiveColor", Color.gray,
+				"m_oMainMenuFirstSelectable", oPlay.gameObject.AddComponent<GUI_ButtonNavigation>(),
+				"m_oNewGameFirstSelectable", oContinue.gameObject.AddComponent<GUI_ButtonNavigation>(),
+				"m_oStoryMenuFirstSelectable", oStoryButton.gameObject.AddComponent<GUI_ButtonNavigation>(),
+				"m_oInputChoiceSelectable", oInputTouch.gameObject.AddComponent<GUI_ButtonNavigation>(),
+				"m_oJoystickNavigation", oNavigation, "m_oJoystickInputController", oJoystick);
+
+			BuildMenus(oRoot);
+			BuildInput(oRoot);
+			BuildWorld(oRoot);
+		}
+
+		/// <summary>
+		/// The story menu: StoryButton opens it; StoryIntroButton replays the intro, StoryChapterNButton shows
+		/// chapter N, ChapterCloseButton closes it, StoryBackButton leaves. Returns the first chapter button.
+		/// </summary>
+		private static Button BuildStoryMenu(GameObject oCanvas, GUI_MainMenu oMenu, GUI_Options oOptions, JoystickNavigation oNavigation)
+		{
+			GUI_StoryMenu oStory = SceneKit.Add<GUI_StoryMenu>("GUI_StoryMenu", oCanvas.transform.parent.gameObject);
+			GameObject oPanel = SceneKit.Panel("StoryMenu", oCanvas, true);
+			SceneKit.Button("StoryButton", oCanvas.transform.Find("MainMenuComponents").gameObject, delegate
+			{
+				oPanel.GetComponent<GUI_Animator>().PlayIn();
+				oMenu.ShowStoryMenuPressed();
+			});
+			SceneKit.Button("StoryBackButton", oPanel, delegate
+			{
+				oPanel.GetComponent<GUI_Animator>().PlayOut();
+				oMenu.StoryMenuClosed();
+			});
+
+			// One button per StoryChapterName (MEMORY_INTRO first, the intro), one chapter per later name.
+			List<Button> aoButtons = new List<Button>();
+			List<GameObject> aoChapters = new List<GameObject>();
+			List<string> asVO = new List<string>();
+			List<RectTransform> aoScroll = new List<RectTransform>();
+			List<float> afLimits = new List<float>();
+			foreach (StoryChapterName eName in System.Enum.GetValues(typeof(StoryChapterName)))
+			{
+				int iChapter = aoChapters.Count;
+				if (eName == StoryChapterName.MEMORY_INTRO)
+				{
+					aoButtons.Add(SceneKit.Button("StoryIntroButton", oPanel, oStory.PlayIntro));
+					continue;
+				}
+				aoButtons.Add(SceneKit.Button("StoryChapter" + (iChapter + 1) + "Button", oPanel, delegate { oStory.ShowChapter(iChapter); }));
+				GameObject oChapter = SceneKit.Child("Chapter_" + eName, oPanel);
+				aoScroll.Add(SceneKit.Add<RectTransform>("ChapterText", oChapter));
+				aoChapters.Add(oChapter);
+				asVO.Add("vo_" + eName.ToString().ToLower() + "_");
+				afLimits.Add(0f);
+			}
+			Button oClose = SceneKit.Button("ChapterCloseButton", oPanel, oStory.CloseChapter);
+			GameObject oBadge = SceneKit.Child("UnseenBadge", oPanel);
+			MovieTexture oIntro = new MovieTexture();
+
+			SceneKit.Set(oStory, "m_oStoryMenu", oPanel, "m_oStoryPopUp", SceneKit.Child("StoryPopUp", oPanel),
+				"m_aoStoryChapters", aoChapters.ToArray(), "m_aoStoryButtons", aoButtons.ToArray(), "m_asStoryVO", asVO.ToArray(),
+				"m_tStoryCounter", SceneKit.Text("UnseenCounter", oBadge), "m_oGUIOption", oOptions,
+				"m_oChapterFirstSelectable", oClose.gameObject.AddComponent<GUI_ButtonNavigation>(),
+				"m_aoScrollCanvas", aoScroll.ToArray(), "m_afScrollLimits", afLimits.ToArray(),
+				"m_oJoystickNavigation", oNavigation, "m_oBackground", SceneKit.Image("StoryBackground", oPanel),
+				"m_oRawImage", SceneKit.Add<RawImage>("StoryIntroImage", oPanel), "m_oDefaultIntro", oIntro,
+				"m_aoIntro", new object[0]);
+			return aoButtons[0];
+		}
+
+		/// <summary>
+		/// The graphic settings: GraphicSettingsButton (in the options) opens them; FullscreenButton, WindowedButton,
+		/// GraphicSettingsCloseButton (applies and saves). Returns the opening button.
+		/// </summary>
+		private static Button BuildGraphicSettings(GameObject oRoot, GameObject oOptionsPanel, GUI_Options oOptions, InputManager oInput, JoystickNavigation oNavigation)
+		{
+			GUI_GraphicSettings oSettings = SceneKit.Add<GUI_GraphicSettings>("GUI_GraphicSettings", oRoot);
+			GameObject oPanel = SceneKit.Panel("GraphicSettingsPanel", oRoot, true);
+			Button oOpen = SceneKit.Button("GraphicSettingsButton", oOptionsPanel, oSettings.Show);
+			Dropdown oResolution = Dropdown("ResolutionDropdown", oPanel);
+			GUI_DropdownNavigation oResolutionNavigation = oResolution.gameObject.AddComponent<GUI_DropdownNavigation>();
+			SceneKit.Set(oResolutionNavigation, "m_oJoystickNavigation", oNavigation);
+			Dropdown oAntialiasing = Dropdown("AntialiasingDropdown", oPanel, "8x", "4x", "2x", "Off");
+			Dropdown oQuality = Dropdown("QualityDropdown", oPanel, "High", "Medium", "Low");
+			Button oFullscreen = SceneKit.Button("FullscreenButton", oPanel, delegate { oSettings.SetFullscreenButtons(true); });
+			Button oWindowed = SceneKit.Button("WindowedButton", oPanel, delegate { oSettings.SetFullscreenButtons(false); });
+			Button oClose = SceneKit.Button("GraphicSettingsCloseButton", oPanel, oSettings.Close);
+
+			SceneKit.Set(oSettings, "m_oResolutionDropdownNavigation", oResolutionNavigation, "m_oResolutionDropdown", oResolution,
+				"m_oAntialiasingDropdown", oAntialiasing, "m_oQualityDropdown", oQuality,
+				"m_oGUI_GraphicSettings", oPanel.GetComponent<GUI_Animator>(),
+				"m_uiFullscreen", CommonObjects.TransitionOn(oFullscreen, oInput), "m_uiWindowed", CommonObjects.TransitionOn(oWindowed, oInput),
+				"m_uiButtonFullscreen", oFullscreen, "m_uiButtonWindowed", oWindowed,
+				"m_oGraphicSettingsFirstSelectable", oClose.gameObject.AddComponent<GUI_ButtonNavigation>(),
+				"m_oOptionsFirstSelectable", oOptionsPanel.transform.Find("SoundButton").GetComponent<GUI_ButtonNavigation>(),
+				"m_oJoystickNavigation", oNavigation);
+			return oOpen;
+		}
+
+		private static Dropdown Dropdown(string sName, GameObject oParent, params string[] asOptions)
+		{
+			Dropdown oDropdown = SceneKit.Add<Dropdown>(sName, oParent);
+			List<Dropdown.OptionData> aoOptions = new List<Dropdown.OptionData>();
+			foreach (string sOption in asOptions)
+			{
+				aoOptions.Add(new Dropdown.OptionData(sOption));
+			}
+			oDropdown.options = aoOptions;
+			return oDropdown;
+		}
+
+		static partial void BuildMenus(GameObject oRoot);
+		static partial void BuildInput(GameObject oRoot);
+		static partial void BuildWorld(GameObject oRoot);
+		#endregion
+	}
+}

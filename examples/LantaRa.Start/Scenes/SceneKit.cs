@@ -1,0 +1,84 @@
+// Small helpers of the start's scene builders: objects, panels, buttons, texts, inspector fields.
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace LantaRa.Start
+{
+	/// <summary>
+	/// Creates scene objects under a parent, as a scene file would hold them.
+	/// </summary>
+	public static class SceneKit
+	{
+		#region Methods
+		/// <summary>
+		/// A new object under the parent (null: at the root).
+		/// </summary>
+		public static GameObject Child(string sName, GameObject oParent)
+		{
+			GameObject oObject = new GameObject(sName);
+			if (oParent != null)
+			{
+				oObject.transform.SetParent(oParent.transform, false);
+			}
+			return oObject;
+		}
+
+		/// <summary>
+		/// A new object under the parent holding one component of that type.
+		/// </summary>
+		public static T Add<T>(string sName, GameObject oParent) where T : Component
+		{
+			return Child(sName, oParent).AddComponent<T>();
+		}
+
+		/// <summary>
+		/// A UI panel with a GUI_Animator (no clips), shown or hidden.
+		/// </summary>
+		public static GameObject Panel(string sName, GameObject oParent, bool bShown)
+		{
+			GameObject oPanel = Child(sName, oParent);
+			oPanel.AddComponent<GUI_Animator>();
+			oPanel.SetActive(bShown);
+			return oPanel;
+		}
+
+		/// <summary>
+		/// A button whose click calls the handler (null: none), with an Image as its graphic.
+		/// </summary>
+		public static Button Button(string sName, GameObject oParent, UnityAction oOnClick)
+		{
+			GameObject oObject = Child(sName, oParent);
+			Image oImage = oObject.AddComponent<Image>();
+			Button oButton = oObject.AddComponent<Button>();
+			oButton.targetGraphic = oImage;
+			if (oOnClick != null)
+			{
+				oButton.onClick.AddListener(oOnClick);
+			}
+			return oButton;
+		}
+
+		public static Text Text(string sName, GameObject oParent)
+		{
+			return Add<Text>(sName, oParent);
+		}
+
+		public static Image Image(string sName, GameObject oParent)
+		{
+			return Add<Image>(sName, oParent);
+		}
+
+		/// <summary>
+		/// Sets inspector fields by name, in pairs: name, value, name, value...
+		/// </summary>
+		public static void Set(object oTarget, params object[] aoNamesAndValues)
+		{
+			for (int i = 0; i + 1 < aoNamesAndValues.Length; i += 2)
+			{
+				EngineHost.SetField(oTarget, (string)aoNamesAndValues[i], aoNamesAndValues[i + 1]);
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,206 @@
+// Tests of the character (J23, J25, J26, J35) in the start's level scene, driven by typed keys where a player would.
+using LantaRa;
+using LantaRa.Start;
+using TBR;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace LantaRa.Tests
+{
+	public class CharacterTests : GameTest
+	{
+		#region Helpers
+		private Transform m_oTramp;
+
+		/// <summary>
+		/// Level_01 after its first play (no cinematic), with that input type saved, once input is on.
+		/// </summary>
+		private void LoadLevel(InputType eInput)
+		{
+			SaveLoad.SetInt("FirstPlayCinematic", 1);
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)eInput);
+			LoadScene("Level_01");
+			Run(0.5f);
+			m_oTramp = Find<Keeper>().TrampTransform;
+		}
+
+		private void Hold(KeyCode eKey, float fSeconds)
+		{
+			EngineHost.HoldKey(eKey);
+			Run(fSeconds);
+			EngineHost.ReleaseKey(eKey);
+			Run(0.1f);
+		}
+
+		private void Press(KeyCode eKey)
+		{
+			EngineHost.PressKey(eKey);
+			Run(0.1f);
+		}
+
+		private void Place(float fX, float fY, float fZ)
+		{
+			m_oTramp.position = new Vector3(fX, fY, fZ);
+		}
+
+		private static bool Shown(string sName)
+		{
+			return GameObject.Find(sName) != null;
+		}
+
+		private static bool SoundPlaying(string sGroup)
+		{
+			return GameObject.Find(sGroup).GetComponentInChildren<AudioSource>().isPlaying;
+		}
+		#endregion
+
+		#region Tests
+		[Fact]
+		public void J23_StickWalksAndStopsJumpsUpAndSidewaysOffInGodStateHintsByInputType()
+		{
+			LoadLevel(InputType.JOYSTICK);
+			Assert.True(Shown("HintGamepad") && Shown("HintGamepadJump"));
+			Assert.False(Shown("HintMouseKeyboard") || Shown("HintMouseKeyboardJump"));
+			Assert.False(Find<TriggerFXByTramp>().GetComponent<ParticleSystem>().isPlaying);
+
+			Hold(KeyCode.RightArrow, 1f);
+			float fStop = m_oTramp.position.x;
+			Assert.InRange(fStop, 3f, 4.5f);
+			Run(0.5f);
+			Assert.Equal(fStop, m_oTramp.position.x);
+
+			Press(KeyCode.Space);
+			Assert.True(m_oTramp.position.y > 0.5f);
+			Assert.Equal(fStop, m_oTramp.position.x);
+			Run(1f);
+			Assert.Equal(0f, m_oTramp.position.y);
+
+			EngineHost.HoldKey(KeyCode.RightArrow);
+			Run(0.1f);
+			Press(KeyCode.Space);
+			EngineHost.ReleaseKey(KeyCode.RightArrow);
+			float fAirX = m_oTramp.position.x;
+			Run(0.3f);
+			Assert.True(m_oTramp.position.y > 0f && m_oTramp.position.x > fAirX + 0.9f);
+			Run(1f);
+
+			Find<MaskManager>().StartGodMode();
+			float fGodX = m_oTramp.position.x;
+			Hold(KeyCode.LeftArrow, 0.5f);
+			Press(KeyCode.Space);
+			Assert.Equal(new Vector3(fGodX, 0f, 0f), m_oTramp.position);
+		}
+
+		[Fact]
+		public void J25_PortalByStickUpLandingSoundByGroundAndHeightFinalDoorPath()
+		{
+			LoadLevel(InputType.KEYBOARD_MOUSE);
+			Portal oPortal = GameObject.Find("PortalA").GetComponent<Portal>();
+			FSMTrampData oData = (FSMTrampData)Find<FSMTrampController>().CharData;
+
+			Hold(KeyCode.LeftArrow, 1.25f);
+			Assert.InRange(m_oTramp.position.x, -5.5f, -4.5f);
+			EngineHost.HoldKey(KeyCode.UpArrow);
+			Run(0.5f);
+			EngineHost.ReleaseKey(KeyCode.UpArrow);
+			Assert.Same(oPortal, oData.m_oTargetPortal);
+			Assert.InRange(m_oTramp.position.x, -6.1f, -5.9f);
+
+			Place(-26.5f, 5.2f, 0f);
+			Run(0.5f);
+			Assert.Equal(5f, m_oTramp.position.y);
+			Hold(KeyCode.RightArrow, 0.5f);
+			Run(0.5f);
+			Assert.Equal(0f, m_oTramp.position.y);
+			Assert.True(SoundPlaying("sfx_char_land_sand_high"));
+			Assert.False(SoundPlaying("sfx_char_land_rock_high"));
+
+			Place(0f, 0f, 0f);
+			Run(0.2f);
+			Find<FinalBoss>().Defeat();
+			Run(1f);
+			Assert.Equal("CharWalkThroughFinalDoor", Find<FSMTrampController>().CurrentState);
+			Assert.True(Shown("FX_EndGame"));
+			Assert.True(GameObject.Find("FinalBossDoor").GetComponent<Animator>().GetBool("OpenDoor"));
+			Run(3f);
+			Assert.InRange(m_oTramp.position.z, 1f, 4f);
+			Assert.InRange(m_oTramp.position.x, -4f, -2f);
+			Run(6f);
+			Assert.Equal(Savenames.MainMenu, SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void J26_TerrainNearTheTrampAndTheNearestOne()
+		{
+			LoadLevel(InputType.KEYBOARD_MOUSE);
+			GrabbableManager oGrabbables = Find<GrabbableManager>();
+			GFTerrain oLedge = GameObject.Find("Ledge").GetComponent<GFTerrain>();
+			Transform oLog = GameObject.Find("FloatingLog").transform;
+			Run(1f);
+			Assert.Same(oLedge, oGrabbables.GetNearestGrabbable(m_oTramp.position));
+			Assert.Same(oLedge, oGrabbables.GetCollidingGrabbable(new Bounds(new Vector3(3.5f, 2f, 2f), Vector3.one)));
+			Assert.Null(oGrabbables.GetCollidingGrabbable(new Bounds(new Vector3(40f, 2f, 2f), Vector3.one)));
+			Assert.NotEqual(0f, oLog.position.y);
+
+			Place(-24f, 0f, 0f);
+			Run(1.1f);
+			Assert.Same(oLog.GetComponent<GFTerrain>(), oGrabbables.GetNearestGrabbable(m_oTramp.position));
+		}
+
+		[Fact]
+		public void J35_BouldersCrateTriggersSkateboardAndResetOnRespawn()
+		{
+			LoadLevel(InputType.KEYBOARD_MOUSE);
+			Transform oBoulder = GameObject.Find("Boulder").transform;
+			Rigidbody oCrate = GameObject.Find("Crate").GetComponent<Rigidbody>();
+			Rigidbody oPortalBoulder = GameObject.Find("PortalBoulder").GetComponent<Rigidbody>();
+			Rigidbody oBoard = GameObject.Find("Skateboard").GetComponent<Rigidbody>();
+
+			Place(-10f, 2f, 0f);
+			Run(0.5f);
+			Assert.Same(oBoulder, m_oTramp.parent);
+			Assert.Equal(RigidbodyConstraints.FreezeRotationZ, oBoulder.GetComponent<Rigidbody>().constraints);
+			oBoulder.position = new Vector3(-11f, 0.5f, 0f);
+
+			oCrate.SendMessage("OnBecameVisible");
+			Assert.False(oCrate.isKinematic);
+			oCrate.SendMessage("OnBecameInvisible");
+			Run(0.1f);
+			Assert.True(oCrate.isKinematic);
+
+			oPortalBoulder.position = new Vector3(-6.1f, 0.5f, 3f);
+			Run(0.1f);
+			Assert.True(oPortalBoulder.isKinematic && oPortalBoulder.GetComponent<Animation>().isPlaying);
+			Run(1.6f);
+			Assert.False(oPortalBoulder.isKinematic);
+
+			Place(-18.5f, 0f, 0f);
+			Hold(KeyCode.LeftArrow, 1.5f);
+			Assert.True(Shown("Sign"));
+			Assert.True(!oBoard.isKinematic && oBoard.velocity.x < 0f);
+			Assert.True(GameObject.Find("SkateDust").GetComponent<ParticleSystem>().isPlaying);
+
+			Find<FSMTrampController>().Die();
+			Run(0.5f);
+			Assert.False(Shown("Sign"));
+			Assert.Equal(new Vector3(-10f, 0.5f, 0f), oBoulder.position);
+			Assert.False(Find<FSMTrampController>().IsDead);
+		}
+
+		[Fact]
+		public void JumpAndStickWhilePausedAreIgnored()
+		{
+			LoadLevel(InputType.KEYBOARD_MOUSE);
+			Assert.True(Click("PauseButton"));
+			Press(KeyCode.Space);
+			Hold(KeyCode.RightArrow, 0.5f);
+			Assert.Equal(Vector3.zero, m_oTramp.position);
+
+			Assert.True(Click("ResumeButton"));
+			Press(KeyCode.Space);
+			Assert.True(m_oTramp.position.y > 0.5f);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,282 @@
+// Tests of the level flow, the HUD and pause menu, the map and the world state after spawn points (J1, J2, J5, J11,
+// J12, J36) in the start's level scene.
+using System.Collections.Generic;
+using System.Reflection;
+using LantaRa.InputSystem;
+using LantaRa.Start;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace LantaRa.Tests
+{
+	public class LevelFlowTests : GameTest
+	{
+		#region Helpers
+		private const string mk_sLevel = "Level_01";
+
+		/// <summary>
+		/// Loads the level, past its first play (no first-time cinematic) unless asked, with touch input.
+		/// </summary>
+		private void Level(bool bFirstPlay)
+		{
+			if (!bFirstPlay)
+			{
+				SaveLoad.SetInt("FirstPlayCinematic", 1);
+			}
+			SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.TOUCH);
+			LoadScene(mk_sLevel);
+			Run(0.1f);
+		}
+
+		private static string State()
+		{
+			FieldInfo oField = typeof(FSM).GetField("m_oCurrentState", BindingFlags.Instance | BindingFlags.NonPublic);
+			return ((FSM.FSM_State)oField.GetValue(Find<GameManager>())).m_sStateName;
+		}
+
+		private static Transform Tramp
+		{
+			get { return Find<Keeper>().TrampTransform; }
+		}
+
+		/// <summary>
+		/// Puts the tramp there and runs a few frames, so the triggers it meets fire.
+		/// </summary>
+		private void MoveTramp(float fX)
+		{
+			Tramp.position = new Vector3(fX, 0f, 0f);
+			Run(0.05f);
+		}
+
+		private static bool Shown(string sName)
+		{
+			return Program.ShownPanels().Exists(delegate (string sPanel) { return sPanel.StartsWith(sName); });
+		}
+
+		private static GameObject LevelObject(string sName)
+		{
+			return GameObject.Find("LevelFlow").transform.Find(sName).gameObject;
+		}
+
+		private static string Text(string sName)
+		{
+			return GameObject.Find(sName).GetComponent<Text>().text;
+		}
+
+		/// <summary>
+		/// A scene component that writes down the BaseComponent events it gets.
+		/// </summary>
+		private class Recorder : BaseComponent
+		{
+			public readonly List<string> m_asEvents = new List<string>();
+			protected override void GameStarted() { m_asEvents.Add("started"); }
+			protected override void GameRestarted() { m_asEvents.Add("restarted"); }
+			protected override void Pause() { base.Pause(); m_asEvents.Add("pause"); }
+			protected override void UnPause() { base.UnPause(); m_asEvents.Add("unpause"); }
+			protected override void GodModeStarted() { m_asEvents.Add("god"); }
+			protected override void GodModeFinished() { m_asEvents.Add("human"); }
+			protected override void SpawnPointFired() { m_asEvents.Add("spawnpoint"); }
+			protected override void RestoreLastSpawnPointState() { m_asEvents.Add("respawn"); }
+		}
+		#endregion
+
+		#region Tests
+		[Fact]
+		public void J1_FirstPlayCinematicThenPauseFocusAndResetAndRestart()
+		{
+			Level(true);
+			InputManager oInput = Find<InputManager>();
+			Assert.Equal("Play", State());
+			Assert.False(oInput.IsInputActive);
+			Assert.True(Shown("BlackBandsCanvas"));
+			Assert.True(((ShaderVariantCollection)typeof(GameManager).GetField("m_oSVCollection",
+				BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<GameManager>())).isWarmedUp);
+
+			Run(3.5f);
+			Assert.True(oInput.IsInputActive);
+			Assert.Equal(1, SaveLoad.GetInt("FirstPlayCinematic", 0));
+			Assert.True(Shown("HumanGUI"));
+			Assert.False(Shown("Loading"));
+
+			Assert.True(Click("PauseButton"));
+			Assert.Equal("Pause", State());
+			Assert.True(Shown("PauseMenu"));
+			Assert.True(Click("ResumeButton"));
+			Assert.Equal("Play", State());
+
+			int iPauses = 0;
+			Find<GameManager>().OnPause += delegate { iPauses++; };
+			EngineHost.SetApplicationFocus(false);
+			EngineHost.SetApplicationFocus(true);
+			Assert.Equal(1, iPauses);
+
+			Find<GameManager>().ResetAndRestart();
+			Run(0.1f);
+			Assert.Equal("Play", State());
+			Assert.False(oInput.IsInputActive);
+			Assert.True(Shown("BlackBandsCanvas"));
+			Assert.Empty(m_asErrors);
+		}
+
+		[Fact]
+		public void J2_EveryBaseComponentHearsGodModePauseSpawnPointRespawnAndRestart()
+		{
+			Level(false);
+			Recorder oRecorder = GameObject.Find("LevelFlow").AddComponent<Recorder>();
+			Find<MaskManager>().StartGodMode();
+			Find<MaskManager>().FinishGodMode();
+			Click("PauseButton");
+			Click("ResumeButton");
+			MoveTramp(10f);
+			MoveTramp(0f);
+			Find<GameManager>().CheckRestart();
+			Run(1.1f);
+			Assert.Equal(10f, Tramp.position.x);
+			Find<GameManager>().Restart();
+			Run(0.1f);
+			Assert.Equal(new[] { "god", "human", "pause", "unpause", "spawnpoint", "respawn", "restarted", "started", "respawn" },
+				oRecorder.m_asEvents.ToArray());
+			Assert.Equal(10f, Tramp.position.x);
+		}
+
+		[Fact]
+		public void J5_BackToMenuAsksHidesTheHudStopsTheMusicAndFadesBeforeLoading()
+		{
+			Level(false);
+			AudioFade oMusic = (AudioFade)typeof(GameManager).GetField("m_oLevelMusicFade",
+				BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<GameManager>());
+			Assert.True(oMusic.IsPlaying());
+			Click("PauseButton");
+			Click("BackToMenuButton");
+			Assert.True(Shown("AdvicePanel"));
+			Click("AdviceYesButton");
+			Assert.False(Shown("HumanGUI"));
+			Assert.False(oMusic.IsPlaying());
+			Assert.True(Shown("Loading"));
+			Assert.Equal(mk_sLevel, SceneManager.GetActiveScene().name);
+			Run(1f);
+			Assert.Equal(Savenames.MainMenu, SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void J11_HudCountersGodHudPuzzleResetAndDeath()
+		{
+			Level(false);
+			Assert.True(Shown("HumanGUI"));
+			Assert.True(GameObject.Find("HumanGUI_BottomLeft") != null);
+			MoveTramp(3f);
+			Assert.Equal("1/2", Text("CollectableText"));
+			Assert.Equal("1/2", Text("TotalCollectableText"));
+			MoveTramp(5f);
+			Assert.Equal("1", Text("KeyText"));
+
+			Find<MaskManager>().StartGodMode();
+			Run(0.05f);
+			Assert.False(Shown("GodGUI"));
+			Find<MaskManager>().FinishGodMode();
+			MoveTramp(20f);
+			Transform oBlock = LevelObject("PuzzleBlock").transform;
+			oBlock.position = new Vector3(23f, 0f, 0f);
+			Find<MaskManager>().StartGodMode();
+			Run(0.05f);
+			Assert.True(Shown("GodGUI"));
+			Assert.False(Shown("HumanGUI"));
+			Assert.True(Click("PuzzleResetButton"));
+			Assert.Equal(new Vector3(20f, 1f, 0f), oBlock.position);
+			Find<MaskManager>().FinishGodMode();
+			Run(0.05f);
+			Assert.True(Shown("HumanGUI"));
+
+			MoveTramp(10f);
+			Find<TBR.FSMTrampController>().Die();
+			Run(0.5f);
+			Assert.False(Shown("HumanGUI"));
+			Assert.False(Find<InputManager>().IsInputActive);
+			Run(1f);
+			Assert.True(Shown("HumanGUI"));
+			Assert.True(Find<InputManager>().IsInputActive);
+		}
+
+		[Fact]
+		public void J12_MapPausesShowsReachedSpawnPointsAndTeleportsHereAndToTheOtherLevel()
+		{
+			Level(false);
+			MoveTramp(5f);
+			MoveTramp(15f);
+			Assert.Equal(1, SaveLoad.GetInt(GUI_Map.MapUnlockedKey, 0));
+			Assert.True(GameObject.Find("MapButtonPulse") != null);
+
+			Assert.True(Click("MapButton"));
+			Assert.Equal("Pause", State());
+			Assert.True(Shown("MapCanvas"));
+			Assert.True(GameObject.Find("MapTutorial") != null);
+			Assert.Equal(new Color(1f, 0.68f, 0f, 1f), GameObject.Find("Map").transform.Find("Key_1").GetComponent<Image>().color);
+			Assert.False(GameObject.Find("MapSpawnPoint_" + mk_sLevel).GetComponent<Button>().interactable);
+			Click("MapCloseButton");
+			Assert.Equal("Play", State());
+			Assert.False(Shown("MapCanvas"));
+
+			MoveTramp(10f);
+			MoveTramp(0f);
+			Click("MapButton");
+			Assert.True(GameObject.Find("MapTutorial") == null);
+			Assert.True(GameObject.Find("MapSpawnPoint_" + mk_sLevel).GetComponent<Button>().interactable);
+			Click("MapSpawnPoint_" + mk_sLevel);
+			Click("AdviceNoButton");
+			Assert.Equal(0f, Tramp.position.x);
+			Click("MapSpawnPoint_" + mk_sLevel);
+			Click("AdviceYesButton");
+			Assert.Equal(10f, Tramp.position.x);
+			Assert.Equal("Play", State());
+
+			SaveLoad.SetInt("Level_02a" + "MapSpawnPoint_Level_02a", (int)MapSpawnPointStatus.DONE);
+			Click("MapButton");
+			Click("MapSpawnPoint_Level_02a");
+			Click("AdviceYesButton");
+			Run(1f);
+			Assert.Equal("Level_02a", SceneManager.GetActiveScene().name);
+			Assert.Equal(10f, Tramp.position.x);
+		}
+
+		[Fact]
+		public void J36_SpawnPointAndKeyStateKeptAcrossAStart()
+		{
+			Level(false);
+			Assert.True(LevelObject("Barrier").activeSelf);
+			Assert.False(LevelObject("Bridge").activeSelf);
+			MoveTramp(10f);
+			MoveTramp(5f);
+			Assert.True(LevelObject("Barrier").activeSelf);
+
+			LoadScene(mk_sLevel);
+			Run(0.1f);
+			Assert.False(LevelObject("Barrier").activeSelf);
+			Assert.False(LevelObject("Gate").transform.Find("GateDoor").gameObject.activeSelf);
+			Assert.True(LevelObject("Bridge").activeSelf);
+			Assert.False(LevelObject("Key_1").activeSelf);
+			Assert.Equal(10f, Tramp.position.x);
+			Assert.True(Find<RespawnManager>().CanBeRespawned());
+		}
+
+		[Fact]
+		public void CheckRestartWithNoSpawnPointReachedRestartsFromTheLevelStart()
+		{
+			Level(false);
+			float fStart = Tramp.position.x;
+			Assert.False(Find<RespawnManager>().CanBeRespawned());
+			int iRestarts = 0;
+			Find<GameManager>().OnGameRestarted += delegate { iRestarts++; };
+			MoveTramp(3f);
+			Find<GameManager>().CheckRestart();
+			Run(0.1f);
+			Assert.Equal(1, iRestarts);
+			Assert.Equal("Play", State());
+			Assert.Equal(fStart, Tramp.position.x);
+			Assert.True(Shown("HumanGUI"));
+			Assert.Empty(m_asErrors);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,488 @@
+// Tests of the menus, settings and game services (J3, J4, J6-J10, J13-J16) in the start's scenes.
+using System;
+using System.Reflection;
+using DarkTonic.MasterAudio;
+using LantaRa.Start;
+using TBR;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace LantaRa.Tests
+{
+	public class MenusTests : GameTest
+	{
+		#region Helpers
+		private static bool Shown(string sName)
+		{
+			return GameObject.Find(sName) != null;
+		}
+
+		private static T Get<T>(string sObject) where T : Component
+		{
+			return GameObject.Find(sObject).GetComponent<T>();
+		}
+
+		private static AudioSource Variation(string sGroup)
+		{
+			return MasterAudio.GetGroupInfo(sGroup).Sources[0].Source;
+		}
+
+		private static object Field(object oTarget, string sField)
+		{
+			return oTarget.GetType().GetField(sField, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oTarget);
+		}
+
+		private static string Advice()
+		{
+			return Get<Text>("AdviceContent").text;
+		}
+
+		private void Key(string sKey)
+		{
+			EngineHost.PressKey(sKey);
+			Run(0.05f);
+		}
+
+		/// <summary>
+		/// Ends this start as the player does (Exit, yes), then starts anew on the same data folder.
+		/// </summary>
+		private void Restart()
+		{
+			Click("ExitButton");
+			Click("AdviceYesButton");
+			Assert.True(EngineHost.IsQuitRequested);
+			EngineHost.Reset();
+			EngineHost.PersistentDataPath = m_sDataPath;
+			Scenes.Register();
+			LoadScene(Savenames.MainMenu);
+		}
+		#endregion
+
+		#region Main menu
+		[Fact]
+		public void J6_PlayWithoutSaveAsksInputTypeSavesItAndLoadsLevel01()
+		{
+			LoadScene(Savenames.MainMenu);
+			Assert.True(Click("PlayButton"));
+			Assert.True(Shown("InputChoice"));
+			Assert.Equal((int)ESave.YES, SaveLoad.GetInt("SavegameAvailable", 0));
+
+			Assert.True(Click("InputTouchButton"));
+			Assert.Equal((int)InputType.TOUCH, SaveLoad.GetInt(TrampPlayerInput.TouchInputTypeKey, 0));
+			Run(2f);
+			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void J6_PlayWithSaveContinuesTheLatestLevel()
+		{
+			SaveLoad.SetInt("SavegameAvailable", (int)ESave.YES);
+			SaveLoad.SetString(Savenames.LatestPlayedLevel, "Level_03");
+			LoadScene(Savenames.MainMenu);
+			Click("PlayButton");
+			Assert.True(Shown("NewGame"));
+			Assert.False(Shown("InputChoice"));
+
+			Click("ContinueButton");
+			Run(2f);
+			Assert.Equal("Level_03", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void J6_MasksFollowSavedPowers_NewGameAndExitAskFirst()
+		{
+			SaveLoad.SetInt("SavegameAvailable", (int)ESave.YES);
+			SaveLoad.SetString(Savenames.LatestPlayedLevel, "Level_04");
+			SaveLoad.SetInt(Savenames.GodPowerPrefix + EPower.RIFT, (int)EMask.ACTIVE);
+			Options.SetMusicOn(false);
+			LoadScene(Savenames.MainMenu);
+			Assert.Equal(Color.white, Get<Image>("MaskRift").color);
+			Assert.Equal(Color.gray, Get<Image>("MaskRain").color);
+			Assert.False(Shown("MaskEarthquakeFX"));
+
+			Click("PlayButton");
+			Click("NewGameButton");
+			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_NEWGAME), Advice());
+			Assert.Equal((int)EMask.ACTIVE, SaveLoad.GetInt(Savenames.GodPowerPrefix + EPower.RIFT, 0));
+			Click("AdviceYesButton");
+			Assert.Equal(0, SaveLoad.GetInt(Savenames.GodPowerPrefix + EPower.RIFT, 0));
+			Assert.Equal("Level_01", SaveLoad.GetString(Savenames.LatestPlayedLevel, null));
+			Assert.False(Options.IsMusicOn());
+			Assert.True(Shown("InputChoice"));
+
+			Click("ExitButton");
+			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT), Advice());
+			Assert.False(EngineHost.IsQuitRequested);
+			Click("AdviceYesButton");
+			Assert.True(EngineHost.IsQuitRequested);
+		}
+
+		[Fact]
+		public void J7_OptionsSoundMusicInputInvertYAndLanguageAreKeptAcrossAStart()
+		{
+			EngineHost.SetJoystickNames("Xbox Controller");
+			LoadScene(Savenames.MainMenu);
+			AudioSource oMusic = Variation("mx_level_01");
+			Assert.True(oMusic.isPlaying);
+			Click("OptionsButton");
+			Click("MusicButton");
+			Assert.False(oMusic.isPlaying);
+			Assert.True(Shown("MusicOff"));
+			Click("SoundButton");
+			Click("CreditsButton");
+			Assert.True(Shown("CreditsText"));
+			Click("CreditsCloseButton");
+			Assert.False(Shown("CreditsText"));
+
+			Click("OptionsGamepadButton");
+			Assert.Equal((int)InputType.JOYSTICK, SaveLoad.GetInt(TrampPlayerInput.TouchInputTypeKey, 0));
+			Assert.Equal(0f, Variation("sfx_gui_click").volume);
+			Assert.True(Variation("sfx_gui_click").isPlaying);
+			Assert.True(Shown("InvertYButton"));
+			Click("InvertYButton");
+			Assert.True(Get<Toggle>("InvertYToggle").isOn);
+			Assert.True(Find<LantaRa.InputSystem.JoystickInputController>().CurrentActiveJoystick.IsAxisInverted(InControl.InputControlType.LeftStickUp));
+			Click("OptionsTouchButton");
+			Assert.False(Shown("InvertYButton"));
+
+			Click("LanguageButton");
+			Click("Flag_Spanish");
+			Assert.Equal(LanguageCode.Spanish, LocalizationManager.CurrentLanguage);
+			Assert.Equal("Flag_Spanish", Get<Image>("CurrentLanguage").sprite.name);
+
+			Restart();
+			Assert.False(Variation("mx_level_01").isPlaying);
+			Assert.Equal("¿Salir del juego?", LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT));
+			Click("OptionsButton");
+			Assert.True(Shown("MusicOff"));
+			Assert.True(Shown("SoundOff"));
+			Assert.Equal("Flag_Spanish", Get<Image>("CurrentLanguage").sprite.name);
+		}
+
+		[Fact]
+		public void J8_GraphicSettingsApplyAndSaveOnClose_CrossingWidth1920AsksFirst()
+		{
+			LoadScene(Savenames.MainMenu);
+			Click("OptionsButton");
+			Click("GraphicSettingsButton");
+			Assert.True(Shown("GraphicSettingsPanel"));
+			Get<Dropdown>("AntialiasingDropdown").value = 1;
+			Get<Dropdown>("QualityDropdown").value = 1;
+			Click("WindowedButton");
+			Click("GraphicSettingsCloseButton");
+			Assert.Equal(4, SaveLoad.GetInt("Antialiasing", -1));
+			Assert.Equal(4, QualitySettings.antiAliasing);
+			Assert.Equal((int)QualityLevel.MEDIUM, SaveLoad.GetInt("Quality", -1));
+			Assert.Equal(QualityLevel.MEDIUM, Quality.QualityLevel);
+			Assert.Equal(0, SaveLoad.GetInt("Fullscreen", -1));
+			Assert.False(Screen.fullScreen);
+
+			Click("GraphicSettingsButton");
+			Get<Dropdown>("ResolutionDropdown").value = 1;
+			Click("GraphicSettingsCloseButton");
+			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_NEWRESOLUTION), Advice());
+			Assert.Equal(1920, Screen.width);
+			Click("AdviceYesButton");
+			Assert.Equal(1600, Screen.width);
+			Assert.Equal(3, SaveLoad.GetInt("Resolution", -1));
+			Assert.True(EngineHost.IsQuitRequested);
+		}
+
+		[Fact]
+		public void J9_CreditsScrollPauseWhileAKeyIsHeldAndLoop()
+		{
+			LoadScene(Savenames.MainMenu);
+			Click("OptionsButton");
+			Click("CreditsButton");
+			GUI_Credits oCredits = Find<GUI_Credits>();
+			RectTransform oRect = oCredits.GetComponent<RectTransform>();
+			int iLoops = 0;
+			oCredits.OnCreditsScrollFinished += delegate { iLoops++; };
+			float fStart = oRect.anchoredPosition.y;
+			Run(1f);
+			float fScrolled = oRect.anchoredPosition.y;
+			Assert.InRange(fScrolled - fStart, 500f, 560f);
+			EngineHost.HoldKey(KeyCode.Space);
+			Run(1f);
+			Assert.Equal(fScrolled, oRect.anchoredPosition.y);
+			EngineHost.ReleaseKey(KeyCode.Space);
+			Run(3.5f);
+			Assert.Equal(1, iLoops);
+			Assert.True(oRect.anchoredPosition.y < fScrolled);
+		}
+
+		[Fact]
+		public void J10_StoryMenuUnlocksMarksSeenCountsPlaysVoiceOverAndReplaysIntro()
+		{
+			SaveLoad.SetInt(StoryChapterName.MEMORY_INTRO.ToString(), 1);
+			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
+			SaveLoad.SetInt(GameManager.KeyUnseenMemory, 2);
+			LoadScene(Savenames.MainMenu);
+			Click("StoryButton");
+			Assert.True(Get<Button>("StoryChapter1Button").interactable);
+			Assert.False(Get<Button>("StoryChapter2Button").interactable);
+			Assert.Equal("2", Get<Text>("UnseenCounter").text);
+
+			Click("StoryChapter1Button");
+			Assert.True(Shown("Chapter_MEMORY_1"));
+			Assert.True(Variation("vo_memory_1_EN").isPlaying);
+			Assert.Equal(1, SaveLoad.GetInt("MEMORY_1_Seen", 0));
+			Assert.Equal("1", Get<Text>("UnseenCounter").text);
+			Click("ChapterCloseButton");
+			Assert.False(Shown("Chapter_MEMORY_1"));
+			Assert.False(Variation("vo_memory_1_EN").isPlaying);
+			Click("StoryChapter1Button");
+			Assert.Equal("1", Get<Text>("UnseenCounter").text);
+			Click("ChapterCloseButton");
+
+			Click("StoryIntroButton");
+			Assert.True(Shown("StoryBackground"));
+			Assert.False(Shown("UnseenBadge"));
+			Key("space");
+			Assert.False(Shown("StoryBackground"));
+		}
+
+		[Fact]
+		public void J10_Slip_ClosedChapterNoLongerScrollsWithThePad()
+		{
+			EngineHost.SetJoystickNames("Xbox Controller");
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.JOYSTICK);
+			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
+			LoadScene(Savenames.MainMenu);
+			Click("StoryButton");
+			Cursor.visible = false;
+			Click("StoryChapter1Button");
+			RectTransform oText = GameObject.Find("Chapter_MEMORY_1").GetComponentInChildren<RectTransform>();
+			string sVertical = Find<JoystickNavigation>().Vertical;
+			EngineHost.SetAxis(sVertical, -1f);
+			Run(0.5f);
+			float fScrolled = oText.anchoredPosition.y;
+			Assert.True(fScrolled > 100f);
+
+			EngineHost.SetAxis(sVertical, 0f);
+			Click("ChapterCloseButton");
+			EngineHost.SetAxis(sVertical, 1f);
+			Run(0.5f);
+			Assert.Equal(fScrolled, oText.anchoredPosition.y);
+		}
+
+		[Fact]
+		public void J13_AdviceShowsItsTextsAndAnswersOnce()
+		{
+			LoadScene(Savenames.MainMenu);
+			int iCalls = 0;
+			bool bAnswer = false;
+			Find<GUI_Advice>().ShowAdvice("Title", "Text", delegate (bool bChoice) { iCalls++; bAnswer = bChoice; }, false);
+			Run(0.05f);
+			Assert.Equal("Title", Get<Text>("AdviceTitle").text);
+			Assert.Equal("Text", Advice());
+			Assert.True(Shown("AdviceYesButton"));
+			Assert.False(Shown("AdviceNoButton"));
+
+			Click("AdviceYesButton");
+			Find<GUI_Advice>().CloseAdvice(false);
+			Assert.Equal(1, iCalls);
+			Assert.True(bAnswer);
+			Assert.False(Shown("AdvicePanel"));
+		}
+
+		[Fact]
+		public void J14_EscapeAsksToQuitClosesAdviceAndPanelsWaitsAndStopsOnceInputIsAsked()
+		{
+			LoadScene(Savenames.MainMenu);
+			Key("escape");
+			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT), Advice());
+			Assert.True(Shown("AdvicePanel"));
+			Key("escape");
+			Assert.True(Shown("AdvicePanel"));
+			Run(0.5f);
+			Key("escape");
+			Assert.False(Shown("AdvicePanel"));
+			Assert.False(EngineHost.IsQuitRequested);
+
+			Run(0.5f);
+			Click("OptionsButton");
+			Run(0.5f);
+			Key("escape");
+			Assert.False(Shown("OptionsPanel"));
+
+			Run(0.5f);
+			Click("PlayButton");
+			Run(0.5f);
+			Key("escape");
+			Assert.True(Shown("InputChoice"));
+			Assert.False(Shown("AdvicePanel"));
+		}
+
+		[Fact]
+		public void J15_AnimatorClipsSoundsButtonColoursAndNavigation()
+		{
+			EngineHost.SetJoystickNames("Xbox Controller");
+			LoadScene(Savenames.MainMenu);
+			GameObject oPanel = new GameObject("ClipPanel");
+			Animation oAnimation = oPanel.AddComponent<Animation>();
+			foreach (string sClip in new string[] { "In", "Out" })
+			{
+				AnimationClip oClip = new AnimationClip();
+				oClip.name = sClip;
+				EngineHost.SetField(oClip, "m_fLength", 0.5f);
+				oAnimation.AddClip(oClip, sClip);
+			}
+			GUI_Animator oAnimator = oPanel.AddComponent<GUI_Animator>();
+			EngineHost.SetField(oAnimator, "m_aAnimationIn", oAnimation.GetClip("In"));
+			EngineHost.SetField(oAnimator, "m_aAnimationOut", oAnimation.GetClip("Out"));
+			oPanel.SetActive(false);
+			oAnimator.PlayIn();
+			Assert.True(Shown("ClipPanel"));
+			Assert.True(Variation("sfx_gui_zoom_in").isPlaying);
+			oAnimator.PlayOut();
+			Run(0.3f);
+			Assert.True(Shown("ClipPanel"));
+			Run(0.3f);
+			Assert.False(Shown("ClipPanel"));
+			Assert.True(Variation("sfx_gui_zoom_out").isPlaying);
+
+			Click("OptionsButton");
+			GUI_InputButtonTransition oGamepad = Get<GUI_InputButtonTransition>("OptionsGamepadButton");
+			Image oBackground = Get<Image>("OptionsGamepadButton");
+			Assert.Equal(GUI_ButtonColors.Background, oBackground.color);
+			oGamepad.HighLightOn();
+			Run(0.2f);
+			Assert.Equal(GUI_ButtonColors.BackgroundHighlight, oBackground.color);
+			oGamepad.HighLightOff();
+			Run(0.2f);
+			Assert.Equal(GUI_ButtonColors.Background, oBackground.color);
+			Click("OptionsTouchButton");
+			Assert.True(Variation("sfx_gui_click").isPlaying);
+
+			GUI_ButtonNavigation oPlay = Get<GUI_ButtonNavigation>("PlayButton");
+			GUI_ButtonNavigation oContinue = ((GUI_ButtonNavigation)Field(Find<GUI_MainMenu>(), "m_oNewGameFirstSelectable"));
+			GUI_ButtonNavigation oStory = Get<GUI_ButtonNavigation>("StoryButton");
+			EngineHost.SetField(oPlay, "m_oNextButtonDown", oContinue);
+			EngineHost.SetField(oContinue, "m_oNextButtonDown", oStory);
+			Assert.Same(oStory, oPlay.GetNextButton(2));
+			Assert.Null(oPlay.GetNextButton(1));
+		}
+
+		[Fact]
+		public void J16_ToolTipShowsTextBesideTheMouseAndHidesWhileADropdownIsOpen()
+		{
+			LoadScene(Savenames.MainMenu);
+			Click("OptionsButton");
+			Click("GraphicSettingsButton");
+			EngineHost.SetMousePosition(new Vector3(1500f, 500f, 0f));
+			ToolTip.Instance.Show(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_BACKTOMAIN));
+			Run(0.05f);
+			Image oImage = Get<Image>("ToolTipImage");
+			Assert.Equal("Go back to the main menu?", Get<Text>("ToolTipText").text);
+			Assert.True(oImage.enabled);
+			Assert.Equal(new Vector2(1f, 0.5f), ToolTip.Instance.GetComponent<RectTransform>().pivot);
+
+			GUI_DropdownNavigation oDropdown = Find<GUI_DropdownNavigation>();
+			oDropdown.SetDown(oDropdown);
+			Assert.False(oImage.enabled);
+			oDropdown.CloseDropdown();
+			Assert.True(oImage.enabled);
+			EngineHost.SetMousePosition(new Vector3(100f, 500f, 0f));
+			Run(0.05f);
+			Assert.Equal(new Vector2(0f, 0.5f), ToolTip.Instance.GetComponent<RectTransform>().pivot);
+		}
+
+		[Fact]
+		public void J8_Slip_OneItemDropdownScrollsToTheTop()
+		{
+			LoadScene(Savenames.MainMenu);
+			Cursor.visible = false;
+			Scrollbar oScrollbar = null;
+			EngineHost.Build(delegate
+			{
+				GameObject oObject = new GameObject("OneItemDropdown");
+				Dropdown oDropdown = oObject.AddComponent<Dropdown>();
+				oDropdown.options = new System.Collections.Generic.List<Dropdown.OptionData> { new Dropdown.OptionData("1920x1080 60Hz") };
+				EngineHost.SetField(oObject.AddComponent<GUI_DropdownNavigation>(), "m_oJoystickNavigation", Find<JoystickNavigation>());
+				GameObject oList = new GameObject("List");
+				oList.transform.SetParent(oObject.transform, false);
+				oScrollbar = oList.AddComponent<Scrollbar>();
+				GameObject oItem = new GameObject("Item");
+				oItem.transform.SetParent(oList.transform, false);
+				oItem.AddComponent<Toggle>();
+				oItem.AddComponent<GUI_DropdownItemNavigation>();
+			});
+			Run(0.05f);
+			Assert.Equal(1f, oScrollbar.value);
+		}
+
+		[Fact]
+		public void Mistake_SavedLanguageThatIsNoLanguageCodeFallsBackToEnglish()
+		{
+			SaveLoad.SetString(LocalizationManager.LanguageKey, "Klingon");
+			Assert.Equal(LanguageCode.English, LocalizationManager.CurrentLanguage);
+			Assert.Equal("Quit the game?", LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT));
+			LocalizationManager.SetSavedLanguage();
+			Assert.Equal("English", SaveLoad.GetString(LocalizationManager.LanguageKey, null));
+		}
+		#endregion
+
+		#region Level
+		[Fact]
+		public void J3_LevelMusicCrossFadesToGodModeMusicDucksForVoiceOverAndFollowsTheMusicSwitch()
+		{
+			SaveLoad.SetInt("FirstPlayCinematic", 1);
+			LoadScene("Level_02a");
+			Run(1.5f);
+			AudioSource oLevel = Variation("mx_level_02a");
+			Assert.True(oLevel.isPlaying);
+			Assert.Equal(1f, oLevel.volume);
+
+			Find<MaskManager>().StartGodMode();
+			Run(0.05f);
+			Assert.True(Variation("sfx_transition").isPlaying);
+			Run(1.5f);
+			Assert.False(oLevel.isPlaying);
+			Assert.Equal(1f, Variation("mx_god_mode").volume);
+			Find<MaskManager>().FinishGodMode();
+			Run(1.5f);
+			Assert.True(oLevel.isPlaying);
+			Assert.False(Variation("mx_god_mode").isPlaying);
+
+			GameManager oGameManager = Find<GameManager>();
+			oGameManager.PlayVOFadeIn("vo_memory_1_EN", 0.5f);
+			Run(1f);
+			Assert.True(Variation("vo_memory_1_EN").isPlaying);
+			Assert.False(oLevel.isPlaying);
+			oGameManager.StopVOFadeOut(0.5f);
+			Run(1f);
+			Assert.False(Variation("vo_memory_1_EN").isPlaying);
+			Assert.True(oLevel.isPlaying);
+
+			Find<GUI_Options>().OnMusicClick();
+			Assert.Equal(0f, oLevel.volume);
+			Find<GUI_Options>().OnMusicClick();
+			Run(0.1f);
+			Assert.Equal(1f, oLevel.volume);
+		}
+
+		[Fact]
+		public void J4_IntroFilmPlaysOnFirstPlayAndEndsAfter26Seconds()
+		{
+			SceneManager.LoadScene("Level_01");
+			MovieTexture oIntro = new MovieTexture();
+			EngineHost.SetField(oIntro, "m_fDuration", 30f);
+			EngineHost.SetField(Find<GameManager>(), "m_oDefaultIntro", oIntro);
+			Run(1f);
+			Assert.True(Shown("IntroImage"));
+			Assert.True(oIntro.isPlaying);
+			Assert.False(Variation("mx_level_01").isPlaying);
+			Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_INTRO.ToString(), 0));
+			Assert.Equal(1, SaveLoad.GetInt(GameManager.KeyUnseenMemory, 0));
+
+			Run(26f);
+			Assert.False(Shown("IntroImage"));
+			Assert.False(oIntro.isPlaying);
+			Assert.True(Variation("mx_level_01").isPlaying);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,267 @@
+// Tests of the world effects, statistics and platform checks (J32-J34, J37-J39, J41) in the start's scenes.
+using System;
+using System.Reflection;
+using DarkTonic.MasterAudio;
+using LantaRa.Start;
+using UnityEngine;
+using Xunit;
+
+namespace LantaRa.Tests
+{
+	public class WorldTests : GameTest
+	{
+		#region Helpers
+		private const string mk_sLevel = "Level_01";
+
+		/// <summary>
+		/// The level, past its first play (no first-time cinematic).
+		/// </summary>
+		private void Level()
+		{
+			SaveLoad.SetInt("FirstPlayCinematic", 1);
+			LoadScene(mk_sLevel);
+		}
+
+		private static T Get<T>(string sObject) where T : Component
+		{
+			return GameObject.Find(sObject).GetComponent<T>();
+		}
+
+		private static object Call(object oTarget, string sMethod, params object[] aoArgs)
+		{
+			return oTarget.GetType().GetMethod(sMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(oTarget, aoArgs);
+		}
+
+		private static int Playing(SFXManager oSFX, SFXEnum eType)
+		{
+			int iPlaying = 0;
+			for (int i = 0; i < oSFX.GetAllSFX(eType).Length; ++i)
+			{
+				iPlaying += oSFX.IsPlaying(eType, i) ? 1 : 0;
+			}
+			return iPlaying;
+		}
+
+		private void GodState(bool bGod)
+		{
+			if (bGod)
+			{
+				Find<MaskManager>().StartGodMode();
+			}
+			else
+			{
+				Find<MaskManager>().FinishGodMode();
+			}
+			Run(0.1f);
+		}
+		#endregion
+
+		#region Tests
+		[Fact]
+		public void J32_GodStateSwitchesMaterialsRenderersObjectsParticlesAndPulse()
+		{
+			Level();
+			Run(0.5f);
+			Renderer oWall = Get<Renderer>("GlyphWall");
+			Material oGodRock = oWall.GetComponent<GraphicStateSwitch>().GodStateMaterials[0];
+			Assert.Equal("Rock_Human", oWall.materials[0].name);
+
+			GodState(true);
+			Assert.Same(oGodRock, oWall.materials[0]);
+			Assert.False(Get<Renderer>("HumanBridge").enabled);
+			Assert.Null(GameObject.Find("Railing"));
+			Assert.True(Get<Renderer>("GodGlyphs").enabled);
+			Assert.True(Get<ParticleSystem>("GodDust").isPlaying);
+			Assert.Equal("Firefly_God", Get<Renderer>("Fireflies").material.name);
+			Assert.Equal(Color.cyan, Get<ParticleSystem>("Fireflies").startColor);
+			Run(0.4f);
+			Assert.InRange(oGodRock.GetFloat("_EmissiveIntensity"), 0.5f, 2f);
+
+			GodState(false);
+			float fPulse = oGodRock.GetFloat("_EmissiveIntensity");
+			Run(0.3f);
+			Assert.Equal(fPulse, oGodRock.GetFloat("_EmissiveIntensity"));
+			Assert.Equal("Rock_Human", oWall.materials[0].name);
+			Assert.True(Get<Renderer>("HumanBridge").enabled);
+			Assert.NotNull(GameObject.Find("Railing"));
+			Assert.False(Get<Renderer>("GodGlyphs").enabled);
+			Assert.False(Get<ParticleSystem>("GodDust").isPlaying);
+			Assert.Equal(Color.yellow, Get<ParticleSystem>("Fireflies").startColor);
+		}
+
+		[Fact]
+		public void J33_GodStateSwitchesLightmapsLightsAndAmbient()
+		{
+			Level();
+			Assert.Equal("Lightmap_Human", LightmapSettings.lightmaps[0].lightmapFar.name);
+
+			GodState(true);
+			Assert.Equal("Lightmap_God", LightmapSettings.lightmaps[0].lightmapFar.name);
+			Assert.NotNull(GameObject.Find("GodLights"));
+			Assert.Null(GameObject.Find("HumanLights"));
+			Assert.Equal(1.5f, RenderSettings.ambientIntensity);
+
+			GodState(false);
+			Assert.Equal("Lightmap_Human", LightmapSettings.lightmaps[0].lightmapFar.name);
+			Assert.NotNull(GameObject.Find("HumanLights"));
+			Assert.Equal(1f, RenderSettings.ambientIntensity);
+		}
+
+		[Fact]
+		public void J34_SFXPoolsPlayByTypeAndIndexEmitOnVisibleAndOnCollision()
+		{
+			Level();
+			SFXManager oSFX = Find<SFXManager>();
+			Assert.Equal(3, oSFX.GetAllSFX(SFXEnum.DUST_IMPACT).Length);
+
+			// Busy elements are skipped; the hash overrides size and flips the offset.
+			Assert.Equal(0, oSFX.Play(SFXEnum.DUST_IMPACT, new Vector3(5f, 0f, 0f), false));
+			int iSecond = oSFX.Play(SFXEnum.DUST_IMPACT, new Vector3(5f, 0f, 0f), null, SFXManager.Hash("size", 2f), true);
+			Assert.Equal(1, iSecond);
+			Assert.Equal(2f, oSFX.GetSFX(SFXEnum.DUST_IMPACT, 1).GetComponent<ParticleSystem>().startSize);
+			oSFX.Pause(SFXEnum.DUST_IMPACT, 1);
+			Assert.False(oSFX.IsPlaying(SFXEnum.DUST_IMPACT, 1));
+			oSFX.Unpause(SFXEnum.DUST_IMPACT, 1);
+			Assert.True(oSFX.IsPlaying(SFXEnum.DUST_IMPACT, 1));
+			oSFX.Stop(SFXEnum.DUST_IMPACT, 1, true);
+			Assert.False(oSFX.IsAlive(SFXEnum.DUST_IMPACT, 1));
+
+			// On screen: sparks play, follow the object and stop 3 s after it leaves the screen.
+			GameObject oSparks = GameObject.Find("Sparks");
+			oSparks.SendMessage("OnBecameVisible");
+			Assert.True(oSFX.IsPlaying(SFXEnum.ELECTRIC_SPARKS, 0));
+			Assert.Same(oSparks.transform, oSFX.GetSFX(SFXEnum.ELECTRIC_SPARKS, 0).transform.parent);
+			oSparks.SendMessage("OnBecameInvisible");
+			Run(3.2f);
+			Assert.False(oSFX.IsAlive(SFXEnum.ELECTRIC_SPARKS, 0));
+
+			// A hard hit on the rock: sound and dust, at each hit (also once the last dust is over).
+			GameObject oStone = new GameObject("Stone");
+			oStone.AddComponent<BoxCollider>();
+			oStone.AddComponent<Rigidbody>().velocity = new Vector3(4f, 0f, 0f);
+			for (int i = 0; i < 2; ++i)
+			{
+				oStone.transform.position = new Vector3(100f, 50f, 0f);
+				Run(2.2f);
+				Assert.Equal(0, Playing(oSFX, SFXEnum.DUST_IMPACT));
+				oStone.transform.position = GameObject.Find("ShatterRock").transform.position;
+				EngineHost.Step(Program.mk_fStep);
+				Assert.Equal(1, Playing(oSFX, SFXEnum.DUST_IMPACT));
+				Assert.True(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
+			}
+
+			// The tramp's layer entering the water splashes, once per cooldown.
+			GameObject oSwimmer = new GameObject("Swimmer");
+			oSwimmer.layer = Find<Keeper>().TrampTransform.gameObject.layer;
+			oSwimmer.AddComponent<BoxCollider>();
+			oSwimmer.transform.position = GameObject.Find("Water").transform.position;
+			EngineHost.Step(Program.mk_fStep);
+			Assert.True(oSFX.IsPlaying(SFXEnum.WATER_SPLASH, 0));
+		}
+
+		[Fact]
+		public void J34_LeavingTheScreenWithNoEffectPlayingOnlyWarnsOutOfRange()
+		{
+			Level();
+			GameObject.Find("Sparks").SendMessage("OnBecameInvisible");
+			Run(3.2f);
+			Assert.Contains("SFXManager - SFXPool.Stop() - iElement OUT OF RANGE", m_asLog);
+			Assert.DoesNotContain(m_asErrors, sError => sError.Contains("SFX") || sError.Contains("FX_EmitOnVisible"));
+		}
+
+		[Fact]
+		public void J37_StatisticsCountSaveAndReportProgress()
+		{
+			Level();
+			Statistics oStatistics = Find<Statistics>();
+			oStatistics.Dead();
+			oStatistics.EnterInPortal();
+			oStatistics.AddRain(4f);
+			oStatistics.AddRain(4f);
+			oStatistics.SetCollectableCatchedInLevel(106, 107);
+			oStatistics.SetCollectableCatchedInLevel(107, 107);
+			Assert.False(UnityAchievementManager.IsAchievementDone(AchievementType.CATCH_COLLECTIBLE_LEVEL_1));
+			Run(4.2f);
+			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.CATCH_COLLECTIBLE_LEVEL_1));
+			Assert.Equal(1f, SaveLoad.GetFloat("Save_DIE_MANY_TIMES", 0f));
+			Assert.Equal(1f, UnityAchievementManager.GetAchievementProgress(AchievementType.USE_PORTALS));
+			Assert.Equal(8f, SaveLoad.GetFloat("Save_RAIN_FOREVER", 0f));
+			Assert.Equal(10f, Statistics.GetStatsMaxProgress(AchievementType.WALK_FOR_MILES));
+
+			// Play time counts while playing, in whole minutes saved.
+			int iSeconds = Statistics.GetPlayedTimeInSeconds();
+			Run(61f);
+			Assert.InRange(Statistics.GetPlayedTimeInSeconds() - iSeconds, 60, 62);
+			Assert.True(SaveLoad.GetInt(Statistics.PlayedTimeToken, 0) >= 1);
+
+			// The area below a high ledge: the tramp falling in grants the achievement.
+			Find<Keeper>().TrampTransform.position = GameObject.Find("FallFromHeightArea").transform.position;
+			Run(0.1f);
+			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.FALL_FROM_HIGHT));
+		}
+
+		[Fact]
+		public void J37_StartSyncKeepsTheHigherOfServiceAndLocalProgress()
+		{
+			UnityAchievementManager.SetAchievementProgress(AchievementType.DIE_MANY_TIMES, 12f, 100f);
+			SaveLoad.SetFloat("Save_DIE_MANY_TIMES", 9f);
+			UnityAchievementManager.SetAchievementProgress(AchievementType.USE_PORTALS, 5f, 25f);
+			SaveLoad.SetFloat("Save_USE_PORTALS", 25f);
+			Level();
+			Assert.Equal(12f, SaveLoad.GetFloat("Save_DIE_MANY_TIMES", 0f));
+			Assert.Equal(25f, UnityAchievementManager.GetAchievementProgress(AchievementType.USE_PORTALS));
+			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.USE_PORTALS));
+		}
+
+		[Fact]
+		public void J38_SteamManagerQuitsWithoutSteamAndOverlayPausesFromBehindTheCheck()
+		{
+			Level();
+			Run(1f);
+			Type oSteamManager = typeof(Statistics).Assembly.GetType("SteamManager");
+			new GameObject("SteamManager").AddComponent(oSteamManager);
+			Assert.True(EngineHost.IsQuitRequested);
+			Assert.False((bool)oSteamManager.GetProperty("Initialized").GetValue(null));
+
+			// Behind the check: the overlay's callback as Steam would send it, straight to the in-game menu.
+			bool bPaused = false;
+			Find<GameManager>().OnPause += delegate { bPaused = true; };
+			Call(Find<GUI_IngameMenu>(), "OnSteamOverlay", true);
+			EngineHost.Step(Program.mk_fStep);
+			Assert.True(bPaused);
+		}
+
+		[Fact]
+		public void J39_LicenceServerRefusesAndTheGameStaysUnlicensed()
+		{
+			LoadScene(Savenames.MainMenu);
+			Run(0.1f);
+			Assert.Contains("AndroidLicenseChecker - the licence server refused this copy.", m_asLog);
+			Assert.False(TBRAndroidLicense.IsLicensed);
+			Assert.Null(typeof(TBRAndroidLicense).GetProperty("IsLicensed").GetSetMethod(true));
+		}
+
+		[Fact]
+		public void J41_DebugOverlayToggledWithXShowsTheLog()
+		{
+			LoadScene(Savenames.MainMenu);
+			DebugGUI oDebugGUI = Find<DebugGUI>();
+			Assert.False(oDebugGUI.IsActive);
+			EngineHost.PressKey(KeyCode.X);
+			Run(0.1f);
+			Assert.True(oDebugGUI.IsActive);
+			Assert.True(Click("DebugButton"));
+			Debug.Log("hello overlay");
+			EngineHost.Step(Program.mk_fStep);
+			Assert.Contains("hello overlay", Get<UnityEngine.UI.Text>("DebugText").text);
+
+			UnityAchievementManager.SetAchievementDone(AchievementType.GOD_SPEED, 1);
+			Assert.True(Click("ClearStatsButton"));
+			Assert.False(UnityAchievementManager.IsAchievementDone(AchievementType.GOD_SPEED));
+			EngineHost.PressKey(KeyCode.X);
+			Run(0.1f);
+			Assert.False(oDebugGUI.IsActive);
+		}
+		#endregion
+	}
+}
