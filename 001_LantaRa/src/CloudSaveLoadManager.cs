@@ -1,4 +1,5 @@
 using Steamworks;
+using UnityEngine;
 
 /// <summary>
 /// The game's side of the platform's cloud save (Steam Cloud). The cloud service is not rebuilt: its
@@ -21,12 +22,15 @@ public static class CloudSaveLoadManager
     }
 
     /// <summary>
-    /// Asks the platform's cloud for the save; true when it holds one. Taking it over the local save
-    /// is not rebuilt.
+    /// Asks the platform's cloud for the save. Taking a cloud save over the local one is not rebuilt:
+    /// one found is only reported.
     /// </summary>
-    public static bool LoadFromCloud()
+    public static void LoadFromCloud()
     {
-        return SteamRemoteStorage.FileExists(mk_sCloudSaveFile);
+        if (SteamRemoteStorage.FileExists(mk_sCloudSaveFile))
+        {
+            Debug.LogWarning("CloudSaveLoadManager - a cloud save was found; taking it is not rebuilt.");
+        }
     }
     #endregion
 }

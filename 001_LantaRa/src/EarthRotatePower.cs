@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The god-state power that turns the world about Z, driven by its EarthRotateBase inputs (keys,
-/// right stick, two-finger twist): the first input with a new angle this frame sets it.
+/// right stick, two-finger twist): the first working input with a new angle this frame sets it.
 /// </summary>
 public class EarthRotatePower : BasePower
 {
@@ -42,7 +42,7 @@ public class EarthRotatePower : BasePower
             for (int i = 0; i < m_aoInputs.Length; i++)
             {
                 float fZAngle;
-                if (m_aoInputs[i].GetCurrentZRotation(m_fZRotation, out fZAngle))
+                if (m_aoInputs[i].IsEarthRotateWorking() && m_aoInputs[i].GetCurrentZRotation(m_fZRotation, out fZAngle))
                 {
                     m_fZRotation = fZAngle;
                     Vector3 v3Angles = m_trWorld.localEulerAngles;

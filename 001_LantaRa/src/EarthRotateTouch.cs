@@ -62,9 +62,8 @@ public class EarthRotateTouch : EarthRotateBase
 	{
 		m_iFirstTouchID = -1;
 		m_iSecondTouchID = -1;
-		// Reset sets the last angle to 0, not to the MinValue marker. The first gesture after a
-		// Reset may therefore apply a jump relative to 0.
-		m_fLastAngle = 0f;
+		// No angle sampled yet, so the first gesture after a Reset starts from its own first sample.
+		m_fLastAngle = float.MinValue;
 	}
 
 	public override void ResetComponent()

@@ -10,6 +10,7 @@ public class IGOSelectable : BaseComponent
 {
     #region Events
     public event Action OnSelectedAndPressed;
+    public event Action OnSelectedAndReleased;
     #endregion
 
     #region Variables
@@ -145,6 +146,7 @@ public class IGOSelectable : BaseComponent
     /// </summary>
     public virtual void StopPressed()
     {
+        if (OnSelectedAndReleased != null) OnSelectedAndReleased();
     }
 
     /// <summary>

@@ -6,8 +6,8 @@ using LantaRa.InputSystem;
 
 /// <summary>
 /// Gamepad navigation of the menus and of the world's selectables. With the cursor on, the left stick or the d-pad
-/// moves the selection between the menu's buttons and Action1 submits the selected one; with it off, they step
-/// through the world's selectables and Action1 presses the selected one.
+/// moves the selection between the menu's buttons and Action1 (at its release) submits the selected one; with it
+/// off, they step through the world's selectables and Action1 presses (or submits) the selected one.
 /// </summary>
 public class JoystickNavigation : MonoBehaviour
 {
@@ -158,19 +158,28 @@ public class JoystickNavigation : MonoBehaviour
         }
         if (m_bCursorActive)
         {
-            if (m_oCurrentSelectable != null && Input.GetKeyDown(sSubmit))
+            // Submitted at the release, so the press that closes a menu is not also taken by the game behind it.
+            if (m_oCurrentSelectable != null && Input.GetKeyUp(sSubmit))
             {
                 ExecuteEvents.Execute(m_oCurrentSelectable.gameObject, new BaseEventData(CurrentEventSystem), ExecuteEvents.submitHandler);
             }
         }
         else if (m_iSelected != -1)
         {
+            // A world object is held pressed while Action1 is; an in-game UI selectable (a map point) is submitted.
             IGOSelectable oSelectable = m_aoSelectables[m_iSelected] as IGOSelectable;
-            if (oSelectable != null && Input.GetKeyDown(sSubmit))
+            if (oSelectable == null)
+            {
+                if (Input.GetKeyUp(sSubmit))
+                {
+                    ExecuteEvents.Execute(m_aoSelectables[m_iSelected].gameObject, new BaseEventData(CurrentEventSystem), ExecuteEvents.submitHandler);
+                }
+            }
+            else if (Input.GetKeyDown(sSubmit))
             {
                 oSelectable.StartPressed();
             }
-            else if (oSelectable != null && Input.GetKeyUp(sSubmit))
+            else if (Input.GetKeyUp(sSubmit))
             {
                 oSelectable.StopPressed();
             }

@@ -180,8 +180,6 @@ public class RainPower : BasePower
 
 	private void ComputeDrag()
 	{
-		// Only pointer 0's screen position is read in MoveCloud, so every held cloud follows that
-		// one pointer.
 		foreach (DictionaryEntry item in m_hashTouchIDToCloud)
 		{
 			MoveCloud(item.Value as Cloud, (int)item.Key);
@@ -190,7 +188,7 @@ public class RainPower : BasePower
 
 	private void MoveCloud(Cloud oCloud, int iID)
 	{
-		if (!InputSystem.GetPointerEventData(0, out var pointerEventData))
+		if (!InputSystem.GetPointerEventData(iID, out var pointerEventData))
 		{
 			return;
 		}

@@ -149,6 +149,7 @@ public class Rift : GameComponent
         if(m_oSelectable != null)
         {
             m_oSelectable.OnSelectedAndPressed += SelectablePressed;
+            m_oSelectable.OnSelectedAndReleased += SelectableReleased;
             m_oSelectionTimer = gameObject.AddComponent<Timer>();
         }
     }

@@ -12,9 +12,12 @@ public static class UnityAchievementManager
     #region Variables
     private const string mk_sKeyPrefix = "Achievement_";
     private const string mk_sProgressSuffix = "_Progress";
-    private const string mk_sTotalSuffix = "_Total";
     private const string mk_sDoneSuffix = "_Done";
     private const string mk_sTitle = "Achievements";
+    /// <summary>
+    /// DIE_MANY_TIMES is the last AchievementType.
+    /// </summary>
+    private const int mk_iCount = (int)AchievementType.DIE_MANY_TIMES + 1;
 
     private static GUI_Advice s_oAdvice = null;
     #endregion
@@ -29,23 +32,28 @@ public static class UnityAchievementManager
     }
 
     /// <summary>
-    /// Shows every achievement, done or with its progress, in the advice dialog; with no dialog set
-    /// (outside the main menu) it writes them to the log.
+    /// Shows every achievement, done or with its progress out of Statistics' maximum (when it has
+    /// one), in the advice dialog; with no dialog set (outside the main menu) it writes them to the log.
     /// </summary>
     public static void ShowAchievement()
     {
         StringBuilder oText = new StringBuilder();
-        for (int i = 0; i < (int)AchievementType.DIE_MANY_TIMES + 1; ++i)
+        for (int i = 0; i < mk_iCount; ++i)
         {
             AchievementType eAchievement = (AchievementType)i;
             oText.Append(eAchievement.ToString()).Append(": ");
+            float fMax = Statistics.GetStatsMaxProgress(eAchievement);
             if (IsAchievementDone(eAchievement))
             {
                 oText.Append("done");
             }
+            else if (fMax > 0f)
+            {
+                oText.Append(GetAchievementProgress(eAchievement)).Append(" / ").Append(fMax);
+            }
             else
             {
-                oText.Append(GetAchievementProgress(eAchievement)).Append(" / ").Append(LantaRa.SaveLoad.GetFloat(Key(eAchievement, mk_sTotalSuffix), 0f));
+                oText.Append("not done");
             }
             oText.Append('\n');
         }
@@ -65,11 +73,10 @@ public static class UnityAchievementManager
     /// </summary>
     public static void ClearStatsAndAchievements()
     {
-        for (int i = 0; i < (int)AchievementType.DIE_MANY_TIMES + 1; ++i)
+        for (int i = 0; i < mk_iCount; ++i)
         {
             AchievementType eAchievement = (AchievementType)i;
             LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sProgressSuffix), 0f);
-            LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sTotalSuffix), 0f);
             LantaRa.SaveLoad.SetInt(Key(eAchievement, mk_sDoneSuffix), 0);
         }
         LantaRa.SaveLoad.Save(true);
@@ -88,7 +95,6 @@ public static class UnityAchievementManager
     public static bool SetAchievementProgress(AchievementType eAchievement, float fProgress, float fTotal)
     {
         LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sProgressSuffix), fProgress);
-        LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sTotalSuffix), fTotal);
         if (fProgress >= fTotal && !IsAchievementDone(eAchievement))
         {
             SetDone(eAchievement);
@@ -102,7 +108,6 @@ public static class UnityAchievementManager
     public static bool SetAchievementDone(AchievementType eAchievement, int iValue)
     {
         LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sProgressSuffix), iValue);
-        LantaRa.SaveLoad.SetFloat(Key(eAchievement, mk_sTotalSuffix), iValue);
         if (!IsAchievementDone(eAchievement))
         {
             SetDone(eAchievement);

@@ -10,7 +10,9 @@ using UnityEngine.UI;
 namespace LantaRa.Start
 {
 	/// <summary>
-	/// Loads the main menu, then for each typed line (a key name, hold KEY, release KEY, click NAME, wait SECONDS) runs
+	/// Loads the main menu, then for each typed line (a key name, hold KEY, release KEY, click NAME, wait SECONDS; point X Y
+	/// (the mouse), touch FINGER X Y, untouch FINGER, pad NAME (none: no pad), axis NAME VALUE; mouse buttons and pad buttons are keys:
+	/// "mouse 0", "joystick 1 button 0") runs
 	/// frames and prints what the game logged, the scene and the panels shown. End of input or Application.Quit ends it.
 	/// Persistent data: the folder of LANTARA_DATA or of the first argument, else the engine stand-in's default.
 	/// </summary>
@@ -25,6 +27,11 @@ namespace LantaRa.Start
 
 		#region Fields
 		private static readonly List<string> s_asLog = new List<string>();
+
+		/// <summary>
+		/// The fingers on the screen (touch/untouch lines).
+		/// </summary>
+		private static readonly Dictionary<int, Touch> s_dicTouches = new Dictionary<int, Touch>();
 		private static TextWriter s_oOut;
 		private static string s_sLastLog;
 		private static int s_iRepeats;
@@ -94,6 +101,34 @@ namespace LantaRa.Start
 					}
 					EngineHost.Step(mk_fStep);
 					break;
+				case "point":
+					float[] afMouse = Numbers(sArg, 2, "point X Y");
+					EngineHost.SetMousePosition(new Vector3(afMouse[0], afMouse[1], 0f));
+					EngineHost.Step(mk_fStep);
+					break;
+				case "touch":
+				case "untouch":
+					float[] afTouch = Numbers(sArg, asParts[0] == "touch" ? 3 : 1, asParts[0] == "touch" ? "touch FINGER X Y" : "untouch FINGER");
+					s_dicTouches.Remove((int)afTouch[0]);
+					if (afTouch.Length == 3)
+					{
+						Touch oTouch = new Touch();
+						oTouch.fingerId = (int)afTouch[0];
+						oTouch.position = new Vector2(afTouch[1], afTouch[2]);
+						s_dicTouches.Add(oTouch.fingerId, oTouch);
+					}
+					EngineHost.SetTouches(new List<Touch>(s_dicTouches.Values).ToArray());
+					EngineHost.Step(mk_fStep);
+					break;
+				case "pad":
+					EngineHost.SetJoystickNames(sArg.Length > 0 ? new string[] { sArg } : new string[0]);
+					EngineHost.Step(mk_fStep);
+					break;
+				case "axis":
+					int iSpace = sArg.LastIndexOf(' ');
+					EngineHost.SetAxis(iSpace > 0 ? sArg.Substring(0, iSpace) : sArg, Numbers(iSpace > 0 ? sArg.Substring(iSpace + 1) : string.Empty, 1, "axis NAME VALUE")[0]);
+					EngineHost.Step(mk_fStep);
+					break;
 				case "wait":
 					float fSeconds;
 					if (!float.TryParse(sArg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fSeconds))
@@ -107,6 +142,27 @@ namespace LantaRa.Start
 					EngineHost.Step(mk_fStep);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// The space-separated numbers of a typed line (exactly iCount of them, else the usage as the error).
+		/// </summary>
+		private static float[] Numbers(string sArg, int iCount, string sUsage)
+		{
+			string[] asNumbers = sArg.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			float[] afNumbers = new float[asNumbers.Length];
+			for (int i = 0; i < asNumbers.Length; i++)
+			{
+				if (!float.TryParse(asNumbers[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out afNumbers[i]))
+				{
+					throw new ArgumentException(sUsage);
+				}
+			}
+			if (afNumbers.Length != iCount)
+			{
+				throw new ArgumentException(sUsage);
+			}
+			return afNumbers;
 		}
 
 		/// <summary>
@@ -200,6 +256,28 @@ namespace LantaRa.Start
 			}
 			s_oOut.WriteLine("  scene: " + SceneManager.GetActiveScene().name + (EngineHost.IsQuitRequested ? " (quit)" : string.Empty));
 			s_oOut.WriteLine("  panels: " + string.Join(", ", ShownPanels().ToArray()));
+			PrintInput();
+		}
+
+		/// <summary>
+		/// The input state (off: input deactivated), the controller used last, the stick's source and the tramp's place.
+		/// </summary>
+		private static void PrintInput()
+		{
+			LantaRa.InputSystem.InputManager oInput = UnityEngine.Object.FindObjectOfType<LantaRa.InputSystem.InputManager>();
+			LantaRa.InputSystem.PlatformPointerInputModule oModule = UnityEngine.Object.FindObjectOfType<LantaRa.InputSystem.PlatformPointerInputModule>();
+			if (oInput == null || oModule == null)
+			{
+				return;
+			}
+			string sLine = "  input: " + oInput.InputState + (oInput.IsInputActive ? string.Empty : " (off)") + ", last " + oModule.GetCurrentInputControllerProcessed();
+			LantaRa.InputSystem.StickManager oSticks = UnityEngine.Object.FindObjectOfType<LantaRa.InputSystem.StickManager>();
+			TBR.FSMTrampController oTramp = UnityEngine.Object.FindObjectOfType<TBR.FSMTrampController>();
+			if (oSticks != null && oTramp != null)
+			{
+				sLine += ", stick " + oSticks.CurrentInputUsed + ", tramp at " + oTramp.transform.position;
+			}
+			s_oOut.WriteLine(sLine);
 		}
 		#endregion
 	}

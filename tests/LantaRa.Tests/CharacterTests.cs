@@ -14,12 +14,12 @@ namespace LantaRa.Tests
 		private Transform m_oTramp;
 
 		/// <summary>
-		/// Level_01 after its first play (no cinematic), with that input type saved, once input is on.
+		/// Level_01 after its first play (no cinematic), mouse and keyboard chosen, once input is on.
 		/// </summary>
-		private void LoadLevel(InputType eInput)
+		private void LoadLevel()
 		{
 			SaveLoad.SetInt("FirstPlayCinematic", 1);
-			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)eInput);
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene("Level_01");
 			Run(0.5f);
 			m_oTramp = Find<Keeper>().TrampTransform;
@@ -57,12 +57,12 @@ namespace LantaRa.Tests
 
 		#region Tests
 		[Fact]
-		public void J23_StickWalksAndStopsJumpsUpAndSidewaysOffInGodStateHintsByInputType()
+		public void J23_StickWalksAndStopsJumpsTapOnTrampStopsOffInGodStateHintsByInputType()
 		{
-			LoadLevel(InputType.JOYSTICK);
-			Assert.True(Shown("HintGamepad") && Shown("HintGamepadJump"));
-			Assert.False(Shown("HintMouseKeyboard") || Shown("HintMouseKeyboardJump"));
-			Assert.False(Find<TriggerFXByTramp>().GetComponent<ParticleSystem>().isPlaying);
+			LoadLevel();
+			Assert.True(Shown("HintMouseKeyboard") && Shown("HintMouseKeyboardJump"));
+			Assert.False(Shown("HintGamepad") || Shown("HintGamepadJump"));
+			Assert.True(Find<TriggerFXByTramp>().GetComponent<ParticleSystem>().isPlaying);
 
 			Hold(KeyCode.RightArrow, 1f);
 			float fStop = m_oTramp.position.x;
@@ -85,17 +85,40 @@ namespace LantaRa.Tests
 			Assert.True(m_oTramp.position.y > 0f && m_oTramp.position.x > fAirX + 0.9f);
 			Run(1f);
 
+			Camera.main.transform.position = m_oTramp.position + new Vector3(0f, 0.5f, -10f);
+			EngineHost.HoldKey(KeyCode.LeftArrow);
+			Run(0.2f);
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(m_oTramp.position + new Vector3(0f, 0.5f, 0f)));
+			EngineHost.HoldKey(KeyCode.Mouse0);
+			Run(0.1f);
+			float fTapX = m_oTramp.position.x;
+			Run(0.3f);
+			Assert.Equal(fTapX, m_oTramp.position.x);
+			EngineHost.ReleaseKey(KeyCode.Mouse0);
+			Run(0.3f);
+			EngineHost.ReleaseKey(KeyCode.LeftArrow);
+			Assert.True(m_oTramp.position.x < fTapX - 0.5f);
+			Run(0.1f);
+
 			Find<MaskManager>().StartGodMode();
 			float fGodX = m_oTramp.position.x;
 			Hold(KeyCode.LeftArrow, 0.5f);
 			Press(KeyCode.Space);
 			Assert.Equal(new Vector3(fGodX, 0f, 0f), m_oTramp.position);
+			Find<MaskManager>().FinishGodMode();
+
+			Click("PauseButton");
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.JOYSTICK);
+			Click("ResumeButton");
+			Assert.True(Shown("HintGamepad") && Shown("HintGamepadJump"));
+			Assert.False(Shown("HintMouseKeyboard") || Shown("HintMouseKeyboardJump"));
+			Assert.False(Find<TriggerFXByTramp>().GetComponent<ParticleSystem>().isPlaying);
 		}
 
 		[Fact]
 		public void J25_PortalByStickUpLandingSoundByGroundAndHeightFinalDoorPath()
 		{
-			LoadLevel(InputType.KEYBOARD_MOUSE);
+			LoadLevel();
 			Portal oPortal = GameObject.Find("PortalA").GetComponent<Portal>();
 			FSMTrampData oData = (FSMTrampData)Find<FSMTrampController>().CharData;
 
@@ -120,7 +143,7 @@ namespace LantaRa.Tests
 			Run(0.2f);
 			Find<FinalBoss>().Defeat();
 			Run(1f);
-			Assert.Equal("CharWalkThroughFinalDoor", Find<FSMTrampController>().CurrentState);
+			Assert.Equal("WalkThroughFinalDoor", m_oTramp.GetComponent<Animator>().CurrentControllerState);
 			Assert.True(Shown("FX_EndGame"));
 			Assert.True(GameObject.Find("FinalBossDoor").GetComponent<Animator>().GetBool("OpenDoor"));
 			Run(3f);
@@ -133,7 +156,7 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J26_TerrainNearTheTrampAndTheNearestOne()
 		{
-			LoadLevel(InputType.KEYBOARD_MOUSE);
+			LoadLevel();
 			GrabbableManager oGrabbables = Find<GrabbableManager>();
 			GFTerrain oLedge = GameObject.Find("Ledge").GetComponent<GFTerrain>();
 			Transform oLog = GameObject.Find("FloatingLog").transform;
@@ -151,7 +174,7 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J35_BouldersCrateTriggersSkateboardAndResetOnRespawn()
 		{
-			LoadLevel(InputType.KEYBOARD_MOUSE);
+			LoadLevel();
 			Transform oBoulder = GameObject.Find("Boulder").transform;
 			Rigidbody oCrate = GameObject.Find("Crate").GetComponent<Rigidbody>();
 			Rigidbody oPortalBoulder = GameObject.Find("PortalBoulder").GetComponent<Rigidbody>();
@@ -172,6 +195,7 @@ namespace LantaRa.Tests
 			oPortalBoulder.position = new Vector3(-6.1f, 0.5f, 3f);
 			Run(0.1f);
 			Assert.True(oPortalBoulder.isKinematic && oPortalBoulder.GetComponent<Animation>().isPlaying);
+			oPortalBoulder.position = new Vector3(-4f, 0.5f, 3f);
 			Run(1.6f);
 			Assert.False(oPortalBoulder.isKinematic);
 
@@ -191,7 +215,7 @@ namespace LantaRa.Tests
 		[Fact]
 		public void JumpAndStickWhilePausedAreIgnored()
 		{
-			LoadLevel(InputType.KEYBOARD_MOUSE);
+			LoadLevel();
 			Assert.True(Click("PauseButton"));
 			Press(KeyCode.Space);
 			Hold(KeyCode.RightArrow, 0.5f);

@@ -15,8 +15,14 @@ namespace LantaRa.Tests
 		private const float mk_fFrame = Program.mk_fStep;
 		private readonly List<string> m_asCalls = new List<string>();
 
+		/// <summary>
+		/// The scene loaded as a player who chose mouse and keyboard (cursor shown) and saw the first cinematic, with
+		/// input on in that state.
+		/// </summary>
 		private InputManager LoadInput(string sScene, eInputState eState)
 		{
+			LantaRa.SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
+			LantaRa.SaveLoad.SetInt("FirstPlayCinematic", 1);
 			LoadScene(sScene);
 			InputManager oInput = Find<InputManager>();
 			oInput.ActivateInput();
@@ -177,7 +183,6 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J22_StickFromArrowsTouchAndPreferredPad()
 		{
-			LantaRa.SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			InputManager oInput = LoadInput("Level_01", eInputState.HUMANSTATE);
 			StickManager oSticks = Find<StickManager>();
 			Vector3 v3Direction = Vector3.zero;
@@ -214,7 +219,6 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J23_TrampGetsStickAndJump()
 		{
-			LantaRa.SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadInput("Level_01", eInputState.HUMANSTATE);
 			FSMTrampController oTramp = Find<FSMTrampController>();
 
@@ -296,21 +300,27 @@ namespace LantaRa.Tests
 
 		#region Rules
 		/// <summary>
-		/// Harmless mistakes: an invalid state is not taken up, and taking off a handler never registered changes
-		/// nothing; keys still reach the registered handler.
+		/// Harmless mistakes: a change asked for twice before the next frame is logged (also to the debug file) and
+		/// made once, an invalid state is not taken up, and taking off a handler never registered changes nothing.
 		/// </summary>
 		[Fact]
-		public void HarmlessMistake_InvalidStateAndUnknownHandler()
+		public void HarmlessMistakes_StateAskedTwiceInvalidStateUnknownHandler()
 		{
 			InputManager oInput = LoadInput(Savenames.MainMenu, eInputState.HUMANSTATE);
-			Listen(oInput, eInputState.HUMANSTATE, eInputType.DOWN, eInputCommand.JUMP);
+			Listen(oInput, eInputState.GODSTATE, eInputType.DOWN, eInputCommand.JUMP);
+			int iChanged = 0;
+			oInput.OnStateChanged += delegate { iChanged++; };
+			oInput.SetInputState(eInputState.GODSTATE);
+			oInput.SetInputState(eInputState.GODSTATE);
 			oInput.SetInputState(eInputState.COUNT);
-			oInput.InputDispatcher.DeregisterTo(eInputState.HUMANSTATE, eInputType.DOWN, eInputCommand.JUMP, delegate { });
+			oInput.InputDispatcher.DeregisterTo(eInputState.GODSTATE, eInputType.DOWN, eInputCommand.JUMP, delegate { });
 			Frame();
 			EngineHost.PressKey("space");
 			Frame();
-			Assert.Equal(eInputState.HUMANSTATE, oInput.InputState);
+			Assert.Equal(eInputState.GODSTATE, oInput.InputState);
+			Assert.Equal(1, iChanged);
 			Assert.Single(m_asCalls);
+			Assert.Contains("InputState already changed", System.IO.File.ReadAllText(System.IO.Path.Combine(m_sDataPath, "DebugLogs.txt")));
 		}
 
 		private static int Count(Test oTest, string sField)

@@ -19,13 +19,13 @@ namespace LantaRa.Tests
 		/// <summary>
 		/// Loads the level, past its first play (no first-time cinematic) unless asked, with touch input.
 		/// </summary>
-		private void Level(bool bFirstPlay)
+		private void Level(bool bFirstPlay, TBR.InputType eInput = TBR.InputType.TOUCH)
 		{
 			if (!bFirstPlay)
 			{
 				SaveLoad.SetInt("FirstPlayCinematic", 1);
 			}
-			SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.TOUCH);
+			SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)eInput);
 			LoadScene(mk_sLevel);
 			Run(0.1f);
 		}
@@ -197,6 +197,15 @@ namespace LantaRa.Tests
 			Run(1f);
 			Assert.True(Shown("HumanGUI"));
 			Assert.True(Find<InputManager>().IsInputActive);
+		}
+
+		[Fact]
+		public void J11_GamepadInputWithNoGamepadPluggedPauses()
+		{
+			Level(false, TBR.InputType.JOYSTICK);
+			Assert.Equal("Pause", State());
+			Assert.True(Shown("PauseMenu"));
+			Assert.False(Shown("HumanGUI"));
 		}
 
 		[Fact]

@@ -465,6 +465,25 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
+		public void Mistake_EscapeWithNoPanelOpenInALevelDoesNothing_InThePauseMenuItResumes()
+		{
+			SaveLoad.SetInt("FirstPlayCinematic", 1);
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
+			LoadScene("Level_01");
+			Run(1f);
+			Key("escape");
+			Assert.True(Shown("HumanGUI"));
+			Assert.False(Shown("PauseMenu"));
+			Assert.False(Shown("AdvicePanel"));
+
+			Click("PauseButton");
+			Assert.True(Shown("PauseMenu"));
+			Run(0.5f);
+			Key("escape");
+			Assert.False(Shown("PauseMenu"));
+		}
+
+		[Fact]
 		public void J4_IntroFilmPlaysOnFirstPlayAndEndsAfter26Seconds()
 		{
 			SceneManager.LoadScene("Level_01");

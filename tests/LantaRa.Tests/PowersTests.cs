@@ -48,16 +48,30 @@ namespace LantaRa.Tests
 			EngineHost.Step(Program.mk_fStep);
 		}
 
+		/// <summary>
+		/// The mouse moves evenly to the world point in the first half of that time, then rests there.
+		/// </summary>
 		private void DragTo(Vector3 v3World, float fSeconds)
 		{
-			EngineHost.SetMousePosition(OnScreen(v3World));
-			Run(fSeconds);
+			Vector3 v3From = Input.mousePosition;
+			int iFrames = Mathf.Max(1, (int)(fSeconds / 2f / Program.mk_fStep));
+			for (int i = 1; i <= iFrames; i++)
+			{
+				EngineHost.SetMousePosition(Vector3.Lerp(v3From, OnScreen(v3World), i / (float)iFrames));
+				EngineHost.Step(Program.mk_fStep);
+			}
+			Run(fSeconds - iFrames * Program.mk_fStep);
 		}
 
 		private static void Release()
 		{
 			EngineHost.ReleaseKey(KeyCode.Mouse0);
 			EngineHost.Step(Program.mk_fStep);
+		}
+
+		private void NoErrors()
+		{
+			Assert.True(m_asErrors.Count == 0, string.Join("\n", m_asErrors));
 		}
 
 		private static string CursorName()
@@ -104,7 +118,7 @@ namespace LantaRa.Tests
 
 			Find<MaskManager>().FinishGodMode();
 			Assert.Equal("cursor_default", CursorName());
-			Assert.Empty(m_asErrors);
+			NoErrors();
 		}
 
 		/// <summary>
@@ -144,7 +158,7 @@ namespace LantaRa.Tests
 			DragTo(v3Start + new Vector3(2f, 5f, 0f), 0.1f);
 			Assert.False(oSun.Selected);
 			Release();
-			Assert.Empty(m_asErrors);
+			NoErrors();
 		}
 
 		/// <summary>
@@ -183,7 +197,216 @@ namespace LantaRa.Tests
 				Assert.True(Find<SunRay>().IsObjectHitBySun(oMirror));
 				Assert.True(oMirror.GetComponent<Collider>().enabled);
 			}
-			Assert.Empty(m_asErrors);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// J28: in god mode the platform shows its phase effects; the moon, once shown, joins the gamepad navigation
+		/// (highlighted) and the activation effect goes to its phase's effect, and follows the phase; after god mode
+		/// the effects hide and the daylight stays off while the moon shows.
+		/// </summary>
+		[Fact]
+		public void TheMoonPlatformFollowsTheMoonsPhaseInGodMode()
+		{
+			StartInGodState(EPower.CELESTIAL);
+			Moon oMoon = Find<Moon>();
+			Transform trPlatform = Find<SFX_MoonPlatform>().transform;
+			Transform trActivation = trPlatform.Find("MoonActivationFX");
+			Assert.True(trPlatform.Find("NewMoonFX").gameObject.activeSelf);
+			Assert.True(trPlatform.Find("FullMoonArrowFX").gameObject.activeSelf);
+
+			oMoon.Show();
+			Run(0.1f);
+			Assert.True(Named("MoonSelection").GetComponent<Renderer>().enabled);
+			Assert.Equal(trPlatform.Find("NewMoonFX").position, trActivation.position);
+			oMoon.SetPhase(Moon.eMoonPhase.FULL);
+			Assert.Equal(trPlatform.Find("FullMoonFX").position, trActivation.position);
+			Assert.True(trActivation.gameObject.activeSelf);
+
+			Find<MaskManager>().FinishGodMode();
+			Run(0.1f);
+			Assert.False(trPlatform.Find("FullMoonFX").gameObject.activeSelf);
+			Assert.False(trActivation.gameObject.activeSelf);
+			Assert.False(Named("Daylight").GetComponent<Renderer>().enabled);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// J29: two fingers grab the two clouds and drag each over the mill; the mill turns and the sluice lets water
+		/// from the higher right pool into the left one; released, the clouds go back after the reset delay and the
+		/// mill stops.
+		/// </summary>
+		[Fact]
+		public void TwoFingersDragTheCloudsOverTheMillAndTheSluiceMovesWater()
+		{
+			StartInGodState(EPower.RAIN);
+			Transform trCloud1 = Named("Cloud1").transform;
+			Transform trCloud2 = Named("Cloud2").transform;
+			Vector3 v3Start1 = trCloud1.position;
+			EngineHost.SetField(Find<RainPower>(), "m_fResetPosCloudTime", 1f);
+			Vector3 v3Target1 = new Vector3(6.5f, 4f, 0f);
+			Vector3 v3Target2 = new Vector3(7.5f, 4f, 0f);
+
+			// The mouse follows the first finger, as on a touch screen.
+			EngineHost.SetMousePosition(OnScreen(trCloud1.position));
+			EngineHost.SetTouches(Finger(0, trCloud1.position, TouchPhase.Began), Finger(1, trCloud2.position, TouchPhase.Began));
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.SetMousePosition(OnScreen(v3Target1));
+			EngineHost.SetTouches(Finger(0, v3Target1, TouchPhase.Moved), Finger(1, v3Target2, TouchPhase.Moved));
+			Run(1.5f);
+			Assert.True(Vector3.Distance(v3Target1, trCloud1.position) < 0.1f);
+			Assert.True(Vector3.Distance(v3Target2, trCloud2.position) < 0.1f);
+
+			float fLeft = Named("LeftPool").transform.position.y;
+			float fRight = Named("RightPool").transform.position.y;
+			Run(1f);
+			Assert.Equal(1f, Find<RainMillMove>().MoveRatio);
+			Assert.True(Named("LeftPool").transform.position.y > fLeft);
+			Assert.True(Named("RightPool").transform.position.y < fRight);
+
+			EngineHost.SetTouches(Finger(0, v3Target1, TouchPhase.Ended), Finger(1, v3Target2, TouchPhase.Ended));
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.SetTouches();
+			Run(1.2f);
+			Assert.Equal(v3Start1, trCloud1.position);
+			Assert.Equal(0f, Find<RainMillMove>().MoveRatio);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// The harmless mistake: without the rain power owned, a press on a cloud in god state grabs nothing.
+		/// </summary>
+		[Fact]
+		public void ACloudIsNotGrabbedBeforeTheRainPowerIsOwned()
+		{
+			StartInGodState();
+			Transform trCloud = Named("Cloud1").transform;
+			Vector3 v3Start = trCloud.position;
+
+			Press(v3Start);
+			DragTo(v3Start + new Vector3(3f, 0f, 0f), 0.5f);
+			Release();
+
+			Assert.False(Find<RainPower>().Available);
+			Assert.Equal(v3Start, trCloud.position);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// J30: a slab dragged right stops where it meets the wall; a respawn puts it back, unless the level's spawn
+		/// point fired (then it stays); the second slab dragged up breaks the breaking rift: its rock drops and the
+		/// climbing hold shows.
+		/// </summary>
+		[Fact]
+		public void ASlabIsDraggedToTheWallAndRestoredOnRespawnAndTheOtherBreaksTheRift()
+		{
+			SaveLoad.SetString(Savenames.LastSpawnPointOnLevel + "Level_01", "MapSpawnPoint_Level_01");
+			StartInGodState(EPower.RIFT);
+			Transform trRift1 = Named("Rift1").transform;
+			Vector3 v3Start = trRift1.position;
+
+			Press(v3Start);
+			DragTo(v3Start + new Vector3(3f, 0f, 0f), 1f);
+			Release();
+			Assert.InRange(trRift1.position.x, -0.7f, -0.4f);
+
+			Find<RespawnManager>().Respawn();
+			Run(3f);
+			Assert.Equal(v3Start, trRift1.position);
+
+			Find<MaskManager>().StartGodMode();
+			Run(0.1f);
+			Press(v3Start);
+			DragTo(v3Start + new Vector3(1f, 0f, 0f), 0.5f);
+			Release();
+			SaveLoad.SetInt("Level_01_MapSpawnPoint_Level_01_BasedOnSpawnPoint", 1);
+			Find<RespawnManager>().Respawn();
+			Run(3f);
+			Assert.NotEqual(v3Start, trRift1.position);
+
+			Find<MaskManager>().StartGodMode();
+			Run(0.1f);
+			Transform trRift2 = Named("Rift2").transform;
+			Press(trRift2.position);
+			DragTo(trRift2.position + new Vector3(0f, 3f, 0f), 1f);
+			Release();
+			Assert.False(Named("FallingRock").GetComponent<Rigidbody>().isKinematic);
+			Assert.NotNull(Named("ClimbHold"));
+			NoErrors();
+		}
+
+		/// <summary>
+		/// Rift.cs:351: a slab pressed on the gamepad drags (cursor hidden) only once the press has lasted 0.2 s, on
+		/// the second press as on the first.
+		/// </summary>
+		[Fact]
+		public void AGamepadPressDragsTheSlabOnlyAfterItsDelayEachTime()
+		{
+			StartInGodState(EPower.RIFT);
+			Cursor.visible = false;
+			Transform trRift = Named("Rift1").transform;
+			RiftSelectable oSelectable = trRift.GetComponent<RiftSelectable>();
+			Vector3 v3Start = trRift.position;
+
+			oSelectable.StartPressed();
+			Press(v3Start);
+			Run(0.3f);
+			Release();
+			oSelectable.StopPressed();
+
+			oSelectable.StartPressed();
+			Press(v3Start);
+			DragTo(v3Start + new Vector3(1f, 0f, 0f), 0.1f);
+			Assert.InRange(trRift.position.x, v3Start.x - 0.01f, v3Start.x + 0.01f);
+			Run(0.3f);
+			Assert.True(trRift.position.x > v3Start.x);
+			Release();
+			NoErrors();
+		}
+
+		/// <summary>
+		/// J31: the left key held for a second in god state turns the world 30 degrees clockwise; released, it stops.
+		/// </summary>
+		[Fact]
+		public void TheLeftKeyTurnsTheWorld()
+		{
+			StartInGodState(EPower.EARTHROTATE);
+			Transform trWorld = Named("World").transform;
+
+			EngineHost.HoldKey(KeyCode.LeftArrow);
+			Run(1f);
+			EngineHost.ReleaseKey(KeyCode.LeftArrow);
+			Run(0.5f);
+
+			Assert.InRange(trWorld.localEulerAngles.z, 329f, 331f);
+			Assert.False(Find<EarthRotatePower>().IsEarthRotatePowerWorking());
+			NoErrors();
+		}
+
+		/// <summary>
+		/// EarthRotateTouch.cs:67: a second finger landing turns nothing, even when the first moved before; then the
+		/// twist of the two fingers turns the world.
+		/// </summary>
+		[Fact]
+		public void ATwoFingerTwistTurnsTheWorldFromWhereTheSecondFingerLands()
+		{
+			StartInGodState(EPower.EARTHROTATE);
+			Transform trWorld = Named("World").transform;
+			Vector3 v3Center = new Vector3(0f, 1f, 0f);
+
+			EngineHost.SetTouches(Finger(0, v3Center + new Vector3(-2f, 0f, 0f), TouchPhase.Began));
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.SetTouches(Finger(0, v3Center + new Vector3(-2f, 1f, 0f), TouchPhase.Moved));
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.SetTouches(Finger(0, v3Center + new Vector3(-2f, 1f, 0f), TouchPhase.Stationary), Finger(1, v3Center + new Vector3(2f, 0f, 0f), TouchPhase.Began));
+			Run(0.1f);
+			Assert.Equal(0f, trWorld.localEulerAngles.z);
+
+			EngineHost.SetTouches(Finger(0, v3Center + new Vector3(-2f, 1f, 0f), TouchPhase.Stationary), Finger(1, v3Center + new Vector3(0f, 3f, 0f), TouchPhase.Moved));
+			Run(0.1f);
+			Assert.NotEqual(0f, trWorld.localEulerAngles.z);
+			Assert.True(Find<EarthRotatePower>().IsEarthRotatePowerWorking());
+			NoErrors();
 		}
 		#endregion
 	}

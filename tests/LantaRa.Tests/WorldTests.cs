@@ -61,7 +61,7 @@ namespace LantaRa.Tests
 		public void J32_GodStateSwitchesMaterialsRenderersObjectsParticlesAndPulse()
 		{
 			Level();
-			Run(0.5f);
+			Run(0.1f);
 			Renderer oWall = Get<Renderer>("GlyphWall");
 			Material oGodRock = oWall.GetComponent<GraphicStateSwitch>().GodStateMaterials[0];
 			Assert.Equal("Rock_Human", oWall.materials[0].name);
@@ -132,22 +132,24 @@ namespace LantaRa.Tests
 			Assert.True(oSFX.IsPlaying(SFXEnum.ELECTRIC_SPARKS, 0));
 			Assert.Same(oSparks.transform, oSFX.GetSFX(SFXEnum.ELECTRIC_SPARKS, 0).transform.parent);
 			oSparks.SendMessage("OnBecameInvisible");
-			Run(3.2f);
+			EngineHost.Run(3.2f, 0.2f);
 			Assert.False(oSFX.IsAlive(SFXEnum.ELECTRIC_SPARKS, 0));
 
-			// A hard hit on the rock: sound and dust, at each hit (also once the last dust is over).
+			// A hard hit on the rock: sound and dust; going back to a spawn point stops the dust, and the next hit
+			// plays it again.
 			GameObject oStone = new GameObject("Stone");
 			oStone.AddComponent<BoxCollider>();
 			oStone.AddComponent<Rigidbody>().velocity = new Vector3(4f, 0f, 0f);
 			for (int i = 0; i < 2; ++i)
 			{
-				oStone.transform.position = new Vector3(100f, 50f, 0f);
-				Run(2.2f);
-				Assert.Equal(0, Playing(oSFX, SFXEnum.DUST_IMPACT));
 				oStone.transform.position = GameObject.Find("ShatterRock").transform.position;
 				EngineHost.Step(Program.mk_fStep);
 				Assert.Equal(1, Playing(oSFX, SFXEnum.DUST_IMPACT));
 				Assert.True(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
+				Find<RespawnManager>().LoadLastSpawnPointOnCurrentLevel();
+				Assert.Equal(0, Playing(oSFX, SFXEnum.DUST_IMPACT));
+				oStone.transform.position = new Vector3(100f, 50f, 0f);
+				EngineHost.Step(Program.mk_fStep);
 			}
 
 			// The tramp's layer entering the water splashes, once per cooldown.
@@ -164,7 +166,7 @@ namespace LantaRa.Tests
 		{
 			Level();
 			GameObject.Find("Sparks").SendMessage("OnBecameInvisible");
-			Run(3.2f);
+			EngineHost.Run(3.2f, 0.2f);
 			Assert.Contains("SFXManager - SFXPool.Stop() - iElement OUT OF RANGE", m_asLog);
 			Assert.DoesNotContain(m_asErrors, sError => sError.Contains("SFX") || sError.Contains("FX_EmitOnVisible"));
 		}
@@ -181,7 +183,7 @@ namespace LantaRa.Tests
 			oStatistics.SetCollectableCatchedInLevel(106, 107);
 			oStatistics.SetCollectableCatchedInLevel(107, 107);
 			Assert.False(UnityAchievementManager.IsAchievementDone(AchievementType.CATCH_COLLECTIBLE_LEVEL_1));
-			Run(4.2f);
+			EngineHost.Run(4.2f, 0.2f);
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.CATCH_COLLECTIBLE_LEVEL_1));
 			Assert.Equal(1f, SaveLoad.GetFloat("Save_DIE_MANY_TIMES", 0f));
 			Assert.Equal(1f, UnityAchievementManager.GetAchievementProgress(AchievementType.USE_PORTALS));
@@ -190,9 +192,23 @@ namespace LantaRa.Tests
 
 			// Play time counts while playing, in whole minutes saved.
 			int iSeconds = Statistics.GetPlayedTimeInSeconds();
-			Run(61f);
+			EngineHost.Run(61f, 0.5f);
 			Assert.InRange(Statistics.GetPlayedTimeInSeconds() - iSeconds, 60, 62);
 			Assert.True(SaveLoad.GetInt(Statistics.PlayedTimeToken, 0) >= 1);
+
+			// Moon time in minutes, flushed every 10 s and when it hides; the first boss win also grants the speed
+			// and few-deaths achievements.
+			Moon oMoon = Find<Moon>();
+			oMoon.Hide();
+			float fMoon = SaveLoad.GetFloat("Save_PLAY_BY_NIGHT", 0f);
+			oMoon.Show();
+			EngineHost.Run(12f, 0.5f);
+			oMoon.Hide();
+			Assert.InRange(SaveLoad.GetFloat("Save_PLAY_BY_NIGHT", 0f) - fMoon, 0.19f, 0.21f);
+			Find<FinalBoss>().Defeat();
+			Assert.Equal(1f, SaveLoad.GetFloat("Save_FINAL_BOSS_TWICE", 0f));
+			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.GOD_SPEED));
+			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.RIDE_ETERNAL));
 
 			// The area below a high ledge: the tramp falling in grants the achievement.
 			Find<Keeper>().TrampTransform.position = GameObject.Find("FallFromHeightArea").transform.position;
@@ -217,7 +233,7 @@ namespace LantaRa.Tests
 		public void J38_SteamManagerQuitsWithoutSteamAndOverlayPausesFromBehindTheCheck()
 		{
 			Level();
-			Run(1f);
+			Run(0.1f);
 			Type oSteamManager = typeof(Statistics).Assembly.GetType("SteamManager");
 			new GameObject("SteamManager").AddComponent(oSteamManager);
 			Assert.True(EngineHost.IsQuitRequested);

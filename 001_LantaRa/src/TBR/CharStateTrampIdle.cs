@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace TBR
 {
     /// <summary>
@@ -12,7 +14,7 @@ namespace TBR
         /// </summary>
         private const string mk_sRandomIdle = "RandomIdle";
 
-        [UnityEngine.SerializeField]
+        [SerializeField]
         private int m_iIdleAnimationCount = 3;
 
         private readonly System.Random m_oRandom = new System.Random();

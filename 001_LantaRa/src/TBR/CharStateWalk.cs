@@ -65,6 +65,7 @@ namespace TBR
 
             OnMoveEvent += MoveCommand;
             OnJumpEvent += JumpCommand;
+            m_oCharData.m_bMoving = false;
             m_fLastGroundedHeight = Position.y;
         }
 

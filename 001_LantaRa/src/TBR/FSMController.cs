@@ -10,8 +10,6 @@ namespace TBR
         #region Variables
         [SerializeField]
         protected Animator m_oAnimator;
-
-        private string m_sCurrentState;
         #endregion
 
         #region Unity Methods
@@ -30,7 +28,6 @@ namespace TBR
         #region Methods
         public void MecanimStateEnter(string sState)
         {
-            m_sCurrentState = sState;
             StateEntered(sState);
         }
 
@@ -45,16 +42,6 @@ namespace TBR
 
         protected virtual void StateExited(string sState)
         {
-        }
-        #endregion
-
-        #region Properties
-        /// <summary>
-        /// The FSM state last entered; null before the first.
-        /// </summary>
-        public string CurrentState
-        {
-            get { return m_sCurrentState; }
         }
         #endregion
     }

@@ -15,7 +15,7 @@ namespace LantaRa.Start
 				MainMenuScene.VoiceOvers().ToArray());
 
 			MainMenuScene.BuildBackButton(oRoot, false, "CreditsCloseButton", "LanguageBackButton", "TutorialCloseButton",
-				"OptionsBackButton", "MapCloseButton");
+				"OptionsBackButton", "MapCloseButton", "ResumeButton");
 
 			MainMenuScene.StartCredits(oRoot);
 			MainMenuScene.FlagSprites(Object.FindObjectOfType<GUI_Options>());

@@ -37,17 +37,9 @@ namespace LantaRa.Start
 			RiftPower oRiftPower = BuildRift(oPowers, oKeeper, oSun, oCursorManager);
 			EarthRotatePower oEarthRotatePower = BuildEarthRotation(oPowers, oKeeper, oSun);
 
-			GPowerManager oGPManager = Object.FindObjectOfType<GPowerManager>();
-			if (oGPManager != null)
-			{
-				SceneKit.Set(oGPManager, "m_oEarthRotatePower", oEarthRotatePower, "m_oRiftPower", oRiftPower);
-			}
-
+			SceneKit.Set(oKeeper.GPManager, "m_oEarthRotatePower", oEarthRotatePower, "m_oRiftPower", oRiftPower);
 			NewMaskInput oMaskInput = Object.FindObjectOfType<NewMaskInput>();
-			if (oMaskInput != null)
-			{
-				SceneKit.Set(oMaskInput.gameObject.AddComponent<TrampCursorSelect>(), "m_oMaskInput", oMaskInput, "m_oCursorManager", oCursorManager);
-			}
+			SceneKit.Set(oMaskInput.gameObject.AddComponent<TrampCursorSelect>(), "m_oMaskInput", oMaskInput, "m_oCursorManager", oCursorManager);
 		}
 
 		/// <summary>
@@ -92,7 +84,7 @@ namespace LantaRa.Start
 				"m_oSunSFX", Fx("SunFX", oSunObject), "m_oActiveSunSFX", Fx("SunActiveFX", oSunObject));
 
 			SceneKit.Set(Keep(oSunObject.AddComponent<SunSelectable>(), oKeeper), "m_oSun", oSun,
-				"m_oSelectionRenderer", Graphic("SunSelection", oSunObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));
+				"m_oSelectionRenderer", Selection("SunSelection", oSunObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));
 			SceneKit.Set(oSunObject.AddComponent<SunCursorSelect>(), "m_oSun", oSun, "m_oCursorManager", oCursorManager);
 
 			// The ray leaves the sun downwards, meets the mirror at (-3, 1) and goes right onto the stone at (2, 1.5).
@@ -103,7 +95,7 @@ namespace LantaRa.Start
 			Block("SunStone", oPowers, new Vector3(2f, 1.5f, 0f), mk_iRayLayer).AddComponent<SunReactiveElement>();
 
 			GameObject oTarget = Place(SceneKit.Child("SunTarget", oPowers), new Vector3(3f, -1f, 0f));
-			SceneKit.Set(Keep(oTarget.AddComponent<SunTarget>(), oKeeper), "m_oSun", oSun, "m_oSelectionRenderer", Graphic("SunTargetSelection", oTarget));
+			SceneKit.Set(Keep(oTarget.AddComponent<SunTarget>(), oKeeper), "m_oSun", oSun, "m_oSelectionRenderer", Selection("SunTargetSelection", oTarget));
 
 			SunCursorTarget oCursorTarget = Keep(SceneKit.Add<SunCursorTarget>("SunCursorTarget", oPowers), oKeeper);
 			SceneKit.Set(oCursorTarget, "m_oSun", oSun, "m_vJoyPadCursorSpeed", new Vector3(10f, 10f, 0f),
@@ -124,7 +116,7 @@ namespace LantaRa.Start
 			GameObject oMoonObject = Place(SceneKit.Child("Moon", oPowers), new Vector3(4f, 3.5f, 0f));
 			Moon oMoon = oMoonObject.AddComponent<Moon>();
 			SceneKit.Set(Keep(oMoonObject.AddComponent<MoonSelectable>(), oKeeper), "m_oMoon", oMoon,
-				"m_oSelectionRenderer", Graphic("MoonSelection", oMoonObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));
+				"m_oSelectionRenderer", Selection("MoonSelection", oMoonObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));
 			SceneKit.Set(oMoonObject.AddComponent<MoonCursorSelect>(), "m_oMoon", oMoon, "m_oCursorManager", oCursorManager);
 
 			GameObject oPlatform = Place(SceneKit.Child("MoonPlatform", oPowers), new Vector3(6f, -2f, 0f));
@@ -165,8 +157,8 @@ namespace LantaRa.Start
 			RainMillMove oMill = Place(SceneKit.Child("RainMill", oPowers), new Vector3(7f, 1f, 0f)).AddComponent<RainMillMove>();
 			SceneKit.Set(oMill, "m_oRainPower", oRainPower, "m_aoClouds", aoClouds);
 
-			GFWaterSimply oLeftPool = Place(SceneKit.Child("LeftPool", oPowers), new Vector3(5f, -4f, 0f)).AddComponent<GFWaterSimply>();
-			GFWaterSimply oRightPool = Place(SceneKit.Child("RightPool", oPowers), new Vector3(9f, -3f, 0f)).AddComponent<GFWaterSimply>();
+			GFWaterSimply oLeftPool = Place(SceneKit.Child("LeftPool", oPowers), new Vector3(5f, -6f, 0f)).AddComponent<GFWaterSimply>();
+			GFWaterSimply oRightPool = Place(SceneKit.Child("RightPool", oPowers), new Vector3(9f, -2f, 0f)).AddComponent<GFWaterSimply>();
 			SceneKit.Set(SceneKit.Add<Sluice>("Sluice", oPowers), "m_oLeftPool", oLeftPool, "m_oRightPool", oRightPool, "m_oRainMill", oMill,
 				"m_fLeftIncreasePerSecond", 0.5f, "m_fRightDecreasePerSecond", 0.5f);
 		}
@@ -185,23 +177,21 @@ namespace LantaRa.Start
 			Rift oRift2 = Slab("Rift2", oPowers, oKeeper, new Vector3(-4f, -9f, 0f), new Vector2(0f, 2f), oRiftPower, oCursorManager, oSun);
 			SceneKit.Set(SceneKit.Add<RiftGroup>("RiftGroup", oPowers), "m_aoRiftToCheck", new Rift[] { oRift1, oRift2 });
 
+			// The first slab's contact, a little larger than the slab, feels the wall (default layer).
 			GameObject oContact = SceneKit.Child("Rift1Contact", oRift1.gameObject);
-			oContact.AddComponent<BoxCollider>().isTrigger = true;
-			SceneKit.Set(oContact.GetComponent<BoxCollider>(), "m_vSize", new Vector3(1.1f, 1.1f, 1.1f));
-			SceneKit.Set(oRift1, "m_oCollidedWithColliders", oContact.AddComponent<CollidedWithColliders>(), "m_bStopAtCollisionWithMax", true,
-				"m_bRestoreOnPlayerRespawn", true);
-			SceneKit.Set(oContact.GetComponent<CollidedWithColliders>(), "m_lmColliders", (LayerMask)(1 << 0));
+			BoxCollider oContactBox = oContact.AddComponent<BoxCollider>();
+			oContactBox.isTrigger = true;
+			oContactBox.size = new Vector3(1.1f, 1.1f, 1.1f);
+			CollidedWithColliders oCollided = oContact.AddComponent<CollidedWithColliders>();
+			SceneKit.Set(oCollided, "m_lmColliders", (LayerMask)(1 << 0));
+			SceneKit.Set(oRift1, "m_oCollidedWithColliders", oCollided, "m_bStopAtCollisionWithMax", true, "m_bRestoreOnPlayerRespawn", true);
 			Block("RiftWall", oPowers, new Vector3(0.5f, -3f, 0f), 0);
 
-			SpawnPoint oSpawnPoint = Object.FindObjectOfType<SpawnPoint>();
-			if (oSpawnPoint != null)
-			{
-				BasedOnSpawnPoint oBased = Keep(SceneKit.Add<BasedOnSpawnPoint>("Rift1SpawnState", oPowers), oKeeper);
-				SceneKit.Set(oBased, "m_oReferenceSpawnPoint", oSpawnPoint, "m_aoObjectToDeactivate", new GameObject[0],
-					"m_aoObjectToActivate", new GameObject[0], "m_aoObjectsToMove", new Transform[0], "m_avPositionsToAssign", new Vector3[0],
-					"m_avRotationToAssign", new Vector3[0], "m_avScaleToAssign", new Vector3[0], "m_aoRiftToDisableResetPosition", new Rift[] { oRift1 });
-				SceneKit.Set(oRift1, "m_oBasedOnSpawnPoint", oBased);
-			}
+			BasedOnSpawnPoint oBased = Keep(SceneKit.Add<BasedOnSpawnPoint>("Rift1SpawnState", oPowers), oKeeper);
+			SceneKit.Set(oBased, "m_oReferenceSpawnPoint", Object.FindObjectOfType<SpawnPoint>(), "m_aoObjectToDeactivate", new GameObject[0],
+				"m_aoObjectToActivate", new GameObject[0], "m_aoObjectsToMove", new Transform[0], "m_avPositionsToAssign", new Vector3[0],
+				"m_avRotationToAssign", new Vector3[0], "m_avScaleToAssign", new Vector3[0], "m_aoRiftToDisableResetPosition", new Rift[] { oRift1 });
+			SceneKit.Set(oRift1, "m_oBasedOnSpawnPoint", oBased);
 
 			GameObject oBreaking = Place(SceneKit.Child("BreakingRift", oPowers), new Vector3(-4f, -6.7f, 0f));
 			GameObject oTrigger = Block("BreakTrigger", oBreaking, oBreaking.transform.position, 0);
@@ -236,7 +226,7 @@ namespace LantaRa.Start
 			GameObject oSlab = Block(sName, oPowers, v3Position, mk_iRiftLayer);
 			Rift oRift = Keep(oSlab.AddComponent<Rift>(), oKeeper);
 			SceneKit.Set(oRift, "m_fPositionOffset", v2Offset, "m_fMaxSpeed", 6f, "m_aoRigidbodyToWakeUp", new Rigidbody[0], "m_oSun", oSun);
-			SceneKit.Set(Keep(oSlab.AddComponent<RiftSelectable>(), oKeeper), "m_oMyRift", oRift, "m_oSelectionRenderer", Graphic(sName + "Selection", oSlab));
+			SceneKit.Set(Keep(oSlab.AddComponent<RiftSelectable>(), oKeeper), "m_oMyRift", oRift, "m_oSelectionRenderer", Selection(sName + "Selection", oSlab));
 			SceneKit.Set(oSlab.AddComponent<RiftCursorSelect>(), "m_oRiftPower", oRiftPower, "m_oCursorManager", oCursorManager);
 			return oRift;
 		}
@@ -276,6 +266,16 @@ namespace LantaRa.Start
 		{
 			Renderer oRenderer = SceneKit.Add<Renderer>(sName, oParent);
 			oRenderer.material = new Material(Shader.Find("Standard"));
+			return oRenderer;
+		}
+
+		/// <summary>
+		/// The highlight of a gamepad selectable, off until the god state shows it.
+		/// </summary>
+		private static Renderer Selection(string sName, GameObject oParent)
+		{
+			Renderer oRenderer = Graphic(sName, oParent);
+			oRenderer.enabled = false;
 			return oRenderer;
 		}
 

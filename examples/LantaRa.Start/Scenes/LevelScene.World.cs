@@ -12,13 +12,11 @@ namespace LantaRa.Start
 		static partial void BuildWorld(GameObject oRoot)
 		{
 			Keeper oKeeper = Object.FindObjectOfType<Keeper>();
-			MaskManager oMaskManager = Object.FindObjectOfType<MaskManager>();
-			Transform oTramp = oKeeper != null ? oKeeper.TrampTransform : null;
-			LayerMask lmTramp = 1 << (oTramp != null ? oTramp.gameObject.layer : 0);
+			LayerMask lmTramp = 1 << oKeeper.TrampTransform.gameObject.layer;
 			GameObject oWorld = SceneKit.Child("World", oRoot);
 
 			BuildSFX(oWorld, lmTramp);
-			BuildGodStateGraphics(oWorld, oKeeper, oMaskManager);
+			BuildGodStateGraphics(oWorld, oKeeper, oKeeper.MaskManager);
 			BuildStatistics(oWorld, lmTramp);
 			foreach (BaseComponent oComponent in oWorld.GetComponentsInChildren<BaseComponent>(true))
 			{
@@ -165,7 +163,7 @@ namespace LantaRa.Start
 		/// </summary>
 		internal static DebugGUI BuildDebugGUI(GameObject oRoot)
 		{
-			GameObject oCanvas = SceneKit.Child("DebugCanvas", oRoot);
+			GameObject oCanvas = SceneKit.Panel("DebugCanvas", oRoot, true);
 			DebugGUI oDebugGUI = SceneKit.Add<DebugGUI>("DebugGUI", oRoot);
 			Button oDebugButton = SceneKit.Button("DebugButton", oCanvas, oDebugGUI.ShowOrHideDebugText);
 			SceneKit.Button("ClearStatsButton", oCanvas, oDebugGUI.ClearStatsAndAchievements);
