@@ -31,12 +31,14 @@ public class NewMaskInput : BaseComponent
     {
         base.OnEnable();
         InputSystem.InputDispatcher.RegisterTo(eInputState.HUMANSTATE, eInputType.DOWN, eInputCommand.TOUCH_VIRTUAL_STICK, DownTouch);
+        InputSystem.InputDispatcher.RegisterTo(eInputState.GODSTATE, eInputType.DOWN, eInputCommand.TOUCH_VIRTUAL_STICK, DownTouchInGodState);
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
         InputSystem.InputDispatcher.DeregisterTo(eInputState.HUMANSTATE, eInputType.DOWN, eInputCommand.TOUCH_VIRTUAL_STICK, DownTouch);
+        InputSystem.InputDispatcher.DeregisterTo(eInputState.GODSTATE, eInputType.DOWN, eInputCommand.TOUCH_VIRTUAL_STICK, DownTouchInGodState);
     }
     #endregion
 
@@ -58,6 +60,17 @@ public class NewMaskInput : BaseComponent
         if (m_bMaskInteractionAvailable && !m_bInTransition && !Paused && IsTrampSelected(v3Point))
         {
             StartCoroutine(TransitionToGodState());
+        }
+    }
+
+    /// <summary>
+    /// A touch on the tramp in the god state, outside pause, takes the mask off: back to the human state.
+    /// </summary>
+    private void DownTouchInGodState(Vector3 v3Point, int iID)
+    {
+        if (!Paused && IsTrampSelected(v3Point))
+        {
+            MaskManager.FinishGodMode();
         }
     }
 

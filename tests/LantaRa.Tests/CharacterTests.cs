@@ -57,7 +57,7 @@ namespace LantaRa.Tests
 
 		#region Tests
 		[Fact]
-		public void J23_StickWalksAndStopsJumpsTapOnTrampStopsOffInGodStateHintsByInputType()
+		public void J23_StickWalksAndStopsJumpsTapOnTrampStopsAndPutsTheMaskOnOffInGodStateHintsByInputType()
 		{
 			LoadLevel();
 			Assert.True(Shown("HintMouseKeyboard") && Shown("HintMouseKeyboardJump"));
@@ -97,15 +97,18 @@ namespace LantaRa.Tests
 			EngineHost.ReleaseKey(KeyCode.Mouse0);
 			Run(0.3f);
 			EngineHost.ReleaseKey(KeyCode.LeftArrow);
-			Assert.True(m_oTramp.position.x < fTapX - 0.5f);
-			Run(0.1f);
+			Run(0.5f);
 
-			Find<MaskManager>().StartGodMode();
+			// The press on the tramp also put the mask on: the tramp stays through the transition, then god state.
+			Assert.Equal(fTapX, m_oTramp.position.x);
+			Assert.True(Find<MaskManager>().IsInGodState);
 			float fGodX = m_oTramp.position.x;
 			Hold(KeyCode.LeftArrow, 0.5f);
 			Press(KeyCode.Space);
 			Assert.Equal(new Vector3(fGodX, 0f, 0f), m_oTramp.position);
-			Find<MaskManager>().FinishGodMode();
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(m_oTramp.position + new Vector3(0f, 0.5f, 0f)));
+			Press(KeyCode.Mouse0);
+			Assert.False(Find<MaskManager>().IsInGodState);
 
 			Click("PauseButton");
 			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.JOYSTICK);

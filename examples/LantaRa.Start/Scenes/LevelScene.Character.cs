@@ -121,7 +121,8 @@ namespace LantaRa.Start
 				"m_aoOtherTouchTutorialObjects", new GameObject[] { SceneKit.Child("HintMouseKeyboardJump", oWorld) },
 				"m_aoOtherVSTutorialObjects", new GameObject[] { SceneKit.Child("HintGamepadJump", oWorld) },
 				"m_oTrampFXSystem", oHintFX, "m_oFirstReferenceProgression", oTutorial);
-			SceneKit.Set(Object.FindObjectOfType<NewMaskInput>(), "m_oKeeper", oKeeper, "m_oTrampCollider", oBody);
+			SceneKit.Set(Object.FindObjectOfType<NewMaskInput>(), "m_oKeeper", oKeeper, "m_oTrampCollider", oBody,
+				"m_bMaskInteractionAvailable", true);
 
 			// Props: a boulder to climb (put back on respawn), a portal boulder behind the path, a crate, a trigger that
 			// shows a sign, a skateboard pushed when the tramp steps on it.
