@@ -53,9 +53,13 @@ public static class AudioManager
         PlaySound(sName, v3Position, false);
     }
 
+    /// <summary>
+    /// Stops the sound that the transform played, whether it follows the transform (Play3DSound) or
+    /// was played at its position (PlaySound): every playing variation of that sound stops.
+    /// </summary>
     public static void Stop3DSound(string sName, Transform oTransform)
     {
-        MasterAudio.StopSoundGroupOfTransform(oTransform, sName);
+        MasterAudio.StopAllOfSound(sName);
     }
 
     /// <summary>

@@ -22,14 +22,6 @@ public class GPowerManager : MonoBehaviour
     {
         return SaveLoad.GetInt(Savenames.GodPowerPrefix + ePower, 0) == (int)EMask.ACTIVE;
     }
-
-    /// <summary>
-    /// Gives the player the power: its mask is saved as ACTIVE.
-    /// </summary>
-    public void SetPowerOwned(EPower ePower)
-    {
-        SaveLoad.SetInt(Savenames.GodPowerPrefix + ePower, (int)EMask.ACTIVE);
-    }
     #endregion
 
     #region Properties

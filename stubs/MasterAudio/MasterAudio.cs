@@ -12,14 +12,13 @@ namespace DarkTonic.MasterAudio
     public partial class MasterAudio : MonoBehaviour
     {
         /// <summary>
-        /// One variation of a group and what it was last played for.
+        /// One variation of a group.
         /// </summary>
         public class AudioInfo
         {
             public AudioSource Source;
             internal float m_fBaseVolume = 1f;
             internal float m_fVolume = 1f;
-            internal Transform m_oPlayedFor;
         }
 
         public class AudioGroupInfo
@@ -82,35 +81,17 @@ namespace DarkTonic.MasterAudio
 
         public static PlaySoundResult PlaySound(string sType, float fVolumePercentage = 1f, float? fPitch = null)
         {
-            return Play(sType, fVolumePercentage, fPitch, null, null);
+            return Play(sType, fVolumePercentage, fPitch, null);
         }
 
         public static PlaySoundResult PlaySound3DAtVector3(string sType, Vector3 v3Position, float fVolumePercentage = 1f, float? fPitch = null)
         {
-            return Play(sType, fVolumePercentage, fPitch, v3Position, null);
+            return Play(sType, fVolumePercentage, fPitch, v3Position);
         }
 
         public static PlaySoundResult PlaySound3DAtTransform(string sType, Transform oSourceTrans, float fVolumePercentage = 1f, float? fPitch = null)
         {
-            return Play(sType, fVolumePercentage, fPitch, oSourceTrans.position, oSourceTrans);
-        }
-
-        /// <summary>
-        /// Stops the group's variations that were played for that transform.
-        /// </summary>
-        public static void StopSoundGroupOfTransform(Transform oSourceTrans, string sType)
-        {
-            AudioGroupInfo oInfo = GetGroupInfo(sType);
-            if (oInfo != null)
-            {
-                foreach (AudioInfo oAudio in oInfo.Sources)
-                {
-                    if (oAudio.m_oPlayedFor == oSourceTrans && oAudio.Source.isPlaying)
-                    {
-                        oAudio.Source.Stop();
-                    }
-                }
-            }
+            return Play(sType, fVolumePercentage, fPitch, oSourceTrans.position);
         }
 
         public static void StopAllOfSound(string sType)
@@ -179,7 +160,7 @@ namespace DarkTonic.MasterAudio
         /// <summary>
         /// Plays a variation of the group, at a position if given; null when the group is missing or empty.
         /// </summary>
-        private static PlaySoundResult Play(string sType, float fVolumePercentage, float? fPitch, Vector3? v3Position, Transform oPlayedFor)
+        private static PlaySoundResult Play(string sType, float fVolumePercentage, float? fPitch, Vector3? v3Position)
         {
             AudioGroupInfo oInfo = GetGroupInfo(sType);
             if (oInfo == null || oInfo.Sources.Count == 0)
@@ -188,7 +169,6 @@ namespace DarkTonic.MasterAudio
             }
             AudioInfo oAudio = oInfo.Sources.Find(oCandidate => !oCandidate.Source.isPlaying) ?? oInfo.Sources[0];
             oAudio.m_fVolume = oAudio.m_fBaseVolume * fVolumePercentage;
-            oAudio.m_oPlayedFor = oPlayedFor;
             oAudio.Source.volume = oInfo.IsMuted || s_bMuteEverything ? 0f : oAudio.m_fVolume;
             if (fPitch.HasValue)
             {

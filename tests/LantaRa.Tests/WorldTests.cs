@@ -135,7 +135,7 @@ namespace LantaRa.Tests
 			EngineHost.Run(3.2f, 0.2f);
 			Assert.False(oSFX.IsAlive(SFXEnum.ELECTRIC_SPARKS, 0));
 
-			// A hard hit on the rock: sound and dust; going back to a spawn point stops the dust, and the next hit
+			// A hard hit on the rock: sound and dust; going back to a spawn point stops both, and the next hit
 			// plays it again.
 			GameObject oStone = new GameObject("Stone");
 			oStone.AddComponent<BoxCollider>();
@@ -148,6 +148,7 @@ namespace LantaRa.Tests
 				Assert.True(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
 				Find<RespawnManager>().LoadLastSpawnPointOnCurrentLevel();
 				Assert.Equal(0, Playing(oSFX, SFXEnum.DUST_IMPACT));
+				Assert.False(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
 				oStone.transform.position = new Vector3(100f, 50f, 0f);
 				EngineHost.Step(Program.mk_fStep);
 			}
