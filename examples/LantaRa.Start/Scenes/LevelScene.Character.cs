@@ -66,7 +66,6 @@ namespace LantaRa.Start
 			CharStateTrampWalk oWalk = oTramp.AddComponent<CharStateTrampWalk>();
 			SceneKit.Set(oWalk, "m_oCharGravity", oGravity, "m_lmObstacleLayer", lmGround, "m_oPortalManager", oPortals,
 				"m_oPlayerInput", oPlayerInput, "m_oPortalTrigger", oPortalTrigger, "m_lmPortalLayer", (LayerMask)(1 << mk_iPortalLayer));
-			oTramp.AddComponent<StatisticsLink>();
 
 			// The final boss: beaten, the tramp walks to x -2, then through the door along the path into the depth.
 			Transform[] aoPath = new Transform[3];
@@ -248,17 +247,6 @@ namespace LantaRa.Start
 			oClip.name = sName;
 			EngineHost.SetField(oClip, "m_fLength", fLength);
 			return oClip;
-		}
-
-		/// <summary>
-		/// Gives the walk state the scene's Statistics, which the world part builds after this part.
-		/// </summary>
-		private class StatisticsLink : MonoBehaviour
-		{
-			private void Awake()
-			{
-				EngineHost.SetField(GetComponent<CharStateTrampWalk>(), "m_oStats", FindObjectOfType<Statistics>());
-			}
 		}
 		#endregion
 	}

@@ -150,6 +150,7 @@ namespace LantaRa.Start
 			Statistics oStatistics = SceneKit.Add<Statistics>("Statistics", oWorld);
 			SceneKit.Set(oStatistics, "m_oMoon", Object.FindObjectOfType<Moon>(), "m_oFinalBoss", Object.FindObjectOfType<FinalBoss>(),
 				"m_oSkatePArkWalkCollider", oSkateArea, "m_lmTrampLayer", lmTramp);
+			SceneKit.Set(Object.FindObjectOfType<TBR.CharStateTrampWalk>(), "m_oStats", oStatistics);
 
 			GameObject oFallArea = SceneKit.Child("FallFromHeightArea", oWorld);
 			oFallArea.transform.position = new Vector3(140f, -20f, 0f);
