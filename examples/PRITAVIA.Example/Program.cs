@@ -5,8 +5,10 @@ namespace PRITAVIA.Example
 {
 	/// <summary>
 	/// A short caller of the binding: starts the SDK, queries each service, sets the handlers and
-	/// lets the sdkfrontend stand-in play the platform's part (events, a player, a product), tries
-	/// a purchase (it finishes unpaid), reports a log line and releases.
+	/// lets the sdkfrontend stand-in play the platform's part (events, a player, a product), turns
+	/// capture and frame filling off and on, shows a player's keyboard and reports a high score,
+	/// tries a purchase (it finishes unpaid), reports a log line, prints what the platform recorded
+	/// and releases.
 	/// </summary>
 	internal static class Program
 	{
@@ -61,8 +63,8 @@ namespace PRITAVIA.Example
 		{
 			Console.WriteLine("Initialize(" + Version.Value + "): " + Frontend.Initialize(Version.Value));
 			IApplicationService oApplication = Query<IApplicationService>();
-			Query<IAsyncCaptureService>();
-			Query<IFrameFillerService>();
+			IAsyncCaptureService oCapture = Query<IAsyncCaptureService>();
+			IFrameFillerService oFrameFiller = Query<IFrameFillerService>();
 			IInputService oInput = Query<IInputService>();
 			IPlayerService oPlayers = Query<IPlayerService>();
 			IInGameBillingService oBilling = Query<IInGameBillingService>();
@@ -74,6 +76,10 @@ namespace PRITAVIA.Example
 			oPlayers.SetUserEventHandler(oListener);
 			Stub_RaiseApplicationEvent(2);
 			Stub_RaiseApplicationEvent(1);
+			oCapture.Enable();
+			oCapture.Disable();
+			oFrameFiller.Disable();
+			oFrameFiller.Enable();
 
 			Stub_SetDeviceType(0, InputDeviceType.Gamepad);
 			Stub_SetButtonName(0, 0, "Cross");
@@ -84,6 +90,8 @@ namespace PRITAVIA.Example
 			using (IPlayer oPlayer = oPlayers.GetPlayerByDeviceId(0))
 			{
 				Console.WriteLine("players: " + oPlayers.GetPlayerCount() + "; on port 0: " + oPlayer.GetNickname() + ", saves in " + oPlayer.GetSaveFolder());
+				oPlayer.ShowOnScreenKeyboard();
+				oPlayer.ReportHighScore("distance", 1250.5);
 			}
 
 			Stub_AddProduct("gems-10", "Ten gems", "EUR", 1.99, "1.99 EUR", IInGameProductType.Consumable, 1);

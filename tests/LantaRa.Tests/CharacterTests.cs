@@ -1,4 +1,4 @@
-// Tests of the character (J23, J25, J26, J35) in the start's level scene, driven by typed keys where a player would.
+// Tests of the character in the start's level scene, driven by typed keys where a player would.
 using LantaRa;
 using LantaRa.Start;
 using TBR;
@@ -57,7 +57,7 @@ namespace LantaRa.Tests
 
 		#region Tests
 		[Fact]
-		public void J23_StickWalksAndStopsJumpsTapOnTrampStopsAndPutsTheMaskOnOffInGodStateHintsByInputType()
+		public void StickWalksAndStopsJumpsTapOnTrampStopsAndPutsTheMaskOnOffInGodStateHintsByInputType()
 		{
 			LoadLevel();
 			Assert.True(Shown("HintMouseKeyboard") && Shown("HintMouseKeyboardJump"));
@@ -119,7 +119,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J25_PortalByStickUpLandingSoundByGroundAndHeightFinalDoorPath()
+		public void PortalByStickUpLandingSoundByGroundAndHeightFinalDoorPath()
 		{
 			LoadLevel();
 			Portal oPortal = GameObject.Find("PortalA").GetComponent<Portal>();
@@ -157,7 +157,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J26_TerrainNearTheTrampAndTheNearestOne()
+		public void TerrainNearTheTrampAndTheNearestOne()
 		{
 			LoadLevel();
 			GrabbableManager oGrabbables = Find<GrabbableManager>();
@@ -175,7 +175,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J35_BouldersCrateTriggersSkateboardAndResetOnRespawn()
+		public void BouldersCrateTriggersSkateboardAndResetOnRespawn()
 		{
 			LoadLevel();
 			Transform oBoulder = GameObject.Find("Boulder").transform;

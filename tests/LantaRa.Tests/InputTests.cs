@@ -1,4 +1,4 @@
-// Input system (issue 7): one test per job (J18-J24 input half, J42) through the start's scenes, and a harmless mistake.
+// The input system: one test per job through the start's scenes, and a harmless mistake.
 using System.Collections.Generic;
 using System.Reflection;
 using LantaRa.InputSystem;
@@ -64,11 +64,11 @@ namespace LantaRa.Tests
 
 		#region Jobs
 		/// <summary>
-		/// J18: a state change applies at the next frame (handlers of the new state only, OnStateChanged raised); input
+		/// A state change applies at the next frame (handlers of the new state only, OnStateChanged raised); input
 		/// off stops everything, on brings it back.
 		/// </summary>
 		[Fact]
-		public void J18_StateChangesNextFrame_InputOffAndOn()
+		public void StateChangesNextFrame_InputOffAndOn()
 		{
 			InputManager oInput = LoadInput(Savenames.MainMenu, eInputState.HUMANSTATE);
 			Listen(oInput, eInputState.HUMANSTATE, eInputType.DOWN, eInputCommand.JUMP);
@@ -98,10 +98,10 @@ namespace LantaRa.Tests
 			Assert.Equal(2, m_asCalls.Count);
 		}
 		/// <summary>
-		/// J19: a short click is a tap (TAPUP UP); a fast drag released is a flick (STICK UP with its direction), not a tap.
+		/// A short click is a tap (TAPUP UP); a fast drag released is a flick (STICK UP with its direction), not a tap.
 		/// </summary>
 		[Fact]
-		public void J19_TapAndFlick()
+		public void TapAndFlick()
 		{
 			InputManager oInput = LoadInput(Savenames.MainMenu, eInputState.HUMANSTATE);
 			Listen(oInput, eInputState.HUMANSTATE, eInputType.TAPUP, eInputCommand.UP);
@@ -123,11 +123,11 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J20: a held key gives DOWN once and UP at release, with the keyboard as the processed controller; Space is
+		/// A held key gives DOWN once and UP at release, with the keyboard as the processed controller; Space is
 		/// JUMP; while the cursor is hidden (pad play) keys are not processed.
 		/// </summary>
 		[Fact]
-		public void J20_KeyboardDownUpWhileCursorShows()
+		public void KeyboardDownUpWhileCursorShows()
 		{
 			InputManager oInput = LoadInput(Savenames.MainMenu, eInputState.HUMANSTATE);
 			Listen(oInput, eInputState.HUMANSTATE, eInputType.DOWN, eInputCommand.LEFT);
@@ -149,11 +149,11 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J21: a known pad in the joystick names is attached and reported; its Action1 button is JUMP, its left stick
+		/// A known pad in the joystick names is attached and reported; its Action1 button is JUMP, its left stick
 		/// STICK LEFT_STICK (inverted Y flips it); removing it reports no pad.
 		/// </summary>
 		[Fact]
-		public void J21_GamepadAttachedButtonsStickInvertRemoved()
+		public void GamepadAttachedButtonsStickInvertRemoved()
 		{
 			InputManager oInput = LoadInput(Savenames.MainMenu, eInputState.HUMANSTATE);
 			JoystickInputController oJoystick = Find<JoystickInputController>();
@@ -177,11 +177,11 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J22: the stick's direction comes from the arrows, then (once they are let go) the touch that began first on the
+		/// The stick's direction comes from the arrows, then (once they are let go) the touch that began first on the
 		/// left half as a virtual stick; a pad's left stick, the preferred source, wins over both.
 		/// </summary>
 		[Fact]
-		public void J22_StickFromArrowsTouchAndPreferredPad()
+		public void StickFromArrowsTouchAndPreferredPad()
 		{
 			InputManager oInput = LoadInput("Level_01", eInputState.HUMANSTATE);
 			StickManager oSticks = Find<StickManager>();
@@ -214,10 +214,10 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J23 (input half): the stick's direction reaches the tramp controller, and Space then jumps it sideways.
+		/// The stick's direction reaches the tramp controller, and Space then jumps it sideways.
 		/// </summary>
 		[Fact]
-		public void J23_TrampGetsStickAndJump()
+		public void TrampGetsStickAndJump()
 		{
 			LoadInput("Level_01", eInputState.HUMANSTATE);
 			FSMTrampController oTramp = Find<FSMTrampController>();
@@ -231,11 +231,11 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J24: each finger is a pointer (DOWN DOWN in the god state, UP UP when it is gone) whose start and last
+		/// Each finger is a pointer (DOWN DOWN in the god state, UP UP when it is gone) whose start and last
 		/// positions the input manager gives.
 		/// </summary>
 		[Fact]
-		public void J24_TouchesArePointers()
+		public void TouchesArePointers()
 		{
 			InputManager oInput = LoadInput(Savenames.MainMenu, eInputState.GODSTATE);
 			Listen(oInput, eInputState.GODSTATE, eInputType.DOWN, eInputCommand.DOWN);
@@ -259,11 +259,11 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J42: the original's test components: Test gets each repeated registration called in the state TestManager
+		/// The game's test components: Test gets each repeated registration called in the state TestManager
 		/// sets (human first, god 6 s later); TestJoystick's diagnostic runs with a pad.
 		/// </summary>
 		[Fact]
-		public void J42_TestScenesRun()
+		public void TestScenesRun()
 		{
 			LoadScene(Savenames.MainMenu);
 			Test oTest = null;

@@ -1,5 +1,5 @@
-// Tests of the level flow, the HUD and pause menu, the map and the world state after spawn points (J1, J2, J5, J11,
-// J12, J36) in the start's level scene.
+// Tests of the level flow, the HUD and pause menu, the map and the world state after spawn points in the start's
+// level scene.
 using System.Collections.Generic;
 using System.Reflection;
 using LantaRa.InputSystem;
@@ -84,7 +84,7 @@ namespace LantaRa.Tests
 
 		#region Tests
 		[Fact]
-		public void J1_FirstPlayCinematicThenPauseFocusAndResetAndRestart()
+		public void FirstPlayCinematicThenPauseFocusAndResetAndRestart()
 		{
 			Level(true);
 			InputManager oInput = Find<InputManager>();
@@ -121,7 +121,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J2_EveryBaseComponentHearsGodModePauseSpawnPointRespawnAndRestart()
+		public void EveryBaseComponentHearsGodModePauseSpawnPointRespawnAndRestart()
 		{
 			Level(false);
 			Recorder oRecorder = GameObject.Find("LevelFlow").AddComponent<Recorder>();
@@ -142,7 +142,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J5_BackToMenuAsksHidesTheHudStopsTheMusicAndFadesBeforeLoading()
+		public void BackToMenuAsksHidesTheHudStopsTheMusicAndFadesBeforeLoading()
 		{
 			Level(false);
 			AudioFade oMusic = (AudioFade)typeof(GameManager).GetField("m_oLevelMusicFade",
@@ -161,7 +161,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J11_HudCountersGodHudPuzzleResetAndDeath()
+		public void HudCountersGodHudPuzzleResetAndDeath()
 		{
 			Level(false);
 			Assert.True(Shown("HumanGUI"));
@@ -200,7 +200,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J11_GamepadInputWithNoGamepadPluggedPauses()
+		public void GamepadInputWithNoGamepadPluggedPauses()
 		{
 			Level(false, TBR.InputType.JOYSTICK);
 			Assert.Equal("Pause", State());
@@ -209,7 +209,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J12_MapPausesShowsReachedSpawnPointsAndTeleportsHereAndToTheOtherLevel()
+		public void MapPausesShowsReachedSpawnPointsAndTeleportsHereAndToTheOtherLevel()
 		{
 			Level(false);
 			MoveTramp(5f);
@@ -250,7 +250,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J36_SpawnPointAndKeyStateKeptAcrossAStart()
+		public void SpawnPointAndKeyStateKeptAcrossAStart()
 		{
 			Level(false);
 			Assert.True(LevelObject("Barrier").activeSelf);

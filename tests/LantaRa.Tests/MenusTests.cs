@@ -1,4 +1,4 @@
-// Tests of the menus, settings and game services (J3, J4, J6-J10, J13-J16) in the start's scenes.
+// Tests of the menus, settings and game services in the start's scenes.
 using System;
 using System.Reflection;
 using DarkTonic.MasterAudio;
@@ -62,7 +62,7 @@ namespace LantaRa.Tests
 
 		#region Main menu
 		[Fact]
-		public void J6_PlayWithoutSaveAsksInputTypeSavesItAndLoadsLevel01()
+		public void PlayWithoutSaveAsksInputTypeSavesItAndLoadsLevel01()
 		{
 			LoadScene(Savenames.MainMenu);
 			Assert.True(Click("PlayButton"));
@@ -71,12 +71,17 @@ namespace LantaRa.Tests
 
 			Assert.True(Click("InputTouchButton"));
 			Assert.Equal((int)InputType.TOUCH, SaveLoad.GetInt(TrampPlayerInput.TouchInputTypeKey, 0));
+			Assert.Equal(Savenames.MainMenu, SceneManager.GetActiveScene().name);
+			Assert.True(Find<Loading>().IsFading);
 			Run(2f);
 			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
+			Assert.True(Find<GameManager>().GameStarted);
+			Assert.Null(Find<Loading>());
+			Assert.Empty(m_asErrors);
 		}
 
 		[Fact]
-		public void J6_PlayWithSaveContinuesTheLatestLevel()
+		public void PlayWithSaveContinuesTheLatestLevel()
 		{
 			SaveLoad.SetInt("SavegameAvailable", (int)ESave.YES);
 			SaveLoad.SetString(Savenames.LatestPlayedLevel, "Level_03");
@@ -91,7 +96,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J6_MasksFollowSavedPowers_NewGameAndExitAskFirst()
+		public void MasksFollowSavedPowers_NewGameAndExitAskFirst()
 		{
 			SaveLoad.SetInt("SavegameAvailable", (int)ESave.YES);
 			SaveLoad.SetString(Savenames.LatestPlayedLevel, "Level_04");
@@ -120,7 +125,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J7_OptionsSoundMusicInputInvertYAndLanguageAreKeptAcrossAStart()
+		public void OptionsSoundMusicInputInvertYAndLanguageAreKeptAcrossAStart()
 		{
 			EngineHost.SetJoystickNames("Xbox Controller");
 			LoadScene(Savenames.MainMenu);
@@ -162,7 +167,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J8_GraphicSettingsApplyAndSaveOnClose_CrossingWidth1920AsksFirst()
+		public void GraphicSettingsApplyAndSaveOnClose_CrossingWidth1920AsksFirst()
 		{
 			LoadScene(Savenames.MainMenu);
 			Click("OptionsButton");
@@ -191,7 +196,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J9_CreditsScrollPauseWhileAKeyIsHeldAndLoop()
+		public void CreditsScrollPauseWhileAKeyIsHeldAndLoop()
 		{
 			LoadScene(Savenames.MainMenu);
 			Click("OptionsButton");
@@ -214,7 +219,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J10_StoryMenuUnlocksMarksSeenCountsPlaysVoiceOverAndReplaysIntro()
+		public void StoryMenuUnlocksMarksSeenCountsPlaysVoiceOverAndReplaysIntro()
 		{
 			SaveLoad.SetInt(StoryChapterName.MEMORY_INTRO.ToString(), 1);
 			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
@@ -245,7 +250,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J10_Slip_ClosedChapterNoLongerScrollsWithThePad()
+		public void ClosedChapterNoLongerScrollsWithThePad()
 		{
 			EngineHost.SetJoystickNames("Xbox Controller");
 			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.JOYSTICK);
@@ -269,7 +274,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J13_AdviceShowsItsTextsAndAnswersOnce()
+		public void AdviceShowsItsTextsAndAnswersOnce()
 		{
 			LoadScene(Savenames.MainMenu);
 			int iCalls = 0;
@@ -289,7 +294,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J14_EscapeAsksToQuitClosesAdviceAndPanelsWaitsAndStopsOnceInputIsAsked()
+		public void EscapeAsksToQuitClosesAdviceAndPanelsWaitsAndStopsOnceInputIsAsked()
 		{
 			LoadScene(Savenames.MainMenu);
 			Key("escape");
@@ -317,7 +322,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J15_AnimatorClipsSoundsButtonColoursAndNavigation()
+		public void AnimatorClipsSoundsButtonColoursAndNavigation()
 		{
 			EngineHost.SetJoystickNames("Xbox Controller");
 			LoadScene(Savenames.MainMenu);
@@ -367,7 +372,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J16_ToolTipShowsTextBesideTheMouseAndHidesWhileADropdownIsOpen()
+		public void ToolTipShowsTextBesideTheMouseAndHidesWhileADropdownIsOpen()
 		{
 			LoadScene(Savenames.MainMenu);
 			Click("OptionsButton");
@@ -391,7 +396,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J8_Slip_OneItemDropdownScrollsToTheTop()
+		public void OneItemDropdownScrollsToTheTop()
 		{
 			LoadScene(Savenames.MainMenu);
 			Cursor.visible = false;
@@ -427,7 +432,7 @@ namespace LantaRa.Tests
 
 		#region Level
 		[Fact]
-		public void J3_LevelMusicCrossFadesToGodModeMusicDucksForVoiceOverAndFollowsTheMusicSwitch()
+		public void LevelMusicCrossFadesToGodModeMusicDucksForVoiceOverAndFollowsTheMusicSwitch()
 		{
 			SaveLoad.SetInt("FirstPlayCinematic", 1);
 			LoadScene("Level_02a");
@@ -484,7 +489,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J4_IntroFilmPlaysOnFirstPlayAndEndsAfter26Seconds()
+		public void IntroFilmPlaysOnFirstPlayAndEndsAfter26Seconds()
 		{
 			SceneManager.LoadScene("Level_01");
 			MovieTexture oIntro = new MovieTexture();

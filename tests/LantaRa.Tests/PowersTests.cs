@@ -1,4 +1,4 @@
-// The god-state powers in the start's level scene: cursor, sun, moon, rain, rift and earth rotation (J17, J27-J31).
+// The god-state powers in the start's level scene: cursor, sun, moon, rain, rift and earth rotation.
 using LantaRa;
 using LantaRa.InputSystem;
 using LantaRa.Start;
@@ -91,7 +91,7 @@ namespace LantaRa.Tests
 
 		#region Tests
 		/// <summary>
-		/// J17: hovering the shown sun gives the over cursor and, after 0.2 s, its tooltip; the hidden moon and an
+		/// Hovering the shown sun gives the over cursor and, after 0.2 s, its tooltip; the hidden moon and an
 		/// unowned rift ignore the hover; the sun's rotate mode shows the target cursor; leaving god mode the default.
 		/// </summary>
 		[Fact]
@@ -122,7 +122,7 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J27: the selected sun follows the pointer right and is dropped when the pointer leaves its band; in rotate
+		/// The selected sun follows the pointer right and is dropped when the pointer leaves its band; in rotate
 		/// mode it aims at the pointer below it, and a press shoots the ray: off the mirror onto the stone.
 		/// </summary>
 		[Fact]
@@ -201,7 +201,7 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J28: in god mode the platform shows its phase effects; the moon, once shown, joins the gamepad navigation
+		/// In god mode the platform shows its phase effects; the moon, once shown, joins the gamepad navigation
 		/// (highlighted) and the activation effect goes to its phase's effect, and follows the phase; after god mode
 		/// the effects hide and the daylight stays off while the moon shows.
 		/// </summary>
@@ -232,7 +232,7 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J29: two fingers grab the two clouds and drag each over the mill; the mill turns and the sluice lets water
+		/// Two fingers grab the two clouds and drag each over the mill; the mill turns and the sluice lets water
 		/// from the higher right pool into the left one; released, the clouds go back after the reset delay and the
 		/// mill stops.
 		/// </summary>
@@ -293,7 +293,7 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J30: a slab dragged right stops where it meets the wall; a respawn puts it back, unless the level's spawn
+		/// A slab dragged right stops where it meets the wall; a respawn puts it back, unless the level's spawn
 		/// point fired (then it stays); the second slab dragged up breaks the breaking rift: its rock drops and the
 		/// climbing hold shows.
 		/// </summary>
@@ -365,7 +365,7 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// J31: the left key held for a second in god state turns the world 30 degrees clockwise; released, it stops.
+		/// The left key held for a second in god state turns the world 30 degrees clockwise; released, it stops.
 		/// </summary>
 		[Fact]
 		public void TheLeftKeyTurnsTheWorld()

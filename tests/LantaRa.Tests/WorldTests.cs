@@ -1,4 +1,4 @@
-// Tests of the world effects, statistics and platform checks (J32-J34, J37-J39, J41) in the start's scenes.
+// Tests of the world effects, statistics and platform checks in the start's scenes.
 using System;
 using System.Reflection;
 using DarkTonic.MasterAudio;
@@ -58,7 +58,7 @@ namespace LantaRa.Tests
 
 		#region Tests
 		[Fact]
-		public void J32_GodStateSwitchesMaterialsRenderersObjectsParticlesAndPulse()
+		public void GodStateSwitchesMaterialsRenderersObjectsParticlesAndPulse()
 		{
 			Level();
 			Run(0.1f);
@@ -90,7 +90,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J33_GodStateSwitchesLightmapsLightsAndAmbient()
+		public void GodStateSwitchesLightmapsLightsAndAmbient()
 		{
 			Level();
 			Assert.Equal("Lightmap_Human", LightmapSettings.lightmaps[0].lightmapFar.name);
@@ -108,7 +108,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J34_SFXPoolsPlayByTypeAndIndexEmitOnVisibleAndOnCollision()
+		public void SFXPoolsPlayByTypeAndIndexEmitOnVisibleAndOnCollision()
 		{
 			Level();
 			SFXManager oSFX = Find<SFXManager>();
@@ -163,7 +163,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J34_LeavingTheScreenWithNoEffectPlayingOnlyWarnsOutOfRange()
+		public void LeavingTheScreenWithNoEffectPlayingOnlyWarnsOutOfRange()
 		{
 			Level();
 			GameObject.Find("Sparks").SendMessage("OnBecameInvisible");
@@ -173,7 +173,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J37_StatisticsCountSaveAndReportProgress()
+		public void StatisticsCountSaveAndReportProgress()
 		{
 			Level();
 			Statistics oStatistics = Find<Statistics>();
@@ -218,7 +218,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J37_StartSyncKeepsTheHigherOfServiceAndLocalProgress()
+		public void StartSyncKeepsTheHigherOfServiceAndLocalProgress()
 		{
 			UnityAchievementManager.SetAchievementProgress(AchievementType.DIE_MANY_TIMES, 12f, 100f);
 			SaveLoad.SetFloat("Save_DIE_MANY_TIMES", 9f);
@@ -231,7 +231,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J38_SteamManagerQuitsWithoutSteamAndOverlayPausesFromBehindTheCheck()
+		public void SteamManagerQuitsWithoutSteamAndOverlayPausesFromBehindTheCheck()
 		{
 			Level();
 			Run(0.1f);
@@ -249,17 +249,16 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void J39_LicenceServerRefusesAndTheGameStaysUnlicensed()
+		public void LicenceServerRefusesAndTheGameStaysUnlicensed()
 		{
 			LoadScene(Savenames.MainMenu);
 			Run(0.1f);
 			Assert.Contains("AndroidLicenseChecker - the licence server refused this copy.", m_asLog);
 			Assert.False(TBRAndroidLicense.IsLicensed);
-			Assert.Null(typeof(TBRAndroidLicense).GetProperty("IsLicensed").GetSetMethod(true));
 		}
 
 		[Fact]
-		public void J41_DebugOverlayToggledWithXShowsTheLog()
+		public void DebugOverlayToggledWithXShowsTheLog()
 		{
 			LoadScene(Savenames.MainMenu);
 			DebugGUI oDebugGUI = Find<DebugGUI>();

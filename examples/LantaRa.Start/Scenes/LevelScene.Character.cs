@@ -1,4 +1,4 @@
-// The level scene's character part (issue 9): the tramp's Animator states, state machine, gravity and input links, and
+// The level scene's character part: the tramp's Animator states, state machine, gravity and input links, and
 // what it meets: the ground (rock, a sand pit, a wall), two portals, the final boss with its door, props (boulders, a
 // crate, an activate trigger, a skateboard) and grabbable terrain. Left of the tramp's start (x 0 to -27), so the level
 // flow's path on the right stays clear; props off the path stand at z 2 to 3.

@@ -1,4 +1,4 @@
-// The input part of the level scenes (issue 7).
+// The input part of the level scenes.
 using LantaRa.InputSystem;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The level scene's level-flow part (issue 8): spawn points, a key with its gate and the world state that follows
+// The level scene's level-flow part: spawn points, a key with its gate and the world state that follows
 // them, collectables, a puzzle that the pause menu resets, the first-play cinematic with black bands, the map's
 // keys, a spawn point of another level and the trigger that unlocks the map. Along the tramp's path (x 3 to 30).
 using System.Reflection;

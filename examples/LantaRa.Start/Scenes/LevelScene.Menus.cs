@@ -1,4 +1,4 @@
-// The level's menus-and-services part (issue 6): the MasterAudio sound groups of the level's music, god-mode music,
+// The level's menus-and-services part: the MasterAudio sound groups of the level's music, god-mode music,
 // menus and memory voice-overs, the Escape/back button, the credits' scrolling start and the language flags.
 using System.Collections.Generic;
 using UnityEngine;

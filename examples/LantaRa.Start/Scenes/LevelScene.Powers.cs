@@ -1,4 +1,4 @@
-// The god-state powers' objects of a level (issue 10): the sun and its ray, the moon and its platform, the clouds and
+// The god-state powers' objects of a level: the sun and its ray, the moon and its platform, the clouds and
 // the sluice, the rock slabs, the earth rotation and the cursor. Positions are in world units; the camera looks
 // along +z at the plane z = 0, where the ray, the clouds and the slabs move.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The level scene's world part (issue 11): SFX pools and collision effects, god-state graphics and lightmaps,
+// The level scene's world part: SFX pools and collision effects, god-state graphics and lightmaps,
 // statistics with its areas, the debug overlay. Placed away from the tramp's path (x from 100), so only what meets
 // them on purpose sets them off.
 using UnityEngine;

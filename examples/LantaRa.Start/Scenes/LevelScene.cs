@@ -7,7 +7,7 @@ using UnityEngine.UI;
 namespace LantaRa.Start
 {
 	/// <summary>
-	/// Builds a level's objects (jobs-lantara.md section 2); the other parts join theirs through the partial methods
+	/// Builds a level's objects; the other parts join theirs through the partial methods
 	/// at the end. Buttons: PauseButton, MapButton (HUD); PuzzleResetButton (god HUD); ResumeButton,
 	/// PauseOptionsButton, PauseMapButton, InputTutorialPauseButton, BackToMenuButton (pause menu); MapCloseButton,
 	/// MapSpawnPoint_(level) (map); the options' and the advice's (CommonObjects).

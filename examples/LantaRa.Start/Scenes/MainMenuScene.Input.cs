@@ -1,4 +1,4 @@
-// The input part of the main menu scene (issue 7); LevelScene.Input.cs uses JoinInput too.
+// The input part of the main menu scene; LevelScene.Input.cs uses JoinInput too.
 using LantaRa.InputSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,4 @@
-// The main menu's menus-and-services part (issue 6): the MasterAudio sound groups the menus play (the options' music
+// The main menu's menus-and-services part: the MasterAudio sound groups the menus play (the options' music
 // source among them), the Escape/back button, the credits' scrolling start, the language flags and the story
 // chapters' scroll limits.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The main menu's platform part (issue 11): the licence check (its server refuses; nothing acts on a licence) and
+// The main menu's platform part: the licence check (its server refuses; nothing acts on a licence) and
 // the debug overlay with its clear-statistics button.
 using UnityEngine;
 

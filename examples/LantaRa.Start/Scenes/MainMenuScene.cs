@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace LantaRa.Start
 {
 	/// <summary>
-	/// Builds the main menu's objects (jobs-lantara.md section 2); the other parts join theirs through the partial
+	/// Builds the main menu's objects; the other parts join theirs through the partial
 	/// methods at the end. Buttons: PlayButton, OptionsButton, StoryButton, AchievementsButton, FacebookButton,
 	/// TwitterButton, ExitButton; ContinueButton, NewGameButton, NewGameBackButton; InputTouchButton,
 	/// InputGamepadButton; the options' and the advice's (CommonObjects); GraphicSettingsButton and the story menu's.
