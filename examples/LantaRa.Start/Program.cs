@@ -14,7 +14,9 @@ namespace LantaRa.Start
 	/// (the mouse), touch FINGER X Y, untouch FINGER, pad NAME (none: no pad), axis NAME VALUE; mouse buttons and pad buttons are keys:
 	/// "mouse 0", "joystick 1 button 0") runs
 	/// frames and prints what the game logged, the scene and the panels shown. End of input or Application.Quit ends it.
-	/// Persistent data: the folder of LANTARA_DATA or of the first argument, else the engine stand-in's default.
+	/// Persistent data: the folder of LANTARA_DATA or of the first argument, else the engine stand-in's default. A second
+	/// argument names the scene loaded instead of the main menu (TestScene.mk_sName: the input test scene). The texts of
+	/// the GUI labels drawn are printed too.
 	/// </summary>
 	public static class Program
 	{
@@ -53,7 +55,7 @@ namespace LantaRa.Start
 			}
 			Application.logMessageReceived += OnLog;
 			Scenes.Register();
-			SceneManager.LoadScene(Savenames.MainMenu);
+			SceneManager.LoadScene(asArgs.Length > 1 ? asArgs[1] : Savenames.MainMenu);
 			EngineHost.Step(mk_fStep);
 			Print("start");
 			string sLine;
@@ -256,6 +258,10 @@ namespace LantaRa.Start
 			}
 			s_oOut.WriteLine("  scene: " + SceneManager.GetActiveScene().name + (EngineHost.IsQuitRequested ? " (quit)" : string.Empty));
 			s_oOut.WriteLine("  panels: " + string.Join(", ", ShownPanels().ToArray()));
+			foreach (string sLabel in EngineHost.GuiLabels)
+			{
+				s_oOut.WriteLine("  gui: " + sLabel.Trim().Replace("\n", " | "));
+			}
 			PrintInput();
 		}
 

@@ -265,17 +265,8 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J42_TestScenesRun()
 		{
-			LoadScene(Savenames.MainMenu);
-			Test oTest = null;
-			TestJoystick oTestJoystick = null;
-			EngineHost.Build(delegate
-			{
-				GameObject oObject = new GameObject("InputTest");
-				oTest = oObject.AddComponent<Test>();
-				EngineHost.SetField(oTest, "m_iRegisterCount", 2);
-				oObject.AddComponent<TestManager>();
-				oTestJoystick = oObject.AddComponent<TestJoystick>();
-			});
+			LoadScene(TestScene.mk_sName);
+			Test oTest = Find<Test>();
 			Frame();
 			EngineHost.PressKey("down");
 			EngineHost.PressKey("up");
@@ -293,7 +284,7 @@ namespace LantaRa.Tests
 			EngineHost.SetJoystickNames("Xbox One Controller");
 			EngineHost.HoldKey("joystick 1 button 3");
 			Frame();
-			typeof(TestJoystick).GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oTestJoystick, null);
+			Assert.Contains("Joystick1Button3: True", EngineHost.GuiLabels[0]);
 			Assert.Empty(m_asErrors);
 		}
 		#endregion

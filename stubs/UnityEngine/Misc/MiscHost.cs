@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     internal static class MiscHost
     {
-        /// <summary>For EngineHost.Reset: screen, cursor, physics overlaps, render, lightmap and quality settings.</summary>
+        /// <summary>For EngineHost.Reset: screen, cursor, physics overlaps, render, lightmap and quality settings, GUI labels.</summary>
         internal static void Reset()
         {
             Screen.Reset();
@@ -12,6 +12,7 @@ namespace UnityEngine
             RenderSettings.Reset();
             LightmapSettings.Reset();
             QualitySettings.antiAliasing = 0;
+            GUI.s_asLabels.Clear();
         }
     }
 }

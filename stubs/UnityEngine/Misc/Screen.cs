@@ -1,4 +1,7 @@
-// Stand-in for Unity's UnityEngine.Screen, Resolution, Cursor, CursorMode and GUI: values kept, nothing shown.
+// Stand-in for Unity's UnityEngine.Screen, Resolution, Cursor, CursorMode and GUI: values kept, nothing shown (the labels
+// drawn in the last OnGUI pass are kept for the host).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public partial struct Resolution
@@ -105,8 +108,12 @@ namespace UnityEngine
 
     public partial class GUI
     {
+        /// <summary>The texts of the labels drawn in the last OnGUI pass.</summary>
+        internal static readonly List<string> s_asLabels = new List<string>();
+
         public static void Label(Rect position, string text)
         {
+            s_asLabels.Add(text);
         }
     }
 }
