@@ -202,7 +202,8 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// The names of the panels shown: objects with a GUI_Animator, and the loading panel, active in the hierarchy.
+		/// The names of the panels shown: objects with a GUI_Animator, and the loading panel, active in the hierarchy; and
+		/// the images showing a film that plays.
 		/// </summary>
 		public static List<string> ShownPanels()
 		{
@@ -217,6 +218,14 @@ namespace LantaRa.Start
 			foreach (Loading oLoading in UnityEngine.Object.FindObjectsOfType<Loading>())
 			{
 				asPanels.Add(oLoading.name + (oLoading.IsFading ? " (fading)" : string.Empty));
+			}
+			foreach (RawImage oImage in UnityEngine.Object.FindObjectsOfType<RawImage>())
+			{
+				MovieTexture oFilm = oImage.texture as MovieTexture;
+				if (oImage.gameObject.activeInHierarchy && oFilm != null && oFilm.isPlaying)
+				{
+					asPanels.Add(oImage.name + " (film " + oFilm.name + ")");
+				}
 			}
 			return asPanels;
 		}

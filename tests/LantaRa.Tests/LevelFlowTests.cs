@@ -17,7 +17,8 @@ namespace LantaRa.Tests
 		private const string mk_sLevel = "Level_01";
 
 		/// <summary>
-		/// Loads the level, past its first play (no first-time cinematic) unless asked, with touch input.
+		/// Loads the level, past its first play (no first-time cinematic) unless asked, with touch input; a first play's
+		/// intro film is skipped with a key.
 		/// </summary>
 		private void Level(bool bFirstPlay, TBR.InputType eInput = TBR.InputType.TOUCH)
 		{
@@ -27,6 +28,7 @@ namespace LantaRa.Tests
 			}
 			SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)eInput);
 			LoadScene(mk_sLevel);
+			EngineHost.PressKey(KeyCode.Space);
 			Run(0.1f);
 		}
 
@@ -113,6 +115,8 @@ namespace LantaRa.Tests
 			Assert.Equal(1, iPauses);
 
 			Find<GameManager>().ResetAndRestart();
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.PressKey(KeyCode.Space);
 			Run(0.1f);
 			Assert.Equal("Play", State());
 			Assert.False(oInput.IsInputActive);

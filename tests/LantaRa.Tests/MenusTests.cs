@@ -487,13 +487,11 @@ namespace LantaRa.Tests
 		public void J4_IntroFilmPlaysOnFirstPlayAndEndsAfter26Seconds()
 		{
 			SceneManager.LoadScene("Level_01");
-			MovieTexture oIntro = new MovieTexture();
-			EngineHost.SetField(oIntro, "m_fDuration", 30f);
-			EngineHost.SetField(Find<GameManager>(), "m_oDefaultIntro", oIntro);
 			Run(1f);
 			Assert.True(Shown("IntroImage"));
+			MovieTexture oIntro = (MovieTexture)Get<RawImage>("IntroImage").texture;
 			Assert.True(oIntro.isPlaying);
-			Assert.False(Variation("mx_level_01").isPlaying);
+			Assert.Same(oIntro.audioClip, Variation("mx_level_01").clip);
 			Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_INTRO.ToString(), 0));
 			Assert.Equal(1, SaveLoad.GetInt(GameManager.KeyUnseenMemory, 0));
 
@@ -501,6 +499,33 @@ namespace LantaRa.Tests
 			Assert.False(Shown("IntroImage"));
 			Assert.False(oIntro.isPlaying);
 			Assert.True(Variation("mx_level_01").isPlaying);
+		}
+
+		/// <summary>
+		/// The story menu's intro stays locked until a first play has shown the film; back in the menu it replays it.
+		/// </summary>
+		[Fact]
+		public void AFirstPlaysIntroFilmUnlocksTheStoryMenusIntro()
+		{
+			LoadScene(Savenames.MainMenu);
+			Click("StoryButton");
+			Assert.False(Get<Button>("StoryIntroButton").interactable);
+			Click("StoryBackButton");
+			Click("PlayButton");
+			Click("InputTouchButton");
+			Run(2f);
+			Assert.True(Shown("IntroImage"));
+			Key("space");
+			Run(4f);
+			Click("PauseButton");
+			Click("BackToMenuButton");
+			Click("AdviceYesButton");
+			Run(2f);
+
+			Click("StoryButton");
+			Assert.True(Click("StoryIntroButton"));
+			Assert.True(Shown("StoryIntroImage"));
+			Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_INTRO + "_Seen", 0));
 		}
 		#endregion
 	}

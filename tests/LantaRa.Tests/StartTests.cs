@@ -9,7 +9,8 @@ namespace LantaRa.Tests
 	{
 		/// <summary>
 		/// Play with no save → input choice → the loading panel fades in, LevelLoader loads Level_01, its GameManager
-		/// leaves Start for Play and the first play's respawn fades the loading panel out; no frame throws.
+		/// leaves Start for Play once a key skips the intro film, and the first play's respawn fades the loading panel
+		/// out; no frame throws.
 		/// </summary>
 		[Fact]
 		public void PlayFromTheMainMenuLoadsLevel01AndReachesPlay()
@@ -20,6 +21,8 @@ namespace LantaRa.Tests
 			Assert.Equal(Savenames.MainMenu, SceneManager.GetActiveScene().name);
 			Assert.True(Find<Loading>().IsFading);
 
+			Run(2f);
+			EngineHost.PressKey(KeyCode.Space);
 			Run(2f);
 
 			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);

@@ -1,5 +1,5 @@
 // The level scene's level-flow part (issue 8): spawn points, a key with its gate and the world state that follows
-// them, collectables, a puzzle that the pause menu resets, the first-play cinematic with black bands, the map's
+// them, collectables, a puzzle that the pause menu resets, the first play's intro film and cinematic with black bands, the map's
 // keys, a spawn point of another level and the trigger that unlocks the map. Along the tramp's path (x 3 to 30).
 using System.Reflection;
 using UnityEngine;
@@ -68,7 +68,7 @@ namespace LantaRa.Start
 				"m_oBlackBandAnimator", oBandsCanvas.GetComponent<GUI_Animator>());
 			Cinematic oCinematic = SceneKit.Add<Cinematic>("FirstCinematic", oLevel);
 			SceneKit.Set(oCinematic, "m_oKeeper", oKeeper, "m_fDuration", 3f, "m_oBlackBands", oBands);
-			SceneKit.Set(oGameManager, "m_oFirstTimeCinematic", oCinematic,
+			SceneKit.Set(oGameManager, "m_oDefaultIntro", IntroFilm(), "m_oFirstTimeCinematic", oCinematic,
 				"m_oInitialCameraTarget", SceneKit.Child("InitialCameraTarget", oLevel).transform,
 				"m_oSVCollection", new ShaderVariantCollection());
 
@@ -111,6 +111,20 @@ namespace LantaRa.Start
 			oBox.isTrigger = true;
 			oBox.size = new Vector3(1f, 2f, 1f);
 			return oBox as T ?? oObject.AddComponent<T>();
+		}
+
+		/// <summary>
+		/// The intro film of a first play and of the story menu (blank art), 26 s long, with its sound.
+		/// </summary>
+		internal static MovieTexture IntroFilm()
+		{
+			AudioClip oSound = new AudioClip();
+			oSound.name = "TBR_INTRO";
+			EngineHost.SetField(oSound, "m_fLength", 26f);
+			MovieTexture oFilm = new MovieTexture();
+			oFilm.name = "TBR_INTRO";
+			SceneKit.Set(oFilm, "m_fDuration", 26f, "m_oAudioClip", oSound);
+			return oFilm;
 		}
 
 		/// <summary>

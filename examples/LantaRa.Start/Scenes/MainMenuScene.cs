@@ -136,7 +136,6 @@ namespace LantaRa.Start
 			}
 			Button oClose = SceneKit.Button("ChapterCloseButton", oPanel, oStory.CloseChapter);
 			GameObject oBadge = SceneKit.Child("UnseenBadge", oPanel);
-			MovieTexture oIntro = new MovieTexture();
 
 			SceneKit.Set(oStory, "m_oStoryMenu", oPanel, "m_oStoryPopUp", SceneKit.Child("StoryPopUp", oPanel),
 				"m_aoStoryChapters", aoChapters.ToArray(), "m_aoStoryButtons", aoButtons.ToArray(), "m_asStoryVO", asVO.ToArray(),
@@ -144,7 +143,7 @@ namespace LantaRa.Start
 				"m_oChapterFirstSelectable", oClose.gameObject.AddComponent<GUI_ButtonNavigation>(),
 				"m_aoScrollCanvas", aoScroll.ToArray(), "m_afScrollLimits", afLimits.ToArray(),
 				"m_oJoystickNavigation", oNavigation, "m_oBackground", SceneKit.Image("StoryBackground", oPanel),
-				"m_oRawImage", SceneKit.Add<RawImage>("StoryIntroImage", oPanel), "m_oDefaultIntro", oIntro,
+				"m_oRawImage", SceneKit.Add<RawImage>("StoryIntroImage", oPanel), "m_oDefaultIntro", LevelScene.IntroFilm(),
 				"m_aoIntro", new object[0]);
 			return aoButtons[0];
 		}
