@@ -189,11 +189,13 @@ namespace LantaRa.Tests
 			Assert.Equal(RigidbodyConstraints.FreezeRotationZ, oBoulder.GetComponent<Rigidbody>().constraints);
 			oBoulder.position = new Vector3(-11f, 0.5f, 0f);
 
-			oCrate.SendMessage("OnBecameVisible");
-			Assert.False(oCrate.isKinematic);
-			oCrate.SendMessage("OnBecameInvisible");
+			// Off screen and still, the crate rests kinematic; back in view it is a body again.
+			oCrate.position = new Vector3(-40f, 3f, 3f);
 			Run(0.1f);
 			Assert.True(oCrate.isKinematic);
+			oCrate.position = new Vector3(-12f, 3f, 3f);
+			Run(0.1f);
+			Assert.False(oCrate.isKinematic);
 
 			oPortalBoulder.position = new Vector3(-6.1f, 0.5f, 3f);
 			Run(0.1f);

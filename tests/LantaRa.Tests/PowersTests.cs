@@ -336,6 +336,19 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
+		/// In god state the slab in the camera's view joins the pad's navigation with its highlight; the one below the
+		/// screen does not.
+		/// </summary>
+		[Fact]
+		public void OnlyASlabInViewJoinsThePadNavigation()
+		{
+			StartInGodState(EPower.RIFT);
+			Assert.True(Named("Rift1Selection").GetComponent<Renderer>().enabled);
+			Assert.False(Named("Rift2Selection").GetComponent<Renderer>().enabled);
+			NoErrors();
+		}
+
+		/// <summary>
 		/// Rift.cs:351: a slab pressed on the gamepad drags (cursor hidden) only once the press has lasted 0.2 s, on
 		/// the second press as on the first.
 		/// </summary>

@@ -128,10 +128,11 @@ namespace LantaRa.Tests
 
 			// On screen: sparks play, follow the object and stop 3 s after it leaves the screen.
 			GameObject oSparks = GameObject.Find("Sparks");
-			oSparks.SendMessage("OnBecameVisible");
+			oSparks.transform.position = new Vector3(2f, 2f, 0f);
+			EngineHost.Step(Program.mk_fStep);
 			Assert.True(oSFX.IsPlaying(SFXEnum.ELECTRIC_SPARKS, 0));
 			Assert.Same(oSparks.transform, oSFX.GetSFX(SFXEnum.ELECTRIC_SPARKS, 0).transform.parent);
-			oSparks.SendMessage("OnBecameInvisible");
+			oSparks.transform.position = new Vector3(120f, 2f, 0f);
 			EngineHost.Run(3.2f, 0.2f);
 			Assert.False(oSFX.IsAlive(SFXEnum.ELECTRIC_SPARKS, 0));
 

@@ -127,6 +127,7 @@ namespace LantaRa.Start
 			// shows a sign, a skateboard pushed when the tramp steps on it.
 			GameObject oBoulder = Solid("Boulder", oWorld, new Vector3(-10f, 0.5f, 0f), Vector3.one, "Rock");
 			oBoulder.AddComponent<Rigidbody>();
+			oBoulder.AddComponent<Renderer>();
 			SceneKit.Set(oBoulder.AddComponent<Boulder>(), "m_bResetAtRespawn", true);
 
 			GameObject oPortalBoulder = SceneKit.Child("PortalBoulder", oWorld);
@@ -145,6 +146,7 @@ namespace LantaRa.Start
 			oCrate.transform.position = new Vector3(-12f, 3f, 3f);
 			oCrate.AddComponent<Rigidbody>();
 			oCrate.AddComponent<BoxCollider>();
+			oCrate.AddComponent<Renderer>();
 			oCrate.AddComponent<RigidbodyGravity>();
 
 			BoxCollider oSignArea = SceneKit.Add<BoxCollider>("SignTrigger", oWorld);

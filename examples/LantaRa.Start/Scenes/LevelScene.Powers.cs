@@ -224,6 +224,7 @@ namespace LantaRa.Start
 			CursorManager oCursorManager, Sun oSun)
 		{
 			GameObject oSlab = Block(sName, oPowers, v3Position, mk_iRiftLayer);
+			oSlab.AddComponent<Renderer>();
 			Rift oRift = Keep(oSlab.AddComponent<Rift>(), oKeeper);
 			SceneKit.Set(oRift, "m_fPositionOffset", v2Offset, "m_fMaxSpeed", 6f, "m_aoRigidbodyToWakeUp", new Rigidbody[0], "m_oSun", oSun);
 			SceneKit.Set(Keep(oSlab.AddComponent<RiftSelectable>(), oKeeper), "m_oMyRift", oRift, "m_oSelectionRenderer", Selection(sName + "Selection", oSlab));

@@ -102,6 +102,27 @@ namespace UnityEngine
             return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
         }
 
+        /// <summary>True when part of the box lies between the near and far planes and within the view.</summary>
+        internal bool Sees(Bounds oBounds)
+        {
+            Vector2 vHalf = HalfExtents;
+            Vector3 vMin = oBounds.min;
+            Vector3 vMax = oBounds.max;
+            Vector3 vLow = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            Vector3 vHigh = new Vector3(float.MinValue, float.MinValue, float.MinValue);
+            for (int i = 0; i < 8; ++i)
+            {
+                Vector3 vCorner = new Vector3((i & 1) != 0 ? vMax.x : vMin.x, (i & 2) != 0 ? vMax.y : vMin.y, (i & 4) != 0 ? vMax.z : vMin.z);
+                Vector3 vLocal = Quaternion.Inverse(transform.rotation) * (vCorner - transform.position);
+                // A corner nearer than the near plane is seen as if on it.
+                float fDepth = m_bOrthographic ? 1f : Mathf.Max(vLocal.z, m_fNearClipPlane);
+                Vector3 vView = new Vector3(vLocal.x / (fDepth * vHalf.x), vLocal.y / (fDepth * vHalf.y), vLocal.z);
+                vLow = Vector3.Min(vLow, vView);
+                vHigh = Vector3.Max(vHigh, vView);
+            }
+            return vHigh.z >= m_fNearClipPlane && vLow.z <= m_fFarClipPlane && vLow.x <= 1f && vHigh.x >= -1f && vLow.y <= 1f && vHigh.y >= -1f;
+        }
+
         /// <summary>Ray from the near plane through the screen point.</summary>
         public Ray ScreenPointToRay(Vector3 position)
         {

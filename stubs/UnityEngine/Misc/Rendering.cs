@@ -108,14 +108,58 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Holds its materials; <see cref="material"/> gives this renderer its own copy of the first, as the engine does.</summary>
+    /// <summary>
+    /// Holds its materials; <see cref="material"/> gives this renderer its own copy of the first, as the engine does. Its
+    /// bounds are a unit mesh through the transform (blank art); its object gets OnBecameVisible/OnBecameInvisible as
+    /// they come into and leave the main camera's view.
+    /// </summary>
     public partial class Renderer : Component
     {
         [SerializeField] private bool m_bEnabled = true;
         [SerializeField] private Material[] m_aoMaterials = new Material[0];
         [System.NonSerialized] private Material m_oOwnMaterial;
+        [System.NonSerialized] private bool m_bVisible;
 
         public bool enabled { get { return m_bEnabled; } set { m_bEnabled = value; } }
+        public bool isVisible { get { return m_bVisible; } }
+
+        /// <summary>World box around the unit cube centred on the object, through its transform.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Bounds oBounds = new Bounds(transform.TransformPoint(new Vector3(-0.5f, -0.5f, -0.5f)), Vector3.zero);
+                for (int i = 1; i < 8; ++i)
+                {
+                    oBounds.Encapsulate(transform.TransformPoint(new Vector3((i & 1) != 0 ? 0.5f : -0.5f, (i & 2) != 0 ? 0.5f : -0.5f, (i & 4) != 0 ? 0.5f : -0.5f)));
+                }
+                return oBounds;
+            }
+        }
+
+        /// <summary>
+        /// Called by the host after LateUpdate, as the engine culls before drawing: a renderer that is enabled on an
+        /// active object and whose bounds the main camera sees is visible; its object gets OnBecameVisible or
+        /// OnBecameInvisible when that changes.
+        /// </summary>
+        internal static void UpdateVisibility()
+        {
+            Camera oCamera = Camera.main;
+            foreach (GameObject oObject in EngineHost.s_aoObjects.ToArray())
+            {
+                Renderer oRenderer = oObject.m_bDestroyed ? null : oObject.GetComponent<Renderer>();
+                if (oRenderer == null)
+                {
+                    continue;
+                }
+                bool bVisible = oCamera != null && oRenderer.m_bEnabled && oObject.activeInHierarchy && oCamera.Sees(oRenderer.bounds);
+                if (bVisible != oRenderer.m_bVisible)
+                {
+                    oRenderer.m_bVisible = bVisible;
+                    oObject.SendMessage(bVisible ? "OnBecameVisible" : "OnBecameInvisible");
+                }
+            }
+        }
 
         public Material sharedMaterial
         {
