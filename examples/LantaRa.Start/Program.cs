@@ -256,7 +256,23 @@ namespace LantaRa.Start
 			}
 			s_oOut.WriteLine("  scene: " + SceneManager.GetActiveScene().name + (EngineHost.IsQuitRequested ? " (quit)" : string.Empty));
 			s_oOut.WriteLine("  panels: " + string.Join(", ", ShownPanels().ToArray()));
+			PrintPointer();
 			PrintInput();
+		}
+
+		/// <summary>
+		/// What the mouse pointer is over, and the tooltip's text while it shows; nothing when it is over nothing.
+		/// </summary>
+		private static void PrintPointer()
+		{
+			GameObject oOver = EngineHost.PointerOver;
+			ToolTip oToolTip = UnityEngine.Object.FindObjectOfType<ToolTip>();
+			Transform trText = oToolTip != null ? oToolTip.transform.Find("ToolTipText") : null;
+			Text oText = trText != null ? trText.GetComponent<Text>() : null;
+			if (oOver != null)
+			{
+				s_oOut.WriteLine("  pointer over: " + oOver.name + (oText != null && oText.enabled ? ", tooltip: " + oText.text : string.Empty));
+			}
 		}
 
 		/// <summary>

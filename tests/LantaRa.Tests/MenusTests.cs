@@ -348,10 +348,10 @@ namespace LantaRa.Tests
 			GUI_InputButtonTransition oGamepad = Get<GUI_InputButtonTransition>("OptionsGamepadButton");
 			Image oBackground = Get<Image>("OptionsGamepadButton");
 			Assert.Equal(GUI_ButtonColors.Background, oBackground.color);
-			oGamepad.HighLightOn();
+			EngineHost.SetMousePosition(oGamepad.transform.position);
 			Run(0.2f);
 			Assert.Equal(GUI_ButtonColors.BackgroundHighlight, oBackground.color);
-			oGamepad.HighLightOff();
+			EngineHost.SetMousePosition(Vector3.zero);
 			Run(0.2f);
 			Assert.Equal(GUI_ButtonColors.Background, oBackground.color);
 			Click("OptionsTouchButton");

@@ -99,20 +99,21 @@ namespace LantaRa.Tests
 		{
 			StartInGodState(EPower.CELESTIAL);
 			Sun oSun = Find<Sun>();
-			SunCursorSelect oSunCursor = Find<SunCursorSelect>();
-			EngineHost.SetField(oSunCursor, "m_eToolTipKey", LocalizationKey.LOC_ADV_EXIT);
 
-			Find<MoonCursorSelect>().Enter();
-			Find<RiftCursorSelect>().Enter();
+			EngineHost.SetMousePosition(OnScreen(Named("Moon").transform.position));
+			Run(0.25f);
+			EngineHost.SetMousePosition(OnScreen(Named("Rift1").transform.position));
+			Run(0.25f);
 			Assert.NotEqual("cursor_over", CursorName());
 
 			oSun.Show();
-			oSunCursor.Enter();
+			EngineHost.SetMousePosition(OnScreen(oSun.transform.position));
 			Run(0.25f);
 			Assert.Equal("cursor_over", CursorName());
-			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT), Named("ToolTipText").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_TIP_SUN), Named("ToolTipText").GetComponent<UnityEngine.UI.Text>().text);
 
-			oSunCursor.Exit();
+			EngineHost.SetMousePosition(Vector3.zero);
+			Run(0.05f);
 			Assert.True(Click("SunRotate"));
 			Assert.Equal("cursor_target", CursorName());
 

@@ -26,7 +26,14 @@ namespace LantaRa
                 "Quit the game?",
                 "Go back to the main menu?",
                 "Travel to this place?",
-                "The game will close to use the new resolution. Go on?"
+                "The game will close to use the new resolution. Go on?",
+                "Pause",
+                "Map",
+                "Reset the puzzle",
+                "Drag the sun",
+                "The moon and its phase",
+                "Drag the rock slab",
+                "Put the mask on or take it off"
             },
             {
                 "",
@@ -34,7 +41,14 @@ namespace LantaRa
                 "¿Salir del juego?",
                 "¿Volver al menú principal?",
                 "¿Viajar a este lugar?",
-                "El juego se cerrará para usar la nueva resolución. ¿Seguir?"
+                "El juego se cerrará para usar la nueva resolución. ¿Seguir?",
+                "Pausa",
+                "Mapa",
+                "Reiniciar el puzle",
+                "Arrastra el sol",
+                "La luna y su fase",
+                "Arrastra la losa de roca",
+                "Ponerse o quitarse la máscara"
             }
         };
         #endregion

@@ -59,11 +59,12 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// The yes/no dialog: AdviceYesButton and AdviceNoButton close it with that answer.
+		/// The yes/no dialog, on a canvas over the others: AdviceYesButton and AdviceNoButton close it with that answer.
 		/// </summary>
 		public static GUI_Advice BuildAdvice(GameObject oRoot)
 		{
 			GUI_Advice oAdvice = SceneKit.Add<GUI_Advice>("Advice", oRoot);
+			oAdvice.gameObject.AddComponent<Canvas>().sortingOrder = 3;
 			GameObject oPanel = SceneKit.Panel("AdvicePanel", oAdvice.gameObject, true);
 			Button oYes = SceneKit.Button("AdviceYesButton", oPanel, delegate { oAdvice.CloseAdvice(true); });
 			Button oNo = SceneKit.Button("AdviceNoButton", oPanel, delegate { oAdvice.CloseAdvice(false); });
@@ -75,7 +76,7 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// GUI_Options over its panel OptionsPanel (hidden at Start), with sound, music, input type, invert Y, language,
+		/// GUI_Options on a canvas over the menus, over its panel OptionsPanel (hidden at Start), with sound, music, input type, invert Y, language,
 		/// gamepad tutorial, credits, legal and cloud-save buttons. OptionsButton-like openers are the scene's own.
 		/// </summary>
 		public static GUI_Options BuildOptions(GameObject oRoot, InputManager oInput)
@@ -83,12 +84,17 @@ namespace LantaRa.Start
 			JoystickNavigation oNavigation = Object.FindObjectOfType<JoystickNavigation>();
 			JoystickInputController oJoystick = oInput.GetComponent<JoystickInputController>();
 			GUI_Options oOptions = SceneKit.Add<GUI_Options>("Options", oRoot);
+			oOptions.gameObject.AddComponent<Canvas>().sortingOrder = 1;
 			GameObject oPanel = SceneKit.Panel("OptionsPanel", oOptions.gameObject, true);
 
 			Button oSound = SceneKit.Button("SoundButton", oPanel, oOptions.OnSoundClick);
 			GameObject oSoundOff = SceneKit.Image("SoundOff", oSound.gameObject).gameObject;
 			Button oMusic = SceneKit.Button("MusicButton", oPanel, oOptions.OnMusicClick);
 			GameObject oMusicOff = SceneKit.Image("MusicOff", oMusic.gameObject).gameObject;
+			SceneKit.Set(oSound.gameObject.AddComponent<GUI_AudioButtonTransition>(), "m_kButton", oSound, "m_oInputManager", oInput,
+				"m_iBackground", oSound.targetGraphic, "m_iOff", oSoundOff.GetComponent<Image>());
+			SceneKit.Set(oMusic.gameObject.AddComponent<GUI_AudioButtonTransition>(), "m_kButton", oMusic, "m_oInputManager", oInput,
+				"m_iBackground", oMusic.targetGraphic, "m_iOff", oMusicOff.GetComponent<Image>());
 
 			Button oTouch = SceneKit.Button("OptionsTouchButton", oPanel, delegate { oOptions.OnInputTap((int)InputType.TOUCH); });
 			Button oGamepad = SceneKit.Button("OptionsGamepadButton", oPanel, delegate { oOptions.OnInputTap((int)InputType.JOYSTICK); });
@@ -115,6 +121,8 @@ namespace LantaRa.Start
 					oOptions.OnLanguageSelect(sCode);
 					oLanguagePanel.GetComponent<GUI_Animator>().PlayOut();
 				});
+				SceneKit.Set(oFlag.gameObject.AddComponent<GUI_FlagButtonTransition>(), "m_kButton", oFlag, "m_oInputManager", oInput,
+					"m_iBackground", oFlag.targetGraphic);
 				object oFlagData = new GUI_Flag();
 				SceneKit.Set(oFlagData, "m_eCode", eCode);
 				aoFlags.Add((GUI_Flag)oFlagData);

@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using LantaRa.InputSystem;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace LantaRa.Start
 {
@@ -39,7 +40,45 @@ namespace LantaRa.Start
 
 			SceneKit.Set(oKeeper.GPManager, "m_oEarthRotatePower", oEarthRotatePower, "m_oRiftPower", oRiftPower);
 			NewMaskInput oMaskInput = Object.FindObjectOfType<NewMaskInput>();
-			SceneKit.Set(oMaskInput.gameObject.AddComponent<TrampCursorSelect>(), "m_oMaskInput", oMaskInput, "m_oCursorManager", oCursorManager);
+			TrampCursorSelect oTrampCursor = oMaskInput.gameObject.AddComponent<TrampCursorSelect>();
+			SceneKit.Set(oTrampCursor, "m_oMaskInput", oMaskInput, "m_oCursorManager", oCursorManager, "m_eToolTipKey", LocalizationKey.LOC_TIP_MASK);
+			BuildPointerEvents(oKeeper, oCursorManager, oTrampCursor);
+		}
+
+		/// <summary>
+		/// The camera's physics raycaster, so that the pointer's enter, exit, down and up on the sun, the moon, the
+		/// slabs and the tramp reach their cursors; a cursor on each button of the HUD, the pause menu and the map, the
+		/// HUD's with their tooltips.
+		/// </summary>
+		private static void BuildPointerEvents(Keeper oKeeper, CursorManager oCursorManager, TrampCursorSelect oTrampCursor)
+		{
+			oKeeper.CameraManager.gameObject.AddComponent<PhysicsRaycaster>();
+			SceneKit.CursorEvents(oKeeper.TrampTransform.gameObject, oTrampCursor);
+			foreach (CursorSelect oCursor in Object.FindObjectsOfType<CursorSelect>())
+			{
+				if (oCursor != oTrampCursor)
+				{
+					SceneKit.CursorEvents(oCursor.gameObject, oCursor);
+				}
+			}
+			SceneKit.Set(Object.FindObjectOfType<SunCursorSelect>(), "m_eToolTipKey", LocalizationKey.LOC_TIP_SUN);
+			SceneKit.Set(Object.FindObjectOfType<MoonCursorSelect>(), "m_eToolTipKey", LocalizationKey.LOC_TIP_MOON);
+			foreach (RiftCursorSelect oRiftCursor in Object.FindObjectsOfType<RiftCursorSelect>())
+			{
+				SceneKit.Set(oRiftCursor, "m_eToolTipKey", LocalizationKey.LOC_TIP_RIFT);
+			}
+
+			Dictionary<string, LocalizationKey> oToolTips = new Dictionary<string, LocalizationKey>
+			{
+				{ "PauseButton", LocalizationKey.LOC_TIP_PAUSE }, { "MapButton", LocalizationKey.LOC_TIP_MAP },
+				{ "PuzzleResetButton", LocalizationKey.LOC_TIP_PUZZLERESET }
+			};
+			foreach (UnityEngine.UI.Button oButton in Object.FindObjectOfType<GUI_IngameMenu>().transform.parent.Find("IngameMenuCanvas").GetComponentsInChildren<UnityEngine.UI.Button>(true))
+			{
+				LocalizationKey eToolTip;
+				oToolTips.TryGetValue(oButton.name, out eToolTip);
+				SceneKit.Set(oButton.gameObject.AddComponent<CursorSelect>(), "m_oCursorManager", oCursorManager, "m_eToolTipKey", eToolTip);
+			}
 		}
 
 		/// <summary>
@@ -103,7 +142,8 @@ namespace LantaRa.Start
 				"m_oJoystickInputController", Object.FindObjectOfType<JoystickInputController>());
 
 			Keep(SceneKit.Add<SunMoonSwitchSelectable>("SunMoonSwitch", oPowers), oKeeper);
-			SceneKit.Button("SunRotate", oPowers, oSun.SunRotate);
+			// The rotate button stands at the screen's top right, off the HUD's buttons.
+			SceneKit.Button("SunRotate", oPowers, oSun.SunRotate).transform.position = new Vector3(Screen.width - 160f, Screen.height - 40f, 0f);
 			return oSun;
 		}
 
@@ -114,6 +154,7 @@ namespace LantaRa.Start
 		private static void BuildMoon(GameObject oPowers, Keeper oKeeper, CursorManager oCursorManager)
 		{
 			GameObject oMoonObject = Place(SceneKit.Child("Moon", oPowers), new Vector3(4f, 3.5f, 0f));
+			oMoonObject.AddComponent<SphereCollider>();
 			Moon oMoon = oMoonObject.AddComponent<Moon>();
 			SceneKit.Set(Keep(oMoonObject.AddComponent<MoonSelectable>(), oKeeper), "m_oMoon", oMoon,
 				"m_oSelectionRenderer", Selection("MoonSelection", oMoonObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));

@@ -133,6 +133,7 @@ namespace LantaRa.Start
 			BuildCharacter(oRoot);
 			BuildPowers(oRoot);
 			BuildWorld(oRoot);
+			SceneKit.ButtonEvents(oRoot);
 		}
 
 		static partial void BuildMenus(GameObject oRoot);

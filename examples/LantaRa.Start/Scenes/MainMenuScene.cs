@@ -92,6 +92,7 @@ namespace LantaRa.Start
 			BuildMenus(oRoot);
 			BuildInput(oRoot);
 			BuildWorld(oRoot);
+			SceneKit.ButtonEvents(oRoot);
 		}
 
 		/// <summary>
@@ -157,6 +158,7 @@ namespace LantaRa.Start
 		{
 			GUI_GraphicSettings oSettings = SceneKit.Add<GUI_GraphicSettings>("GUI_GraphicSettings", oRoot);
 			GameObject oPanel = SceneKit.Panel("GraphicSettingsPanel", oRoot, true);
+			oPanel.AddComponent<Canvas>().sortingOrder = 2;
 			Button oOpen = SceneKit.Button("GraphicSettingsButton", oOptionsPanel, oSettings.Show);
 			Dropdown oResolution = Dropdown("ResolutionDropdown", oPanel);
 			GUI_DropdownNavigation oResolutionNavigation = oResolution.gameObject.AddComponent<GUI_DropdownNavigation>();

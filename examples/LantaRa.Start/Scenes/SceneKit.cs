@@ -1,6 +1,7 @@
-// Small helpers of the start's scene builders: objects, panels, buttons, texts, inspector fields.
+// Small helpers of the start's scene builders: objects, panels, buttons, texts, inspector fields, pointer triggers.
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace LantaRa.Start
@@ -10,6 +11,17 @@ namespace LantaRa.Start
 	/// </summary>
 	public static class SceneKit
 	{
+		#region Constants
+		/// <summary>
+		/// The buttons of a panel stand in columns of this many from the screen's top left, each this size and this far
+		/// from the next (screen pixels).
+		/// </summary>
+		public const int mk_iButtonsPerColumn = 15;
+		public const float mk_fButtonWidth = 300f;
+		public const float mk_fButtonHeight = 60f;
+		public const float mk_fButtonSpacing = 70f;
+		#endregion
+
 		#region Methods
 		/// <summary>
 		/// A new object under the parent (null: at the root).
@@ -44,11 +56,21 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// A button whose click calls the handler (null: none), with an Image as its graphic.
+		/// A button whose click calls the handler (null: none), with an Image as its graphic. Its rect is the next place
+		/// in its panel's columns: the n-th button (from 0) is centred at x 160 + 320 * (n / 15), y 1040 - 70 * (n % 15).
 		/// </summary>
 		public static Button Button(string sName, GameObject oParent, UnityAction oOnClick)
 		{
+			int iIndex = 0;
+			for (int i = 0; oParent != null && i < oParent.transform.childCount; i++)
+			{
+				iIndex += oParent.transform.GetChild(i).GetComponent<Button>() != null ? 1 : 0;
+			}
 			GameObject oObject = Child(sName, oParent);
+			RectTransform oRect = oObject.AddComponent<RectTransform>();
+			oRect.sizeDelta = new Vector2(mk_fButtonWidth, mk_fButtonHeight);
+			oRect.position = new Vector3(10f + mk_fButtonWidth / 2f + (mk_fButtonWidth + 20f) * (iIndex / mk_iButtonsPerColumn),
+				Screen.height - 40f - mk_fButtonSpacing * (iIndex % mk_iButtonsPerColumn), 0f);
 			Image oImage = oObject.AddComponent<Image>();
 			Button oButton = oObject.AddComponent<Button>();
 			oButton.targetGraphic = oImage;
@@ -67,6 +89,61 @@ namespace LantaRa.Start
 		public static Image Image(string sName, GameObject oParent)
 		{
 			return Add<Image>(sName, oParent);
+		}
+
+		/// <summary>
+		/// An entry of the object's EventTrigger (added if it has none) calling the action on that pointer event.
+		/// </summary>
+		public static void OnPointer(GameObject oObject, EventTriggerType eType, UnityAction oAction)
+		{
+			EventTrigger oTrigger = oObject.GetComponent<EventTrigger>();
+			if (oTrigger == null)
+			{
+				oTrigger = oObject.AddComponent<EventTrigger>();
+			}
+			EventTrigger.Entry oEntry = new EventTrigger.Entry();
+			oEntry.eventID = eType;
+			oEntry.callback.AddListener(delegate { oAction(); });
+			oTrigger.triggers.Add(oEntry);
+		}
+
+		/// <summary>
+		/// The pointer's enter, exit, down and up on the object call the cursor's Enter, Exit, Down and Up.
+		/// </summary>
+		public static void CursorEvents(GameObject oObject, CursorSelect oCursor)
+		{
+			OnPointer(oObject, EventTriggerType.PointerEnter, oCursor.Enter);
+			OnPointer(oObject, EventTriggerType.PointerExit, oCursor.Exit);
+			OnPointer(oObject, EventTriggerType.PointerDown, oCursor.Down);
+			OnPointer(oObject, EventTriggerType.PointerUp, oCursor.Up);
+		}
+
+		/// <summary>
+		/// What each button under the root has as a scene gives it: in a panel that animates (its GUI_Animator has an
+		/// Animation), its image kept fresh while it plays (GUI_ColorUpdate); and an EventTrigger whose enter and exit highlight it (its GUI_*Transition) and whose
+		/// enter, exit, down and up call its CursorSelect.
+		/// </summary>
+		public static void ButtonEvents(GameObject oRoot)
+		{
+			foreach (Button oButton in oRoot.GetComponentsInChildren<Button>(true))
+			{
+				GUI_Animator oPanel = oButton.GetComponentInParent<GUI_Animator>();
+				if (oButton.GetComponent<Image>() != null && oPanel != null && oPanel.GetComponent<Animation>() != null)
+				{
+					oButton.gameObject.AddComponent<GUI_ColorUpdate>();
+				}
+				GUI_ButtonTransition oTransition = oButton.GetComponent<GUI_ButtonTransition>();
+				if (oTransition != null)
+				{
+					OnPointer(oButton.gameObject, EventTriggerType.PointerEnter, oTransition.HighLightOn);
+					OnPointer(oButton.gameObject, EventTriggerType.PointerExit, oTransition.HighLightOff);
+				}
+				CursorSelect oCursor = oButton.GetComponent<CursorSelect>();
+				if (oCursor != null)
+				{
+					CursorEvents(oButton.gameObject, oCursor);
+				}
+			}
 		}
 
 		/// <summary>

@@ -52,6 +52,16 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
         public int clickCount { get; set; }
+
+        /// <summary>
+        /// The object the pointer is over (its enter was sent last).
+        /// </summary>
+        public GameObject pointerEnter { get; set; }
+
+        /// <summary>
+        /// The object that took the press (down), which gets the up.
+        /// </summary>
+        public GameObject pointerPress { get; set; }
         #endregion
     }
 }

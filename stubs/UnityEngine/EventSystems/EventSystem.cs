@@ -1,7 +1,10 @@
 // Stand-in for UnityEngine.EventSystems.EventSystem: the current event system, the selected object (sending
 // OnSelect/OnDeselect) and, each frame, the input modules on its object (the first one that wants to be active
-// processes). Not Unity's code; written from the callers.
+// processes), then the mouse pointer as Unity's pointer input modules handle it: enter/exit as it moves over UI
+// graphics (their RectTransform's rect at its position, in screen pixels as on an overlay canvas) or, through a
+// camera's PhysicsRaycaster, colliders; down/up with the left button. Not Unity's code; written from the callers.
 using System.Collections.Generic;
+using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
@@ -19,6 +22,11 @@ namespace UnityEngine.EventSystems
         private GameObject m_oCurrentSelected;
         private BaseInputModule m_oCurrentInputModule;
         private bool m_bSelectionGuard;
+
+        /// <summary>
+        /// The mouse's left button as a pointer (id -1, as in Unity).
+        /// </summary>
+        private PointerEventData m_oMousePointer;
         #endregion
 
         #region Messages
@@ -74,6 +82,7 @@ namespace UnityEngine.EventSystems
             {
                 m_oCurrentInputModule.Process();
             }
+            ProcessMouse();
         }
         #endregion
 
@@ -106,7 +115,103 @@ namespace UnityEngine.EventSystems
         }
         #endregion
 
+        #region Pointer
+        /// <summary>
+        /// Moves the mouse pointer: exit and enter as the object under it changes, down on the left button's press
+        /// (to the object or the first parent handling it), up to that object on its release.
+        /// </summary>
+        private void ProcessMouse()
+        {
+            if (m_oMousePointer == null)
+            {
+                m_oMousePointer = new PointerEventData(this);
+                m_oMousePointer.pointerId = -1;
+            }
+            Vector2 v2Position = Input.mousePosition;
+            m_oMousePointer.delta = v2Position - m_oMousePointer.position;
+            m_oMousePointer.position = v2Position;
+            HandlePointerExitAndEnter(m_oMousePointer, RaycastPointer(v2Position));
+            if (Input.GetKeyDown(KeyCode.Mouse0))
+            {
+                m_oMousePointer.pressPosition = v2Position;
+                m_oMousePointer.pointerPress = ExecuteEvents.ExecuteHierarchy(m_oMousePointer.pointerEnter, m_oMousePointer, ExecuteEvents.pointerDownHandler);
+            }
+            if (Input.GetKeyUp(KeyCode.Mouse0))
+            {
+                ExecuteEvents.Execute(m_oMousePointer.pointerPress, m_oMousePointer, ExecuteEvents.pointerUpHandler);
+                m_oMousePointer.pointerPress = null;
+            }
+        }
+
+        /// <summary>
+        /// The topmost shown graphic whose rect holds the point (of the highest sorting order of its canvas, none
+        /// counting as 0; then the last one made), else the nearest collider a camera's PhysicsRaycaster finds, else
+        /// null. A graphic under a disabled canvas is not shown.
+        /// </summary>
+        private static GameObject RaycastPointer(Vector2 v2Position)
+        {
+            GameObject oHit = null;
+            int iHitOrder = int.MinValue;
+            foreach (Graphic oGraphic in FindObjectsOfType<Graphic>())
+            {
+                RectTransform trRect = oGraphic.transform as RectTransform;
+                Canvas oCanvas = oGraphic.GetComponentInParent<Canvas>();
+                int iOrder = oCanvas != null ? oCanvas.sortingOrder : 0;
+                if (oGraphic.enabled && trRect != null && (oCanvas == null || oCanvas.enabled) && iOrder >= iHitOrder &&
+                    trRect.rect.Contains(v2Position - (Vector2)trRect.position))
+                {
+                    oHit = oGraphic.gameObject;
+                    iHitOrder = iOrder;
+                }
+            }
+            foreach (PhysicsRaycaster oRaycaster in FindObjectsOfType<PhysicsRaycaster>())
+            {
+                if (oHit == null && oRaycaster.IsActive())
+                {
+                    oHit = oRaycaster.Raycast(v2Position);
+                }
+            }
+            return oHit;
+        }
+
+        /// <summary>
+        /// Exit to the old object and its parents, enter to the new one and its parents, up to the parent they share.
+        /// </summary>
+        private static void HandlePointerExitAndEnter(PointerEventData oPointer, GameObject oNewEnter)
+        {
+            if (oNewEnter == oPointer.pointerEnter)
+            {
+                return;
+            }
+            Transform trCommon = null;
+            for (Transform trNew = oNewEnter != null ? oNewEnter.transform : null; trNew != null && trCommon == null; trNew = trNew.parent)
+            {
+                if (oPointer.pointerEnter != null && oPointer.pointerEnter.transform.IsChildOf(trNew))
+                {
+                    trCommon = trNew;
+                }
+            }
+            for (Transform trOld = oPointer.pointerEnter != null ? oPointer.pointerEnter.transform : null; trOld != null && trOld != trCommon; trOld = trOld.parent)
+            {
+                ExecuteEvents.Execute(trOld.gameObject, oPointer, ExecuteEvents.pointerExitHandler);
+            }
+            oPointer.pointerEnter = oNewEnter;
+            for (Transform trNew = oNewEnter != null ? oNewEnter.transform : null; trNew != null && trNew != trCommon; trNew = trNew.parent)
+            {
+                ExecuteEvents.Execute(trNew.gameObject, oPointer, ExecuteEvents.pointerEnterHandler);
+            }
+        }
+        #endregion
+
         #region Properties
+        /// <summary>
+        /// The object the mouse pointer is over.
+        /// </summary>
+        internal GameObject MouseOver
+        {
+            get { return m_oMousePointer != null ? m_oMousePointer.pointerEnter : null; }
+        }
+
         /// <summary>
         /// The first enabled event system.
         /// </summary>
@@ -145,5 +250,23 @@ namespace UnityEngine.EventSystems
             get { return m_oCurrentInputModule; }
         }
         #endregion
+    }
+}
+
+namespace UnityEngine
+{
+    public static partial class EngineHost
+    {
+        /// <summary>
+        /// The object the current event system's mouse pointer is over (not Unity's API); null when none.
+        /// </summary>
+        public static GameObject PointerOver
+        {
+            get
+            {
+                EventSystems.EventSystem oSystem = EventSystems.EventSystem.current;
+                return oSystem != null ? oSystem.MouseOver : null;
+            }
+        }
     }
 }

@@ -56,6 +56,21 @@ namespace UnityEngine.EventSystems
             }
             return aoHandlers.Count > 0;
         }
+
+        /// <summary>
+        /// Executes on the root, else on the first parent up that handles the event. The object that handled it, or null.
+        /// </summary>
+        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
+        {
+            for (Transform trObject = root != null ? root.transform : null; trObject != null; trObject = trObject.parent)
+            {
+                if (Execute(trObject.gameObject, eventData, callbackFunction))
+                {
+                    return trObject.gameObject;
+                }
+            }
+            return null;
+        }
         #endregion
     }
 }

@@ -135,10 +135,13 @@ namespace UnityEngine
         #endregion
     }
 
+    /// <summary>A canvas of a higher sorting order is drawn, and takes the pointer, over one of a lower.</summary>
     public sealed partial class Canvas : Behaviour
     {
         [SerializeField] private Camera m_oWorldCamera;
+        [SerializeField] private int m_iSortingOrder;
 
         public Camera worldCamera { get { return m_oWorldCamera; } set { m_oWorldCamera = value; } }
+        public int sortingOrder { get { return m_iSortingOrder; } set { m_iSortingOrder = value; } }
     }
 }
