@@ -165,6 +165,10 @@ namespace LantaRa.Start
 			SceneKit.Set(oResolutionNavigation, "m_oJoystickNavigation", oNavigation);
 			Dropdown oAntialiasing = Dropdown("AntialiasingDropdown", oPanel, "8x", "4x", "2x", "Off");
 			Dropdown oQuality = Dropdown("QualityDropdown", oPanel, "High", "Medium", "Low");
+			foreach (Dropdown oDropdown in new Dropdown[] { oResolution, oAntialiasing, oQuality })
+			{
+				DropdownTransition(oDropdown, oInput);
+			}
 			Button oFullscreen = SceneKit.Button("FullscreenButton", oPanel, delegate { oSettings.SetFullscreenButtons(true); });
 			Button oWindowed = SceneKit.Button("WindowedButton", oPanel, delegate { oSettings.SetFullscreenButtons(false); });
 			Button oClose = SceneKit.Button("GraphicSettingsCloseButton", oPanel, oSettings.Close);
@@ -178,6 +182,22 @@ namespace LantaRa.Start
 				"m_oOptionsFirstSelectable", oOptionsPanel.transform.Find("SoundButton").GetComponent<GUI_ButtonNavigation>(),
 				"m_oJoystickNavigation", oNavigation);
 			return oOpen;
+		}
+
+		/// <summary>
+		/// The dropdown's image and rect, and its GUI_DropdownTransition: the pointer's enter and down highlight it, its
+		/// exit fades it back.
+		/// </summary>
+		private static void DropdownTransition(Dropdown oDropdown, InputManager oInput)
+		{
+			SceneKit.PlaceRect(oDropdown.gameObject);
+			oDropdown.image = oDropdown.gameObject.AddComponent<Image>();
+			GUI_DropdownTransition oTransition = oDropdown.gameObject.AddComponent<GUI_DropdownTransition>();
+			SceneKit.Set(oTransition, "m_oInputManager", oInput, "m_kDropdown", oDropdown,
+				"m_colDropdown", GUI_ButtonColors.Background, "m_colDropdownHighlight", GUI_ButtonColors.BackgroundHighlight);
+			SceneKit.OnPointer(oDropdown.gameObject, UnityEngine.EventSystems.EventTriggerType.PointerEnter, oTransition.HighLightOn);
+			SceneKit.OnPointer(oDropdown.gameObject, UnityEngine.EventSystems.EventTriggerType.PointerExit, oTransition.HighLightOff);
+			SceneKit.OnPointer(oDropdown.gameObject, UnityEngine.EventSystems.EventTriggerType.PointerDown, oTransition.Down);
 		}
 
 		private static Dropdown Dropdown(string sName, GameObject oParent, params string[] asOptions)

@@ -13,7 +13,7 @@ namespace LantaRa.Start
 	{
 		#region Constants
 		/// <summary>
-		/// The buttons of a panel stand in columns of this many from the screen's top left, each this size and this far
+		/// The controls of a panel stand in columns of this many from the screen's top left, each this size and this far
 		/// from the next (screen pixels).
 		/// </summary>
 		public const int mk_iButtonsPerColumn = 15;
@@ -56,21 +56,12 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// A button whose click calls the handler (null: none), with an Image as its graphic. Its rect is the next place
-		/// in its panel's columns: the n-th button (from 0) is centred at x 160 + 320 * (n / 15), y 1040 - 70 * (n % 15).
+		/// A button whose click calls the handler (null: none), with an Image as its graphic and its rect (PlaceRect).
 		/// </summary>
 		public static Button Button(string sName, GameObject oParent, UnityAction oOnClick)
 		{
-			int iIndex = 0;
-			for (int i = 0; oParent != null && i < oParent.transform.childCount; i++)
-			{
-				iIndex += oParent.transform.GetChild(i).GetComponent<Button>() != null ? 1 : 0;
-			}
 			GameObject oObject = Child(sName, oParent);
-			RectTransform oRect = oObject.AddComponent<RectTransform>();
-			oRect.sizeDelta = new Vector2(mk_fButtonWidth, mk_fButtonHeight);
-			oRect.position = new Vector3(10f + mk_fButtonWidth / 2f + (mk_fButtonWidth + 20f) * (iIndex / mk_iButtonsPerColumn),
-				Screen.height - 40f - mk_fButtonSpacing * (iIndex % mk_iButtonsPerColumn), 0f);
+			PlaceRect(oObject);
 			Image oImage = oObject.AddComponent<Image>();
 			Button oButton = oObject.AddComponent<Button>();
 			oButton.targetGraphic = oImage;
@@ -79,6 +70,25 @@ namespace LantaRa.Start
 				oButton.onClick.AddListener(oOnClick);
 			}
 			return oButton;
+		}
+
+		/// <summary>
+		/// Gives the control a rect at the next place in its panel's columns: the n-th control (button or dropdown, from
+		/// 0) of its parent is centred at x 160 + 320 * (n / 15), y 1040 - 70 * (n % 15), in screen pixels.
+		/// </summary>
+		public static RectTransform PlaceRect(GameObject oObject)
+		{
+			int iIndex = 0;
+			Transform trParent = oObject.transform.parent;
+			for (int i = 0; trParent != null && trParent.GetChild(i) != oObject.transform; i++)
+			{
+				iIndex += trParent.GetChild(i).GetComponent<Selectable>() != null ? 1 : 0;
+			}
+			RectTransform oRect = oObject.AddComponent<RectTransform>();
+			oRect.sizeDelta = new Vector2(mk_fButtonWidth, mk_fButtonHeight);
+			oRect.position = new Vector3(10f + mk_fButtonWidth / 2f + (mk_fButtonWidth + 20f) * (iIndex / mk_iButtonsPerColumn),
+				Screen.height - 40f - mk_fButtonSpacing * (iIndex % mk_iButtonsPerColumn), 0f);
+			return oRect;
 		}
 
 		public static Text Text(string sName, GameObject oParent)
