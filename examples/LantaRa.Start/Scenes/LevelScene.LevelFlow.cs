@@ -1,10 +1,5 @@
-<<<<<<< HEAD
 // The level scene's level-flow part: spawn points, a key with its gate and the world state that follows
-// them, collectables, a puzzle that the pause menu resets, the first-play cinematic with black bands, the map's
-=======
-// The level scene's level-flow part (issue 8): spawn points, a key with its gate and the world state that follows
 // them, collectables, a puzzle that the pause menu resets, the first play's intro film and cinematic with black bands, the map's
->>>>>>> w14c
 // keys, a spawn point of another level and the trigger that unlocks the map. Along the tramp's path (x 3 to 30).
 using System.Reflection;
 using UnityEngine;
