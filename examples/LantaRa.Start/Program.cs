@@ -11,7 +11,7 @@ namespace LantaRa.Start
 {
 	/// <summary>
 	/// Loads the main menu, then for each typed line (a key name, hold KEY, release KEY, click NAME, wait SECONDS; point X Y
-	/// (the mouse), touch FINGER X Y, untouch FINGER, pad NAME (none: no pad), axis NAME VALUE; mouse buttons and pad buttons are keys:
+	/// (the mouse), touch FINGER X Y, untouch FINGER, pad NAME (none: no pad; given first: plugged in at launch), axis NAME VALUE; mouse buttons and pad buttons are keys:
 	/// "mouse 0", "joystick 1 button 0") runs
 	/// frames and prints what the game logged, the scene and the panels shown. End of input or Application.Quit ends it.
 	/// Persistent data: the folder of LANTARA_DATA or of the first argument, else the engine stand-in's default.
@@ -53,11 +53,19 @@ namespace LantaRa.Start
 			}
 			Application.logMessageReceived += OnLog;
 			Scenes.Register();
+			// A pad named on the first line is plugged in at launch, before the first frame.
+			string sLine = Console.ReadLine();
+			string sStart = "start";
+			if (sLine != null && sLine.Trim().StartsWith("pad ", StringComparison.Ordinal))
+			{
+				EngineHost.SetJoystickNames(sLine.Trim().Substring(4).Trim());
+				sStart += " (" + sLine.Trim() + ")";
+				sLine = string.Empty;
+			}
 			SceneManager.LoadScene(Savenames.MainMenu);
 			EngineHost.Step(mk_fStep);
-			Print("start");
-			string sLine;
-			while (!EngineHost.IsQuitRequested && (sLine = Console.ReadLine()) != null)
+			Print(sStart);
+			for (; !EngineHost.IsQuitRequested && sLine != null; sLine = Console.ReadLine())
 			{
 				sLine = sLine.Trim();
 				if (sLine.Length == 0)
@@ -271,6 +279,8 @@ namespace LantaRa.Start
 				return;
 			}
 			string sLine = "  input: " + oInput.InputState + (oInput.IsInputActive ? string.Empty : " (off)") + ", last " + oModule.GetCurrentInputControllerProcessed();
+			GameObject oSelected = oModule.PlatformEventSystem != null ? oModule.PlatformEventSystem.currentSelectedGameObject : null;
+			sLine += (Cursor.visible ? string.Empty : ", cursor hidden") + (oSelected != null ? ", selected " + oSelected.name : string.Empty);
 			LantaRa.InputSystem.StickManager oSticks = UnityEngine.Object.FindObjectOfType<LantaRa.InputSystem.StickManager>();
 			TBR.FSMTrampController oTramp = UnityEngine.Object.FindObjectOfType<TBR.FSMTrampController>();
 			if (oSticks != null && oTramp != null)

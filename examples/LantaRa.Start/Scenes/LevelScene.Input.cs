@@ -14,6 +14,8 @@ namespace LantaRa.Start
 		static partial void BuildInput(GameObject oRoot)
 		{
 			MainMenuScene.JoinInput(oRoot);
+			MainMenuScene.LinkButtons(oRoot);
+			SceneKit.Links(oRoot, false, "ResumeButton", "PauseOptionsButton", "PauseMapButton", "InputTutorialPauseButton", "BackToMenuButton");
 			StickManager oStickManager = Object.FindObjectOfType<StickManager>();
 			RectTransform oBase = SceneKit.Add<RectTransform>("VirtualStick", oRoot);
 			RectTransform oKnob = SceneKit.Add<RectTransform>("VirtualStickKnob", oBase.gameObject);

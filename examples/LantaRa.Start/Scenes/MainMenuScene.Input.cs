@@ -1,4 +1,5 @@
 // The input part of the main menu scene (issue 7); LevelScene.Input.cs uses JoinInput too.
+using System.Collections.Generic;
 using LantaRa.InputSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -11,6 +12,36 @@ namespace LantaRa.Start
 		static partial void BuildInput(GameObject oRoot)
 		{
 			JoinInput(oRoot);
+			LinkButtons(oRoot);
+			SceneKit.Links(oRoot, false, "PlayButton", "StoryButton", "OptionsButton", "AchievementsButton", "FacebookButton",
+				"TwitterButton", "ExitButton");
+			SceneKit.Links(oRoot, false, "ContinueButton", "NewGameButton", "NewGameBackButton");
+			SceneKit.Links(oRoot, true, "InputTouchButton", "InputGamepadButton");
+
+			// The cursor shown for touch only, so that the pad drives the menus otherwise.
+			SceneKit.Set(SceneKit.Add<CursorManager>("CursorManager", oRoot), "m_oInputManager", Object.FindObjectOfType<InputManager>(),
+				"m_oGUI_MainMenu", Object.FindObjectOfType<GUI_MainMenu>(), "m_oGUI_Options", Object.FindObjectOfType<GUI_Options>());
+		}
+
+		/// <summary>
+		/// The pad's links between the buttons both scenes hold: the advice's, the options' and their language panel's.
+		/// </summary>
+		internal static void LinkButtons(GameObject oRoot)
+		{
+			SceneKit.Links(oRoot, true, "AdviceYesButton", "AdviceNoButton");
+			SceneKit.Links(oRoot, false, "SoundButton", "MusicButton", "OptionsTouchButton", "OptionsGamepadButton", "InvertYButton",
+				"LanguageButton", "InputTutorialButton", "CreditsButton", "LegalButton", "CloudSaveButton", "GraphicSettingsButton",
+				"OptionsBackButton");
+			List<string> asLanguages = new List<string>();
+			foreach (LanguageCode eCode in System.Enum.GetValues(typeof(LanguageCode)))
+			{
+				asLanguages.Add("Flag_" + eCode);
+			}
+			asLanguages.Add("LanguageBackButton");
+			SceneKit.Links(oRoot, false, asLanguages.ToArray());
+			SceneKit.Links(oRoot, false, "ResolutionDropdown", "AntialiasingDropdown", "QualityDropdown", "FullscreenButton",
+				"GraphicSettingsCloseButton");
+			SceneKit.Links(oRoot, true, "FullscreenButton", "WindowedButton");
 		}
 
 		/// <summary>

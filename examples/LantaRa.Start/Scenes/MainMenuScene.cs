@@ -163,6 +163,8 @@ namespace LantaRa.Start
 			SceneKit.Set(oResolutionNavigation, "m_oJoystickNavigation", oNavigation);
 			Dropdown oAntialiasing = Dropdown("AntialiasingDropdown", oPanel, "8x", "4x", "2x", "Off");
 			Dropdown oQuality = Dropdown("QualityDropdown", oPanel, "High", "Medium", "Low");
+			SceneKit.Set(oAntialiasing.gameObject.AddComponent<GUI_DropdownNavigation>(), "m_oJoystickNavigation", oNavigation);
+			SceneKit.Set(oQuality.gameObject.AddComponent<GUI_DropdownNavigation>(), "m_oJoystickNavigation", oNavigation);
 			Button oFullscreen = SceneKit.Button("FullscreenButton", oPanel, delegate { oSettings.SetFullscreenButtons(true); });
 			Button oWindowed = SceneKit.Button("WindowedButton", oPanel, delegate { oSettings.SetFullscreenButtons(false); });
 			Button oClose = SceneKit.Button("GraphicSettingsCloseButton", oPanel, oSettings.Close);

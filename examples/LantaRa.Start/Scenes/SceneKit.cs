@@ -70,6 +70,41 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
+		/// Links the named buttons (or dropdowns) under the root in the order given through their GUI_ButtonNavigation
+		/// (added where there is none): each leads down to the next and up to the one before (bAcross: right and left).
+		/// A name the scene doesn't hold is left out.
+		/// </summary>
+		public static void Links(GameObject oRoot, bool bAcross, params string[] asNames)
+		{
+			GUI_ButtonNavigation oLast = null;
+			foreach (string sName in asNames)
+			{
+				GUI_ButtonNavigation oNext = null;
+				foreach (Selectable oSelectable in oRoot.GetComponentsInChildren<Selectable>(true))
+				{
+					if (oSelectable.name == sName)
+					{
+						oNext = oSelectable.GetComponent<GUI_ButtonNavigation>();
+						if (oNext == null)
+						{
+							oNext = oSelectable.gameObject.AddComponent<GUI_ButtonNavigation>();
+						}
+					}
+				}
+				if (oNext == null)
+				{
+					continue;
+				}
+				if (oLast != null)
+				{
+					Set(oLast, bAcross ? "m_oNextButtonRight" : "m_oNextButtonDown", oNext);
+					Set(oNext, bAcross ? "m_oNextButtonLeft" : "m_oNextButtonUp", oLast);
+				}
+				oLast = oNext;
+			}
+		}
+
+		/// <summary>
 		/// Sets inspector fields by name, in pairs: name, value, name, value...
 		/// </summary>
 		public static void Set(object oTarget, params object[] aoNamesAndValues)
