@@ -265,6 +265,7 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J42_TestScenesRun()
 		{
+			LantaRa.SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene(Savenames.MainMenu);
 			Test oTest = null;
 			TestJoystick oTestJoystick = null;

@@ -46,6 +46,31 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
+		/// The pad's stick pushed that way and back (x, y), or its A button pressed and let go.
+		/// </summary>
+		private void Pad(float fX, float fY)
+		{
+			EngineHost.SetAxis("joystick 1 analog 0", fX);
+			EngineHost.SetAxis("joystick 1 analog 1", fY);
+			Run(0.05f);
+			EngineHost.SetAxis("joystick 1 analog 0", 0f);
+			EngineHost.SetAxis("joystick 1 analog 1", 0f);
+			Run(0.05f);
+		}
+
+		private void PadA()
+		{
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(0.1f);
+		}
+
+		private static string Selected()
+		{
+			GameObject oSelected = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+			return oSelected != null ? oSelected.name : null;
+		}
+
+		/// <summary>
 		/// Ends this start as the player does (Exit, yes), then starts anew on the same data folder.
 		/// </summary>
 		private void Restart()
@@ -291,6 +316,8 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J14_EscapeAsksToQuitClosesAdviceAndPanelsWaitsAndStopsOnceInputIsAsked()
 		{
+			// A player who chose touch (mouse and keyboard) before: the cursor is shown, Escape is taken.
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene(Savenames.MainMenu);
 			Key("escape");
 			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT), Advice());
@@ -320,6 +347,7 @@ namespace LantaRa.Tests
 		public void J15_AnimatorClipsSoundsButtonColoursAndNavigation()
 		{
 			EngineHost.SetJoystickNames("Xbox Controller");
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene(Savenames.MainMenu);
 			GameObject oPanel = new GameObject("ClipPanel");
 			Animation oAnimation = oPanel.AddComponent<Animation>();
@@ -412,6 +440,27 @@ namespace LantaRa.Tests
 			});
 			Run(0.05f);
 			Assert.Equal(1f, oScrollbar.value);
+		}
+
+		[Fact]
+		public void PadAloneGoesFromPlayThroughTheInputChoiceToTheGamepadButton()
+		{
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.JOYSTICK);
+			LoadScene(Savenames.MainMenu);
+			Assert.False(Cursor.visible);
+			Assert.Equal("PlayButton", Selected());
+			Pad(0f, -1f);
+			Assert.Equal("StoryButton", Selected());
+			Pad(0f, 1f);
+			PadA();
+			Assert.Equal("InputTouchButton", Selected());
+			Pad(1f, 0f);
+			Assert.Equal("InputGamepadButton", Selected());
+			PadA();
+			Run(2f);
+			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
+			Assert.Equal((int)InputType.JOYSTICK, SaveLoad.GetInt(TrampPlayerInput.TouchInputTypeKey, 0));
 		}
 
 		[Fact]
