@@ -109,6 +109,9 @@ namespace LantaRa.Start
 					}
 					EngineHost.Step(mk_fStep);
 					break;
+				case "choose":
+					Choose(sArg);
+					break;
 				case "point":
 					float[] afMouse = Numbers(sArg, 2, "point X Y");
 					EngineHost.SetMousePosition(new Vector3(afMouse[0], afMouse[1], 0f));
@@ -191,13 +194,14 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// Clicks the shown button of that name as the event system does for a mouse click. False if there is none.
+		/// Clicks the shown button (or dropdown, or its list's item) of that name as the event system does for a mouse
+		/// click. False if there is none.
 		/// </summary>
 		public static bool Click(string sName)
 		{
-			foreach (Button oButton in UnityEngine.Object.FindObjectsOfType<Button>())
+			foreach (Selectable oButton in UnityEngine.Object.FindObjectsOfType<Selectable>())
 			{
-				if (oButton.name == sName && oButton.gameObject.activeInHierarchy)
+				if (oButton.name == sName && oButton.gameObject.activeInHierarchy && (oButton is Button || oButton is Dropdown || oButton is Toggle))
 				{
 					PointerEventData oData = new PointerEventData(EventSystem.current);
 					ExecuteEvents.Execute(oButton.gameObject, oData, ExecuteEvents.pointerClickHandler);
@@ -205,6 +209,35 @@ namespace LantaRa.Start
 				}
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// "choose DROPDOWN OPTION": clicks the shown dropdown, which opens its list, and a frame later the list's item
+		/// of that option's text, as a player picks an option with the mouse.
+		/// </summary>
+		public static void Choose(string sArg)
+		{
+			int iSpace = sArg.IndexOf(' ');
+			string sName = iSpace > 0 ? sArg.Substring(0, iSpace) : sArg;
+			string sOption = iSpace > 0 ? sArg.Substring(iSpace + 1).Trim() : string.Empty;
+			GameObject oDropdown = GameObject.Find(sName);
+			if (oDropdown == null || oDropdown.GetComponent<Dropdown>() == null || !Click(sName))
+			{
+				throw new ArgumentException("no shown dropdown named '" + sName + "' (choose DROPDOWN OPTION)");
+			}
+			EngineHost.Step(mk_fStep);
+			List<string> asOptions = new List<string>();
+			foreach (Toggle oItem in oDropdown.GetComponentsInChildren<Toggle>())
+			{
+				if (oItem.name.EndsWith(": " + sOption, StringComparison.Ordinal))
+				{
+					ExecuteEvents.Execute(oItem.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+					EngineHost.Step(mk_fStep);
+					return;
+				}
+				asOptions.Add(oItem.GetComponentInChildren<Text>().text);
+			}
+			throw new ArgumentException(sName + " has no option '" + sOption + "' (" + string.Join(", ", asOptions.ToArray()) + "); its list stays open");
 		}
 
 		/// <summary>

@@ -193,8 +193,8 @@ namespace LantaRa.Tests
 			Click("OptionsButton");
 			Click("GraphicSettingsButton");
 			Assert.True(Shown("GraphicSettingsPanel"));
-			Get<Dropdown>("AntialiasingDropdown").value = 1;
-			Get<Dropdown>("QualityDropdown").value = 1;
+			Program.Choose("AntialiasingDropdown 4x");
+			Program.Choose("QualityDropdown Medium");
 			Click("WindowedButton");
 			Click("GraphicSettingsCloseButton");
 			Assert.Equal(4, SaveLoad.GetInt("Antialiasing", -1));
@@ -205,7 +205,7 @@ namespace LantaRa.Tests
 			Assert.False(Screen.fullScreen);
 
 			Click("GraphicSettingsButton");
-			Get<Dropdown>("ResolutionDropdown").value = 1;
+			Program.Choose("ResolutionDropdown 1600x900 60Hz");
 			Click("GraphicSettingsCloseButton");
 			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_NEWRESOLUTION), Advice());
 			Assert.Equal(1920, Screen.width);
@@ -409,9 +409,9 @@ namespace LantaRa.Tests
 			Assert.Equal(new Vector2(1f, 0.5f), ToolTip.Instance.GetComponent<RectTransform>().pivot);
 
 			GUI_DropdownNavigation oDropdown = Find<GUI_DropdownNavigation>();
-			oDropdown.SetDown(oDropdown);
+			Click(oDropdown.name);
 			Assert.False(oImage.enabled);
-			oDropdown.CloseDropdown();
+			Click("Item 1: 1600x900 60Hz");
 			Assert.True(oImage.enabled);
 			EngineHost.SetMousePosition(new Vector3(100f, 500f, 0f));
 			Run(0.05f);

@@ -158,13 +158,10 @@ namespace LantaRa.Start
 			GUI_GraphicSettings oSettings = SceneKit.Add<GUI_GraphicSettings>("GUI_GraphicSettings", oRoot);
 			GameObject oPanel = SceneKit.Panel("GraphicSettingsPanel", oRoot, true);
 			Button oOpen = SceneKit.Button("GraphicSettingsButton", oOptionsPanel, oSettings.Show);
-			Dropdown oResolution = Dropdown("ResolutionDropdown", oPanel);
-			GUI_DropdownNavigation oResolutionNavigation = oResolution.gameObject.AddComponent<GUI_DropdownNavigation>();
-			SceneKit.Set(oResolutionNavigation, "m_oJoystickNavigation", oNavigation);
-			Dropdown oAntialiasing = Dropdown("AntialiasingDropdown", oPanel, "8x", "4x", "2x", "Off");
-			Dropdown oQuality = Dropdown("QualityDropdown", oPanel, "High", "Medium", "Low");
-			SceneKit.Set(oAntialiasing.gameObject.AddComponent<GUI_DropdownNavigation>(), "m_oJoystickNavigation", oNavigation);
-			SceneKit.Set(oQuality.gameObject.AddComponent<GUI_DropdownNavigation>(), "m_oJoystickNavigation", oNavigation);
+			Dropdown oResolution = Dropdown("ResolutionDropdown", oPanel, oNavigation);
+			GUI_DropdownNavigation oResolutionNavigation = oResolution.GetComponent<GUI_DropdownNavigation>();
+			Dropdown oAntialiasing = Dropdown("AntialiasingDropdown", oPanel, oNavigation, "8x", "4x", "2x", "Off");
+			Dropdown oQuality = Dropdown("QualityDropdown", oPanel, oNavigation, "High", "Medium", "Low");
 			Button oFullscreen = SceneKit.Button("FullscreenButton", oPanel, delegate { oSettings.SetFullscreenButtons(true); });
 			Button oWindowed = SceneKit.Button("WindowedButton", oPanel, delegate { oSettings.SetFullscreenButtons(false); });
 			Button oClose = SceneKit.Button("GraphicSettingsCloseButton", oPanel, oSettings.Close);
@@ -180,7 +177,11 @@ namespace LantaRa.Start
 			return oOpen;
 		}
 
-		private static Dropdown Dropdown(string sName, GameObject oParent, params string[] asOptions)
+		/// <summary>
+		/// A dropdown with its pad navigation and its list's template (hidden): a scrollbar and an item (a Toggle with
+		/// its pad navigation and label) whose choice gives the pad back to the dropdown.
+		/// </summary>
+		private static Dropdown Dropdown(string sName, GameObject oParent, JoystickNavigation oNavigation, params string[] asOptions)
 		{
 			Dropdown oDropdown = SceneKit.Add<Dropdown>(sName, oParent);
 			List<Dropdown.OptionData> aoOptions = new List<Dropdown.OptionData>();
@@ -189,6 +190,17 @@ namespace LantaRa.Start
 				aoOptions.Add(new Dropdown.OptionData(sOption));
 			}
 			oDropdown.options = aoOptions;
+			GUI_DropdownNavigation oDropdownNavigation = oDropdown.gameObject.AddComponent<GUI_DropdownNavigation>();
+			SceneKit.Set(oDropdownNavigation, "m_oJoystickNavigation", oNavigation);
+
+			RectTransform oTemplate = SceneKit.Add<RectTransform>("Template", oDropdown.gameObject);
+			SceneKit.Add<Scrollbar>("Scrollbar", oTemplate.gameObject);
+			Toggle oItem = SceneKit.Add<Toggle>("Item", oTemplate.gameObject);
+			oItem.gameObject.AddComponent<GUI_DropdownItemNavigation>();
+			SceneKit.Text("Item Label", oItem.gameObject);
+			oItem.onValueChanged.AddListener(delegate { oDropdownNavigation.CloseDropdown(); });
+			oTemplate.gameObject.SetActive(false);
+			oDropdown.template = oTemplate;
 			return oDropdown;
 		}
 

@@ -14,10 +14,20 @@ namespace UnityEngine.Events
     public abstract partial class UnityEventBase
     {
         #region Variables
-        private readonly List<Delegate> m_aoListeners = new List<Delegate>();
+        private List<Delegate> m_aoListeners = new List<Delegate>();
         #endregion
 
         #region Methods
+        /// <summary>
+        /// A copy with the same listeners, as Instantiate gives a copied object its own event.
+        /// </summary>
+        internal UnityEventBase Copy()
+        {
+            UnityEventBase oCopy = (UnityEventBase)MemberwiseClone();
+            oCopy.m_aoListeners = new List<Delegate>(m_aoListeners);
+            return oCopy;
+        }
+
         protected void AddCall(Delegate oCall)
         {
             if (oCall != null)
