@@ -250,6 +250,26 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
+		public void PauseMenuOffersTheMapToThePadOnlyAndTouchClosesTheHudMapBackToPlay()
+		{
+			Level(false);
+			Click("PauseButton");
+			Assert.False(Click("PauseMapButton"));
+			Click("ResumeButton");
+			Click("MapButton");
+			Click("MapCloseButton");
+			Assert.Equal("Play", State());
+			Assert.False(Shown("PauseCanvas"));
+			Assert.True(Shown("HumanGUI"));
+
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			Level(false, TBR.InputType.JOYSTICK);
+			Click("PauseButton");
+			Assert.True(Click("PauseMapButton"));
+			Assert.True(Shown("MapCanvas"));
+		}
+
+		[Fact]
 		public void J36_SpawnPointAndKeyStateKeptAcrossAStart()
 		{
 			Level(false);

@@ -103,8 +103,8 @@ namespace LantaRa.Start
 			SceneKit.Set(oController, "m_oAnimator", oAnimator, "m_aoStates", new FSMCharState[] { oWalk, oDoorState },
 				"m_oCharTransform", oTramp.transform);
 
-			// The input's stick curve, the hints of each input type (the first ones until the level's spawn point) and
-			// the mask.
+			// The input's stick curve, the hints of each input type (the first ones until the level's spawn point; the
+			// pause menu's map button for the pad only, touch has the HUD's) and the mask.
 			BasedOnSpawnPoint oTutorial = SceneKit.Add<BasedOnSpawnPoint>("TutorialProgression", oWorld);
 			SceneKit.Set(oTutorial, "m_oReferenceSpawnPoint", Object.FindObjectOfType<SpawnPoint>(),
 				"m_aoObjectToDeactivate", new GameObject[0], "m_aoObjectToActivate", new GameObject[0],
@@ -118,7 +118,7 @@ namespace LantaRa.Start
 				"m_aoTouchTutorialObjects", new GameObject[] { SceneKit.Child("HintMouseKeyboard", oWorld) },
 				"m_aoVSTutorialObjects", new GameObject[] { SceneKit.Child("HintGamepad", oWorld) },
 				"m_aoOtherTouchTutorialObjects", new GameObject[] { SceneKit.Child("HintMouseKeyboardJump", oWorld) },
-				"m_aoOtherVSTutorialObjects", new GameObject[] { SceneKit.Child("HintGamepadJump", oWorld) },
+				"m_aoOtherVSTutorialObjects", new GameObject[] { SceneKit.Child("HintGamepadJump", oWorld), GameObject.Find("PauseMapButton") },
 				"m_oTrampFXSystem", oHintFX, "m_oFirstReferenceProgression", oTutorial);
 			SceneKit.Set(Object.FindObjectOfType<NewMaskInput>(), "m_oKeeper", oKeeper, "m_oTrampCollider", oBody,
 				"m_bMaskInteractionAvailable", true);
