@@ -182,6 +182,7 @@ namespace LantaRa.Tests
 			Find<MaskManager>().StartGodMode();
 			Run(0.05f);
 			Assert.True(Shown("GodGUI"));
+			Run(0.3f);
 			Assert.False(Shown("HumanGUI"));
 			Assert.True(Click("PuzzleResetButton"));
 			Assert.Equal(new Vector3(20f, 1f, 0f), oBlock.position);
@@ -205,6 +206,7 @@ namespace LantaRa.Tests
 			Level(false, TBR.InputType.JOYSTICK);
 			Assert.Equal("Pause", State());
 			Assert.True(Shown("PauseMenu"));
+			Run(0.3f);
 			Assert.False(Shown("HumanGUI"));
 		}
 
@@ -224,6 +226,7 @@ namespace LantaRa.Tests
 			Assert.Equal(new Color(1f, 0.68f, 0f, 1f), GameObject.Find("Map").transform.Find("Key_1").GetComponent<Image>().color);
 			Assert.False(GameObject.Find("MapSpawnPoint_" + mk_sLevel).GetComponent<Button>().interactable);
 			Click("MapCloseButton");
+			Run(0.3f);
 			Assert.Equal("Play", State());
 			Assert.False(Shown("MapCanvas"));
 
@@ -258,6 +261,7 @@ namespace LantaRa.Tests
 			Click("ResumeButton");
 			Click("MapButton");
 			Click("MapCloseButton");
+			Run(0.3f);
 			Assert.Equal("Play", State());
 			Assert.False(Shown("PauseCanvas"));
 			Assert.True(Shown("HumanGUI"));

@@ -159,6 +159,7 @@ namespace LantaRa.Tests
 			Click("CreditsButton");
 			Assert.True(Shown("CreditsText"));
 			Click("CreditsCloseButton");
+			Run(0.3f);
 			Assert.False(Shown("CreditsText"));
 
 			Click("OptionsGamepadButton");
@@ -310,6 +311,7 @@ namespace LantaRa.Tests
 			Find<GUI_Advice>().CloseAdvice(false);
 			Assert.Equal(1, iCalls);
 			Assert.True(bAnswer);
+			Run(0.3f);
 			Assert.False(Shown("AdvicePanel"));
 		}
 
@@ -326,6 +328,7 @@ namespace LantaRa.Tests
 			Assert.True(Shown("AdvicePanel"));
 			Run(0.5f);
 			Key("escape");
+			Run(0.3f);
 			Assert.False(Shown("AdvicePanel"));
 			Assert.False(EngineHost.IsQuitRequested);
 
@@ -333,6 +336,7 @@ namespace LantaRa.Tests
 			Click("OptionsButton");
 			Run(0.5f);
 			Key("escape");
+			Run(0.3f);
 			Assert.False(Shown("OptionsPanel"));
 
 			Run(0.5f);
@@ -349,27 +353,15 @@ namespace LantaRa.Tests
 			EngineHost.SetJoystickNames("Xbox Controller");
 			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene(Savenames.MainMenu);
-			GameObject oPanel = new GameObject("ClipPanel");
-			Animation oAnimation = oPanel.AddComponent<Animation>();
-			foreach (string sClip in new string[] { "In", "Out" })
-			{
-				AnimationClip oClip = new AnimationClip();
-				oClip.name = sClip;
-				EngineHost.SetField(oClip, "m_fLength", 0.5f);
-				oAnimation.AddClip(oClip, sClip);
-			}
-			GUI_Animator oAnimator = oPanel.AddComponent<GUI_Animator>();
-			EngineHost.SetField(oAnimator, "m_aAnimationIn", oAnimation.GetClip("In"));
-			EngineHost.SetField(oAnimator, "m_aAnimationOut", oAnimation.GetClip("Out"));
-			oPanel.SetActive(false);
-			oAnimator.PlayIn();
-			Assert.True(Shown("ClipPanel"));
+			Click("OptionsButton");
+			Assert.True(Shown("OptionsPanel"));
 			Assert.True(Variation("sfx_gui_zoom_in").isPlaying);
-			oAnimator.PlayOut();
-			Run(0.3f);
-			Assert.True(Shown("ClipPanel"));
-			Run(0.3f);
-			Assert.False(Shown("ClipPanel"));
+			Assert.True(Get<Animation>("OptionsPanel").isPlaying);
+			Click("OptionsBackButton");
+			Run(0.1f);
+			Assert.True(Shown("OptionsPanel"));
+			Run(0.2f);
+			Assert.False(Shown("OptionsPanel"));
 			Assert.True(Variation("sfx_gui_zoom_out").isPlaying);
 
 			Click("OptionsButton");
@@ -529,6 +521,7 @@ namespace LantaRa.Tests
 			Assert.True(Shown("PauseMenu"));
 			Run(0.5f);
 			Key("escape");
+			Run(0.3f);
 			Assert.False(Shown("PauseMenu"));
 		}
 

@@ -33,14 +33,29 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// A UI panel with a GUI_Animator (no clips), shown or hidden.
+		/// A UI panel, shown or hidden, with a GUI_Animator whose in, out and idle clips are on its Animation (blank:
+		/// in and out a quarter second, idle a second).
 		/// </summary>
 		public static GameObject Panel(string sName, GameObject oParent, bool bShown)
 		{
 			GameObject oPanel = Child(sName, oParent);
-			oPanel.AddComponent<GUI_Animator>();
+			Animation oAnimation = oPanel.AddComponent<Animation>();
+			Set(oPanel.AddComponent<GUI_Animator>(), "m_aAnimationIn", Clip(oAnimation, sName + "_In", 0.25f),
+				"m_aAnimationOut", Clip(oAnimation, sName + "_Out", 0.25f), "m_aAnimationIdle", Clip(oAnimation, sName + "_Idle", 1f));
 			oPanel.SetActive(bShown);
 			return oPanel;
+		}
+
+		/// <summary>
+		/// A blank animation clip of that length, added to the Animation under its name.
+		/// </summary>
+		private static AnimationClip Clip(Animation oAnimation, string sName, float fLength)
+		{
+			AnimationClip oClip = new AnimationClip();
+			oClip.name = sName;
+			EngineHost.SetField(oClip, "m_fLength", fLength);
+			oAnimation.AddClip(oClip, sName);
+			return oClip;
 		}
 
 		/// <summary>
