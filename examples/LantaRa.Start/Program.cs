@@ -11,7 +11,7 @@ namespace LantaRa.Start
 {
 	/// <summary>
 	/// Loads the main menu, then for each typed line (a key name, hold KEY, release KEY, click NAME, wait SECONDS; point X Y
-	/// (the mouse), touch FINGER X Y, untouch FINGER, pad NAME (none: no pad), axis NAME VALUE; mouse buttons and pad buttons are keys:
+	/// (the mouse), touch FINGER X Y, untouch FINGER, pad NAME (none: no pad; given first: plugged in at launch), axis NAME VALUE; mouse buttons and pad buttons are keys:
 	/// "mouse 0", "joystick 1 button 0") runs
 	/// frames and prints what the game logged, the scene and the panels shown. End of input or Application.Quit ends it.
 	/// Persistent data: the folder of LANTARA_DATA or of the first argument, else the engine stand-in's default. A second
@@ -55,11 +55,19 @@ namespace LantaRa.Start
 			}
 			Application.logMessageReceived += OnLog;
 			Scenes.Register();
+			// A pad named on the first line is plugged in at launch, before the first frame.
+			string sLine = Console.ReadLine();
+			string sStart = "start";
+			if (sLine != null && sLine.Trim().StartsWith("pad ", StringComparison.Ordinal))
+			{
+				EngineHost.SetJoystickNames(sLine.Trim().Substring(4).Trim());
+				sStart += " (" + sLine.Trim() + ")";
+				sLine = string.Empty;
+			}
 			SceneManager.LoadScene(asArgs.Length > 1 ? asArgs[1] : Savenames.MainMenu);
 			EngineHost.Step(mk_fStep);
-			Print("start");
-			string sLine;
-			while (!EngineHost.IsQuitRequested && (sLine = Console.ReadLine()) != null)
+			Print(sStart);
+			for (; !EngineHost.IsQuitRequested && sLine != null; sLine = Console.ReadLine())
 			{
 				sLine = sLine.Trim();
 				if (sLine.Length == 0)
@@ -102,6 +110,9 @@ namespace LantaRa.Start
 						s_asLog.Add("(input) no shown button named '" + sArg + "'");
 					}
 					EngineHost.Step(mk_fStep);
+					break;
+				case "choose":
+					Choose(sArg);
 					break;
 				case "point":
 					float[] afMouse = Numbers(sArg, 2, "point X Y");
@@ -185,13 +196,14 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// Clicks the shown button of that name as the event system does for a mouse click. False if there is none.
+		/// Clicks the shown button (or dropdown, or its list's item) of that name as the event system does for a mouse
+		/// click. False if there is none.
 		/// </summary>
 		public static bool Click(string sName)
 		{
-			foreach (Button oButton in UnityEngine.Object.FindObjectsOfType<Button>())
+			foreach (Selectable oButton in UnityEngine.Object.FindObjectsOfType<Selectable>())
 			{
-				if (oButton.name == sName && oButton.gameObject.activeInHierarchy)
+				if (oButton.name == sName && oButton.gameObject.activeInHierarchy && (oButton is Button || oButton is Dropdown || oButton is Toggle))
 				{
 					PointerEventData oData = new PointerEventData(EventSystem.current);
 					ExecuteEvents.Execute(oButton.gameObject, oData, ExecuteEvents.pointerClickHandler);
@@ -199,6 +211,35 @@ namespace LantaRa.Start
 				}
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// "choose DROPDOWN OPTION": clicks the shown dropdown, which opens its list, and a frame later the list's item
+		/// of that option's text, as a player picks an option with the mouse.
+		/// </summary>
+		public static void Choose(string sArg)
+		{
+			int iSpace = sArg.IndexOf(' ');
+			string sName = iSpace > 0 ? sArg.Substring(0, iSpace) : sArg;
+			string sOption = iSpace > 0 ? sArg.Substring(iSpace + 1).Trim() : string.Empty;
+			GameObject oDropdown = GameObject.Find(sName);
+			if (oDropdown == null || oDropdown.GetComponent<Dropdown>() == null || !Click(sName))
+			{
+				throw new ArgumentException("no shown dropdown named '" + sName + "' (choose DROPDOWN OPTION)");
+			}
+			EngineHost.Step(mk_fStep);
+			List<string> asOptions = new List<string>();
+			foreach (Toggle oItem in oDropdown.GetComponentsInChildren<Toggle>())
+			{
+				if (oItem.name.EndsWith(": " + sOption, StringComparison.Ordinal))
+				{
+					ExecuteEvents.Execute(oItem.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+					EngineHost.Step(mk_fStep);
+					return;
+				}
+				asOptions.Add(oItem.GetComponentInChildren<Text>().text);
+			}
+			throw new ArgumentException(sName + " has no option '" + sOption + "' (" + string.Join(", ", asOptions.ToArray()) + "); its list stays open");
 		}
 
 		/// <summary>
@@ -302,6 +343,8 @@ namespace LantaRa.Start
 				return;
 			}
 			string sLine = "  input: " + oInput.InputState + (oInput.IsInputActive ? string.Empty : " (off)") + ", last " + oModule.GetCurrentInputControllerProcessed();
+			GameObject oSelected = oModule.PlatformEventSystem != null ? oModule.PlatformEventSystem.currentSelectedGameObject : null;
+			sLine += (Cursor.visible ? string.Empty : ", cursor hidden") + (oSelected != null ? ", selected " + oSelected.name : string.Empty);
 			LantaRa.InputSystem.StickManager oSticks = UnityEngine.Object.FindObjectOfType<LantaRa.InputSystem.StickManager>();
 			TBR.FSMTrampController oTramp = UnityEngine.Object.FindObjectOfType<TBR.FSMTrampController>();
 			if (oSticks != null && oTramp != null)

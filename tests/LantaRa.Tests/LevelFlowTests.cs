@@ -203,6 +203,7 @@ namespace LantaRa.Tests
 			Find<MaskManager>().StartGodMode();
 			Run(0.05f);
 			Assert.True(Shown("GodGUI"));
+			Run(0.3f);
 			Assert.False(Shown("HumanGUI"));
 			Assert.True(Click("PuzzleResetButton"));
 			Assert.Equal(new Vector3(20f, 1f, 0f), oBlock.position);
@@ -226,6 +227,7 @@ namespace LantaRa.Tests
 			Level(false, TBR.InputType.JOYSTICK);
 			Assert.Equal("Pause", State());
 			Assert.True(Shown("PauseMenu"));
+			Run(0.3f);
 			Assert.False(Shown("HumanGUI"));
 		}
 
@@ -245,6 +247,7 @@ namespace LantaRa.Tests
 			Assert.Equal(new Color(1f, 0.68f, 0f, 1f), GameObject.Find("Map").transform.Find("Key_1").GetComponent<Image>().color);
 			Assert.False(GameObject.Find("MapSpawnPoint_" + mk_sLevel).GetComponent<Button>().interactable);
 			Click("MapCloseButton");
+			Run(0.3f);
 			Assert.Equal("Play", State());
 			Assert.False(Shown("MapCanvas"));
 
@@ -268,6 +271,27 @@ namespace LantaRa.Tests
 			Run(1f);
 			Assert.Equal("Level_02a", SceneManager.GetActiveScene().name);
 			Assert.Equal(10f, Tramp.position.x);
+		}
+
+		[Fact]
+		public void PauseMenuOffersTheMapToThePadOnlyAndTouchClosesTheHudMapBackToPlay()
+		{
+			Level(false);
+			Click("PauseButton");
+			Assert.False(Click("PauseMapButton"));
+			Click("ResumeButton");
+			Click("MapButton");
+			Click("MapCloseButton");
+			Run(0.3f);
+			Assert.Equal("Play", State());
+			Assert.False(Shown("PauseCanvas"));
+			Assert.True(Shown("HumanGUI"));
+
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			Level(false, TBR.InputType.JOYSTICK);
+			Click("PauseButton");
+			Assert.True(Click("PauseMapButton"));
+			Assert.True(Shown("MapCanvas"));
 		}
 
 		[Fact]

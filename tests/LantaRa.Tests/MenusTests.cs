@@ -46,6 +46,31 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
+		/// The pad's stick pushed that way and back (x, y), or its A button pressed and let go.
+		/// </summary>
+		private void Pad(float fX, float fY)
+		{
+			EngineHost.SetAxis("joystick 1 analog 0", fX);
+			EngineHost.SetAxis("joystick 1 analog 1", fY);
+			Run(0.05f);
+			EngineHost.SetAxis("joystick 1 analog 0", 0f);
+			EngineHost.SetAxis("joystick 1 analog 1", 0f);
+			Run(0.05f);
+		}
+
+		private void PadA()
+		{
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(0.1f);
+		}
+
+		private static string Selected()
+		{
+			GameObject oSelected = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+			return oSelected != null ? oSelected.name : null;
+		}
+
+		/// <summary>
 		/// Ends this start as the player does (Exit, yes), then starts anew on the same data folder.
 		/// </summary>
 		private void Restart()
@@ -80,6 +105,34 @@ namespace LantaRa.Tests
 			Assert.True(Find<GameManager>().GameStarted);
 			Assert.Null(Find<Loading>());
 			Assert.Empty(m_asErrors);
+		}
+
+		/// <summary>
+		/// A pad named on the start's first line is there at the first frame: the saved gamepad choice holds (the
+		/// cursor hidden, the pad on the menu's first button) instead of falling back to touch.
+		/// </summary>
+		[Fact]
+		public void PadGivenFirstKeepsTheSavedGamepadChoice()
+		{
+			LantaRa.SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.JOYSTICK);
+			LantaRa.SaveLoad.Save(true);
+			System.IO.TextReader oIn = System.Console.In;
+			System.IO.TextWriter oOut = System.Console.Out;
+			System.IO.StringWriter oPrinted = new System.IO.StringWriter();
+			System.Console.SetIn(new System.IO.StringReader("pad Xbox One Controller\nwait 0.1\n"));
+			System.Console.SetOut(oPrinted);
+			try
+			{
+				LantaRa.Start.Program.Main(new string[] { m_sDataPath });
+			}
+			finally
+			{
+				System.Console.SetIn(oIn);
+				System.Console.SetOut(oOut);
+			}
+			Assert.Contains("> start (pad Xbox One Controller)", oPrinted.ToString());
+			Assert.Contains("cursor hidden, selected PlayButton", oPrinted.ToString());
+			Assert.Equal((int)TBR.InputType.JOYSTICK, LantaRa.SaveLoad.GetInt(TBR.TrampPlayerInput.TouchInputTypeKey, 0));
 		}
 
 		[Fact]
@@ -141,6 +194,7 @@ namespace LantaRa.Tests
 			Click("CreditsButton");
 			Assert.True(Shown("CreditsText"));
 			Click("CreditsCloseButton");
+			Run(0.3f);
 			Assert.False(Shown("CreditsText"));
 
 			Click("OptionsGamepadButton");
@@ -175,8 +229,8 @@ namespace LantaRa.Tests
 			Click("OptionsButton");
 			Click("GraphicSettingsButton");
 			Assert.True(Shown("GraphicSettingsPanel"));
-			Get<Dropdown>("AntialiasingDropdown").value = 1;
-			Get<Dropdown>("QualityDropdown").value = 1;
+			Program.Choose("AntialiasingDropdown 4x");
+			Program.Choose("QualityDropdown Medium");
 			Click("WindowedButton");
 			Click("GraphicSettingsCloseButton");
 			Assert.Equal(4, SaveLoad.GetInt("Antialiasing", -1));
@@ -187,7 +241,7 @@ namespace LantaRa.Tests
 			Assert.False(Screen.fullScreen);
 
 			Click("GraphicSettingsButton");
-			Get<Dropdown>("ResolutionDropdown").value = 1;
+			Program.Choose("ResolutionDropdown 1600x900 60Hz");
 			Click("GraphicSettingsCloseButton");
 			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_NEWRESOLUTION), Advice());
 			Assert.Equal(1920, Screen.width);
@@ -292,12 +346,15 @@ namespace LantaRa.Tests
 			Find<GUI_Advice>().CloseAdvice(false);
 			Assert.Equal(1, iCalls);
 			Assert.True(bAnswer);
+			Run(0.3f);
 			Assert.False(Shown("AdvicePanel"));
 		}
 
 		[Fact]
 		public void EscapeAsksToQuitClosesAdviceAndPanelsWaitsAndStopsOnceInputIsAsked()
 		{
+			// A player who chose touch (mouse and keyboard) before: the cursor is shown, Escape is taken.
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene(Savenames.MainMenu);
 			Key("escape");
 			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT), Advice());
@@ -306,6 +363,7 @@ namespace LantaRa.Tests
 			Assert.True(Shown("AdvicePanel"));
 			Run(0.5f);
 			Key("escape");
+			Run(0.3f);
 			Assert.False(Shown("AdvicePanel"));
 			Assert.False(EngineHost.IsQuitRequested);
 
@@ -313,6 +371,7 @@ namespace LantaRa.Tests
 			Click("OptionsButton");
 			Run(0.5f);
 			Key("escape");
+			Run(0.3f);
 			Assert.False(Shown("OptionsPanel"));
 
 			Run(0.5f);
@@ -327,28 +386,17 @@ namespace LantaRa.Tests
 		public void AnimatorClipsSoundsButtonColoursAndNavigation()
 		{
 			EngineHost.SetJoystickNames("Xbox Controller");
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene(Savenames.MainMenu);
-			GameObject oPanel = new GameObject("ClipPanel");
-			Animation oAnimation = oPanel.AddComponent<Animation>();
-			foreach (string sClip in new string[] { "In", "Out" })
-			{
-				AnimationClip oClip = new AnimationClip();
-				oClip.name = sClip;
-				EngineHost.SetField(oClip, "m_fLength", 0.5f);
-				oAnimation.AddClip(oClip, sClip);
-			}
-			GUI_Animator oAnimator = oPanel.AddComponent<GUI_Animator>();
-			EngineHost.SetField(oAnimator, "m_aAnimationIn", oAnimation.GetClip("In"));
-			EngineHost.SetField(oAnimator, "m_aAnimationOut", oAnimation.GetClip("Out"));
-			oPanel.SetActive(false);
-			oAnimator.PlayIn();
-			Assert.True(Shown("ClipPanel"));
+			Click("OptionsButton");
+			Assert.True(Shown("OptionsPanel"));
 			Assert.True(Variation("sfx_gui_zoom_in").isPlaying);
-			oAnimator.PlayOut();
-			Run(0.3f);
-			Assert.True(Shown("ClipPanel"));
-			Run(0.3f);
-			Assert.False(Shown("ClipPanel"));
+			Assert.True(Get<Animation>("OptionsPanel").isPlaying);
+			Click("OptionsBackButton");
+			Run(0.1f);
+			Assert.True(Shown("OptionsPanel"));
+			Run(0.2f);
+			Assert.False(Shown("OptionsPanel"));
 			Assert.True(Variation("sfx_gui_zoom_out").isPlaying);
 
 			Click("OptionsButton");
@@ -388,9 +436,9 @@ namespace LantaRa.Tests
 			Assert.Equal(new Vector2(1f, 0.5f), ToolTip.Instance.GetComponent<RectTransform>().pivot);
 
 			GUI_DropdownNavigation oDropdown = Find<GUI_DropdownNavigation>();
-			oDropdown.SetDown(oDropdown);
+			Click(oDropdown.name);
 			Assert.False(oImage.enabled);
-			oDropdown.CloseDropdown();
+			Click("Item 1: 1600x900 60Hz");
 			Assert.True(oImage.enabled);
 			EngineHost.SetMousePosition(new Vector3(100f, 500f, 0f));
 			Run(0.05f);
@@ -419,6 +467,27 @@ namespace LantaRa.Tests
 			});
 			Run(0.05f);
 			Assert.Equal(1f, oScrollbar.value);
+		}
+
+		[Fact]
+		public void PadAloneGoesFromPlayThroughTheInputChoiceToTheGamepadButton()
+		{
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.JOYSTICK);
+			LoadScene(Savenames.MainMenu);
+			Assert.False(Cursor.visible);
+			Assert.Equal("PlayButton", Selected());
+			Pad(0f, -1f);
+			Assert.Equal("StoryButton", Selected());
+			Pad(0f, 1f);
+			PadA();
+			Assert.Equal("InputTouchButton", Selected());
+			Pad(1f, 0f);
+			Assert.Equal("InputGamepadButton", Selected());
+			PadA();
+			Run(2f);
+			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
+			Assert.Equal((int)InputType.JOYSTICK, SaveLoad.GetInt(TrampPlayerInput.TouchInputTypeKey, 0));
 		}
 
 		[Fact]
@@ -487,6 +556,7 @@ namespace LantaRa.Tests
 			Assert.True(Shown("PauseMenu"));
 			Run(0.5f);
 			Key("escape");
+			Run(0.3f);
 			Assert.False(Shown("PauseMenu"));
 		}
 

@@ -159,11 +159,10 @@ namespace LantaRa.Start
 			GameObject oPanel = SceneKit.Panel("GraphicSettingsPanel", oRoot, true);
 			oPanel.AddComponent<Canvas>().sortingOrder = 2;
 			Button oOpen = SceneKit.Button("GraphicSettingsButton", oOptionsPanel, oSettings.Show);
-			Dropdown oResolution = Dropdown("ResolutionDropdown", oPanel);
-			GUI_DropdownNavigation oResolutionNavigation = oResolution.gameObject.AddComponent<GUI_DropdownNavigation>();
-			SceneKit.Set(oResolutionNavigation, "m_oJoystickNavigation", oNavigation);
-			Dropdown oAntialiasing = Dropdown("AntialiasingDropdown", oPanel, "8x", "4x", "2x", "Off");
-			Dropdown oQuality = Dropdown("QualityDropdown", oPanel, "High", "Medium", "Low");
+			Dropdown oResolution = Dropdown("ResolutionDropdown", oPanel, oNavigation);
+			GUI_DropdownNavigation oResolutionNavigation = oResolution.GetComponent<GUI_DropdownNavigation>();
+			Dropdown oAntialiasing = Dropdown("AntialiasingDropdown", oPanel, oNavigation, "8x", "4x", "2x", "Off");
+			Dropdown oQuality = Dropdown("QualityDropdown", oPanel, oNavigation, "High", "Medium", "Low");
 			foreach (Dropdown oDropdown in new Dropdown[] { oResolution, oAntialiasing, oQuality })
 			{
 				DropdownTransition(oDropdown, oInput);
@@ -199,7 +198,11 @@ namespace LantaRa.Start
 			SceneKit.OnPointer(oDropdown.gameObject, UnityEngine.EventSystems.EventTriggerType.PointerDown, oTransition.Down);
 		}
 
-		private static Dropdown Dropdown(string sName, GameObject oParent, params string[] asOptions)
+		/// <summary>
+		/// A dropdown with its pad navigation and its list's template (hidden): a scrollbar and an item (a Toggle with
+		/// its pad navigation and label) whose choice gives the pad back to the dropdown.
+		/// </summary>
+		private static Dropdown Dropdown(string sName, GameObject oParent, JoystickNavigation oNavigation, params string[] asOptions)
 		{
 			Dropdown oDropdown = SceneKit.Add<Dropdown>(sName, oParent);
 			List<Dropdown.OptionData> aoOptions = new List<Dropdown.OptionData>();
@@ -208,6 +211,17 @@ namespace LantaRa.Start
 				aoOptions.Add(new Dropdown.OptionData(sOption));
 			}
 			oDropdown.options = aoOptions;
+			GUI_DropdownNavigation oDropdownNavigation = oDropdown.gameObject.AddComponent<GUI_DropdownNavigation>();
+			SceneKit.Set(oDropdownNavigation, "m_oJoystickNavigation", oNavigation);
+
+			RectTransform oTemplate = SceneKit.Add<RectTransform>("Template", oDropdown.gameObject);
+			SceneKit.Add<Scrollbar>("Scrollbar", oTemplate.gameObject);
+			Toggle oItem = SceneKit.Add<Toggle>("Item", oTemplate.gameObject);
+			oItem.gameObject.AddComponent<GUI_DropdownItemNavigation>();
+			SceneKit.Text("Item Label", oItem.gameObject);
+			oItem.onValueChanged.AddListener(delegate { oDropdownNavigation.CloseDropdown(); });
+			oTemplate.gameObject.SetActive(false);
+			oDropdown.template = oTemplate;
 			return oDropdown;
 		}
 

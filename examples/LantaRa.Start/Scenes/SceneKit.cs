@@ -45,14 +45,29 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// A UI panel with a GUI_Animator (no clips), shown or hidden.
+		/// A UI panel, shown or hidden, with a GUI_Animator whose in, out and idle clips are on its Animation (blank:
+		/// in and out a quarter second, idle a second).
 		/// </summary>
 		public static GameObject Panel(string sName, GameObject oParent, bool bShown)
 		{
 			GameObject oPanel = Child(sName, oParent);
-			oPanel.AddComponent<GUI_Animator>();
+			Animation oAnimation = oPanel.AddComponent<Animation>();
+			Set(oPanel.AddComponent<GUI_Animator>(), "m_aAnimationIn", Clip(oAnimation, sName + "_In", 0.25f),
+				"m_aAnimationOut", Clip(oAnimation, sName + "_Out", 0.25f), "m_aAnimationIdle", Clip(oAnimation, sName + "_Idle", 1f));
 			oPanel.SetActive(bShown);
 			return oPanel;
+		}
+
+		/// <summary>
+		/// A blank animation clip of that length, added to the Animation under its name.
+		/// </summary>
+		private static AnimationClip Clip(Animation oAnimation, string sName, float fLength)
+		{
+			AnimationClip oClip = new AnimationClip();
+			oClip.name = sName;
+			EngineHost.SetField(oClip, "m_fLength", fLength);
+			oAnimation.AddClip(oClip, sName);
+			return oClip;
 		}
 
 		/// <summary>
@@ -153,6 +168,41 @@ namespace LantaRa.Start
 				{
 					CursorEvents(oButton.gameObject, oCursor);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Links the named buttons (or dropdowns) under the root in the order given through their GUI_ButtonNavigation
+		/// (added where there is none): each leads down to the next and up to the one before (bAcross: right and left).
+		/// A name the scene doesn't hold is left out.
+		/// </summary>
+		public static void Links(GameObject oRoot, bool bAcross, params string[] asNames)
+		{
+			GUI_ButtonNavigation oLast = null;
+			foreach (string sName in asNames)
+			{
+				GUI_ButtonNavigation oNext = null;
+				foreach (Selectable oSelectable in oRoot.GetComponentsInChildren<Selectable>(true))
+				{
+					if (oSelectable.name == sName)
+					{
+						oNext = oSelectable.GetComponent<GUI_ButtonNavigation>();
+						if (oNext == null)
+						{
+							oNext = oSelectable.gameObject.AddComponent<GUI_ButtonNavigation>();
+						}
+					}
+				}
+				if (oNext == null)
+				{
+					continue;
+				}
+				if (oLast != null)
+				{
+					Set(oLast, bAcross ? "m_oNextButtonRight" : "m_oNextButtonDown", oNext);
+					Set(oNext, bAcross ? "m_oNextButtonLeft" : "m_oNextButtonUp", oLast);
+				}
+				oLast = oNext;
 			}
 		}
 
