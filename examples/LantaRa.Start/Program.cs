@@ -16,7 +16,7 @@ namespace LantaRa.Start
 	/// frames and prints what the game logged, the scene and the panels shown. End of input or Application.Quit ends it.
 	/// Persistent data: the folder of LANTARA_DATA or of the first argument, else the engine stand-in's default. A second
 	/// argument names the scene loaded instead of the main menu (TestScene.mk_sName: the input test scene). The texts of
-	/// the GUI labels drawn are printed too.
+	/// the GUI labels drawn, and the sounds and particle effects that began, are printed too.
 	/// </summary>
 	public static class Program
 	{
@@ -34,6 +34,10 @@ namespace LantaRa.Start
 		/// The fingers on the screen (touch/untouch lines).
 		/// </summary>
 		private static readonly Dictionary<int, Touch> s_dicTouches = new Dictionary<int, Touch>();
+		/// <summary>
+		/// The sounds and particle effects playing at the last print.
+		/// </summary>
+		private static HashSet<string> s_asPlaying = new HashSet<string>();
 		private static TextWriter s_oOut;
 		private static string s_sLastLog;
 		private static int s_iRepeats;
@@ -267,11 +271,48 @@ namespace LantaRa.Start
 			}
 			s_oOut.WriteLine("  scene: " + SceneManager.GetActiveScene().name + (EngineHost.IsQuitRequested ? " (quit)" : string.Empty));
 			s_oOut.WriteLine("  panels: " + string.Join(", ", ShownPanels().ToArray()));
+			PrintStarted();
 			foreach (string sLabel in EngineHost.GuiLabels)
 			{
 				s_oOut.WriteLine("  gui: " + sLabel.Trim().Replace("\n", " | "));
 			}
 			PrintInput();
+		}
+
+		/// <summary>
+		/// The sounds (a MasterAudio group's, by the group's name) and particle effects that began playing since the last
+		/// print.
+		/// </summary>
+		private static void PrintStarted()
+		{
+			HashSet<string> asPlaying = new HashSet<string>();
+			foreach (AudioSource oSource in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+			{
+				if (oSource.isPlaying)
+				{
+					asPlaying.Add("sound " + (oSource.transform.parent != null ? oSource.transform.parent.name : oSource.name));
+				}
+			}
+			foreach (ParticleSystem oParticles in UnityEngine.Object.FindObjectsOfType<ParticleSystem>())
+			{
+				if (oParticles.isPlaying)
+				{
+					asPlaying.Add("fx " + oParticles.name);
+				}
+			}
+			List<string> asStarted = new List<string>();
+			foreach (string sPlaying in asPlaying)
+			{
+				if (!s_asPlaying.Contains(sPlaying))
+				{
+					asStarted.Add(sPlaying);
+				}
+			}
+			s_asPlaying = asPlaying;
+			if (asStarted.Count > 0)
+			{
+				s_oOut.WriteLine("  started: " + string.Join(", ", asStarted.ToArray()));
+			}
 		}
 
 		/// <summary>

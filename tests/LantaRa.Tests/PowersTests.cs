@@ -336,6 +336,30 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
+		/// The slab and the breaking rift lie on screen; dragged up, the slab breaks the rift, whose rock falls onto the
+		/// shatter rock below: its sound and dust play.
+		/// </summary>
+		[Fact]
+		public void TheBreakingRiftsRockFallsOntoTheShatterRockAndRaisesDust()
+		{
+			StartInGodState(EPower.RIFT);
+			Transform trRift2 = Named("Rift2").transform;
+			foreach (string sName in new[] { "Rift2", "BreakTrigger", "FallingRock", "ShatterRock" })
+			{
+				Vector3 v3View = Camera.main.WorldToViewportPoint(Named(sName).transform.position);
+				Assert.True(v3View.x > 0f && v3View.x < 1f && v3View.y > 0f && v3View.y < 1f, sName);
+			}
+			Press(trRift2.position);
+			DragTo(trRift2.position + new Vector3(0f, 3f, 0f), 0.5f);
+			Release();
+			Run(1f);
+			Assert.True(Find<SFXManager>().IsPlaying(SFXEnum.DUST_IMPACT, 0));
+			Assert.True(DarkTonic.MasterAudio.MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
+			Assert.InRange(Named("FallingRock").transform.position.y, -4f, -3.5f);
+			NoErrors();
+		}
+
+		/// <summary>
 		/// Rift.cs:351: a slab pressed on the gamepad drags (cursor hidden) only once the press has lasted 0.2 s, on
 		/// the second press as on the first.
 		/// </summary>

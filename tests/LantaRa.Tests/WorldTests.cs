@@ -74,6 +74,7 @@ namespace LantaRa.Tests
 			Assert.True(Get<ParticleSystem>("GodDust").isPlaying);
 			Assert.Equal("Firefly_God", Get<Renderer>("Fireflies").material.name);
 			Assert.Equal(Color.cyan, Get<ParticleSystem>("Fireflies").startColor);
+			Assert.Equal(Color.cyan, Get<ParticleSystem>("Mist").startColor);
 			Run(0.4f);
 			Assert.InRange(oGodRock.GetFloat("_EmissiveIntensity"), 0.5f, 2f);
 
@@ -87,6 +88,8 @@ namespace LantaRa.Tests
 			Assert.False(Get<Renderer>("GodGlyphs").enabled);
 			Assert.False(Get<ParticleSystem>("GodDust").isPlaying);
 			Assert.Equal(Color.yellow, Get<ParticleSystem>("Fireflies").startColor);
+			Assert.Equal(Color.white, Get<ParticleSystem>("Mist").startColor);
+			Assert.True(Get<Renderer>("Background").sharedMaterial.mainTextureOffset.x > 0f);
 		}
 
 		[Fact]
@@ -135,22 +138,20 @@ namespace LantaRa.Tests
 			EngineHost.Run(3.2f, 0.2f);
 			Assert.False(oSFX.IsAlive(SFXEnum.ELECTRIC_SPARKS, 0));
 
-			// A hard hit on the rock: sound and dust; going back to a spawn point stops both, and the next hit
-			// plays it again.
-			GameObject oStone = new GameObject("Stone");
-			oStone.AddComponent<BoxCollider>();
-			oStone.AddComponent<Rigidbody>().velocity = new Vector3(4f, 0f, 0f);
+			// A hard hit on the rock (the breaking rift's rock, dropped when the slab below is pushed into the rift,
+			// falls onto it): sound and dust; going back to a spawn point stops both, and the next hit (the rock lifted
+			// and falling again) plays it again.
+			GameObject.Find("Rift2").transform.position += new Vector3(0f, 2f, 0f);
+			Rigidbody oStone = GameObject.Find("FallingRock").GetComponent<Rigidbody>();
 			for (int i = 0; i < 2; ++i)
 			{
-				oStone.transform.position = GameObject.Find("ShatterRock").transform.position;
-				EngineHost.Step(Program.mk_fStep);
+				Run(0.8f);
 				Assert.Equal(1, Playing(oSFX, SFXEnum.DUST_IMPACT));
 				Assert.True(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
 				Find<RespawnManager>().LoadLastSpawnPointOnCurrentLevel();
 				Assert.Equal(0, Playing(oSFX, SFXEnum.DUST_IMPACT));
 				Assert.False(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
-				oStone.transform.position = new Vector3(100f, 50f, 0f);
-				EngineHost.Step(Program.mk_fStep);
+				oStone.position += new Vector3(0f, 2.2f, 0f);
 			}
 
 			// The tramp's layer entering the water splashes, once per cooldown.

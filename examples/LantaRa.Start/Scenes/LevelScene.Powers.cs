@@ -166,7 +166,8 @@ namespace LantaRa.Start
 		/// <summary>
 		/// Two rock slabs of one group: the first moves up to 3 right and stops at the wall it meets, and goes back on
 		/// a respawn unless the level's spawn point fired; the second moves up to 2 up, into the trigger of a
-		/// breaking rift, which then drops its rock and shows the climbing hold.
+		/// breaking rift, which then drops its rock (at x -6) onto the shatter rock below it (LevelScene.World) and shows
+		/// the climbing hold. All within the camera's view from the level's start.
 		/// </summary>
 		private static RiftPower BuildRift(GameObject oPowers, Keeper oKeeper, Sun oSun, CursorManager oCursorManager)
 		{
@@ -174,7 +175,7 @@ namespace LantaRa.Start
 			SceneKit.Set(oRiftPower, "m_ePower", EPower.RIFT, "m_iRiftLayer", (LayerMask)(1 << mk_iRiftLayer), "m_oSun", oSun);
 
 			Rift oRift1 = Slab("Rift1", oPowers, oKeeper, new Vector3(-2f, -3f, 0f), new Vector2(3f, 0f), oRiftPower, oCursorManager, oSun);
-			Rift oRift2 = Slab("Rift2", oPowers, oKeeper, new Vector3(-4f, -9f, 0f), new Vector2(0f, 2f), oRiftPower, oCursorManager, oSun);
+			Rift oRift2 = Slab("Rift2", oPowers, oKeeper, new Vector3(-8f, -4.5f, 0f), new Vector2(0f, 2f), oRiftPower, oCursorManager, oSun);
 			SceneKit.Set(SceneKit.Add<RiftGroup>("RiftGroup", oPowers), "m_aoRiftToCheck", new Rift[] { oRift1, oRift2 });
 
 			// The first slab's contact, a little larger than the slab, feels the wall (default layer).
@@ -193,10 +194,10 @@ namespace LantaRa.Start
 				"m_avRotationToAssign", new Vector3[0], "m_avScaleToAssign", new Vector3[0], "m_aoRiftToDisableResetPosition", new Rift[] { oRift1 });
 			SceneKit.Set(oRift1, "m_oBasedOnSpawnPoint", oBased);
 
-			GameObject oBreaking = Place(SceneKit.Child("BreakingRift", oPowers), new Vector3(-4f, -6.7f, 0f));
+			GameObject oBreaking = Place(SceneKit.Child("BreakingRift", oPowers), new Vector3(-8f, -2.2f, 0f));
 			GameObject oTrigger = Block("BreakTrigger", oBreaking, oBreaking.transform.position, 0);
 			oTrigger.GetComponent<BoxCollider>().isTrigger = true;
-			Rigidbody oRock = Block("FallingRock", oBreaking, new Vector3(-4f, -5.5f, 0f), 0).AddComponent<Rigidbody>();
+			Rigidbody oRock = Block("FallingRock", oBreaking, new Vector3(-6f, -1.6f, 0f), 0).AddComponent<Rigidbody>();
 			oRock.isKinematic = true;
 			GameObject oHold = SceneKit.Child("ClimbHold", oBreaking);
 			SceneKit.Set(Keep(oBreaking.AddComponent<BreakingRift>(), oKeeper), "m_oElementToDrop", oRock, "m_lmRockLayer", (LayerMask)(1 << mk_iRiftLayer),

@@ -1,7 +1,9 @@
 // The level scene's world part (issue 11): SFX pools and collision effects, god-state graphics and lightmaps,
-// statistics with its areas, the debug overlay. Placed away from the tramp's path (x from 100), so only what meets
-// them on purpose sets them off.
+// statistics with its areas, the debug overlay. The water, sparks and areas lie away from the tramp's path (x from 100),
+// so only what meets them on purpose sets them off; the shatter rock lies under the breaking rift's rock, and the
+// backdrop, the electric arc, the god state's sparks and mist and the cracked stone in view of the level's start.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace LantaRa.Start
@@ -27,7 +29,8 @@ namespace LantaRa.Start
 
 		/// <summary>
 		/// Below the Keeper's SFX manager, one tagged pool parent per effect kind; a rock that plays dust and a sound
-		/// when hit, water that splashes when the tramp enters it, and sparks shown while on screen.
+		/// when hit (by the breaking rift's rock falling onto it), water that splashes when the tramp enters it, sparks
+		/// shown while on screen and an electric arc turned to the camera.
 		/// </summary>
 		private static void BuildSFX(GameObject oWorld, LayerMask lmTramp)
 		{
@@ -37,8 +40,8 @@ namespace LantaRa.Start
 			SFXPoolParent(oSFXManager, SFXEnum.ELECTRIC_SPARKS, 1);
 
 			GameObject oRock = SceneKit.Child("ShatterRock", oWorld);
-			oRock.transform.position = new Vector3(100f, 0f, 0f);
-			oRock.AddComponent<Rigidbody>();
+			oRock.transform.position = new Vector3(-6f, -4.8f, 0f);
+			oRock.AddComponent<Rigidbody>().isKinematic = true;
 			oRock.AddComponent<BoxCollider>();
 			SceneKit.Set(oRock.AddComponent<TBR.CollisionSoundAndFX>(),
 				"m_sSoundToTrigger", "sfx_ambience_rockShatter",
@@ -60,6 +63,13 @@ namespace LantaRa.Start
 			oSparks.transform.position = new Vector3(120f, 2f, 0f);
 			oSparks.AddComponent<Renderer>();
 			SceneKit.Set(oSparks.AddComponent<FX_EmitOnVisible>(), "m_oFXManager", oSFXManager, "eType", SFXEnum.ELECTRIC_SPARKS);
+
+			GameObject oPylon = SceneKit.Child("ElectricPylon", oWorld);
+			oPylon.transform.position = new Vector3(8f, 3f, 0f);
+			GameObject oArc = SceneKit.Child("ElectricArc", oPylon);
+			oArc.transform.localPosition = new Vector3(0f, 1f, 0f);
+			oArc.AddComponent<Renderer>();
+			oArc.AddComponent<SFX_ElectricLookAt>();
 		}
 
 		/// <summary>
@@ -89,7 +99,9 @@ namespace LantaRa.Start
 
 		/// <summary>
 		/// What the god state changes: a wall's materials and glyph pulse, a bridge hidden in god state, glyphs and
-		/// particles shown only in it, fireflies' material and colour, and the lightmaps, lights and ambient light.
+		/// particles shown only in it (sparks only while on screen), fireflies' material and colour, a mist's colour,
+		/// the sun's stone's crack (one step per hit of the sun) kept across the material swap, and the lightmaps,
+		/// lights and ambient light; and a scrolling backdrop.
 		/// </summary>
 		private static void BuildGodStateGraphics(GameObject oWorld, Keeper oKeeper, MaskManager oMaskManager)
 		{
@@ -116,9 +128,36 @@ namespace LantaRa.Start
 			oGlyphs.AddComponent<Renderer>().enabled = false;
 			ParticleSystem oGodDust = SceneKit.Add<ParticleSystem>("GodDust", oWorld);
 			SceneKit.Set(oGodDust, "m_bPlayOnAwake", false);
+			GameObject oGodSparks = SceneKit.Child("GodSparks", oWorld);
+			oGodSparks.transform.position = new Vector3(1f, 2f, 0f);
+			oGodSparks.AddComponent<Renderer>();
+			ParticleSystem oGodSparkParticles = oGodSparks.AddComponent<ParticleSystem>();
+			SceneKit.Set(oGodSparkParticles, "m_bPlayOnAwake", false);
+			FX_PlayOnVisibleNoManager oVisibleSparks = oGodSparks.AddComponent<FX_PlayOnVisibleNoManager>();
+			SceneKit.Set(oVisibleSparks, "m_oParticleSystem", oGodSparkParticles);
 			SceneKit.Set(oGlyphs.AddComponent<ActivateByState>(), "m_bHumanStateActive", false, "m_bGodStateActive", true,
 				"m_aoGameObject", new GameObject[] { oGlyphs }, "m_aoParticles", new ParticleSystem[] { oGodDust },
-				"m_aoVisibleParticles", new FX_PlayOnVisibleNoManager[0]);
+				"m_aoVisibleParticles", new FX_PlayOnVisibleNoManager[] { oVisibleSparks });
+
+			ParticleSystem oMist = SceneKit.Add<ParticleSystem>("Mist", oWorld);
+			oMist.transform.position = new Vector3(-1f, 1f, 0f);
+			oMist.startColor = Color.white;
+			SceneKit.Set(oMist.gameObject.AddComponent<SFXGodStateColorChange>(), "m_oGodStartColor", Color.cyan);
+
+			GameObject oStone = Object.FindObjectOfType<SunReactiveElement>().gameObject;
+			oStone.AddComponent<Renderer>().material = NewMaterial("Stone_Crack");
+			SFX_QuakeCrack oCrack = oStone.AddComponent<SFX_QuakeCrack>();
+			SceneKit.Set(oCrack, "m_oKeeper", oKeeper, "m_iTotalSteps", 4, "m_fTimeStep", 0.25f);
+			UnityEvent oOnHitBySun = new UnityEvent();
+			oOnHitBySun.AddListener(oCrack.PlaySingleStep);
+			SceneKit.Set(oStone.GetComponent<SunReactiveElement>(), "m_oOnHitBySun", oOnHitBySun);
+
+			Material oBackdrop = NewMaterial("Backdrop");
+			oBackdrop.mainTexture = NewTexture("Backdrop");
+			GameObject oBackground = SceneKit.Child("Background", oWorld);
+			oBackground.transform.position = new Vector3(0f, 2f, 10f);
+			oBackground.AddComponent<Renderer>().sharedMaterial = oBackdrop;
+			SceneKit.Set(oBackground.AddComponent<SFX_BKGMovement>(), "m_vSpeed", new Vector2(0.05f, 0f));
 
 			GameObject oFireflies = SceneKit.Child("Fireflies", oWorld);
 			oFireflies.AddComponent<ParticleSystem>();

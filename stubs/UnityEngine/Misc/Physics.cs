@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Physics, Collider, BoxCollider, SphereCollider, Collision, ContactPoint and RaycastHit: rays and overlaps test the colliders' axis-aligned bounds; nothing is simulated.
+// Stand-in for Unity's UnityEngine.Physics, Collider, BoxCollider, SphereCollider, Collision, ContactPoint and RaycastHit: rays and overlaps test the colliders' axis-aligned bounds; a body that is not kinematic falls until it touches a solid collider, nothing else is simulated.
 using System;
 using System.Collections.Generic;
 
@@ -102,10 +102,14 @@ namespace UnityEngine
     {
         #region Fields
         public const int DefaultRaycastLayers = ~(1 << 2);
+        private static readonly Vector3 mk_vGravity = new Vector3(0f, -9.81f, 0f);
 
         /// <summary>Pairs of colliders that overlapped at the last step, by their instance ids.</summary>
         private static Dictionary<long, Collider[]> s_oOverlaps = new Dictionary<long, Collider[]>();
+        private static Vector3 s_vGravity = mk_vGravity;
         #endregion
+
+        public static Vector3 gravity { get { return s_vGravity; } set { s_vGravity = value; } }
 
         #region Raycasts
         /// <summary>
@@ -159,7 +163,7 @@ namespace UnityEngine
 
         #region Step
         /// <summary>
-        /// Called by the host after FixedUpdate: sends OnTriggerEnter/Stay/Exit (either collider a trigger) or
+        /// Called by the host after FixedUpdate: lets the bodies fall (Fall), then sends OnTriggerEnter/Stay/Exit (either collider a trigger) or
         /// OnCollisionEnter/Stay/Exit to both objects of every pair of live colliders whose bounds begin, go on or
         /// stop overlapping. A pair that ends because a collider was disabled, deactivated or destroyed gets no Exit,
         /// as in the engine.
@@ -167,6 +171,7 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider> aoColliders = LiveColliders();
+            Fall(aoColliders);
             Dictionary<long, Collider[]> oOverlaps = new Dictionary<long, Collider[]>();
             List<KeyValuePair<string, Collider[]>> aoEvents = new List<KeyValuePair<string, Collider[]>>();
             for (int i = 0; i < aoColliders.Count; ++i)
@@ -206,6 +211,46 @@ namespace UnityEngine
             {
                 Send(oEvent.Key, oEvent.Value[0], oEvent.Value[1]);
                 Send(oEvent.Key, oEvent.Value[1], oEvent.Value[0]);
+            }
+        }
+
+        /// <summary>
+        /// A body that is not kinematic, uses gravity and has a solid (not trigger) collider falls while its solid
+        /// colliders touch no other solid collider: gravity adds to its velocity, which moves it. Once it touches one, its
+        /// fall stops (its downward velocity is dropped).
+        /// </summary>
+        private static void Fall(List<Collider> aoColliders)
+        {
+            foreach (Rigidbody oBody in Object.FindObjectsOfType<Rigidbody>())
+            {
+                if (oBody.isKinematic || !oBody.useGravity)
+                {
+                    continue;
+                }
+                bool bSolid = false;
+                bool bResting = false;
+                foreach (Collider oOwn in aoColliders)
+                {
+                    if (oOwn.isTrigger || oOwn.attachedRigidbody != oBody)
+                    {
+                        continue;
+                    }
+                    bSolid = true;
+                    foreach (Collider oOther in aoColliders)
+                    {
+                        bResting |= !oOther.isTrigger && oOther.attachedRigidbody != oBody && oOwn.bounds.Intersects(oOther.bounds);
+                    }
+                }
+                Vector3 vVelocity = oBody.velocity;
+                if (bSolid && bResting && vVelocity.y < 0f)
+                {
+                    oBody.velocity = new Vector3(vVelocity.x, 0f, vVelocity.z);
+                }
+                else if (bSolid && !bResting)
+                {
+                    oBody.velocity = vVelocity + s_vGravity * Time.fixedDeltaTime;
+                    oBody.position += oBody.velocity * Time.fixedDeltaTime;
+                }
             }
         }
 
@@ -265,6 +310,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_oOverlaps = new Dictionary<long, Collider[]>();
+            s_vGravity = mk_vGravity;
         }
         #endregion
     }
@@ -283,7 +329,7 @@ namespace UnityEngine
         FreezeAll = 126
     }
 
-    /// <summary>Keeps its values; forces change the velocity, nothing moves the body.</summary>
+    /// <summary>Keeps its values; forces change the velocity; only a fall (Physics.Fall) moves the body.</summary>
     public partial class Rigidbody : Component
     {
         #region Fields
@@ -292,6 +338,7 @@ namespace UnityEngine
         [SerializeField] private float m_fMass = 1f;
         [SerializeField] private float m_fDrag;
         [SerializeField] private bool m_bIsKinematic;
+        [SerializeField] private bool m_bUseGravity = true;
         [SerializeField] private RigidbodyConstraints m_eConstraints;
         private Vector3 m_vVelocity;
         private Vector3 m_vAngularVelocity;
@@ -301,6 +348,7 @@ namespace UnityEngine
         public float mass { get { return m_fMass; } set { m_fMass = value; } }
         public float drag { get { return m_fDrag; } set { m_fDrag = value; } }
         public bool isKinematic { get { return m_bIsKinematic; } set { m_bIsKinematic = value; } }
+        public bool useGravity { get { return m_bUseGravity; } set { m_bUseGravity = value; } }
         public RigidbodyConstraints constraints { get { return m_eConstraints; } set { m_eConstraints = value; } }
         public Vector3 velocity { get { return m_vVelocity; } set { m_vVelocity = value; } }
         public Vector3 angularVelocity { get { return m_vAngularVelocity; } set { m_vAngularVelocity = value; } }
