@@ -72,7 +72,8 @@ public class JoystickNavigation : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds a world selectable at the end; the first one added is selected.
+    /// Adds a world selectable at the end; while the pad plays (the mouse cursor hidden), the first one added is
+    /// selected.
     /// </summary>
     public void AddSelectableGameObject(BaseComponent oSelectable)
     {
@@ -80,7 +81,7 @@ public class JoystickNavigation : MonoBehaviour
         {
             m_aoSelectables.Add(oSelectable);
         }
-        if (m_iSelected == -1)
+        if (m_iSelected == -1 && !Cursor.visible)
         {
             SelectWorld(m_aoSelectables.IndexOf(oSelectable));
         }

@@ -190,7 +190,7 @@ namespace LantaRa.Tests
 			oBoulder.position = new Vector3(-11f, 0.5f, 0f);
 
 			// Off screen and still, the crate rests kinematic; back in view it is a body again.
-			oCrate.position = new Vector3(-40f, 3f, 3f);
+			oCrate.position = new Vector3(60f, 0.5f, 3f);
 			Run(0.1f);
 			Assert.True(oCrate.isKinematic);
 			oCrate.position = new Vector3(-12f, 3f, 3f);

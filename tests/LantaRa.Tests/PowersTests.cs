@@ -337,15 +337,42 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// In god state the slab in the camera's view joins the pad's navigation with its highlight; the one below the
-		/// screen does not.
+		/// In god state the slabs in the camera's view join the pad's navigation with their highlight; with the mouse
+		/// cursor shown none of them is the cursor's slab, so a press takes the slab under it.
 		/// </summary>
 		[Fact]
-		public void OnlyASlabInViewJoinsThePadNavigation()
+		public void SlabsInViewJoinThePadNavigation()
 		{
 			StartInGodState(EPower.RIFT);
 			Assert.True(Named("Rift1Selection").GetComponent<Renderer>().enabled);
-			Assert.False(Named("Rift2Selection").GetComponent<Renderer>().enabled);
+			Assert.True(Named("Rift2Selection").GetComponent<Renderer>().enabled);
+			Press(Named("Rift2").transform.position);
+			Assert.True(Named("Rift2").GetComponent<Rift>().IsSelected);
+			Assert.False(Named("Rift1").GetComponent<Rift>().IsSelected);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// The slab and the breaking rift lie on screen; dragged up, the slab breaks the rift, whose rock falls onto the
+		/// shatter rock below: its sound and dust play.
+		/// </summary>
+		[Fact]
+		public void TheBreakingRiftsRockFallsOntoTheShatterRockAndRaisesDust()
+		{
+			StartInGodState(EPower.RIFT);
+			Transform trRift2 = Named("Rift2").transform;
+			foreach (string sName in new[] { "Rift2", "BreakTrigger", "FallingRock", "ShatterRock" })
+			{
+				Vector3 v3View = Camera.main.WorldToViewportPoint(Named(sName).transform.position);
+				Assert.True(v3View.x > 0f && v3View.x < 1f && v3View.y > 0f && v3View.y < 1f, sName);
+			}
+			Press(trRift2.position);
+			DragTo(trRift2.position + new Vector3(0f, 3f, 0f), 0.5f);
+			Release();
+			Run(1f);
+			Assert.True(Find<SFXManager>().IsPlaying(SFXEnum.DUST_IMPACT, 0));
+			Assert.True(DarkTonic.MasterAudio.MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
+			Assert.InRange(Named("FallingRock").transform.position.y, -4f, -3.5f);
 			NoErrors();
 		}
 
