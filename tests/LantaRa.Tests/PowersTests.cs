@@ -24,8 +24,17 @@ namespace LantaRa.Tests
 			}
 			LoadScene("Level_01");
 			Run(1f);
-			Find<MaskManager>().StartGodMode();
-			Run(0.1f);
+			ToggleMask();
+		}
+
+		/// <summary>
+		/// A press on the tramp puts the mask on, or takes it off; then the change has come.
+		/// </summary>
+		private void ToggleMask()
+		{
+			Press(Find<FSMTrampController>().transform.position);
+			Release();
+			Run(1.2f);
 		}
 
 		private static GameObject Named(string sName)
@@ -98,7 +107,6 @@ namespace LantaRa.Tests
 		public void HoverOnTheSunShowsItsCursorAndTooltipAndRotateModeTheTarget()
 		{
 			StartInGodState(EPower.CELESTIAL);
-			Sun oSun = Find<Sun>();
 			SunCursorSelect oSunCursor = Find<SunCursorSelect>();
 			EngineHost.SetField(oSunCursor, "m_eToolTipKey", LocalizationKey.LOC_ADV_EXIT);
 
@@ -106,7 +114,6 @@ namespace LantaRa.Tests
 			Find<RiftCursorSelect>().Enter();
 			Assert.NotEqual("cursor_over", CursorName());
 
-			oSun.Show();
 			oSunCursor.Enter();
 			Run(0.25f);
 			Assert.Equal("cursor_over", CursorName());
@@ -116,7 +123,7 @@ namespace LantaRa.Tests
 			Assert.True(Click("SunRotate"));
 			Assert.Equal("cursor_target", CursorName());
 
-			Find<MaskManager>().FinishGodMode();
+			ToggleMask();
 			Assert.Equal("cursor_default", CursorName());
 			NoErrors();
 		}
@@ -131,10 +138,8 @@ namespace LantaRa.Tests
 			StartInGodState(EPower.CELESTIAL);
 			Sun oSun = Find<Sun>();
 			SunRay oRay = Find<SunRay>();
-			oSun.Show();
 
 			Assert.True(Click("SunRotate"));
-			oSun.RotateSunMouse();
 			DragTo(new Vector3(-3f, 0f, 0f), 0.1f);
 			Press(new Vector3(-3f, 0f, 0f));
 			Run(0.1f);
@@ -151,7 +156,6 @@ namespace LantaRa.Tests
 
 			Vector3 v3Start = oSun.transform.position;
 			Press(v3Start);
-			oSun.SelectSun(OnScreen(v3Start), 0);
 			DragTo(v3Start + new Vector3(2f, 0f, 0f), 0.5f);
 			Assert.True(oSun.Selected);
 			Assert.InRange(oSun.transform.position.x - v3Start.x, 1.9f, 2.1f);
@@ -167,8 +171,7 @@ namespace LantaRa.Tests
 		[Fact]
 		public void ARayBouncingOffSevenMirrorsKeepsEveryHit()
 		{
-			StartInGodState(EPower.CELESTIAL);
-			Sun oSun = Find<Sun>();
+			StartInGodState();
 			GameObject[] aoMirrors = new GameObject[7];
 			EngineHost.Build(delegate
 			{
@@ -187,9 +190,8 @@ namespace LantaRa.Tests
 					v3Hit = aoMirrors[i].transform.position + (bDown ? new Vector3(0f, 0.5f, 0f) : new Vector3(-0.5f, 0f, 0f));
 				}
 			});
-			oSun.Show();
 			Assert.True(Click("SunRotate"));
-			Press(new Vector3(0f, -3f, 0f));
+			Press(new Vector3(-3f, -3f, 0f));
 			Run(0.1f);
 
 			foreach (GameObject oMirror in aoMirrors)
@@ -215,16 +217,20 @@ namespace LantaRa.Tests
 			Assert.True(trPlatform.Find("NewMoonFX").gameObject.activeSelf);
 			Assert.True(trPlatform.Find("FullMoonArrowFX").gameObject.activeSelf);
 
-			oMoon.Show();
+			Press(Named("SunMoonSwitch").transform.position);
+			Release();
 			Run(0.1f);
 			Assert.True(Named("MoonSelection").GetComponent<Renderer>().enabled);
 			Assert.Equal(trPlatform.Find("NewMoonFX").position, trActivation.position);
-			oMoon.SetPhase(Moon.eMoonPhase.FULL);
+			for (int i = 0; i < 2; i++)
+			{
+				Press(oMoon.transform.position);
+				Release();
+			}
 			Assert.Equal(trPlatform.Find("FullMoonFX").position, trActivation.position);
 			Assert.True(trActivation.gameObject.activeSelf);
 
-			Find<MaskManager>().FinishGodMode();
-			Run(0.1f);
+			ToggleMask();
 			Assert.False(trPlatform.Find("FullMoonFX").gameObject.activeSelf);
 			Assert.False(trActivation.gameObject.activeSelf);
 			Assert.False(Named("Daylight").GetComponent<Renderer>().enabled);

@@ -30,9 +30,14 @@ namespace LantaRa.Start
 			oKeeper.CameraManager.ForceCameraPosition(oKeeper.TrampTransform.position);
 			CursorManager oCursorManager = BuildCursorManager(oPowers);
 
+			// The celestial power comes before the sun: its god-state start shows the sun before the sun's own start.
+			CelestialPower oCelestialPower = Keep(SceneKit.Add<CelestialPower>("CelestialPower", oPowers), oKeeper);
 			Sun oSun = BuildSun(oPowers, oKeeper, oCursorManager);
 			SceneKit.Set(oCursorManager, "m_oSun", oSun);
-			BuildMoon(oPowers, oKeeper, oCursorManager);
+			Moon oMoon = BuildMoon(oPowers, oKeeper, oCursorManager);
+			SceneKit.Set(oCelestialPower, "m_ePower", EPower.CELESTIAL, "m_oSun", oSun, "m_oSunSelectable", oSun.GetComponent<SunSelectable>(),
+				"m_oMoon", oMoon, "m_oMoonSelectable", oMoon.GetComponent<MoonSelectable>(),
+				"m_oSunMoonSwitchSelectable", Object.FindObjectOfType<SunMoonSwitchSelectable>(), "m_lmCelestialLayer", (LayerMask)(1 << mk_iSunLayer));
 			BuildRain(oPowers, oKeeper, oSun);
 			RiftPower oRiftPower = BuildRift(oPowers, oKeeper, oSun, oCursorManager);
 			EarthRotatePower oEarthRotatePower = BuildEarthRotation(oPowers, oKeeper, oSun);
@@ -102,8 +107,13 @@ namespace LantaRa.Start
 				"m_crvJoypadCursorsSpeedX", AnimationCurve.Linear(-1f, -1f, 1f, 1f), "m_crvJoypadCursorsSpeedY", AnimationCurve.Linear(-1f, -1f, 1f, 1f),
 				"m_oJoystickInputController", Object.FindObjectOfType<JoystickInputController>());
 
-			Keep(SceneKit.Add<SunMoonSwitchSelectable>("SunMoonSwitch", oPowers), oKeeper);
-			SceneKit.Button("SunRotate", oPowers, oSun.SunRotate);
+			// The sun/moon switch, placed by its Start in the screen's bottom-right corner.
+			GameObject oSwitch = Block("SunMoonSwitch", oPowers, Vector3.zero, mk_iSunLayer);
+			SceneKit.Set(Keep(oSwitch.AddComponent<SunMoonSwitchSelectable>(), oKeeper), "m_oSun", oSun,
+				"m_oSelectionRenderer", Selection("SunMoonSwitchSelection", oSwitch));
+
+			// The god HUD's button, always shown: rotate mode, where a press fires the ray.
+			SceneKit.Button("SunRotate", GameObject.Find("IngameMenuCanvas"), oSun.SunRotate);
 			return oSun;
 		}
 
@@ -111,9 +121,9 @@ namespace LantaRa.Start
 		/// The moon (named "Moon", hidden at first), its gamepad selectable, the moon platform with an effect and an
 		/// arrow per phase, and a light seen only with the sun.
 		/// </summary>
-		private static void BuildMoon(GameObject oPowers, Keeper oKeeper, CursorManager oCursorManager)
+		private static Moon BuildMoon(GameObject oPowers, Keeper oKeeper, CursorManager oCursorManager)
 		{
-			GameObject oMoonObject = Place(SceneKit.Child("Moon", oPowers), new Vector3(4f, 3.5f, 0f));
+			GameObject oMoonObject = Block("Moon", oPowers, new Vector3(4f, 3.5f, 0f), mk_iSunLayer);
 			Moon oMoon = oMoonObject.AddComponent<Moon>();
 			SceneKit.Set(Keep(oMoonObject.AddComponent<MoonSelectable>(), oKeeper), "m_oMoon", oMoon,
 				"m_oSelectionRenderer", Selection("MoonSelection", oMoonObject), "m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer));
@@ -134,6 +144,7 @@ namespace LantaRa.Start
 			oDaylight.AddComponent<Renderer>();
 			SceneKit.Set(Keep(oDaylight.AddComponent<HideInGodState>(), oKeeper), "m_aoObjectsToHide", new GameObject[0],
 				"m_oMoon", oMoon, "m_bVisibleOnlyWithSun", true);
+			return oMoon;
 		}
 
 		/// <summary>
