@@ -163,6 +163,9 @@ namespace LantaRa.Start
 				GameObject oCloud = Block("Cloud" + (i + 1), oPowers, new Vector3(-8f + 1.5f * i, 4.5f, 0f), mk_iCloudLayer);
 				aoClouds[i] = oCloud.AddComponent<Cloud>();
 				SceneKit.Set(aoClouds[i], "m_oRainPower", oRainPower);
+				oCloud.AddComponent<Renderer>();
+				SceneKit.Set(Keep(oCloud.AddComponent<CloudSelectable>(), oKeeper), "m_oMyCloud", aoClouds[i], "m_oRainPower", oRainPower,
+					"m_oSelectionRenderer", Selection("Cloud" + (i + 1) + "Selection", oCloud));
 			}
 
 			RainMillMove oMill = Place(SceneKit.Child("RainMill", oPowers), new Vector3(7f, 1f, 0f)).AddComponent<RainMillMove>();
