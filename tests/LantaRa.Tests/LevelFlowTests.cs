@@ -208,6 +208,22 @@ namespace LantaRa.Tests
 			Assert.False(Shown("HumanGUI"));
 		}
 
+		/// <summary>
+		/// A PS4 pad's Options button, where an Xbox pad has Start, pauses the level.
+		/// </summary>
+		[Fact]
+		public void APS4PadsOptionsButtonPauses()
+		{
+			EngineHost.SetJoystickNames("Wireless Controller");
+			Level(false, TBR.InputType.JOYSTICK);
+			Run(0.5f);
+			Assert.Equal("Play", State());
+			EngineHost.PressKey("joystick 1 button 9");
+			Run(0.1f);
+			Assert.Equal("Pause", State());
+			Assert.True(Shown("PauseMenu"));
+		}
+
 		[Fact]
 		public void J12_MapPausesShowsReachedSpawnPointsAndTeleportsHereAndToTheOtherLevel()
 		{

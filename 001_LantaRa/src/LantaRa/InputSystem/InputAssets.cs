@@ -13,7 +13,8 @@ namespace LantaRa.InputSystem
         /// <summary>
         /// Arrows or WASD walk (UP/DOWN/LEFT/RIGHT), Space jumps; the left mouse button (and a finger) is the touch
         /// stick and, as press and release, the god state's DOWN and UP; on a pad the left stick walks, the right
-        /// stick moves the map or turns the earth, Action1 jumps (DOWN and UP in the god state), Start pauses.
+        /// stick moves the map or turns the earth, Action1 jumps (DOWN and UP in the god state), Start pauses (Options
+        /// on a PS4 pad).
         /// </summary>
         public static Commands CreateCommands()
         {
@@ -25,7 +26,7 @@ namespace LantaRa.InputSystem
                 Command(eInputCommand.LEFT, new KeyCode[] { KeyCode.LeftArrow, KeyCode.A }),
                 Command(eInputCommand.RIGHT, new KeyCode[] { KeyCode.RightArrow, KeyCode.D }),
                 Command(eInputCommand.JUMP, new KeyCode[] { KeyCode.Space }, InputControlType.Action1),
-                Command(eInputCommand.PAUSE, new KeyCode[0], InputControlType.Start),
+                Command(eInputCommand.PAUSE, new KeyCode[0], InputControlType.Start, InputControlType.Options),
                 Command(eInputCommand.LEFT_STICK, new KeyCode[0], InputControlType.LeftStickX, InputControlType.LeftStickY),
                 Command(eInputCommand.RIGHT_STICK, new KeyCode[0], InputControlType.RightStickX, InputControlType.RightStickY),
                 Command(eInputCommand.TOUCH_VIRTUAL_STICK, new KeyCode[] { KeyCode.Mouse0 })
