@@ -56,6 +56,22 @@ namespace LantaRa.Tests
 		#endregion
 
 		#region Tests
+		/// <summary>
+		/// A finger put down away from the tramp jumps it, as a click does.
+		/// </summary>
+		[Fact]
+		public void AFingerDownAwayFromTheTrampJumps()
+		{
+			LoadLevel();
+			Touch oTouch = new Touch();
+			oTouch.position = new Vector2(1500f, 500f);
+			EngineHost.SetTouches(oTouch);
+			Run(0.2f);
+			Assert.True(m_oTramp.position.y > 0.5f);
+			EngineHost.SetTouches();
+			Run(0.1f);
+		}
+
 		[Fact]
 		public void J23_StickWalksAndStopsJumpsTapOnTrampStopsAndPutsTheMaskOnOffInGodStateHintsByInputType()
 		{

@@ -255,7 +255,8 @@ namespace LantaRa.Tests
 
 			EngineHost.SetTouches();
 			Frame();
-			Assert.Equal(new[] { "DOWN DOWN TOUCH 100,200", "DOWN DOWN TOUCH 300,200", "UP UP TOUCH 100,200", "UP UP TOUCH 300,400" }, m_asCalls);
+			Assert.Equal(new[] { "DOWN DOWN TOUCH 100,200", "DOWN DOWN TOUCH 300,200", "DOWN DOWN MOUSE 100,200", "UP UP TOUCH 100,200", "UP UP TOUCH 300,400",
+				"UP UP MOUSE 100,200" }, m_asCalls);
 		}
 
 		/// <summary>

@@ -46,6 +46,12 @@ namespace UnityEngine
 			s_oNow = new HashSet<KeyCode>(s_oHeld);
 			s_oNow.UnionWith(s_oPressedOnce);
 			s_oPressedOnce.Clear();
+			// As simulateMouseWithTouches (on by default): the first finger is also the left mouse button, there.
+			if (s_aoTouches.Length > 0 && s_aoTouches[0].phase != TouchPhase.Ended && s_aoTouches[0].phase != TouchPhase.Canceled)
+			{
+				s_oNow.Add(KeyCode.Mouse0);
+				s_v3MousePosition = s_aoTouches[0].position;
+			}
 		}
 
 		internal static void Reset()
