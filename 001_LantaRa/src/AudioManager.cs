@@ -16,6 +16,16 @@ public static class AudioManager
     private static readonly HashSet<string> s_asPlayed = new HashSet<string>();
     private static readonly HashSet<string> s_asMusic = new HashSet<string>();
     private static string s_sCurrentVO;
+
+    /// <summary>
+    /// The share of their volume that the other sounds keep while a voice-over plays.
+    /// </summary>
+    private const float mk_fVolumeUnderVO = 0.3f;
+
+    /// <summary>
+    /// True from the voice-over's volume transition until StopVO.
+    /// </summary>
+    private static bool s_bVOPlaying;
     #endregion
 
     #region Methods
@@ -68,11 +78,15 @@ public static class AudioManager
     public static void PlayVO(string sName)
     {
         StopVO();
+        s_sCurrentVO = sName;
         Prepare(sName, false);
         MasterAudio.PlaySound(sName);
-        s_sCurrentVO = sName;
+        PlayVOChangeVolumeTransition();
     }
 
+    /// <summary>
+    /// Stops the voice-over and brings the other sounds back to their volume.
+    /// </summary>
     public static void StopVO()
     {
         if (s_sCurrentVO != null)
@@ -80,14 +94,21 @@ public static class AudioManager
             MasterAudio.StopAllOfSound(s_sCurrentVO);
             s_sCurrentVO = null;
         }
+        if (s_bVOPlaying)
+        {
+            s_bVOPlaying = false;
+            ApplyVOVolumes();
+        }
     }
 
     /// <summary>
-    /// Called once a voice-over faded in (GameManager): its fader has already brought it to full
-    /// volume and the level music down, so nothing is left to change here.
+    /// Called once a voice-over plays (GameManager: once it faded in, the level music faded out by
+    /// then): the other sounds, and those played until StopVO, go down.
     /// </summary>
     public static void PlayVOChangeVolumeTransition()
     {
+        s_bVOPlaying = true;
+        ApplyVOVolumes();
     }
 
     public static void MuteSound(string sName)
@@ -142,6 +163,27 @@ public static class AudioManager
             s_asMusic.Add(sName);
         }
         ApplySwitch(sName);
+        ApplyVOVolume(sName);
+    }
+
+    private static void ApplyVOVolumes()
+    {
+        foreach (string sName in s_asPlayed)
+        {
+            ApplyVOVolume(sName);
+        }
+    }
+
+    /// <summary>
+    /// Sounds other than the voice-over and the music (which their faders set) go down while a
+    /// voice-over plays.
+    /// </summary>
+    private static void ApplyVOVolume(string sName)
+    {
+        if (sName != s_sCurrentVO && !s_asMusic.Contains(sName))
+        {
+            MasterAudio.SetGroupVolume(sName, s_bVOPlaying ? mk_fVolumeUnderVO : 1f);
+        }
     }
 
     private static void ApplySwitches()

@@ -6,13 +6,15 @@ namespace DarkTonic.MasterAudio
     {
         #region Methods
         /// <summary>
-        /// Sets every variation of the group to its own volume times fVolume (a muted group stays silent).
+        /// Sets every variation of the group, and its later plays, to its own volume times fVolume (a muted group stays
+        /// silent).
         /// </summary>
         public static void SetGroupVolume(string sType, float fVolume)
         {
             AudioGroupInfo oInfo = GetGroupInfo(sType);
             if (oInfo != null)
             {
+                oInfo.m_fGroupVolume = fVolume;
                 foreach (AudioInfo oAudio in oInfo.Sources)
                 {
                     oAudio.m_fVolume = oAudio.m_fBaseVolume * fVolume;

@@ -25,6 +25,11 @@ namespace DarkTonic.MasterAudio
         {
             public List<AudioInfo> Sources = new List<AudioInfo>();
             public bool IsMuted;
+
+            /// <summary>
+            /// The group's volume (SetGroupVolume), which the later plays keep.
+            /// </summary>
+            internal float m_fGroupVolume = 1f;
         }
 
         #region Variables
@@ -168,7 +173,7 @@ namespace DarkTonic.MasterAudio
                 return null;
             }
             AudioInfo oAudio = oInfo.Sources.Find(oCandidate => !oCandidate.Source.isPlaying) ?? oInfo.Sources[0];
-            oAudio.m_fVolume = oAudio.m_fBaseVolume * fVolumePercentage;
+            oAudio.m_fVolume = oAudio.m_fBaseVolume * fVolumePercentage * oInfo.m_fGroupVolume;
             oAudio.Source.volume = oInfo.IsMuted || s_bMuteEverything ? 0f : oAudio.m_fVolume;
             if (fPitch.HasValue)
             {

@@ -244,6 +244,23 @@ namespace LantaRa.Tests
 			Assert.False(Shown("StoryBackground"));
 		}
 
+		/// <summary>
+		/// While a chapter's voice-over plays the menu's sounds go down; closing the chapter brings them back.
+		/// </summary>
+		[Fact]
+		public void TheOtherSoundsGoDownWhileAVoiceOverPlays()
+		{
+			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
+			LoadScene(Savenames.MainMenu);
+			Click("StoryButton");
+			Click("StoryChapter1Button");
+			Assert.True(Variation("vo_memory_1_EN").isPlaying);
+			Assert.True(Variation("sfx_gui_click").volume < 0.5f);
+			Assert.Equal(1f, Variation("vo_memory_1_EN").volume);
+			Click("ChapterCloseButton");
+			Assert.Equal(1f, Variation("sfx_gui_click").volume);
+		}
+
 		[Fact]
 		public void J10_Slip_ClosedChapterNoLongerScrollsWithThePad()
 		{

@@ -146,6 +146,13 @@ namespace LantaRa.Start
 				"m_oJoystickNavigation", oNavigation, "m_oBackground", SceneKit.Image("StoryBackground", oPanel),
 				"m_oRawImage", SceneKit.Add<RawImage>("StoryIntroImage", oPanel), "m_oDefaultIntro", oIntro,
 				"m_aoIntro", new object[0]);
+
+			// The story's buttons click with the menu's click sound.
+			aoButtons.Add(oClose);
+			foreach (Button oButton in aoButtons)
+			{
+				SceneKit.Set(oButton.gameObject.AddComponent<GUI_Button>(), "m_kButton", oButton);
+			}
 			return aoButtons[0];
 		}
 
