@@ -190,6 +190,34 @@ namespace LantaRa.Tests
 			Assert.True(EngineHost.IsQuitRequested);
 		}
 
+		/// <summary>
+		/// The options' Cloud button, with a save in the platform's cloud, asks; yes takes the cloud save over the local
+		/// one and the story menu shows its chapters.
+		/// </summary>
+		[Fact]
+		public void ACloudSaveIsTakenOverTheLocalOneOnYes()
+		{
+			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
+			Steamworks.SteamworksHost.PutCloudFile("savegame", System.Text.Encoding.UTF8.GetBytes("i\tMEMORY_2\t1\n"));
+			try
+			{
+				LoadScene(Savenames.MainMenu);
+				Click("OptionsButton");
+				Click("CloudSaveButton");
+				Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_CLOUDSAVE), Advice());
+				Click("AdviceYesButton");
+				Assert.Equal(0, SaveLoad.GetInt(StoryChapterName.MEMORY_1.ToString(), 0));
+				Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_2.ToString(), 0));
+				Click("OptionsBackButton");
+				Click("StoryButton");
+				Assert.True(Get<Button>("StoryChapter2Button").interactable);
+			}
+			finally
+			{
+				Steamworks.SteamworksHost.ClearCloud();
+			}
+		}
+
 		[Fact]
 		public void J9_CreditsScrollPauseWhileAKeyIsHeldAndLoop()
 		{

@@ -26,7 +26,8 @@ namespace LantaRa
                 "Quit the game?",
                 "Go back to the main menu?",
                 "Travel to this place?",
-                "The game will close to use the new resolution. Go on?"
+                "The game will close to use the new resolution. Go on?",
+                "A saved game is in the cloud. Load it over this one?"
             },
             {
                 "",
@@ -34,7 +35,8 @@ namespace LantaRa
                 "¿Salir del juego?",
                 "¿Volver al menú principal?",
                 "¿Viajar a este lugar?",
-                "El juego se cerrará para usar la nueva resolución. ¿Seguir?"
+                "El juego se cerrará para usar la nueva resolución. ¿Seguir?",
+                "Hay una partida guardada en la nube. ¿Cargarla en lugar de esta?"
             }
         };
         #endregion

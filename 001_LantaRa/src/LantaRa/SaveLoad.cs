@@ -100,13 +100,16 @@ namespace LantaRa
         }
 
         /// <summary>
-        /// Takes the cloud copy of the save if the platform's cloud holds one (the cloud itself is not
-        /// rebuilt, see CloudSaveLoadManager), then tells the menus to show the saved settings again.
+        /// Offers the cloud copy of the save if the platform's cloud holds one (CloudSaveLoadManager);
+        /// once the player took it, tells the menus to show the saved settings again.
         /// </summary>
         public static void ForceLoadFromCloud()
         {
-            CloudSaveLoadManager.LoadFromCloud();
+            CloudSaveLoadManager.LoadFromCloud(CloudSaveTaken);
+        }
 
+        private static void CloudSaveTaken()
+        {
             if (ResetSettingsCallback != null)
             {
                 ResetSettingsCallback();
