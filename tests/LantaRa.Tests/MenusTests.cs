@@ -218,6 +218,27 @@ namespace LantaRa.Tests
 			}
 		}
 
+		/// <summary>
+		/// The main menu caches the content from the content folder over frames: the cacher's fill grows and its glows
+		/// come on at a third and two thirds.
+		/// </summary>
+		[Fact]
+		public void TheMainMenuCachesTheContentAndItsFillGrows()
+		{
+			LoadScene(Savenames.MainMenu);
+			Image oFill = Get<Image>("CacherFill");
+			Assert.True(oFill.fillAmount < 0.33f);
+			Assert.False(Shown("CacherMediumGlow"));
+			Run(0.1f);
+			Assert.InRange(oFill.fillAmount, 0.33f, 0.66f);
+			Assert.True(Shown("CacherMediumGlow"));
+			Assert.False(Shown("CacherMajorGlow"));
+			Run(0.2f);
+			Assert.Equal(1f, oFill.fillAmount);
+			Assert.True(Shown("CacherMajorGlow"));
+			Assert.Empty(m_asLog.FindAll(delegate (string sLine) { return sLine.StartsWith("ABCacher"); }));
+		}
+
 		[Fact]
 		public void J9_CreditsScrollPauseWhileAKeyIsHeldAndLoop()
 		{

@@ -38,6 +38,26 @@ namespace LantaRa.Start
 				"GraphicSettingsCloseButton", "OptionsBackButton", "StoryBackButton", "NewGameBackButton");
 
 			StartCredits(oRoot);
+			BuildCacher();
+		}
+
+		/// <summary>
+		/// The content cacher on the main menu's screen, its fill and two glows. The content server is a folder on this
+		/// machine: $LANTARA_CONTENT, else the start's Content folder (blank placeholder files).
+		/// </summary>
+		private static void BuildCacher()
+		{
+			string sFolder = System.Environment.GetEnvironmentVariable("LANTARA_CONTENT");
+			if (string.IsNullOrEmpty(sFolder))
+			{
+				sFolder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Content");
+			}
+			GameObject oCacher = SceneKit.Child("Cacher", GameObject.Find("MainMenuComponents"));
+			ABCacher oABCacher = oCacher.AddComponent<ABCacher>();
+			SceneKit.Set(oABCacher, "m_sContentURL", "file://" + System.IO.Path.GetFullPath(sFolder),
+				"m_asContent", new string[] { "levels", "memories", "music" });
+			SceneKit.Set(oCacher.AddComponent<GUI_Cacher>(), "m_kCacher", oABCacher, "m_imgFiller", SceneKit.Image("CacherFill", oCacher),
+				"m_oMediumGlow", SceneKit.Child("CacherMediumGlow", oCacher), "m_oMajorGlow", SceneKit.Child("CacherMajorGlow", oCacher));
 		}
 
 		/// <summary>
