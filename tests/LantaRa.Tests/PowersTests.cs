@@ -222,11 +222,18 @@ namespace LantaRa.Tests
 			Run(0.1f);
 			Assert.True(Named("MoonSelection").GetComponent<Renderer>().enabled);
 			Assert.Equal(trPlatform.Find("NewMoonFX").position, trActivation.position);
+			// A pad's stick moves the selection from the switch to the moon; two presses take it to its full phase.
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			Cursor.visible = false;
+			EngineHost.SetAxis("joystick 1 analog 0", 1f);
+			Run(0.1f);
+			EngineHost.SetAxis("joystick 1 analog 0", 0f);
 			for (int i = 0; i < 2; i++)
 			{
-				Press(oMoon.transform.position);
-				Release();
+				EngineHost.PressKey("joystick 1 button 0");
+				Run(0.1f);
 			}
+			Assert.Equal(Moon.eMoonPhase.FULL, oMoon.CurrentPhase);
 			Assert.Equal(trPlatform.Find("FullMoonFX").position, trActivation.position);
 			Assert.True(trActivation.gameObject.activeSelf);
 
