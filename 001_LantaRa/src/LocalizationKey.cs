@@ -15,5 +15,6 @@ public enum LocalizationKey
     LOC_TIP_SUN,
     LOC_TIP_MOON,
     LOC_TIP_RIFT,
-    LOC_TIP_MASK
+    LOC_TIP_MASK,
+    LOC_ADV_CLOUDSAVE
 }

@@ -251,6 +251,55 @@ namespace LantaRa.Tests
 			Assert.True(EngineHost.IsQuitRequested);
 		}
 
+		/// <summary>
+		/// The options' Cloud button, with a save in the platform's cloud, asks; yes takes the cloud save over the local
+		/// one and the story menu shows its chapters.
+		/// </summary>
+		[Fact]
+		public void ACloudSaveIsTakenOverTheLocalOneOnYes()
+		{
+			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
+			Steamworks.SteamworksHost.PutCloudFile("savegame", System.Text.Encoding.UTF8.GetBytes("i\tMEMORY_2\t1\n"));
+			try
+			{
+				LoadScene(Savenames.MainMenu);
+				Click("OptionsButton");
+				Click("CloudSaveButton");
+				Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_CLOUDSAVE), Advice());
+				Click("AdviceYesButton");
+				Assert.Equal(0, SaveLoad.GetInt(StoryChapterName.MEMORY_1.ToString(), 0));
+				Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_2.ToString(), 0));
+				Click("OptionsBackButton");
+				Click("StoryButton");
+				Assert.True(Get<Button>("StoryChapter2Button").interactable);
+			}
+			finally
+			{
+				Steamworks.SteamworksHost.ClearCloud();
+			}
+		}
+
+		/// <summary>
+		/// The main menu caches the content from the content folder over frames: the cacher's fill grows and its glows
+		/// come on at a third and two thirds.
+		/// </summary>
+		[Fact]
+		public void TheMainMenuCachesTheContentAndItsFillGrows()
+		{
+			LoadScene(Savenames.MainMenu);
+			Image oFill = Get<Image>("CacherFill");
+			Assert.True(oFill.fillAmount < 0.33f);
+			Assert.False(Shown("CacherMediumGlow"));
+			Run(0.1f);
+			Assert.InRange(oFill.fillAmount, 0.33f, 0.66f);
+			Assert.True(Shown("CacherMediumGlow"));
+			Assert.False(Shown("CacherMajorGlow"));
+			Run(0.2f);
+			Assert.Equal(1f, oFill.fillAmount);
+			Assert.True(Shown("CacherMajorGlow"));
+			Assert.Empty(m_asLog.FindAll(delegate (string sLine) { return sLine.StartsWith("ABCacher"); }));
+		}
+
 		[Fact]
 		public void CreditsScrollPauseWhileAKeyIsHeldAndLoop()
 		{
@@ -303,6 +352,23 @@ namespace LantaRa.Tests
 			Assert.False(Shown("UnseenBadge"));
 			Key("space");
 			Assert.False(Shown("StoryBackground"));
+		}
+
+		/// <summary>
+		/// While a chapter's voice-over plays the menu's sounds go down; closing the chapter brings them back.
+		/// </summary>
+		[Fact]
+		public void TheOtherSoundsGoDownWhileAVoiceOverPlays()
+		{
+			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
+			LoadScene(Savenames.MainMenu);
+			Click("StoryButton");
+			Click("StoryChapter1Button");
+			Assert.True(Variation("vo_memory_1_EN").isPlaying);
+			Assert.True(Variation("sfx_gui_click").volume < 0.5f);
+			Assert.Equal(1f, Variation("vo_memory_1_EN").volume);
+			Click("ChapterCloseButton");
+			Assert.Equal(1f, Variation("sfx_gui_click").volume);
 		}
 
 		[Fact]

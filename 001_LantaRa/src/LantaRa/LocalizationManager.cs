@@ -33,7 +33,8 @@ namespace LantaRa
                 "Drag the sun",
                 "The moon and its phase",
                 "Drag the rock slab",
-                "Put the mask on or take it off"
+                "Put the mask on or take it off",
+                "A saved game is in the cloud. Load it over this one?"
             },
             {
                 "",
@@ -48,7 +49,8 @@ namespace LantaRa
                 "Arrastra el sol",
                 "La luna y su fase",
                 "Arrastra la losa de roca",
-                "Ponerse o quitarse la máscara"
+                "Ponerse o quitarse la máscara",
+                "Hay una partida guardada en la nube. ¿Cargarla en lugar de esta?"
             }
         };
         #endregion
