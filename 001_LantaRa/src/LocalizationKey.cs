@@ -16,5 +16,7 @@ public enum LocalizationKey
     LOC_TIP_MOON,
     LOC_TIP_RIFT,
     LOC_TIP_MASK,
+    LOC_TIP_FULLSCREEN,
+    LOC_TIP_WINDOWED,
     LOC_ADV_CLOUDSAVE
 }

@@ -490,25 +490,27 @@ namespace LantaRa.Tests
 		[Fact]
 		public void ToolTipShowsTextBesideTheMouseAndHidesWhileADropdownIsOpen()
 		{
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
 			LoadScene(Savenames.MainMenu);
 			Click("OptionsButton");
 			Click("GraphicSettingsButton");
-			EngineHost.SetMousePosition(new Vector3(1500f, 500f, 0f));
-			ToolTip.Instance.Show(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_BACKTOMAIN));
-			Run(0.05f);
+			EngineHost.SetMousePosition(GameObject.Find("FullscreenButton").transform.position);
+			Run(0.1f);
 			Image oImage = Get<Image>("ToolTipImage");
-			Assert.Equal("Go back to the main menu?", Get<Text>("ToolTipText").text);
+			Assert.False(oImage.enabled);
+			Run(0.2f);
+			Assert.Equal("Play in full screen", Get<Text>("ToolTipText").text);
 			Assert.True(oImage.enabled);
-			Assert.Equal(new Vector2(1f, 0.5f), ToolTip.Instance.GetComponent<RectTransform>().pivot);
+			Assert.Equal(new Vector2(0f, 0.5f), ToolTip.Instance.GetComponent<RectTransform>().pivot);
 
 			GUI_DropdownNavigation oDropdown = Find<GUI_DropdownNavigation>();
 			Click(oDropdown.name);
 			Assert.False(oImage.enabled);
 			Click("Item 1: 1600x900 60Hz");
 			Assert.True(oImage.enabled);
-			EngineHost.SetMousePosition(new Vector3(100f, 500f, 0f));
+			EngineHost.SetMousePosition(new Vector3(1500f, 500f, 0f));
 			Run(0.05f);
-			Assert.Equal(new Vector2(0f, 0.5f), ToolTip.Instance.GetComponent<RectTransform>().pivot);
+			Assert.False(oImage.enabled);
 		}
 
 		[Fact]

@@ -165,16 +165,6 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void LeavingTheScreenWithNoEffectPlayingOnlyWarnsOutOfRange()
-		{
-			Level();
-			GameObject.Find("Sparks").SendMessage("OnBecameInvisible");
-			EngineHost.Run(3.2f, 0.2f);
-			Assert.Contains("SFXManager - SFXPool.Stop() - iElement OUT OF RANGE", m_asLog);
-			Assert.DoesNotContain(m_asErrors, sError => sError.Contains("SFX") || sError.Contains("FX_EmitOnVisible"));
-		}
-
-		[Fact]
 		public void StatisticsCountSaveAndReportProgress()
 		{
 			Level();

@@ -34,6 +34,8 @@ namespace LantaRa
                 "The moon and its phase",
                 "Drag the rock slab",
                 "Put the mask on or take it off",
+                "Play in full screen",
+                "Play in a window",
                 "A saved game is in the cloud. Load it over this one?"
             },
             {
@@ -50,6 +52,8 @@ namespace LantaRa
                 "La luna y su fase",
                 "Arrastra la losa de roca",
                 "Ponerse o quitarse la máscara",
+                "Jugar a pantalla completa",
+                "Jugar en una ventana",
                 "Hay una partida guardada en la nube. ¿Cargarla en lugar de esta?"
             }
         };

@@ -19,8 +19,15 @@ namespace LantaRa.Start
 			SceneKit.Links(oRoot, true, "InputTouchButton", "InputGamepadButton");
 
 			// The cursor shown for touch only, so that the pad drives the menus otherwise.
-			SceneKit.Set(SceneKit.Add<CursorManager>("CursorManager", oRoot), "m_oInputManager", Object.FindObjectOfType<InputManager>(),
+			CursorManager oCursorManager = SceneKit.Add<CursorManager>("CursorManager", oRoot);
+			SceneKit.Set(oCursorManager, "m_oInputManager", Object.FindObjectOfType<InputManager>(),
 				"m_oGUI_MainMenu", Object.FindObjectOfType<GUI_MainMenu>(), "m_oGUI_Options", Object.FindObjectOfType<GUI_Options>());
+
+			// The graphic settings' screen-mode buttons, with their cursor and tooltip.
+			SceneKit.Set(GameObject.Find("FullscreenButton").AddComponent<CursorSelect>(), "m_oCursorManager", oCursorManager,
+				"m_eToolTipKey", LocalizationKey.LOC_TIP_FULLSCREEN);
+			SceneKit.Set(GameObject.Find("WindowedButton").AddComponent<CursorSelect>(), "m_oCursorManager", oCursorManager,
+				"m_eToolTipKey", LocalizationKey.LOC_TIP_WINDOWED);
 		}
 
 		/// <summary>
