@@ -60,7 +60,7 @@ public static class CollectableManager
     }
 
     /// <summary>
-    /// Saves the collectable as taken (once) and shows the new counts.
+    /// Saves the collectable as taken (once), tells the level's statistics, and shows the new counts.
     /// </summary>
     public static void Collect(string sLevel, string sCollectable)
     {
@@ -68,6 +68,12 @@ public static class CollectableManager
         {
             SaveLoad.SetInt(sLevel + sCollectable + mk_sCollectedSave, 1);
             SaveLoad.SetInt(sLevel + mk_sLevelCollectedSave, (int)LevelCollectableCollected(sLevel) + 1);
+
+            Statistics oStats = Object.FindObjectOfType<Statistics>();
+            if (oStats != null)
+            {
+                oStats.SetCollectableCatchedInLevel((int)LevelCollectableCollected(sLevel), (int)LevelCollectableCount(sLevel));
+            }
         }
 
         ShowCollectableCount(sLevel);

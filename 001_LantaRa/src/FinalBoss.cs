@@ -20,14 +20,21 @@ public class FinalBoss : MonoBehaviour
     /// </summary>
     [SerializeField]
     private Transform m_oFinalWinPoint;
+
+    private bool m_bDefeated;
     #endregion
 
     #region Methods
     /// <summary>
-    /// The boss is beaten.
+    /// The boss is beaten, once (the sun's ray hits it on every frame it shines on it).
     /// </summary>
     public void Defeat()
     {
+        if (m_bDefeated)
+        {
+            return;
+        }
+        m_bDefeated = true;
         if (OnDeadBoss != null)
         {
             OnDeadBoss();

@@ -57,7 +57,7 @@ public class NewMaskInput : BaseComponent
     /// </summary>
     private void DownTouch(Vector3 v3Point, int iID)
     {
-        if (m_bMaskInteractionAvailable && !m_bInTransition && !Paused && IsTrampSelected(v3Point))
+        if (MaskInteractionAvailable && !m_bInTransition && !Paused && IsTrampSelected(v3Point))
         {
             StartCoroutine(TransitionToGodState());
         }
@@ -90,11 +90,11 @@ public class NewMaskInput : BaseComponent
     }
 
     /// <summary>
-    /// True when the player may use the mask.
+    /// True when the player may use the mask: owned on this level, or a mask caught (saved).
     /// </summary>
     public bool MaskInteractionAvailable
     {
-        get { return m_bMaskInteractionAvailable; }
+        get { return m_bMaskInteractionAvailable || LantaRa.SaveLoad.GetInt(Savenames.FirstMaskCatched, 0) == 1; }
     }
     #endregion
 }

@@ -19,6 +19,9 @@ public class RainMillMove : MonoBehaviour
     [SerializeField]
     private float m_fTurnSpeed = 90f;
 
+    [SerializeField]
+    private Statistics m_oStats;
+
     private float m_fMoveRatio;
     #endregion
 
@@ -37,6 +40,12 @@ public class RainMillMove : MonoBehaviour
 
         m_fMoveRatio = iCloudsAbove >= m_oRainPower.NumCloudForRain ? 1f : 0f;
         transform.localRotation = transform.localRotation * Quaternion.Euler(0f, 0f, m_fTurnSpeed * m_fMoveRatio * Time.deltaTime);
+
+        // The rain over the mill counts in the statistics, a second of rain as 1.
+        if (m_fMoveRatio > 0f)
+        {
+            m_oStats.AddRain(m_fMoveRatio * Time.deltaTime);
+        }
     }
     #endregion
 

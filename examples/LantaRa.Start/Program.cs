@@ -260,7 +260,8 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// The input state (off: input deactivated), the controller used last, the stick's source and the tramp's place.
+		/// The input state (off: input deactivated), the controller used last, the stick's source and the tramp's place
+		/// with the screen point of its body (where a press takes it).
 		/// </summary>
 		private static void PrintInput()
 		{
@@ -276,6 +277,12 @@ namespace LantaRa.Start
 			if (oSticks != null && oTramp != null)
 			{
 				sLine += ", stick " + oSticks.CurrentInputUsed + ", tramp at " + oTramp.transform.position;
+				Collider oBody = oTramp.GetComponent<Collider>();
+				if (oBody != null && Camera.main != null)
+				{
+					Vector3 v3Screen = Camera.main.WorldToScreenPoint(oBody.bounds.center);
+					sLine += " (screen " + Mathf.RoundToInt(v3Screen.x) + " " + Mathf.RoundToInt(v3Screen.y) + ")";
+				}
 			}
 			s_oOut.WriteLine(sLine);
 		}

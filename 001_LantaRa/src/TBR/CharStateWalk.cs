@@ -10,6 +10,7 @@ namespace TBR
         #region Variables
         private const string mk_sState = "CharWalk";
         private const string mk_sWaterTag = "Water";
+        private const string mk_sGoToIdle = "WalkToIdle";
         /// <summary>
         /// Height above the feet of the ray that looks for obstacles ahead.
         /// </summary>
@@ -69,9 +70,22 @@ namespace TBR
             m_fLastGroundedHeight = Position.y;
         }
 
+        /// <summary>
+        /// Carries out the order given while standing, then moves.
+        /// </summary>
         public override void UpdateTransitionIn()
         {
             base.UpdateTransitionIn();
+            if (m_oCharData.m_bMovePending)
+            {
+                m_oCharData.m_bMovePending = false;
+                MoveCommand(PointToReach);
+            }
+            if (m_oCharData.m_bJumpPending)
+            {
+                m_oCharData.m_bJumpPending = false;
+                JumpCommand(m_oCharData.m_eJumpDirection);
+            }
             UpdateMovement();
         }
 
@@ -88,6 +102,7 @@ namespace TBR
             m_oCharGravity.Reset();
             m_fAirSpeedX = 0f;
             m_bStickWalk = false;
+            m_oAnimator.ResetTrigger(mk_sGoToIdle);
         }
 
         /// <summary>
@@ -217,6 +232,12 @@ namespace TBR
                     }
                 }
                 m_fLastGroundedHeight = Position.y;
+
+                // Standing on the ground with no order and the stick at rest: the idle state.
+                if (!m_bTriggerChangeRequested && !m_oCharData.m_bMoving && m_fAirSpeedX == 0f && VSDirection == Vector3.zero)
+                {
+                    SetTrigger(mk_sGoToIdle);
+                }
             }
         }
         #endregion

@@ -21,6 +21,12 @@ namespace TBR
         /// </summary>
         public bool m_bUsingVS;
         public Vector3 m_v3VSDirection;
+        /// <summary>
+        /// An order given while standing, which the walk state carries out as it comes in.
+        /// </summary>
+        public bool m_bMovePending;
+        public bool m_bJumpPending;
+        public FSMCharController.JumpDirection m_eJumpDirection;
         #endregion
     }
 }

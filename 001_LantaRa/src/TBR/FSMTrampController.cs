@@ -21,6 +21,15 @@ namespace TBR
         [SerializeField]
         private Keeper m_oKeeper;
 
+        /// <summary>
+        /// The level's kill height: the tramp that falls below it dies.
+        /// </summary>
+        [SerializeField]
+        private float m_fKillHeight = -20f;
+
+        [SerializeField]
+        private Statistics m_oStats;
+
         private bool m_bDead;
         #endregion
 
@@ -42,6 +51,16 @@ namespace TBR
         private void OnDisable()
         {
             m_oKeeper.RespawnManager.OnRespawn -= Respawned;
+        }
+
+        protected override void Update()
+        {
+            base.Update();
+
+            if (m_oCharTransform.position.y < m_fKillHeight)
+            {
+                Die();
+            }
         }
         #endregion
 
@@ -108,6 +127,7 @@ namespace TBR
             {
                 m_bDead = true;
                 StopMovement();
+                m_oStats.Dead();
                 if (OnDead != null)
                 {
                     OnDead();

@@ -15,7 +15,7 @@ namespace TBR
         /// <summary>
         /// The power unlock the tramp goes to; null when none.
         /// </summary>
-        public Component m_oPowerUnlock;
+        public PowerUnlock m_oPowerUnlock;
         /// <summary>
         /// The portal the tramp goes into; null when none.
         /// </summary>

@@ -1,7 +1,7 @@
 // The level scene's character part (issue 9): the tramp's Animator states, state machine, gravity and input links, and
 // what it meets: the ground (rock, a sand pit, a wall), two portals, the final boss with its door, props (boulders, a
-// crate, an activate trigger, a skateboard) and grabbable terrain. Left of the tramp's start (x 0 to -27), so the level
-// flow's path on the right stays clear; props off the path stand at z 2 to 3.
+// crate, an activate trigger, a skateboard) and grabbable terrain, left of the tramp's start (x 0 to -27); props off
+// the path stand at z 2 to 3. On the right, along the level flow's path: the masks, and past it a pit and steps.
 using DarkTonic.MasterAudio;
 using TBR;
 using UnityEngine;
@@ -24,8 +24,17 @@ namespace LantaRa.Start
 			LayerMask lmGround = 1 << mk_iGroundLayer;
 			LayerMask lmTramp = 1 << oTramp.layer;
 
-			// The ground: rock from x -18 on, a sand pit left of it, a wall at its end.
-			Solid("Ground", oWorld, new Vector3(91f, -0.5f, 0f), new Vector3(218f, 1f, 10f), "Rock");
+			// The ground: rock from x -18 on, a sand pit left of it, a wall at its end. Past the spawn point (x 10) a pit
+			// (x 44 to 46) that a side jump clears, then steps of 1.5 m up to 4.5 m and a sand landing below them.
+			Solid("Ground", oWorld, new Vector3(13f, -0.5f, 0f), new Vector3(62f, 1f, 10f), "Rock");
+			Solid("GroundPastPit", oWorld, new Vector3(50.5f, -0.5f, 0f), new Vector3(9f, 1f, 10f), "Rock");
+			for (int i = 0; i < 3; i++)
+			{
+				float fTop = 1.5f * (i + 1);
+				Solid("Step_" + i, oWorld, new Vector3(52.5f + i, fTop / 2f, 0f), new Vector3(1f, fTop, 10f), "Rock");
+			}
+			Solid("SandLanding", oWorld, new Vector3(56.5f, -1.7f, 0f), new Vector3(3f, 1f, 10f), "Sand");
+			Solid("GroundPastLanding", oWorld, new Vector3(129f, -0.5f, 0f), new Vector3(142f, 1f, 10f), "Rock");
 			Solid("SandPit", oWorld, new Vector3(-22f, -0.5f, 0f), new Vector3(8f, 1f, 10f), "Sand");
 			Solid("Wall", oWorld, new Vector3(-26.5f, 2.5f, 0f), new Vector3(1f, 5f, 4f), "Rock");
 			MasterAudio oAudio = Object.FindObjectOfType<MasterAudio>();
@@ -53,6 +62,7 @@ namespace LantaRa.Start
 			oSensorBox.center = new Vector3(0f, 1f, 0f);
 			oSensorBox.size = new Vector3(2f, 2f, 1f);
 			TriggeredByLayer oPortalTrigger = oSensor.AddComponent<TriggeredByLayer>();
+			SceneKit.Set(oKeeper.CameraManager, "m_oTrampTransform", oTramp.transform);
 
 			// Two portals leading to each other.
 			Portal oPortalA = PortalAt("PortalA", oWorld, -6f);
@@ -88,20 +98,54 @@ namespace LantaRa.Start
 			CharStateWalkThroughFinalDoor oDoorState = oTramp.AddComponent<CharStateWalkThroughFinalDoor>();
 			SceneKit.Set(oDoorState, "m_oCharRotation", oRotation, "m_oCharGoToFinalWinCinematicAction", oFinalAction,
 				"m_oFinalBoss_Animation", oBossAnimation, "m_oFX_EndGame", oEndFXPlayer, "m_aoPathPoints", aoPath);
-			SceneKit.Set(SceneKit.Add<FinalBoss>("FinalBoss", oWorld), "m_oTrampController", oController, "m_oFinalWinPoint", aoPath[0]);
+			Transform trDoorSound = SceneKit.Child("FinalDoorSound", oDoor).transform;
+			Sound(oAudio, "sfx_final_door");
+			SceneKit.Set(oDoorState, "m_sSound", "sfx_final_door", "m_fDelayTime", 1f, "m_trPosition", trDoorSound);
 
-			// The Animator's states (as its controller asset holds them). The code has no portal, power or key states:
-			// their triggers lead back into the walk.
+			// The boss stands in front of the door, where the sun aimed down-left from above the start can reach it
+			// with its ray; hit, it is beaten (its sun reaction, as set in the Inspector).
+			GameObject oBoss = SceneKit.Child("FinalBoss", oWorld);
+			oBoss.transform.position = new Vector3(-5f, 1f, 0f);
+			oBoss.layer = mk_iRayLayer;
+			oBoss.AddComponent<BoxCollider>();
+			FinalBoss oFinalBoss = oBoss.AddComponent<FinalBoss>();
+			SceneKit.Set(oFinalBoss, "m_oTrampController", oController, "m_oFinalWinPoint", aoPath[0]);
+			UnityEngine.Events.UnityEvent oOnHitBySun = new UnityEngine.Events.UnityEvent();
+			oOnHitBySun.AddListener(oFinalBoss.Defeat);
+			SceneKit.Set(oBoss.AddComponent<SunReactiveElement>(), "m_oOnHitBySun", oOnHitBySun);
+
+			// The idle, power and portal states.
+			CharStateTrampIdle oIdle = oTramp.AddComponent<CharStateTrampIdle>();
+			SceneKit.Set(oIdle, "m_oCharGravity", oGravity);
+			CharStateTrampPowerUnlock oPowerState = oTramp.AddComponent<CharStateTrampPowerUnlock>();
+			CharStateTrampPortal oPortalState = oTramp.AddComponent<CharStateTrampPortal>();
+
+			// The Animator's states (as its controller asset holds them), standing first. The code has no key state:
+			// its trigger leads back into the walk.
 			Animator oAnimator = oTramp.AddComponent<Animator>();
+			oAnimator.AddControllerState("Idle", Mecanim("CharIdle"));
 			oAnimator.AddControllerState("Walk", Mecanim("CharWalk"));
+			oAnimator.AddControllerState("PowerUnlock", Mecanim("CharPowerUnlock"));
+			oAnimator.AddControllerState("PortalIn", Mecanim("CharPortalIn"));
 			oAnimator.AddControllerState("WalkThroughFinalDoor", Mecanim("CharWalkThroughFinalDoor"));
+			oAnimator.AddControllerTransition("Idle", "IdleToWalk", "Walk");
+			oAnimator.AddControllerTransition("Walk", "WalkToIdle", "Idle");
+			oAnimator.AddControllerTransition("Walk", "PAFromWalk", "PowerUnlock");
+			oAnimator.AddControllerTransition("PowerUnlock", "WalkFromPA", "Walk");
+			oAnimator.AddControllerTransition("Walk", "PortalInFromWalk", "PortalIn");
+			oAnimator.AddControllerTransition("PortalIn", "WalkFromPortal", "Walk");
 			oAnimator.AddControllerTransition("Walk", "WalkToFinalWin", "WalkThroughFinalDoor");
-			foreach (string sTrigger in new string[] { "PortalInFromWalk", "PAFromWalk", "KeyInteraction" })
+			oAnimator.AddControllerTransition("Walk", "KeyInteraction", "Walk");
+			SceneKit.Set(oController, "m_oAnimator", oAnimator, "m_aoStates", new FSMCharState[] { oIdle, oWalk, oPowerState, oPortalState, oDoorState },
+				"m_oCharTransform", oTramp.transform, "m_fKillHeight", -10f);
+
+			// The level's masks along the way, one per power.
+			EPower[] aePowers = { EPower.RIFT, EPower.EARTHROTATE, EPower.RAIN, EPower.CELESTIAL };
+			float[] afMaskX = { 8f, 12f, 17f, 26f };
+			for (int i = 0; i < aePowers.Length; i++)
 			{
-				oAnimator.AddControllerTransition("Walk", sTrigger, "Walk");
+				SceneKit.Set(Trigger<PowerUnlock>("Mask_" + aePowers[i], oWorld, afMaskX[i]), "m_ePower", aePowers[i]);
 			}
-			SceneKit.Set(oController, "m_oAnimator", oAnimator, "m_aoStates", new FSMCharState[] { oWalk, oDoorState },
-				"m_oCharTransform", oTramp.transform);
 
 			// The input's stick curve, the hints of each input type (the first ones until the level's spawn point) and
 			// the mask.
@@ -120,8 +164,7 @@ namespace LantaRa.Start
 				"m_aoOtherTouchTutorialObjects", new GameObject[] { SceneKit.Child("HintMouseKeyboardJump", oWorld) },
 				"m_aoOtherVSTutorialObjects", new GameObject[] { SceneKit.Child("HintGamepadJump", oWorld) },
 				"m_oTrampFXSystem", oHintFX, "m_oFirstReferenceProgression", oTutorial);
-			SceneKit.Set(Object.FindObjectOfType<NewMaskInput>(), "m_oKeeper", oKeeper, "m_oTrampCollider", oBody,
-				"m_bMaskInteractionAvailable", true);
+			SceneKit.Set(Object.FindObjectOfType<NewMaskInput>(), "m_oKeeper", oKeeper, "m_oTrampCollider", oBody);
 
 			// Props: a boulder to climb (put back on respawn), a portal boulder behind the path, a crate, a trigger that
 			// shows a sign, a skateboard pushed when the tramp steps on it.

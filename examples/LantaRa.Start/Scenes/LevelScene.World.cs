@@ -137,7 +137,8 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// Statistics with the moon and boss of the scene (if any), the skate park and the fall-from-height area.
+		/// Statistics with the moon and boss of the scene (if any), the skate park and the fall-from-height area; the
+		/// tramp's death, its portal trips and the rain over the mill count in it.
 		/// </summary>
 		private static void BuildStatistics(GameObject oWorld, LayerMask lmTramp)
 		{
@@ -151,10 +152,16 @@ namespace LantaRa.Start
 			SceneKit.Set(oStatistics, "m_oMoon", Object.FindObjectOfType<Moon>(), "m_oFinalBoss", Object.FindObjectOfType<FinalBoss>(),
 				"m_oSkatePArkWalkCollider", oSkateArea, "m_lmTrampLayer", lmTramp);
 			SceneKit.Set(Object.FindObjectOfType<TBR.CharStateTrampWalk>(), "m_oStats", oStatistics);
+			SceneKit.Set(Object.FindObjectOfType<TBR.CharStateTrampPortal>(), "m_oStats", oStatistics);
+			SceneKit.Set(Object.FindObjectOfType<TBR.FSMTrampController>(), "m_oStats", oStatistics);
+			SceneKit.Set(Object.FindObjectOfType<RainMillMove>(), "m_oStats", oStatistics);
 
+			// Above the sand landing below the highest step: only a fall from there goes through it.
 			GameObject oFallArea = SceneKit.Child("FallFromHeightArea", oWorld);
-			oFallArea.transform.position = new Vector3(140f, -20f, 0f);
-			oFallArea.AddComponent<BoxCollider>().isTrigger = true;
+			oFallArea.transform.position = new Vector3(56.5f, 3.5f, 0f);
+			BoxCollider oFallBox = oFallArea.AddComponent<BoxCollider>();
+			oFallBox.isTrigger = true;
+			oFallBox.size = new Vector3(3f, 1f, 4f);
 			SceneKit.Set(oFallArea.AddComponent<StatsHeightAchiArea>(), "m_oStats", oStatistics, "m_lmTrampLayer", lmTramp);
 		}
 
