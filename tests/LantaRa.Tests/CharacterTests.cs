@@ -85,7 +85,10 @@ namespace LantaRa.Tests
 			Assert.True(m_oTramp.position.y > 0f && m_oTramp.position.x > fAirX + 0.9f);
 			Run(1f);
 
-			Camera.main.transform.position = m_oTramp.position + new Vector3(0f, 0.5f, -10f);
+			// The side jump ended at the first mask: taken, it unlocks the god state.
+			Assert.Equal((int)EMask.ACTIVE, SaveLoad.GetInt(Savenames.GodPowerPrefix + EPower.RIFT, 0));
+			Assert.False(GameObject.Find("Mask_RIFT"));
+
 			EngineHost.HoldKey(KeyCode.LeftArrow);
 			Run(0.2f);
 			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(m_oTramp.position + new Vector3(0f, 0.5f, 0f)));
@@ -128,28 +131,66 @@ namespace LantaRa.Tests
 			Hold(KeyCode.LeftArrow, 1.25f);
 			Assert.InRange(m_oTramp.position.x, -5.5f, -4.5f);
 			EngineHost.HoldKey(KeyCode.UpArrow);
-			Run(0.5f);
-			EngineHost.ReleaseKey(KeyCode.UpArrow);
+			Run(0.1f);
 			Assert.Same(oPortal, oData.m_oTargetPortal);
-			Assert.InRange(m_oTramp.position.x, -6.1f, -5.9f);
+			Run(0.4f);
+			EngineHost.ReleaseKey(KeyCode.UpArrow);
+			Run(0.1f);
 
-			Place(-26.5f, 5.2f, 0f);
-			Run(0.5f);
-			Assert.Equal(5f, m_oTramp.position.y);
-			Hold(KeyCode.RightArrow, 0.5f);
-			Run(0.5f);
+			// Through the portal, out at its destination.
+			Assert.Null(oData.m_oTargetPortal);
+			Assert.InRange(m_oTramp.position.x, -14.1f, -13.9f);
+
+			// Over the boulder and past the pit with side jumps; a drop of 1.5 m from the first step lands on rock; up
+			// the steps to 4.5 m and off the last one onto the sand below.
+			WalkTo(-11f);
+			JumpWith(KeyCode.RightArrow);
+			WalkTo(43.5f);
+			JumpWith(KeyCode.RightArrow);
+			WalkTo(51.6f);
+			JumpWith(KeyCode.RightArrow);
+			Assert.Equal(1.5f, m_oTramp.position.y);
+			WalkTo(51f);
 			Assert.Equal(0f, m_oTramp.position.y);
+			Assert.True(SoundPlaying("sfx_char_land_rock"));
+			WalkTo(51.6f);
+			JumpWith(KeyCode.RightArrow);
+			JumpWith(KeyCode.RightArrow);
+			Assert.Equal(3f, m_oTramp.position.y);
+			JumpWith(KeyCode.RightArrow);
+			Run(0.5f);
+			Assert.Equal(-1.2f, m_oTramp.position.y, 3);
 			Assert.True(SoundPlaying("sfx_char_land_sand_high"));
 			Assert.False(SoundPlaying("sfx_char_land_rock_high"));
 
-			Place(0f, 0f, 0f);
+			// Back by the map to the spawn point, left to the start; the mask on, the sun's ray aimed at the boss.
+			Assert.True(Click("MapButton"));
+			Assert.True(Click("MapSpawnPoint_Level_01"));
+			Assert.True(Click("AdviceYesButton"));
+			Run(2f);
+			WalkTo(0.5f);
+			Run(1.5f);
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(m_oTramp.position + new Vector3(0f, 0.5f, 0f)));
+			Press(KeyCode.Mouse0);
+			Run(1.2f);
+			Assert.True(Find<MaskManager>().IsInGodState);
+			Sun oSun = Find<Sun>();
+			oSun.Show();
+			Assert.True(Click("SunRotate"));
+			oSun.RotateSunMouse();
+			Vector3 v3Boss = GameObject.Find("FinalBoss").transform.position;
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(v3Boss));
+			Run(0.1f);
+			EngineHost.HoldKey(KeyCode.Mouse0);
 			Run(0.2f);
-			Find<FinalBoss>().Defeat();
-			Run(1f);
+			EngineHost.ReleaseKey(KeyCode.Mouse0);
+			Run(0.8f);
 			Assert.Equal("WalkThroughFinalDoor", m_oTramp.GetComponent<Animator>().CurrentControllerState);
 			Assert.True(Shown("FX_EndGame"));
 			Assert.True(GameObject.Find("FinalBossDoor").GetComponent<Animator>().GetBool("OpenDoor"));
-			Run(3f);
+			Run(1f);
+			Assert.True(SoundPlaying("sfx_final_door"));
+			Run(2f);
 			Assert.InRange(m_oTramp.position.z, 1f, 4f);
 			Assert.InRange(m_oTramp.position.x, -4f, -2f);
 			Run(6f);
@@ -208,8 +249,10 @@ namespace LantaRa.Tests
 			Assert.True(!oBoard.isKinematic && oBoard.velocity.x < 0f);
 			Assert.True(GameObject.Find("SkateDust").GetComponent<ParticleSystem>().isPlaying);
 
-			Find<FSMTrampController>().Die();
-			Run(0.5f);
+			WalkTo(-12.5f);
+			JumpWith(KeyCode.RightArrow);
+			WalkIntoThePit();
+			Run(1.5f);
 			Assert.False(Shown("Sign"));
 			Assert.Equal(new Vector3(-10f, 0.5f, 0f), oBoulder.position);
 			Assert.False(Find<FSMTrampController>().IsDead);

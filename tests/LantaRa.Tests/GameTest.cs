@@ -70,6 +70,58 @@ namespace LantaRa.Tests
 			return bFound;
 		}
 
+		/// <summary>
+		/// Walks the tramp past x with the arrow key held, pressing it again where the tramp stopped (a mask taken on
+		/// the way turns input off for a moment); fails if the tramp gets nowhere.
+		/// </summary>
+		protected void WalkTo(float fX)
+		{
+			Transform oTramp = Find<Keeper>().TrampTransform;
+			float fSign = Mathf.Sign(fX - oTramp.position.x);
+			KeyCode eKey = fSign > 0f ? KeyCode.RightArrow : KeyCode.LeftArrow;
+			while ((fX - oTramp.position.x) * fSign > 0f)
+			{
+				float fFrom = oTramp.position.x;
+				EngineHost.HoldKey(eKey);
+				for (int i = 0; i < 60 && (fX - oTramp.position.x) * fSign > 0f; i++)
+				{
+					EngineHost.Step(Program.mk_fStep);
+				}
+				EngineHost.ReleaseKey(eKey);
+				Run(0.1f);
+				if (oTramp.position.x == fFrom)
+				{
+					throw new InvalidOperationException("the tramp stays at " + oTramp.position);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A jump with the arrow key held (RightArrow, LeftArrow), until it lands.
+		/// </summary>
+		protected void JumpWith(KeyCode eKey)
+		{
+			EngineHost.HoldKey(eKey);
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.PressKey(KeyCode.Space);
+			Run(0.9f);
+			EngineHost.ReleaseKey(eKey);
+			Run(0.1f);
+		}
+
+		/// <summary>
+		/// From the spawn point's side, walks the tramp into the pit past it, until the fall kills it.
+		/// </summary>
+		protected void WalkIntoThePit()
+		{
+			WalkTo(44.5f);
+			TBR.FSMTrampController oTramp = Find<TBR.FSMTrampController>();
+			for (int i = 0; i < 120 && !oTramp.IsDead; i++)
+			{
+				EngineHost.Step(Program.mk_fStep);
+			}
+		}
+
 		protected static T Find<T>() where T : UnityEngine.Object
 		{
 			return UnityEngine.Object.FindObjectOfType<T>();

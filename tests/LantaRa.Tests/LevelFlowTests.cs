@@ -190,7 +190,7 @@ namespace LantaRa.Tests
 			Assert.True(Shown("HumanGUI"));
 
 			MoveTramp(10f);
-			Find<TBR.FSMTrampController>().Die();
+			WalkIntoThePit();
 			Run(0.5f);
 			Assert.False(Shown("HumanGUI"));
 			Assert.False(Find<InputManager>().IsInputActive);

@@ -5,7 +5,7 @@ namespace TBR
 {
     /// <summary>
     /// The tramp goes into the portal it walked to (FSMTrampData.m_oTargetPortal) and comes out at its destination
-    /// portal, then walks again.
+    /// portal; it walks again once the stick no longer points up (so a held stick does not take it straight back).
     /// </summary>
     public class CharStateTrampPortal : FSMCharState
     {
@@ -33,7 +33,18 @@ namespace TBR
             oTrampData.m_bMoving = false;
             oTrampData.m_oTargetPortal = null;
             m_oStats.EnterInPortal();
-            SetTrigger(mk_sGoToWalk);
+        }
+
+        public override void UpdateTransitionIn()
+        {
+            base.UpdateTransitionIn();
+            CheckGoToWalk();
+        }
+
+        public override void UpdateState()
+        {
+            base.UpdateState();
+            CheckGoToWalk();
         }
 
         public override void Reset()
@@ -41,6 +52,14 @@ namespace TBR
             base.Reset();
 
             m_oAnimator.ResetTrigger(mk_sGoToWalk);
+        }
+
+        private void CheckGoToWalk()
+        {
+            if (!m_bTriggerChangeRequested && m_oCharData.m_v3VSDirection.y <= 0f)
+            {
+                SetTrigger(mk_sGoToWalk);
+            }
         }
         #endregion
     }
