@@ -86,8 +86,9 @@ namespace LantaRa.Tests
 			Run(1f);
 
 			// The side jump ended at the first mask: taken, it unlocks the god state.
-			Assert.Equal((int)EMask.ACTIVE, SaveLoad.GetInt(Savenames.GodPowerPrefix + EPower.RIFT, 0));
-			Assert.False(GameObject.Find("Mask_RIFT"));
+			Assert.Equal((int)EMask.ACTIVE, SaveLoad.GetInt(Savenames.GodPowerPrefix + EPower.CELESTIAL, 0));
+			Assert.Equal(1, SaveLoad.GetInt(Savenames.FirstMaskCatched, 0));
+			Assert.False(GameObject.Find("Mask_CELESTIAL"));
 
 			EngineHost.HoldKey(KeyCode.LeftArrow);
 			Run(0.2f);

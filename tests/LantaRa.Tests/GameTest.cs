@@ -72,14 +72,14 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// Walks the tramp past x with the arrow key held, pressing it again where the tramp stopped (a mask taken on
-		/// the way turns input off for a moment); fails if the tramp gets nowhere.
+		/// the way turns input off for a moment); fails if the tramp stays put on two presses.
 		/// </summary>
 		protected void WalkTo(float fX)
 		{
 			Transform oTramp = Find<Keeper>().TrampTransform;
 			float fSign = Mathf.Sign(fX - oTramp.position.x);
 			KeyCode eKey = fSign > 0f ? KeyCode.RightArrow : KeyCode.LeftArrow;
-			while ((fX - oTramp.position.x) * fSign > 0f)
+			for (int iStill = 0; (fX - oTramp.position.x) * fSign > 0f; )
 			{
 				float fFrom = oTramp.position.x;
 				EngineHost.HoldKey(eKey);
@@ -89,7 +89,8 @@ namespace LantaRa.Tests
 				}
 				EngineHost.ReleaseKey(eKey);
 				Run(0.1f);
-				if (oTramp.position.x == fFrom)
+				iStill = oTramp.position.x == fFrom ? iStill + 1 : 0;
+				if (iStill == 2)
 				{
 					throw new InvalidOperationException("the tramp stays at " + oTramp.position);
 				}

@@ -93,10 +93,15 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J6_MasksFollowSavedPowers_NewGameAndExitAskFirst()
 		{
+			// The masks of the sun and the rift, the first two along the way, taken in play.
+			Options.SetMusicOn(false);
+			SaveLoad.SetInt("FirstPlayCinematic", 1);
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
+			LoadScene("Level_01");
+			Run(0.5f);
+			WalkTo(12.5f);
 			SaveLoad.SetInt("SavegameAvailable", (int)ESave.YES);
 			SaveLoad.SetString(Savenames.LatestPlayedLevel, "Level_04");
-			SaveLoad.SetInt(Savenames.GodPowerPrefix + EPower.RIFT, (int)EMask.ACTIVE);
-			Options.SetMusicOn(false);
 			LoadScene(Savenames.MainMenu);
 			Assert.Equal(Color.white, Get<Image>("MaskRift").color);
 			Assert.Equal(Color.gray, Get<Image>("MaskRain").color);

@@ -12,18 +12,24 @@ namespace LantaRa.Tests
 	{
 		#region Helpers
 		/// <summary>
-		/// Level_01 after its first play (no cinematic), mouse and touch input, the powers owned; then the god state.
+		/// Level_01 after its first play (no cinematic), mouse and touch input, the powers owned (the tramp walks to their
+		/// masks and back to the start); then the god state.
 		/// </summary>
 		private void StartInGodState(params EPower[] aeOwned)
 		{
 			SaveLoad.SetInt("FirstPlayCinematic", 1);
 			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
-			foreach (EPower ePower in aeOwned)
-			{
-				SaveLoad.SetInt(Savenames.GodPowerPrefix + ePower, (int)EMask.ACTIVE);
-			}
 			LoadScene("Level_01");
 			Run(1f);
+			foreach (EPower ePower in aeOwned)
+			{
+				WalkTo(Named("Mask_" + ePower).transform.position.x + 0.5f);
+			}
+			if (aeOwned.Length > 0)
+			{
+				WalkTo(0f);
+				Run(2f);
+			}
 			Find<MaskManager>().StartGodMode();
 			Run(0.1f);
 		}

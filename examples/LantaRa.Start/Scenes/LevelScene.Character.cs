@@ -140,7 +140,7 @@ namespace LantaRa.Start
 				"m_oCharTransform", oTramp.transform, "m_fKillHeight", -10f);
 
 			// The level's masks along the way, one per power.
-			EPower[] aePowers = { EPower.RIFT, EPower.EARTHROTATE, EPower.RAIN, EPower.CELESTIAL };
+			EPower[] aePowers = { EPower.CELESTIAL, EPower.RIFT, EPower.EARTHROTATE, EPower.RAIN };
 			float[] afMaskX = { 8f, 12f, 17f, 26f };
 			for (int i = 0; i < aePowers.Length; i++)
 			{
