@@ -42,6 +42,21 @@ namespace LantaRa.Tests
 			return iPlaying;
 		}
 
+		/// <summary>
+		/// The mouse's left button goes down on one world point and is let go on another, after 1.5 s there.
+		/// </summary>
+		private void MouseDrag(Vector3 v3From, Vector3 v3To)
+		{
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(v3From));
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.HoldKey(KeyCode.Mouse0);
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(v3To));
+			Run(1.5f);
+			EngineHost.ReleaseKey(KeyCode.Mouse0);
+			EngineHost.Step(Program.mk_fStep);
+		}
+
 		private void GodState(bool bGod)
 		{
 			if (bGod)
@@ -175,20 +190,56 @@ namespace LantaRa.Tests
 		[Fact]
 		public void J37_StatisticsCountSaveAndReportProgress()
 		{
+			SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.TOUCH);
 			Level();
-			Statistics oStatistics = Find<Statistics>();
-			oStatistics.Dead();
-			oStatistics.EnterInPortal();
-			oStatistics.AddRain(4f);
-			oStatistics.AddRain(4f);
-			oStatistics.SetCollectableCatchedInLevel(106, 107);
-			oStatistics.SetCollectableCatchedInLevel(107, 107);
+			Run(0.5f);
+
+			// A trip through the portal on the left (the stick up).
+			WalkTo(-5f);
+			EngineHost.HoldKey(KeyCode.UpArrow);
+			Run(0.5f);
+			EngineHost.ReleaseKey(KeyCode.UpArrow);
+			Run(0.1f);
+			Assert.Equal(1f, UnityAchievementManager.GetAchievementProgress(AchievementType.USE_PORTALS));
+
+			// Right over the boulder, catching both collectables of the level: the count goes out 4 s after the last.
+			WalkTo(-11f);
+			JumpWith(KeyCode.RightArrow);
+			WalkTo(30.5f);
 			Assert.False(UnityAchievementManager.IsAchievementDone(AchievementType.CATCH_COLLECTIBLE_LEVEL_1));
 			EngineHost.Run(4.2f, 0.2f);
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.CATCH_COLLECTIBLE_LEVEL_1));
+
+			// Into the pit: a death. Then over it, up the steps and off the highest through the fall-from-height area.
+			WalkIntoThePit();
+			Run(1.5f);
 			Assert.Equal(1f, SaveLoad.GetFloat("Save_DIE_MANY_TIMES", 0f));
-			Assert.Equal(1f, UnityAchievementManager.GetAchievementProgress(AchievementType.USE_PORTALS));
-			Assert.Equal(8f, SaveLoad.GetFloat("Save_RAIN_FOREVER", 0f));
+			WalkTo(43.5f);
+			JumpWith(KeyCode.RightArrow);
+			WalkTo(51.6f);
+			for (int i = 0; i < 3; i++)
+			{
+				JumpWith(KeyCode.RightArrow);
+			}
+			Run(0.5f);
+			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.FALL_FROM_HIGHT));
+
+			// Back by the map to the start; the mask on, two clouds dragged over the mill: 7 s of rain are saved.
+			Click("MapButton");
+			Click("MapSpawnPoint_" + mk_sLevel);
+			Click("AdviceYesButton");
+			Run(1f);
+			WalkTo(0.5f);
+			Run(1.5f);
+			Transform oTramp = Find<Keeper>().TrampTransform;
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(oTramp.position + new Vector3(0f, 0.5f, 0f)));
+			EngineHost.PressKey(KeyCode.Mouse0);
+			Run(1.2f);
+			Assert.True(Find<MaskManager>().IsInGodState);
+			MouseDrag(GameObject.Find("Cloud1").transform.position, new Vector3(6.5f, 4f, 0f));
+			MouseDrag(GameObject.Find("Cloud2").transform.position, new Vector3(7.5f, 4f, 0f));
+			Run(8f);
+			Assert.InRange(SaveLoad.GetFloat("Save_RAIN_FOREVER", 0f), 7f, 7.1f);
 			Assert.Equal(10f, Statistics.GetStatsMaxProgress(AchievementType.WALK_FOR_MILES));
 
 			// Play time counts while playing, in whole minutes saved.
@@ -197,8 +248,8 @@ namespace LantaRa.Tests
 			Assert.InRange(Statistics.GetPlayedTimeInSeconds() - iSeconds, 60, 62);
 			Assert.True(SaveLoad.GetInt(Statistics.PlayedTimeToken, 0) >= 1);
 
-			// Moon time in minutes, flushed every 10 s and when it hides; the first boss win also grants the speed
-			// and few-deaths achievements.
+			// Moon time in minutes, flushed every 10 s and when it hides; the first boss win (the sun's ray on the
+			// boss) also grants the speed and few-deaths achievements.
 			Moon oMoon = Find<Moon>();
 			oMoon.Hide();
 			float fMoon = SaveLoad.GetFloat("Save_PLAY_BY_NIGHT", 0f);
@@ -206,15 +257,17 @@ namespace LantaRa.Tests
 			EngineHost.Run(12f, 0.5f);
 			oMoon.Hide();
 			Assert.InRange(SaveLoad.GetFloat("Save_PLAY_BY_NIGHT", 0f) - fMoon, 0.19f, 0.21f);
-			Find<FinalBoss>().Defeat();
+			Sun oSun = Find<Sun>();
+			oSun.Show();
+			Assert.True(Click("SunRotate"));
+			oSun.RotateSunMouse();
+			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(GameObject.Find("FinalBoss").transform.position));
+			Run(0.1f);
+			EngineHost.PressKey(KeyCode.Mouse0);
+			Run(0.1f);
 			Assert.Equal(1f, SaveLoad.GetFloat("Save_FINAL_BOSS_TWICE", 0f));
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.GOD_SPEED));
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.RIDE_ETERNAL));
-
-			// The area below a high ledge: the tramp falling in grants the achievement.
-			Find<Keeper>().TrampTransform.position = GameObject.Find("FallFromHeightArea").transform.position;
-			Run(0.1f);
-			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.FALL_FROM_HIGHT));
 		}
 
 		[Fact]
