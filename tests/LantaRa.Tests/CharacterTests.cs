@@ -64,11 +64,19 @@ namespace LantaRa.Tests
 			Assert.False(Shown("HintGamepad") || Shown("HintGamepadJump"));
 			Assert.True(Find<TriggerFXByTramp>().GetComponent<ParticleSystem>().isPlaying);
 
-			Hold(KeyCode.RightArrow, 1f);
+			Animator oAnimator = m_oTramp.GetComponent<Animator>();
+			Assert.Equal("Idle", oAnimator.CurrentControllerState);
+			EngineHost.HoldKey(KeyCode.RightArrow);
+			Run(0.5f);
+			Assert.Equal("Walk", oAnimator.CurrentControllerState);
+			Run(0.5f);
+			EngineHost.ReleaseKey(KeyCode.RightArrow);
+			Run(0.1f);
 			float fStop = m_oTramp.position.x;
 			Assert.InRange(fStop, 3f, 4.5f);
 			Run(0.5f);
 			Assert.Equal(fStop, m_oTramp.position.x);
+			Assert.Equal("Idle", oAnimator.CurrentControllerState);
 
 			Press(KeyCode.Space);
 			Assert.True(m_oTramp.position.y > 0.5f);

@@ -83,7 +83,7 @@ namespace LantaRa.Tests
 			{
 				float fFrom = oTramp.position.x;
 				EngineHost.HoldKey(eKey);
-				for (int i = 0; i < 60 && (fX - oTramp.position.x) * fSign > 0f; i++)
+				for (int i = 0; i < 90 && (fX - oTramp.position.x) * fSign > 0f; i++)
 				{
 					EngineHost.Step(Program.mk_fStep);
 				}

@@ -241,6 +241,7 @@ namespace LantaRa.Tests
 			Run(8f);
 			Assert.InRange(SaveLoad.GetFloat("Save_RAIN_FOREVER", 0f), 7f, 7.1f);
 			Assert.Equal(10f, Statistics.GetStatsMaxProgress(AchievementType.WALK_FOR_MILES));
+			Assert.True(SaveLoad.GetFloat("Save_WALK_FOR_MILES", 0f) > 0f);
 
 			// Play time counts while playing, in whole minutes saved.
 			int iSeconds = Statistics.GetPlayedTimeInSeconds();

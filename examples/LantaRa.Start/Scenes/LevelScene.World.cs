@@ -1,6 +1,6 @@
 // The level scene's world part (issue 11): SFX pools and collision effects, god-state graphics and lightmaps,
 // statistics with its areas, the debug overlay. Placed away from the tramp's path (x from 100), so only what meets
-// them on purpose sets them off.
+// them on purpose sets them off; the fall-from-height area is above the sand landing below the character part's steps.
 using UnityEngine;
 using UnityEngine.UI;
 
