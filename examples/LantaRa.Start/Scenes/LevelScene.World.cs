@@ -1,7 +1,8 @@
 // The level scene's world part: SFX pools and collision effects, god-state graphics and lightmaps,
 // statistics with its areas, the debug overlay. The water, sparks and areas lie away from the tramp's path (x from 100),
-// so only what meets them on purpose sets them off; the shatter rock lies under the breaking rift's rock, and the
-// backdrop, the electric arc, the god state's sparks and mist and the cracked stone in view of the level's start.
+// so only what meets them on purpose sets them off; the fall-from-height area is above the sand landing below the
+// character part's steps; the shatter rock lies under the breaking rift's rock, and the backdrop, the electric arc, the
+// god state's sparks and mist and the cracked stone in view of the level's start.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -144,7 +145,7 @@ namespace LantaRa.Start
 			oMist.startColor = Color.white;
 			SceneKit.Set(oMist.gameObject.AddComponent<SFXGodStateColorChange>(), "m_oGodStartColor", Color.cyan);
 
-			GameObject oStone = Object.FindObjectOfType<SunReactiveElement>().gameObject;
+			GameObject oStone = GameObject.Find("SunStone");
 			oStone.AddComponent<Renderer>().material = NewMaterial("Stone_Crack");
 			SFX_QuakeCrack oCrack = oStone.AddComponent<SFX_QuakeCrack>();
 			SceneKit.Set(oCrack, "m_oKeeper", oKeeper, "m_iTotalSteps", 4, "m_fTimeStep", 0.25f);
@@ -176,7 +177,8 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// Statistics with the moon and boss of the scene (if any), the skate park and the fall-from-height area.
+		/// Statistics with the moon and boss of the scene (if any), the skate park and the fall-from-height area; the
+		/// tramp's death, its portal trips and the rain over the mill count in it.
 		/// </summary>
 		private static void BuildStatistics(GameObject oWorld, LayerMask lmTramp)
 		{
@@ -190,10 +192,16 @@ namespace LantaRa.Start
 			SceneKit.Set(oStatistics, "m_oMoon", Object.FindObjectOfType<Moon>(), "m_oFinalBoss", Object.FindObjectOfType<FinalBoss>(),
 				"m_oSkatePArkWalkCollider", oSkateArea, "m_lmTrampLayer", lmTramp);
 			SceneKit.Set(Object.FindObjectOfType<TBR.CharStateTrampWalk>(), "m_oStats", oStatistics);
+			SceneKit.Set(Object.FindObjectOfType<TBR.CharStateTrampPortal>(), "m_oStats", oStatistics);
+			SceneKit.Set(Object.FindObjectOfType<TBR.FSMTrampController>(), "m_oStats", oStatistics);
+			SceneKit.Set(Object.FindObjectOfType<RainMillMove>(), "m_oStats", oStatistics);
 
+			// Above the sand landing below the highest step: only a fall from there goes through it.
 			GameObject oFallArea = SceneKit.Child("FallFromHeightArea", oWorld);
-			oFallArea.transform.position = new Vector3(140f, -20f, 0f);
-			oFallArea.AddComponent<BoxCollider>().isTrigger = true;
+			oFallArea.transform.position = new Vector3(56.5f, 3.5f, 0f);
+			BoxCollider oFallBox = oFallArea.AddComponent<BoxCollider>();
+			oFallBox.isTrigger = true;
+			oFallBox.size = new Vector3(3f, 1f, 4f);
 			SceneKit.Set(oFallArea.AddComponent<StatsHeightAchiArea>(), "m_oStats", oStatistics, "m_lmTrampLayer", lmTramp);
 		}
 
