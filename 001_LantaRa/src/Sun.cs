@@ -182,7 +182,7 @@ public class Sun : GameComponent
         }
 
         // Drag takes priority over rotation. Rotation follows the pointer only in mouse-rotate
-        // mode or when the cursor is hidden.
+        // mode or when the cursor is hidden; a target the gamepad selected is followed instead.
         if (!Paused)
         {
             if (m_bSelected)
@@ -194,7 +194,11 @@ public class Sun : GameComponent
                 if (m_bMouseRotate || !Cursor.visible)
                 {
                     PointerEventData oEventData;
-                    if (InputSystem.GetPointerEventData(m_kiValidButton, out oEventData))
+                    if (m_oCurrentTarget != null)
+                    {
+                        ComputeRotationToTarget();
+                    }
+                    else if (InputSystem.GetPointerEventData(m_kiValidButton, out oEventData))
                     {
                         ComputeRotationToTarget(oEventData.position);
                     }

@@ -16,8 +16,20 @@ namespace LantaRa.Tests
 		/// </summary>
 		private void StartInGodState(params EPower[] aeOwned)
 		{
+			StartInGodState(InputType.TOUCH, aeOwned);
+		}
+
+		/// <summary>
+		/// The same with that input type saved; for the pad's, a pad is plugged in at launch.
+		/// </summary>
+		private void StartInGodState(InputType eInputType, params EPower[] aeOwned)
+		{
 			SaveLoad.SetInt("FirstPlayCinematic", 1);
-			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)eInputType);
+			if (eInputType == InputType.JOYSTICK)
+			{
+				EngineHost.SetJoystickNames("Xbox One Controller");
+			}
 			foreach (EPower ePower in aeOwned)
 			{
 				SaveLoad.SetInt(Savenames.GodPowerPrefix + ePower, (int)EMask.ACTIVE);
@@ -168,6 +180,35 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
+		/// The pad's left stick pushes the cursor target around and the selection onto the sun's target, which rides on
+		/// it: in rotate mode the sun aims at that target as it moves, not at the mouse, and Action1 shoots the ray.
+		/// </summary>
+		[Fact]
+		public void WithAPadTheSunAimsAtTheTargetTheLeftStickMoves()
+		{
+			StartInGodState(InputType.JOYSTICK, EPower.CELESTIAL);
+			Sun oSun = Find<Sun>();
+			Transform trTarget = Named("SunTarget").transform;
+			Assert.True(Click("SunRotate"));
+			// Right onto the switch, right onto the target, then down.
+			for (int i = 0; i < 3; i++)
+			{
+				EngineHost.SetAxis(i < 2 ? "joystick 1 analog 0" : "joystick 1 analog 1", i < 2 ? 1f : -1f);
+				Run(0.3f);
+				EngineHost.SetAxis("joystick 1 analog 0", 0f);
+				EngineHost.SetAxis("joystick 1 analog 1", 0f);
+				Run(0.1f);
+				Assert.Equal(i > 0, Vector3.Angle(-oSun.transform.up, trTarget.position - oSun.transform.position) < 1f);
+			}
+			Assert.True(trTarget.position.x > 1f && trTarget.position.y < -0.5f);
+			EngineHost.HoldKey("joystick 1 button 0");
+			Run(0.1f);
+			Assert.True(oSun.IsSunRayActive);
+			EngineHost.ReleaseKey("joystick 1 button 0");
+			NoErrors();
+		}
+
+		/// <summary>
 		/// SunRay.cs:132: a chain of seven mirrors fills the hit list with the first hit and six bounces.
 		/// </summary>
 		[Fact]
@@ -224,10 +265,11 @@ namespace LantaRa.Tests
 			Run(0.1f);
 			Assert.True(Named("MoonSelection").GetComponent<Renderer>().enabled);
 			Assert.Equal(trPlatform.Find("NewMoonFX").position, trActivation.position);
-			// A pad's stick moves the selection from the switch to the moon; two presses take it to its full phase.
+			// A pad's stick moves the selection from the switch back to the moon, the last; two presses take it to its
+			// full phase.
 			EngineHost.SetJoystickNames("Xbox One Controller");
 			Cursor.visible = false;
-			EngineHost.SetAxis("joystick 1 analog 0", 1f);
+			EngineHost.SetAxis("joystick 1 analog 0", -1f);
 			Run(0.1f);
 			EngineHost.SetAxis("joystick 1 analog 0", 0f);
 			for (int i = 0; i < 2; i++)
@@ -243,6 +285,26 @@ namespace LantaRa.Tests
 			Assert.False(trPlatform.Find("FullMoonFX").gameObject.activeSelf);
 			Assert.False(trActivation.gameObject.activeSelf);
 			Assert.False(Named("Daylight").GetComponent<Renderer>().enabled);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// With a pad, the left stick steps the selection from the sun's target onto the first cloud and Action1 takes it.
+		/// </summary>
+		[Fact]
+		public void APadStepsOntoACloudAndAction1TakesIt()
+		{
+			StartInGodState(InputType.JOYSTICK, EPower.RAIN);
+			Cloud oCloud = Named("Cloud1").GetComponent<Cloud>();
+			EngineHost.SetAxis("joystick 1 analog 0", 1f);
+			Run(0.1f);
+			EngineHost.SetAxis("joystick 1 analog 0", 0f);
+			EngineHost.HoldKey("joystick 1 button 0");
+			Run(0.1f);
+			Assert.NotEqual(-1, Find<RainPower>().GetIDFromCloud(oCloud));
+			EngineHost.ReleaseKey("joystick 1 button 0");
+			Run(0.1f);
+			Assert.Equal(-1, Find<RainPower>().GetIDFromCloud(oCloud));
 			NoErrors();
 		}
 

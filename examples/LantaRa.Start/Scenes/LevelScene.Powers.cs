@@ -138,13 +138,15 @@ namespace LantaRa.Start
 			SceneKit.Set(oMirror.AddComponent<SunReflectionSurface>(), "m_trReflection", trReflection, "m_oReflectionEffect", Fx("MirrorFX", oMirror));
 			Block("SunStone", oPowers, new Vector3(2f, 1.5f, 0f), mk_iRayLayer).AddComponent<SunReactiveElement>();
 
-			GameObject oTarget = Place(SceneKit.Child("SunTarget", oPowers), new Vector3(3f, -1f, 0f));
-			SceneKit.Set(Keep(oTarget.AddComponent<SunTarget>(), oKeeper), "m_oSun", oSun, "m_oSelectionRenderer", Selection("SunTargetSelection", oTarget));
-
 			SunCursorTarget oCursorTarget = Keep(SceneKit.Add<SunCursorTarget>("SunCursorTarget", oPowers), oKeeper);
 			SceneKit.Set(oCursorTarget, "m_oSun", oSun, "m_vJoyPadCursorSpeed", new Vector3(10f, 10f, 0f),
 				"m_crvJoypadCursorsSpeedX", AnimationCurve.Linear(-1f, -1f, 1f, 1f), "m_crvJoypadCursorsSpeedY", AnimationCurve.Linear(-1f, -1f, 1f, 1f),
 				"m_oJoystickInputController", Object.FindObjectOfType<JoystickInputController>());
+
+			// The target rides on the gamepad's cursor, with its blank art: in view, it joins the pad's navigation.
+			GameObject oTarget = SceneKit.Child("SunTarget", oCursorTarget.gameObject);
+			oTarget.AddComponent<Renderer>();
+			SceneKit.Set(Keep(oTarget.AddComponent<SunTarget>(), oKeeper), "m_oSun", oSun, "m_oSelectionRenderer", Selection("SunTargetSelection", oTarget));
 
 			// The sun/moon switch, placed by its Start in the screen's bottom-right corner.
 			GameObject oSwitch = Block("SunMoonSwitch", oPowers, Vector3.zero, mk_iSunLayer);
