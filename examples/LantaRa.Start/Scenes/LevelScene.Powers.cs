@@ -120,6 +120,10 @@ namespace LantaRa.Start
 				"m_oSunRayReferencePoint", trReference, "m_oRayGraphic", Graphic("RayGraphic", oSunRay.gameObject).gameObject,
 				"m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer),
 				"m_oBaseRayParticle", Fx("RayBaseFX", oSunRay.gameObject), "m_oEndRayParticle", Fx("RayEndFX", oSunRay.gameObject));
+			foreach (string sSound in new[] { "sfx_powers_celestial_ray_still", "sfx_powers_celestial_ray_move", "sfx_powers_celestial_ray_loop" })
+			{
+				SoundGroup(sSound);
+			}
 
 			SceneKit.Set(oSun, "m_iSunLayer", (LayerMask)(1 << mk_iSunLayer), "m_fMaxRotation", 60f, "m_oSunRay", oSunRay,
 				"m_oMaxLimitY", Place(SceneKit.Child("SunLimitMaxY", oPowers), new Vector3(0f, 6f, 0f)),
