@@ -79,15 +79,24 @@ namespace LantaRa.Tests
 			Transform oTramp = Find<Keeper>().TrampTransform;
 			float fSign = Mathf.Sign(fX - oTramp.position.x);
 			KeyCode eKey = fSign > 0f ? KeyCode.RightArrow : KeyCode.LeftArrow;
+			bool bPad = Input.GetJoystickNames().Length > 0;
 			for (int iStill = 0; (fX - oTramp.position.x) * fSign > 0f; )
 			{
 				float fFrom = oTramp.position.x;
-				EngineHost.HoldKey(eKey);
+				if (bPad)
+				{
+					EngineHost.SetAxis("joystick 1 analog 0", fSign);
+				}
+				else
+				{
+					EngineHost.HoldKey(eKey);
+				}
 				for (int i = 0; i < 90 && (fX - oTramp.position.x) * fSign > 0f; i++)
 				{
 					EngineHost.Step(Program.mk_fStep);
 				}
 				EngineHost.ReleaseKey(eKey);
+				EngineHost.SetAxis("joystick 1 analog 0", 0f);
 				Run(0.1f);
 				iStill = oTramp.position.x == fFrom ? iStill + 1 : 0;
 				if (iStill == 2)

@@ -120,6 +120,10 @@ namespace LantaRa.Start
 				"m_oSunRayReferencePoint", trReference, "m_oRayGraphic", Graphic("RayGraphic", oSunRay.gameObject).gameObject,
 				"m_lmRayCollisionLayerMask", (LayerMask)(1 << mk_iRayLayer),
 				"m_oBaseRayParticle", Fx("RayBaseFX", oSunRay.gameObject), "m_oEndRayParticle", Fx("RayEndFX", oSunRay.gameObject));
+			foreach (string sSound in new[] { "sfx_powers_celestial_ray_still", "sfx_powers_celestial_ray_move", "sfx_powers_celestial_ray_loop" })
+			{
+				SoundGroup(sSound);
+			}
 
 			SceneKit.Set(oSun, "m_iSunLayer", (LayerMask)(1 << mk_iSunLayer), "m_fMaxRotation", 60f, "m_oSunRay", oSunRay,
 				"m_oMaxLimitY", Place(SceneKit.Child("SunLimitMaxY", oPowers), new Vector3(0f, 6f, 0f)),
@@ -138,13 +142,15 @@ namespace LantaRa.Start
 			SceneKit.Set(oMirror.AddComponent<SunReflectionSurface>(), "m_trReflection", trReflection, "m_oReflectionEffect", Fx("MirrorFX", oMirror));
 			Block("SunStone", oPowers, new Vector3(2f, 1.5f, 0f), mk_iRayLayer).AddComponent<SunReactiveElement>();
 
-			GameObject oTarget = Place(SceneKit.Child("SunTarget", oPowers), new Vector3(3f, -1f, 0f));
-			SceneKit.Set(Keep(oTarget.AddComponent<SunTarget>(), oKeeper), "m_oSun", oSun, "m_oSelectionRenderer", Selection("SunTargetSelection", oTarget));
-
 			SunCursorTarget oCursorTarget = Keep(SceneKit.Add<SunCursorTarget>("SunCursorTarget", oPowers), oKeeper);
 			SceneKit.Set(oCursorTarget, "m_oSun", oSun, "m_vJoyPadCursorSpeed", new Vector3(10f, 10f, 0f),
 				"m_crvJoypadCursorsSpeedX", AnimationCurve.Linear(-1f, -1f, 1f, 1f), "m_crvJoypadCursorsSpeedY", AnimationCurve.Linear(-1f, -1f, 1f, 1f),
 				"m_oJoystickInputController", Object.FindObjectOfType<JoystickInputController>());
+
+			// The target rides on the gamepad's cursor, with its blank art: in view, it joins the pad's navigation.
+			GameObject oTarget = SceneKit.Child("SunTarget", oCursorTarget.gameObject);
+			oTarget.AddComponent<Renderer>();
+			SceneKit.Set(Keep(oTarget.AddComponent<SunTarget>(), oKeeper), "m_oSun", oSun, "m_oSelectionRenderer", Selection("SunTargetSelection", oTarget));
 
 			// The sun/moon switch, placed by its Start in the screen's bottom-right corner.
 			GameObject oSwitch = Block("SunMoonSwitch", oPowers, Vector3.zero, mk_iSunLayer);
