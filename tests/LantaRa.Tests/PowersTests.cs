@@ -305,7 +305,7 @@ namespace LantaRa.Tests
 			StartInGodState(InputType.JOYSTICK, EPower.RAIN);
 			Cloud oCloud = Named("Cloud1").GetComponent<Cloud>();
 			FieldInfo oCursorCloud = typeof(RainPower).GetField("m_oCurrentCursorCloud", BindingFlags.NonPublic | BindingFlags.Instance);
-			for (int i = 0; i < 10 && oCursorCloud.GetValue(Find<RainPower>()) != oCloud; i++)
+			for (int i = 0; i < 10 && (Cloud)oCursorCloud.GetValue(Find<RainPower>()) != oCloud; i++)
 			{
 				EngineHost.SetAxis("joystick 1 analog 0", 1f);
 				Run(0.1f);
