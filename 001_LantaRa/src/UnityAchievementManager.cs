@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
@@ -81,6 +82,18 @@ public static class UnityAchievementManager
         }
         LantaRa.SaveLoad.Save(true);
         Debug.Log("Stats and achievements cleared");
+    }
+
+    /// <summary>
+    /// Adds the saved keys of every achievement's progress (floats) and done flag (ints), which a wiped save keeps.
+    /// </summary>
+    public static void AddRecordKeys(List<string> asProgressKeys, List<string> asDoneKeys)
+    {
+        for (int i = 0; i < mk_iCount; ++i)
+        {
+            asProgressKeys.Add(Key((AchievementType)i, mk_sProgressSuffix));
+            asDoneKeys.Add(Key((AchievementType)i, mk_sDoneSuffix));
+        }
     }
 
     public static float GetAchievementProgress(AchievementType eAchievement)

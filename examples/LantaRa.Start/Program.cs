@@ -155,7 +155,9 @@ namespace LantaRa.Start
 					EngineHost.Run(fSeconds, mk_fStep);
 					break;
 				default:
+					// The press's frame, then the frame it is let go in (where a mouse button's click lands).
 					ToKey(sLine, EngineHost.PressKey, EngineHost.PressKey);
+					EngineHost.Step(mk_fStep);
 					EngineHost.Step(mk_fStep);
 					break;
 			}
@@ -312,6 +314,7 @@ namespace LantaRa.Start
 			}
 			s_oOut.WriteLine("  scene: " + SceneManager.GetActiveScene().name + (EngineHost.IsQuitRequested ? " (quit)" : string.Empty));
 			s_oOut.WriteLine("  panels: " + string.Join(", ", ShownPanels().ToArray()));
+			PrintAdvice();
 			PrintStarted();
 			foreach (string sLabel in EngineHost.GuiLabels)
 			{
@@ -319,6 +322,19 @@ namespace LantaRa.Start
 			}
 			PrintPointer();
 			PrintInput();
+		}
+
+		/// <summary>
+		/// The advice dialog's title and text while it shows.
+		/// </summary>
+		private static void PrintAdvice()
+		{
+			GameObject oTitle = GameObject.Find("AdviceTitle");
+			GameObject oContent = GameObject.Find("AdviceContent");
+			if (oTitle != null && oContent != null)
+			{
+				s_oOut.WriteLine("  advice: " + oTitle.GetComponent<Text>().text + ": " + oContent.GetComponent<Text>().text.Trim().Replace("\n", " | "));
+			}
 		}
 
 		/// <summary>

@@ -135,6 +135,30 @@ namespace LantaRa.Tests
 			Assert.Equal((int)TBR.InputType.JOYSTICK, LantaRa.SaveLoad.GetInt(TBR.TrampPlayerInput.TouchInputTypeKey, 0));
 		}
 
+		/// <summary>
+		/// The mouse's left button pressed and let go over the Play button clicks it: the input choice shows. Pressed
+		/// over Options and let go over Play, it clicks neither.
+		/// </summary>
+		[Fact]
+		public void AMousePressAndReleaseOverPlayClicksIt()
+		{
+			LoadScene(Savenames.MainMenu);
+			EngineHost.SetMousePosition(GameObject.Find("OptionsButton").transform.position);
+			Run(0.05f);
+			EngineHost.HoldKey(KeyCode.Mouse0);
+			Run(0.05f);
+			EngineHost.SetMousePosition(GameObject.Find("PlayButton").transform.position);
+			Run(0.05f);
+			EngineHost.ReleaseKey(KeyCode.Mouse0);
+			Run(0.1f);
+			Assert.False(Shown("OptionsPanel"));
+			Assert.False(Shown("InputChoice"));
+
+			EngineHost.PressKey(KeyCode.Mouse0);
+			Run(0.1f);
+			Assert.True(Shown("InputChoice"));
+		}
+
 		[Fact]
 		public void PlayWithSaveContinuesTheLatestLevel()
 		{
@@ -182,6 +206,40 @@ namespace LantaRa.Tests
 			Assert.False(EngineHost.IsQuitRequested);
 			Click("AdviceYesButton");
 			Assert.True(EngineHost.IsQuitRequested);
+		}
+
+		/// <summary>
+		/// An achievement's progress outlives a new game: a portal taken, New game and yes, the achievements dialog still
+		/// shows it, and the new game's level takes its count back from it.
+		/// </summary>
+		[Fact]
+		public void AchievementsOutliveANewGame()
+		{
+			SaveLoad.SetInt("FirstPlayCinematic", 1);
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
+			LoadScene("Level_01");
+			Run(0.5f);
+			WalkTo(-5f);
+			EngineHost.HoldKey(KeyCode.UpArrow);
+			Run(0.5f);
+			EngineHost.ReleaseKey(KeyCode.UpArrow);
+			Click("PauseButton");
+			Click("BackToMenuButton");
+			Click("AdviceYesButton");
+			Run(1f);
+
+			Click("PlayButton");
+			Click("NewGameButton");
+			Click("AdviceYesButton");
+			Run(0.5f);
+			Assert.True(Click("AchievementsButton"));
+			Assert.Contains("USE_PORTALS: 1 / " + Statistics.GetStatsMaxProgress(AchievementType.USE_PORTALS), Advice());
+			Click("AdviceYesButton");
+			Run(0.5f);
+			Click("InputTouchButton");
+			Run(4f);
+			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
+			Assert.Equal(1f, SaveLoad.GetFloat("Save_USE_PORTALS", 0f));
 		}
 
 		[Fact]

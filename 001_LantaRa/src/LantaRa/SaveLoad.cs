@@ -66,17 +66,28 @@ namespace LantaRa
         }
 
         /// <summary>
-        /// Wipes the saved game: every value goes except the settings.
+        /// Wipes the saved game: every value goes except the settings and the achievements' records.
         /// </summary>
         public static void DeleteSave()
         {
             Dictionary<string, int> dicInts = new Dictionary<string, int>();
+            Dictionary<string, float> dicFloats = new Dictionary<string, float>();
             Dictionary<string, string> dicStrings = new Dictionary<string, string>();
-            foreach (string sKey in mk_asSettingIntKeys)
+            List<string> asIntKeys = new List<string>(mk_asSettingIntKeys);
+            List<string> asFloatKeys = new List<string>();
+            UnityAchievementManager.AddRecordKeys(asFloatKeys, asIntKeys);
+            foreach (string sKey in asIntKeys)
             {
                 if (PlayerPrefs.HasKey(sKey))
                 {
                     dicInts[sKey] = PlayerPrefs.GetInt(sKey);
+                }
+            }
+            foreach (string sKey in asFloatKeys)
+            {
+                if (PlayerPrefs.HasKey(sKey))
+                {
+                    dicFloats[sKey] = PlayerPrefs.GetFloat(sKey);
                 }
             }
             foreach (string sKey in mk_asSettingStringKeys)
@@ -92,6 +103,10 @@ namespace LantaRa
             foreach (KeyValuePair<string, int> oPair in dicInts)
             {
                 PlayerPrefs.SetInt(oPair.Key, oPair.Value);
+            }
+            foreach (KeyValuePair<string, float> oPair in dicFloats)
+            {
+                PlayerPrefs.SetFloat(oPair.Key, oPair.Value);
             }
             foreach (KeyValuePair<string, string> oPair in dicStrings)
             {

@@ -2,7 +2,8 @@
 // OnSelect/OnDeselect) and, each frame, the input modules on its object (the first one that wants to be active
 // processes), then the mouse pointer as Unity's pointer input modules handle it: enter/exit as it moves over UI
 // graphics (their RectTransform's rect at its position, in screen pixels as on an overlay canvas) or, through a
-// camera's PhysicsRaycaster, colliders; down/up with the left button. Not Unity's code; written from the callers.
+// camera's PhysicsRaycaster, colliders; down/up with the left button, and a click on a press and release over the
+// same object. Not Unity's code; written from the callers.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -27,6 +28,11 @@ namespace UnityEngine.EventSystems
         /// The mouse's left button as a pointer (id -1, as in Unity).
         /// </summary>
         private PointerEventData m_oMousePointer;
+
+        /// <summary>
+        /// The object that handles a click under the mouse pointer when its left button went down.
+        /// </summary>
+        private GameObject m_oMouseClickPress;
         #endregion
 
         #region Messages
@@ -118,7 +124,8 @@ namespace UnityEngine.EventSystems
         #region Pointer
         /// <summary>
         /// Moves the mouse pointer: exit and enter as the object under it changes, down on the left button's press
-        /// (to the object or the first parent handling it), up to that object on its release.
+        /// (to the object or the first parent handling it), up to that object on its release, then a click when the
+        /// release is over the same click handler as the press.
         /// </summary>
         private void ProcessMouse()
         {
@@ -135,11 +142,17 @@ namespace UnityEngine.EventSystems
             {
                 m_oMousePointer.pressPosition = v2Position;
                 m_oMousePointer.pointerPress = ExecuteEvents.ExecuteHierarchy(m_oMousePointer.pointerEnter, m_oMousePointer, ExecuteEvents.pointerDownHandler);
+                m_oMouseClickPress = ExecuteEvents.GetEventHandler<IPointerClickHandler>(m_oMousePointer.pointerEnter);
             }
             if (Input.GetKeyUp(KeyCode.Mouse0))
             {
                 ExecuteEvents.Execute(m_oMousePointer.pointerPress, m_oMousePointer, ExecuteEvents.pointerUpHandler);
+                if (m_oMouseClickPress != null && m_oMouseClickPress == ExecuteEvents.GetEventHandler<IPointerClickHandler>(m_oMousePointer.pointerEnter))
+                {
+                    ExecuteEvents.Execute(m_oMouseClickPress, m_oMousePointer, ExecuteEvents.pointerClickHandler);
+                }
                 m_oMousePointer.pointerPress = null;
+                m_oMouseClickPress = null;
             }
         }
 

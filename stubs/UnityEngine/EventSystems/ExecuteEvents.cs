@@ -58,6 +58,25 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
+        /// The root, else the first parent up, with an active handler of the event; null when none.
+        /// </summary>
+        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+        {
+            for (Transform trObject = root != null ? root.transform : null; trObject != null; trObject = trObject.parent)
+            {
+                foreach (Component oComponent in trObject.GetComponents<Component>())
+                {
+                    Behaviour oBehaviour = oComponent as Behaviour;
+                    if (oComponent is T && (oBehaviour == null || oBehaviour.enabled) && trObject.gameObject.activeInHierarchy)
+                    {
+                        return trObject.gameObject;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Executes on the root, else on the first parent up that handles the event. The object that handled it, or null.
         /// </summary>
         public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
