@@ -3,7 +3,6 @@ using LantaRa;
 using LantaRa.Start;
 using TBR;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace LantaRa.Tests
@@ -47,11 +46,6 @@ namespace LantaRa.Tests
 		private static bool Shown(string sName)
 		{
 			return GameObject.Find(sName) != null;
-		}
-
-		private static bool SoundPlaying(string sGroup)
-		{
-			return GameObject.Find(sGroup).GetComponentInChildren<AudioSource>().isPlaying;
 		}
 		#endregion
 
@@ -144,79 +138,6 @@ namespace LantaRa.Tests
 			Assert.True(Shown("HintGamepad") && Shown("HintGamepadJump"));
 			Assert.False(Shown("HintMouseKeyboard") || Shown("HintMouseKeyboardJump"));
 			Assert.False(Find<TriggerFXByTramp>().GetComponent<ParticleSystem>().isPlaying);
-		}
-
-		[Fact]
-		public void PortalByStickUpLandingSoundByGroundAndHeightFinalDoorPath()
-		{
-			LoadLevel();
-			Portal oPortal = GameObject.Find("PortalA").GetComponent<Portal>();
-			FSMTrampData oData = (FSMTrampData)Find<FSMTrampController>().CharData;
-
-			Hold(KeyCode.LeftArrow, 1.25f);
-			Assert.InRange(m_oTramp.position.x, -5.5f, -4.5f);
-			EngineHost.HoldKey(KeyCode.UpArrow);
-			Run(0.1f);
-			Assert.Same(oPortal, oData.m_oTargetPortal);
-			Run(0.4f);
-			EngineHost.ReleaseKey(KeyCode.UpArrow);
-			Run(0.1f);
-
-			// Through the portal, out at its destination.
-			Assert.Null(oData.m_oTargetPortal);
-			Assert.InRange(m_oTramp.position.x, -14.1f, -13.9f);
-
-			// Over the boulder and past the pit with side jumps; a drop of 1.5 m from the first step lands on rock; up
-			// the steps to 4.5 m and off the last one onto the sand below.
-			WalkTo(-11f);
-			JumpWith(KeyCode.RightArrow);
-			WalkTo(43.5f);
-			JumpWith(KeyCode.RightArrow);
-			WalkTo(51.6f);
-			JumpWith(KeyCode.RightArrow);
-			Assert.Equal(1.5f, m_oTramp.position.y);
-			WalkTo(51f);
-			Assert.Equal(0f, m_oTramp.position.y);
-			Assert.True(SoundPlaying("sfx_char_land_rock"));
-			WalkTo(51.6f);
-			JumpWith(KeyCode.RightArrow);
-			JumpWith(KeyCode.RightArrow);
-			Assert.Equal(3f, m_oTramp.position.y);
-			JumpWith(KeyCode.RightArrow);
-			Run(0.5f);
-			Assert.Equal(-1.2f, m_oTramp.position.y, 3);
-			Assert.True(SoundPlaying("sfx_char_land_sand_high"));
-			Assert.False(SoundPlaying("sfx_char_land_rock_high"));
-
-			// Back by the map to the spawn point, left to the start; the mask on, the sun's ray aimed at the boss.
-			Assert.True(Click("MapButton"));
-			Assert.True(Click("MapSpawnPoint_Level_01"));
-			Assert.True(Click("AdviceYesButton"));
-			Run(2f);
-			WalkTo(0.5f);
-			Run(1.5f);
-			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(m_oTramp.position + new Vector3(0f, 0.5f, 0f)));
-			Press(KeyCode.Mouse0);
-			Run(1.2f);
-			Assert.True(Find<MaskManager>().IsInGodState);
-			Assert.True(Click("SunRotate"));
-			Vector3 v3Boss = GameObject.Find("FinalBoss").transform.position;
-			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(v3Boss));
-			Run(0.1f);
-			EngineHost.HoldKey(KeyCode.Mouse0);
-			Run(0.2f);
-			EngineHost.ReleaseKey(KeyCode.Mouse0);
-			Run(0.8f);
-			Assert.Equal("WalkThroughFinalDoor", m_oTramp.GetComponent<Animator>().CurrentControllerState);
-			Assert.True(Shown("FX_EndGame"));
-			Assert.True(GameObject.Find("FinalBossDoor").GetComponent<Animator>().GetBool("OpenDoor"));
-			Run(1f);
-			Assert.True(SoundPlaying("sfx_final_door"));
-			Run(2f);
-			Assert.InRange(m_oTramp.position.z, 1f, 4f);
-			Assert.InRange(m_oTramp.position.x, -4f, -2f);
-			Run(6f);
-			Assert.Equal(Savenames.MainMenu, SceneManager.GetActiveScene().name);
 		}
 
 		[Fact]

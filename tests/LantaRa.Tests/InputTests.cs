@@ -1,4 +1,4 @@
-// The input system: one test per job through the start's scenes, and a harmless mistake.
+// The input system through the start's scenes, and harmless mistakes.
 using System.Collections.Generic;
 using System.Reflection;
 using LantaRa.InputSystem;
@@ -62,7 +62,7 @@ namespace LantaRa.Tests
 		}
 		#endregion
 
-		#region Jobs
+		#region Tests
 		/// <summary>
 		/// A state change applies at the next frame (handlers of the new state only, OnStateChanged raised); input
 		/// off stops everything, on brings it back.

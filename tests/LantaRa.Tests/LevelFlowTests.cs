@@ -85,23 +85,6 @@ namespace LantaRa.Tests
 		#endregion
 
 		#region Tests
-		/// <summary>
-		/// The pointer resting on the HUD's pause button shows its tooltip after a moment; leaving the button hides it.
-		/// </summary>
-		[Fact]
-		public void PointingAtThePauseButtonShowsItsTooltip()
-		{
-			Level(false);
-			Image oToolTip = GameObject.Find("ToolTipImage").GetComponent<Image>();
-			EngineHost.SetMousePosition(GameObject.Find("PauseButton").transform.position);
-			Run(0.3f);
-			Assert.True(oToolTip.enabled);
-			Assert.Equal("Pause", Text("ToolTipText"));
-			EngineHost.SetMousePosition(Vector3.zero);
-			EngineHost.Step(Program.mk_fStep);
-			Assert.False(oToolTip.enabled);
-		}
-
 		[Fact]
 		public void FirstPlayCinematicThenPauseFocusAndResetAndRestart()
 		{

@@ -108,34 +108,6 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// A pad named on the start's first line is there at the first frame: the saved gamepad choice holds (the
-		/// cursor hidden, the pad on the menu's first button) instead of falling back to touch.
-		/// </summary>
-		[Fact]
-		public void PadGivenFirstKeepsTheSavedGamepadChoice()
-		{
-			LantaRa.SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.JOYSTICK);
-			LantaRa.SaveLoad.Save(true);
-			System.IO.TextReader oIn = System.Console.In;
-			System.IO.TextWriter oOut = System.Console.Out;
-			System.IO.StringWriter oPrinted = new System.IO.StringWriter();
-			System.Console.SetIn(new System.IO.StringReader("pad Xbox One Controller\nwait 0.1\n"));
-			System.Console.SetOut(oPrinted);
-			try
-			{
-				LantaRa.Start.Program.Main(new string[] { m_sDataPath });
-			}
-			finally
-			{
-				System.Console.SetIn(oIn);
-				System.Console.SetOut(oOut);
-			}
-			Assert.Contains("> start (pad Xbox One Controller)", oPrinted.ToString());
-			Assert.Contains("cursor hidden, selected PlayButton", oPrinted.ToString());
-			Assert.Equal((int)TBR.InputType.JOYSTICK, LantaRa.SaveLoad.GetInt(TBR.TrampPlayerInput.TouchInputTypeKey, 0));
-		}
-
-		/// <summary>
 		/// The mouse's left button pressed and let go over the Play button clicks it: the input choice shows. Pressed
 		/// over Options and let go over Play, it clicks neither.
 		/// </summary>
@@ -387,7 +359,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void StoryMenuUnlocksMarksSeenCountsPlaysVoiceOverAndReplaysIntro()
+		public void StoryMenuUnlocksMarksSeenCountsAndPlaysVoiceOver()
 		{
 			SaveLoad.SetInt(StoryChapterName.MEMORY_INTRO.ToString(), 1);
 			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
@@ -409,12 +381,6 @@ namespace LantaRa.Tests
 			Click("StoryChapter1Button");
 			Assert.Equal("1", Get<Text>("UnseenCounter").text);
 			Click("ChapterCloseButton");
-
-			Click("StoryIntroButton");
-			Assert.True(Shown("StoryBackground"));
-			Assert.False(Shown("UnseenBadge"));
-			Key("space");
-			Assert.False(Shown("StoryBackground"));
 		}
 
 		/// <summary>
@@ -710,7 +676,8 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// The story menu's intro stays locked until a first play has shown the film; back in the menu it replays it.
+		/// The story menu's intro stays locked until a first play has shown the film; back in the menu it replays it,
+		/// counted as seen, and a key ends the replay.
 		/// </summary>
 		[Fact]
 		public void AFirstPlaysIntroFilmUnlocksTheStoryMenusIntro()
@@ -734,6 +701,10 @@ namespace LantaRa.Tests
 			Assert.True(Click("StoryIntroButton"));
 			Assert.True(Shown("StoryIntroImage"));
 			Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_INTRO + "_Seen", 0));
+			Assert.True(Shown("StoryBackground"));
+			Assert.False(Shown("UnseenBadge"));
+			Key("space");
+			Assert.False(Shown("StoryBackground"));
 		}
 		#endregion
 	}

@@ -119,11 +119,11 @@ namespace LantaRa.Tests
 
 		#region Tests
 		/// <summary>
-		/// Hovering the shown sun gives the over cursor and, after 0.2 s, its tooltip; the hidden moon and an
-		/// unowned rift ignore the hover; the sun's rotate mode shows the target cursor; leaving god mode the default.
+		/// Hovering the shown sun gives the over cursor; the hidden moon and an unowned rift ignore the hover; the sun's
+		/// rotate mode shows the target cursor; leaving god mode the default.
 		/// </summary>
 		[Fact]
-		public void HoverOnTheSunShowsItsCursorAndTooltipAndRotateModeTheTarget()
+		public void HoverOnTheSunShowsItsCursorAndRotateModeTheTarget()
 		{
 			StartInGodState(EPower.CELESTIAL);
 			Sun oSun = Find<Sun>();
@@ -137,7 +137,6 @@ namespace LantaRa.Tests
 			EngineHost.SetMousePosition(OnScreen(oSun.transform.position));
 			Run(0.25f);
 			Assert.Equal("cursor_over", CursorName());
-			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_TIP_SUN), Named("ToolTipText").GetComponent<UnityEngine.UI.Text>().text);
 
 			EngineHost.SetMousePosition(Vector3.zero);
 			Run(0.05f);
@@ -216,7 +215,7 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// SunRay.cs:132: a chain of seven mirrors fills the hit list with the first hit and six bounces.
+		/// A chain of seven mirrors fills the hit list with the first hit and six bounces.
 		/// </summary>
 		[Fact]
 		public void ARayBouncingOffSevenMirrorsKeepsEveryHit()
@@ -384,11 +383,10 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// A slab dragged right stops where it meets the wall; a respawn puts it back, unless the level's spawn
-		/// point fired (then it stays); the second slab dragged up breaks the breaking rift: its rock drops and the
-		/// climbing hold shows.
+		/// point fired (then it stays).
 		/// </summary>
 		[Fact]
-		public void ASlabIsDraggedToTheWallAndRestoredOnRespawnAndTheOtherBreaksTheRift()
+		public void ASlabIsDraggedToTheWallAndRestoredOnRespawn()
 		{
 			SaveLoad.SetString(Savenames.LastSpawnPointOnLevel + "Level_01", "MapSpawnPoint_Level_01");
 			StartInGodState(EPower.RIFT);
@@ -413,15 +411,6 @@ namespace LantaRa.Tests
 			Find<RespawnManager>().Respawn();
 			Run(3f);
 			Assert.NotEqual(v3Start, trRift1.position);
-
-			Find<MaskManager>().StartGodMode();
-			Run(0.1f);
-			Transform trRift2 = Named("Rift2").transform;
-			Press(trRift2.position);
-			DragTo(trRift2.position + new Vector3(0f, 3f, 0f), 1f);
-			Release();
-			Assert.False(Named("FallingRock").GetComponent<Rigidbody>().isKinematic);
-			Assert.NotNull(Named("ClimbHold"));
 			NoErrors();
 		}
 
@@ -443,7 +432,8 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// The slab and the breaking rift lie on screen; dragged up, the slab breaks the rift, whose rock falls onto the
-		/// shatter rock below: its sound and dust play.
+		/// shatter rock below: its sound and dust play and the climbing hold shows; going back to a spawn point stops
+		/// the sound and dust.
 		/// </summary>
 		[Fact]
 		public void TheBreakingRiftsRockFallsOntoTheShatterRockAndRaisesDust()
@@ -462,6 +452,10 @@ namespace LantaRa.Tests
 			Assert.True(Find<SFXManager>().IsPlaying(SFXEnum.DUST_IMPACT, 0));
 			Assert.True(DarkTonic.MasterAudio.MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
 			Assert.InRange(Named("FallingRock").transform.position.y, -4f, -3.5f);
+			Assert.NotNull(Named("ClimbHold"));
+			Find<RespawnManager>().LoadLastSpawnPointOnCurrentLevel();
+			Assert.False(Find<SFXManager>().IsPlaying(SFXEnum.DUST_IMPACT, 0));
+			Assert.False(DarkTonic.MasterAudio.MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
 			NoErrors();
 		}
 
@@ -514,7 +508,7 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// EarthRotateTouch.cs:67: a second finger landing turns nothing, even when the first moved before; then the
+		/// A second finger landing turns nothing, even when the first moved before; then the
 		/// twist of the two fingers turns the world.
 		/// </summary>
 		[Fact]

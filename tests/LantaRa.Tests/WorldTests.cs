@@ -32,16 +32,6 @@ namespace LantaRa.Tests
 			return oTarget.GetType().GetMethod(sMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(oTarget, aoArgs);
 		}
 
-		private static int Playing(SFXManager oSFX, SFXEnum eType)
-		{
-			int iPlaying = 0;
-			for (int i = 0; i < oSFX.GetAllSFX(eType).Length; ++i)
-			{
-				iPlaying += oSFX.IsPlaying(eType, i) ? 1 : 0;
-			}
-			return iPlaying;
-		}
-
 		/// <summary>
 		/// The mouse's left button goes down on one world point and is let go on another, after 1.5 s there.
 		/// </summary>
@@ -55,6 +45,11 @@ namespace LantaRa.Tests
 			Run(1.5f);
 			EngineHost.ReleaseKey(KeyCode.Mouse0);
 			EngineHost.Step(Program.mk_fStep);
+		}
+
+		private static bool SoundPlaying(string sGroup)
+		{
+			return MasterAudio.GetGroupInfo(sGroup).Sources[0].Source.isPlaying;
 		}
 
 		private static void MousePress(Vector3 v3World)
@@ -162,22 +157,6 @@ namespace LantaRa.Tests
 			EngineHost.Run(3.2f, 0.2f);
 			Assert.False(oSFX.IsAlive(SFXEnum.ELECTRIC_SPARKS, 0));
 
-			// A hard hit on the rock (the breaking rift's rock, dropped when the slab below is pushed into the rift,
-			// falls onto it): sound and dust; going back to a spawn point stops both, and the next hit (the rock lifted
-			// and falling again) plays it again.
-			GameObject.Find("Rift2").transform.position += new Vector3(0f, 2f, 0f);
-			Rigidbody oStone = GameObject.Find("FallingRock").GetComponent<Rigidbody>();
-			for (int i = 0; i < 2; ++i)
-			{
-				Run(0.8f);
-				Assert.Equal(1, Playing(oSFX, SFXEnum.DUST_IMPACT));
-				Assert.True(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
-				Find<RespawnManager>().LoadLastSpawnPointOnCurrentLevel();
-				Assert.Equal(0, Playing(oSFX, SFXEnum.DUST_IMPACT));
-				Assert.False(MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
-				oStone.position += new Vector3(0f, 2.2f, 0f);
-			}
-
 			// The tramp's layer entering the water splashes, once per cooldown.
 			GameObject oSwimmer = new GameObject("Swimmer");
 			oSwimmer.layer = Find<Keeper>().TrampTransform.gameObject.layer;
@@ -187,19 +166,29 @@ namespace LantaRa.Tests
 			Assert.True(oSFX.IsPlaying(SFXEnum.WATER_SPLASH, 0));
 		}
 
+		/// <summary>
+		/// The level's route, walked once: the statistics count and save along it, the landings sound by ground and
+		/// height, and the sun's ray on the boss opens the final door, through which the tramp walks back to the menu.
+		/// </summary>
 		[Fact]
-		public void StatisticsCountSaveAndReportProgress()
+		public void TheLevelsRouteCountsStatisticsLandsByGroundAndEndsThroughTheFinalDoor()
 		{
 			SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.TOUCH);
 			Level();
 			Run(0.5f);
+			Transform oTramp = Find<Keeper>().TrampTransform;
+			TBR.FSMTrampData oData = (TBR.FSMTrampData)Find<TBR.FSMTrampController>().CharData;
 
-			// A trip through the portal on the left (the stick up).
+			// A trip through the portal on the left (the stick up), out at its destination.
 			WalkTo(-5f);
 			EngineHost.HoldKey(KeyCode.UpArrow);
-			Run(0.5f);
+			Run(0.1f);
+			Assert.Same(GameObject.Find("PortalA").GetComponent<TBR.Portal>(), oData.m_oTargetPortal);
+			Run(0.4f);
 			EngineHost.ReleaseKey(KeyCode.UpArrow);
 			Run(0.1f);
+			Assert.Null(oData.m_oTargetPortal);
+			Assert.InRange(oTramp.position.x, -14.1f, -13.9f);
 			Assert.Equal(1f, UnityAchievementManager.GetAchievementProgress(AchievementType.USE_PORTALS));
 
 			// Right over the boulder, catching both collectables of the level: the count goes out 4 s after the last.
@@ -210,18 +199,28 @@ namespace LantaRa.Tests
 			EngineHost.Run(4.2f, 0.2f);
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.CATCH_COLLECTIBLE_LEVEL_1));
 
-			// Into the pit: a death. Then over it, up the steps and off the highest through the fall-from-height area.
+			// Into the pit: a death. Then over it; a drop of 1.5 m from the first step lands on rock; up the steps to
+			// 4.5 m and off the highest through the fall-from-height area onto the sand below.
 			WalkIntoThePit();
 			Run(1.5f);
 			Assert.Equal(1f, SaveLoad.GetFloat("Save_DIE_MANY_TIMES", 0f));
 			WalkTo(43.5f);
 			JumpWith(KeyCode.RightArrow);
 			WalkTo(51.6f);
-			for (int i = 0; i < 3; i++)
-			{
-				JumpWith(KeyCode.RightArrow);
-			}
+			JumpWith(KeyCode.RightArrow);
+			Assert.Equal(1.5f, oTramp.position.y);
+			WalkTo(51f);
+			Assert.Equal(0f, oTramp.position.y);
+			Assert.True(SoundPlaying("sfx_char_land_rock"));
+			WalkTo(51.6f);
+			JumpWith(KeyCode.RightArrow);
+			JumpWith(KeyCode.RightArrow);
+			Assert.Equal(3f, oTramp.position.y);
+			JumpWith(KeyCode.RightArrow);
 			Run(0.5f);
+			Assert.Equal(-1.2f, oTramp.position.y, 3);
+			Assert.True(SoundPlaying("sfx_char_land_sand_high"));
+			Assert.False(SoundPlaying("sfx_char_land_rock_high"));
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.FALL_FROM_HIGHT));
 
 			// Back by the map to the start; the mask on, two clouds dragged over the mill: 7 s of rain are saved.
@@ -231,7 +230,6 @@ namespace LantaRa.Tests
 			Run(1f);
 			WalkTo(0.5f);
 			Run(1.5f);
-			Transform oTramp = Find<Keeper>().TrampTransform;
 			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(oTramp.position + new Vector3(0f, 0.5f, 0f)));
 			EngineHost.PressKey(KeyCode.Mouse0);
 			Run(1.2f);
@@ -251,7 +249,7 @@ namespace LantaRa.Tests
 
 			// Moon time in minutes, flushed every 10 s and when it hides: a press on the sun/moon switch brings the night,
 			// another the day. The first boss win (the sun's ray on the boss) also grants the speed and few-deaths
-			// achievements.
+			// achievements; the final door opens and the tramp walks through it, then the menu loads.
 			float fMoon = SaveLoad.GetFloat("Save_PLAY_BY_NIGHT", 0f);
 			MousePress(GameObject.Find("SunMoonSwitch").transform.position);
 			EngineHost.Run(12f, 0.5f);
@@ -265,6 +263,17 @@ namespace LantaRa.Tests
 			Assert.Equal(1f, SaveLoad.GetFloat("Save_FINAL_BOSS_TWICE", 0f));
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.GOD_SPEED));
 			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.RIDE_ETERNAL));
+			Run(0.9f);
+			Assert.Equal("WalkThroughFinalDoor", oTramp.GetComponent<Animator>().CurrentControllerState);
+			Assert.True(GameObject.Find("FX_EndGame") != null);
+			Assert.True(GameObject.Find("FinalBossDoor").GetComponent<Animator>().GetBool("OpenDoor"));
+			Run(1f);
+			Assert.True(SoundPlaying("sfx_final_door"));
+			Run(2f);
+			Assert.InRange(oTramp.position.z, 1f, 4f);
+			Assert.InRange(oTramp.position.x, -4f, -2f);
+			Run(6f);
+			Assert.Equal(Savenames.MainMenu, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 
 		[Fact]

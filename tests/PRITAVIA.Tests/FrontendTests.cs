@@ -6,7 +6,7 @@ using Xunit;
 namespace PRITAVIA.Tests
 {
 	/// <summary>
-	/// The binding's jobs over the sdkfrontend stand-in. Each test starts the SDK and releases it,
+	/// The binding's services over the sdkfrontend stand-in. Each test starts the SDK and releases it,
 	/// which drops the stand-in's state; the Stub_ exports play the platform's part.
 	/// </summary>
 	public class FrontendTests : IDisposable
@@ -77,7 +77,7 @@ namespace PRITAVIA.Tests
 		}
 		#endregion
 
-		#region Jobs
+		#region Services
 		[Fact]
 		public void Lifecycle_QueriesEachServiceUntilRelease()
 		{

@@ -26,13 +26,5 @@ namespace UnityEngine.EventSystems
             return null;
         }
         #endregion
-
-        #region Properties
-        public LayerMask eventMask
-        {
-            get { return m_EventMask; }
-            set { m_EventMask = value; }
-        }
-        #endregion
     }
 }

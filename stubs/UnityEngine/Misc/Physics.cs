@@ -106,10 +106,7 @@ namespace UnityEngine
 
         /// <summary>Pairs of colliders that overlapped at the last step, by their instance ids.</summary>
         private static Dictionary<long, Collider[]> s_oOverlaps = new Dictionary<long, Collider[]>();
-        private static Vector3 s_vGravity = mk_vGravity;
         #endregion
-
-        public static Vector3 gravity { get { return s_vGravity; } set { s_vGravity = value; } }
 
         #region Raycasts
         /// <summary>
@@ -215,7 +212,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A body that is not kinematic, uses gravity and has a solid (not trigger) collider falls while its solid
+        /// A body that is not kinematic and has a solid (not trigger) collider falls while its solid
         /// colliders touch no other solid collider: gravity adds to its velocity, which moves it. Once it touches one, its
         /// fall stops (its downward velocity is dropped).
         /// </summary>
@@ -223,7 +220,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody oBody in Object.FindObjectsOfType<Rigidbody>())
             {
-                if (oBody.isKinematic || !oBody.useGravity)
+                if (oBody.isKinematic)
                 {
                     continue;
                 }
@@ -248,7 +245,7 @@ namespace UnityEngine
                 }
                 else if (bSolid && !bResting)
                 {
-                    oBody.velocity = vVelocity + s_vGravity * Time.fixedDeltaTime;
+                    oBody.velocity = vVelocity + mk_vGravity * Time.fixedDeltaTime;
                     oBody.position += oBody.velocity * Time.fixedDeltaTime;
                 }
             }
@@ -310,7 +307,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_oOverlaps = new Dictionary<long, Collider[]>();
-            s_vGravity = mk_vGravity;
         }
         #endregion
     }
@@ -338,7 +334,6 @@ namespace UnityEngine
         [SerializeField] private float m_fMass = 1f;
         [SerializeField] private float m_fDrag;
         [SerializeField] private bool m_bIsKinematic;
-        [SerializeField] private bool m_bUseGravity = true;
         [SerializeField] private RigidbodyConstraints m_eConstraints;
         private Vector3 m_vVelocity;
         private Vector3 m_vAngularVelocity;
@@ -348,7 +343,6 @@ namespace UnityEngine
         public float mass { get { return m_fMass; } set { m_fMass = value; } }
         public float drag { get { return m_fDrag; } set { m_fDrag = value; } }
         public bool isKinematic { get { return m_bIsKinematic; } set { m_bIsKinematic = value; } }
-        public bool useGravity { get { return m_bUseGravity; } set { m_bUseGravity = value; } }
         public RigidbodyConstraints constraints { get { return m_eConstraints; } set { m_eConstraints = value; } }
         public Vector3 velocity { get { return m_vVelocity; } set { m_vVelocity = value; } }
         public Vector3 angularVelocity { get { return m_vAngularVelocity; } set { m_vAngularVelocity = value; } }

@@ -121,7 +121,6 @@ namespace UnityEngine
         [System.NonSerialized] private bool m_bVisible;
 
         public bool enabled { get { return m_bEnabled; } set { m_bEnabled = value; } }
-        public bool isVisible { get { return m_bVisible; } }
 
         /// <summary>World box around the unit cube centred on the object, through its transform.</summary>
         public Bounds bounds

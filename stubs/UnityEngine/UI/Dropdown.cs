@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public partial class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    public partial class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
     {
         [Serializable]
         public partial class OptionData
@@ -72,11 +72,6 @@ namespace UnityEngine.UI
         public virtual void OnSubmit(BaseEventData eventData)
         {
             Show();
-        }
-
-        public virtual void OnCancel(BaseEventData eventData)
-        {
-            Hide();
         }
 
         /// <summary>
