@@ -108,31 +108,27 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// A pad named on the start's first line is there at the first frame: the saved gamepad choice holds (the
-		/// cursor hidden, the pad on the menu's first button) instead of falling back to touch.
+		/// The mouse's left button pressed and let go over the Play button clicks it: the input choice shows. Pressed
+		/// over Options and let go over Play, it clicks neither.
 		/// </summary>
 		[Fact]
-		public void PadGivenFirstKeepsTheSavedGamepadChoice()
+		public void AMousePressAndReleaseOverPlayClicksIt()
 		{
-			LantaRa.SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.JOYSTICK);
-			LantaRa.SaveLoad.Save(true);
-			System.IO.TextReader oIn = System.Console.In;
-			System.IO.TextWriter oOut = System.Console.Out;
-			System.IO.StringWriter oPrinted = new System.IO.StringWriter();
-			System.Console.SetIn(new System.IO.StringReader("pad Xbox One Controller\nwait 0.1\n"));
-			System.Console.SetOut(oPrinted);
-			try
-			{
-				LantaRa.Start.Program.Main(new string[] { m_sDataPath });
-			}
-			finally
-			{
-				System.Console.SetIn(oIn);
-				System.Console.SetOut(oOut);
-			}
-			Assert.Contains("> start (pad Xbox One Controller)", oPrinted.ToString());
-			Assert.Contains("cursor hidden, selected PlayButton", oPrinted.ToString());
-			Assert.Equal((int)TBR.InputType.JOYSTICK, LantaRa.SaveLoad.GetInt(TBR.TrampPlayerInput.TouchInputTypeKey, 0));
+			LoadScene(Savenames.MainMenu);
+			EngineHost.SetMousePosition(GameObject.Find("OptionsButton").transform.position);
+			Run(0.05f);
+			EngineHost.HoldKey(KeyCode.Mouse0);
+			Run(0.05f);
+			EngineHost.SetMousePosition(GameObject.Find("PlayButton").transform.position);
+			Run(0.05f);
+			EngineHost.ReleaseKey(KeyCode.Mouse0);
+			Run(0.1f);
+			Assert.False(Shown("OptionsPanel"));
+			Assert.False(Shown("InputChoice"));
+
+			EngineHost.PressKey(KeyCode.Mouse0);
+			Run(0.1f);
+			Assert.True(Shown("InputChoice"));
 		}
 
 		[Fact]
@@ -182,6 +178,40 @@ namespace LantaRa.Tests
 			Assert.False(EngineHost.IsQuitRequested);
 			Click("AdviceYesButton");
 			Assert.True(EngineHost.IsQuitRequested);
+		}
+
+		/// <summary>
+		/// An achievement's progress outlives a new game: a portal taken, New game and yes, the achievements dialog still
+		/// shows it, and the new game's level takes its count back from it.
+		/// </summary>
+		[Fact]
+		public void AchievementsOutliveANewGame()
+		{
+			SaveLoad.SetInt("FirstPlayCinematic", 1);
+			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.TOUCH);
+			LoadScene("Level_01");
+			Run(0.5f);
+			WalkTo(-5f);
+			EngineHost.HoldKey(KeyCode.UpArrow);
+			Run(0.5f);
+			EngineHost.ReleaseKey(KeyCode.UpArrow);
+			Click("PauseButton");
+			Click("BackToMenuButton");
+			Click("AdviceYesButton");
+			Run(1f);
+
+			Click("PlayButton");
+			Click("NewGameButton");
+			Click("AdviceYesButton");
+			Run(0.5f);
+			Assert.True(Click("AchievementsButton"));
+			Assert.Contains("USE_PORTALS: 1 / " + Statistics.GetStatsMaxProgress(AchievementType.USE_PORTALS), Advice());
+			Click("AdviceYesButton");
+			Run(0.5f);
+			Click("InputTouchButton");
+			Run(4f);
+			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
+			Assert.Equal(1f, SaveLoad.GetFloat("Save_USE_PORTALS", 0f));
 		}
 
 		[Fact]
@@ -329,7 +359,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void StoryMenuUnlocksMarksSeenCountsPlaysVoiceOverAndReplaysIntro()
+		public void StoryMenuUnlocksMarksSeenCountsAndPlaysVoiceOver()
 		{
 			SaveLoad.SetInt(StoryChapterName.MEMORY_INTRO.ToString(), 1);
 			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
@@ -351,12 +381,6 @@ namespace LantaRa.Tests
 			Click("StoryChapter1Button");
 			Assert.Equal("1", Get<Text>("UnseenCounter").text);
 			Click("ChapterCloseButton");
-
-			Click("StoryIntroButton");
-			Assert.True(Shown("StoryBackground"));
-			Assert.False(Shown("UnseenBadge"));
-			Key("space");
-			Assert.False(Shown("StoryBackground"));
 		}
 
 		/// <summary>
@@ -652,7 +676,8 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// The story menu's intro stays locked until a first play has shown the film; back in the menu it replays it.
+		/// The story menu's intro stays locked until a first play has shown the film; back in the menu it replays it,
+		/// counted as seen, and a key ends the replay.
 		/// </summary>
 		[Fact]
 		public void AFirstPlaysIntroFilmUnlocksTheStoryMenusIntro()
@@ -676,6 +701,10 @@ namespace LantaRa.Tests
 			Assert.True(Click("StoryIntroButton"));
 			Assert.True(Shown("StoryIntroImage"));
 			Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_INTRO + "_Seen", 0));
+			Assert.True(Shown("StoryBackground"));
+			Assert.False(Shown("UnseenBadge"));
+			Key("space");
+			Assert.False(Shown("StoryBackground"));
 		}
 		#endregion
 	}
