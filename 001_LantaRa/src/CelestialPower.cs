@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The sun and the moon in god state. The sky holds one of them: the sun by day, the moon by night,
 /// and the sun/moon switch turns one into the other. A press on the sun selects it to be dragged, a
-/// press on the moon takes it to its next phase; the sky stays as left when the god state ends.
+/// press on the moon takes it to its next phase (a pad's press goes out at its selected object); the
+/// HUD's sun rotate button is the pad's in god state too. The sky stays as left when the god state ends.
 /// </summary>
 public class CelestialPower : BasePower
 {
@@ -19,10 +20,10 @@ public class CelestialPower : BasePower
 	private Moon m_oMoon;
 
 	[SerializeField]
-	private MoonSelectable m_oMoonSelectable;
+	private SunMoonSwitchSelectable m_oSunMoonSwitchSelectable;
 
 	[SerializeField]
-	private SunMoonSwitchSelectable m_oSunMoonSwitchSelectable;
+	private IngameUISelectable m_oSunRotateSelectable;
 
 	/// <summary>
 	/// Where a press finds the moon and the switch.
@@ -38,8 +39,6 @@ public class CelestialPower : BasePower
 		InputSystem.InputDispatcher.RegisterTo(eInputState.GODSTATE, eInputType.DOWN, eInputCommand.DOWN, SelectCelestial);
 		InputSystem.InputDispatcher.RegisterTo(eInputState.GODSTATE, eInputType.UP, eInputCommand.UP, DeselectSun);
 		m_oSun.OnSunCanRotate += SunCanRotate;
-		m_oMoonSelectable.OnSelectedAndPressed += NextMoonPhase;
-		m_oSunMoonSwitchSelectable.OnSelectedAndPressed += SwitchSunMoon;
 	}
 
 	protected override void OnDisable()
@@ -48,8 +47,6 @@ public class CelestialPower : BasePower
 		InputSystem.InputDispatcher.DeregisterTo(eInputState.GODSTATE, eInputType.DOWN, eInputCommand.DOWN, SelectCelestial);
 		InputSystem.InputDispatcher.DeregisterTo(eInputState.GODSTATE, eInputType.UP, eInputCommand.UP, DeselectSun);
 		m_oSun.OnSunCanRotate -= SunCanRotate;
-		m_oMoonSelectable.OnSelectedAndPressed -= NextMoonPhase;
-		m_oSunMoonSwitchSelectable.OnSelectedAndPressed -= SwitchSunMoon;
 	}
 	#endregion
 
@@ -68,6 +65,7 @@ public class CelestialPower : BasePower
 			}
 			m_oSunMoonSwitchSelectable.gameObject.SetActive(true);
 			m_oSunMoonSwitchSelectable.ShowAndActivate();
+			m_oSunRotateSelectable.ShowAndActivate();
 		}
 	}
 
@@ -77,6 +75,7 @@ public class CelestialPower : BasePower
 		{
 			m_oSunSelectable.Hide();
 			m_oSunMoonSwitchSelectable.gameObject.SetActive(false);
+			m_oSunRotateSelectable.Hide();
 		}
 		base.GodModeFinished();
 	}

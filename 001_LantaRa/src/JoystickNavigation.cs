@@ -7,7 +7,8 @@ using LantaRa.InputSystem;
 /// <summary>
 /// Gamepad navigation of the menus and of the world's selectables. With the cursor on, the left stick or the d-pad
 /// moves the selection between the menu's buttons and Action1 (at its release) submits the selected one; with it
-/// off, they step through the world's selectables and Action1 presses (or submits) the selected one.
+/// off, they step through the world's selectables and Action1 presses (or submits) the selected one. Action1 held
+/// there holds the pad's pointer, which starts at the selected object and which the left stick moves meanwhile.
 /// </summary>
 public class JoystickNavigation : MonoBehaviour
 {
@@ -21,6 +22,12 @@ public class JoystickNavigation : MonoBehaviour
     private const int mk_iDown = 2;
     private const int mk_iLeft = 3;
     private const int mk_iRight = 4;
+
+    /// <summary>
+    /// Screen pixels a second that the pad's pointer moves with the left stick pushed fully.
+    /// </summary>
+    [SerializeField]
+    private float m_fPointerSpeed = 600f;
 
     private PlatformPointerInputModule m_oPlatformPointerInputModule;
     private UnityInputDevice m_oDevice;
@@ -69,6 +76,14 @@ public class JoystickNavigation : MonoBehaviour
     public GUI_ButtonNavigation GetCurrentSelectable()
     {
         return m_oCurrentSelectable;
+    }
+
+    /// <summary>
+    /// The world's selected object (null: none).
+    /// </summary>
+    public BaseComponent GetCurrentWorldSelectable()
+    {
+        return m_iSelected != -1 ? m_aoSelectables[m_iSelected] : null;
     }
 
     /// <summary>
@@ -130,8 +145,20 @@ public class JoystickNavigation : MonoBehaviour
     public void ProcessNavigation(UnityInputDevice oDevice)
     {
         m_oDevice = oDevice;
+        string sSubmit = oDevice.GetString(InputControlType.Action1);
+        if (sSubmit != null)
+        {
+            ProcessSubmit(sSubmit);
+        }
+
         int iDirection = ReadDirection();
-        if (iDirection != mk_iNone && iDirection != m_iLastDirection)
+        // While Action1 holds the pad's pointer, the left stick moves it and the selection stays.
+        if (m_oPlatformPointerInputModule.PadPointerHeld)
+        {
+            Vector2 v2Stick = new Vector2(ReadAxis(InputControlType.LeftStickX) * HorizontalInvertedValue, ReadAxis(InputControlType.LeftStickY) * VerticalInvertedValue);
+            m_oPlatformPointerInputModule.MovePadPointer(v2Stick * (m_fPointerSpeed * Time.unscaledDeltaTime));
+        }
+        else if (iDirection != mk_iNone && iDirection != m_iLastDirection)
         {
             if (m_bCursorActive)
             {
@@ -151,11 +178,23 @@ public class JoystickNavigation : MonoBehaviour
             }
         }
         m_iLastDirection = iDirection;
+    }
 
-        string sSubmit = oDevice.GetString(InputControlType.Action1);
-        if (sSubmit == null)
+    public void SetPlatformPointerInputModule(PlatformPointerInputModule oModule)
+    {
+        m_oPlatformPointerInputModule = oModule;
+    }
+
+    /// <summary>
+    /// Action1 (sSubmit): submits the menu's selection, or presses the world's selected object, where the pad's
+    /// pointer starts (a world object's screen point; an in-game UI one's place is on the screen), and lets the
+    /// pointer go at its release.
+    /// </summary>
+    private void ProcessSubmit(string sSubmit)
+    {
+        if (Input.GetKeyUp(sSubmit))
         {
-            return;
+            m_oPlatformPointerInputModule.StopPadPointer();
         }
         if (m_bCursorActive)
         {
@@ -168,12 +207,17 @@ public class JoystickNavigation : MonoBehaviour
         else if (m_iSelected != -1)
         {
             // A world object is held pressed while Action1 is; an in-game UI selectable (a map point) is submitted.
-            IGOSelectable oSelectable = m_aoSelectables[m_iSelected] as IGOSelectable;
+            BaseComponent oSelected = m_aoSelectables[m_iSelected];
+            IGOSelectable oSelectable = oSelected as IGOSelectable;
+            if (Input.GetKeyDown(sSubmit))
+            {
+                m_oPlatformPointerInputModule.StartPadPointer(oSelectable != null ? Camera.main.WorldToScreenPoint(oSelected.transform.position) : oSelected.transform.position);
+            }
             if (oSelectable == null)
             {
                 if (Input.GetKeyUp(sSubmit))
                 {
-                    ExecuteEvents.Execute(m_aoSelectables[m_iSelected].gameObject, new BaseEventData(CurrentEventSystem), ExecuteEvents.submitHandler);
+                    ExecuteEvents.Execute(oSelected.gameObject, new BaseEventData(CurrentEventSystem), ExecuteEvents.submitHandler);
                 }
             }
             else if (Input.GetKeyDown(sSubmit))
@@ -185,11 +229,6 @@ public class JoystickNavigation : MonoBehaviour
                 oSelectable.StopPressed();
             }
         }
-    }
-
-    public void SetPlatformPointerInputModule(PlatformPointerInputModule oModule)
-    {
-        m_oPlatformPointerInputModule = oModule;
     }
 
     /// <summary>

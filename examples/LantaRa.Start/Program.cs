@@ -373,8 +373,9 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// The input state (off: input deactivated), the controller used last, the stick's source and the tramp's place
-		/// with the screen point of its body (where a press takes it).
+		/// The input state (off: input deactivated), the controller used last, the pad's selected world object and its
+		/// held pointer, the stick's source and the tramp's place with the screen point of its body (where a press
+		/// takes it).
 		/// </summary>
 		private static void PrintInput()
 		{
@@ -387,6 +388,16 @@ namespace LantaRa.Start
 			string sLine = "  input: " + oInput.InputState + (oInput.IsInputActive ? string.Empty : " (off)") + ", last " + oModule.GetCurrentInputControllerProcessed();
 			GameObject oSelected = oModule.PlatformEventSystem != null ? oModule.PlatformEventSystem.currentSelectedGameObject : null;
 			sLine += (Cursor.visible ? string.Empty : ", cursor hidden") + (oSelected != null ? ", selected " + oSelected.name : string.Empty);
+			JoystickNavigation oNavigation = UnityEngine.Object.FindObjectOfType<JoystickNavigation>();
+			if (oNavigation != null && oNavigation.GetCurrentWorldSelectable() != null)
+			{
+				sLine += ", pad on " + oNavigation.GetCurrentWorldSelectable().name + " at " + oNavigation.GetCurrentWorldSelectable().transform.position;
+			}
+			UnityEngine.EventSystems.PointerEventData oPadPointer;
+			if (oModule.PadPointerHeld && oModule.GetPointerData(0, out oPadPointer))
+			{
+				sLine += ", pad pointer " + Mathf.RoundToInt(oPadPointer.position.x) + " " + Mathf.RoundToInt(oPadPointer.position.y);
+			}
 			LantaRa.InputSystem.StickManager oSticks = UnityEngine.Object.FindObjectOfType<LantaRa.InputSystem.StickManager>();
 			TBR.FSMTrampController oTramp = UnityEngine.Object.FindObjectOfType<TBR.FSMTrampController>();
 			if (oSticks != null && oTramp != null)

@@ -1,5 +1,4 @@
 // The god-state powers in the start's level scene: cursor, sun, moon, rain, rift and earth rotation.
-using System.Reflection;
 using LantaRa;
 using LantaRa.InputSystem;
 using LantaRa.Start;
@@ -97,6 +96,37 @@ namespace LantaRa.Tests
 			EngineHost.Step(Program.mk_fStep);
 		}
 
+		/// <summary>
+		/// The pad's left stick pushed right and let go, again, until the pad's selection is the object of that name.
+		/// </summary>
+		private void PadStepOnto(string sName)
+		{
+			JoystickNavigation oNavigation = Find<JoystickNavigation>();
+			for (int i = 0; i < 10; i++)
+			{
+				if (oNavigation.GetCurrentWorldSelectable() != null && oNavigation.GetCurrentWorldSelectable().name == sName)
+				{
+					return;
+				}
+				EngineHost.SetAxis("joystick 1 analog 0", 1f);
+				Run(0.1f);
+				EngineHost.SetAxis("joystick 1 analog 0", 0f);
+				Run(0.1f);
+			}
+			throw new Xunit.Sdk.XunitException("the pad never selects " + sName);
+		}
+
+		/// <summary>
+		/// With the pad's button held, the left stick pushed right for that long; the button stays held.
+		/// </summary>
+		private void PadHoldAndPushRight(float fSeconds)
+		{
+			EngineHost.HoldKey("joystick 1 button 0");
+			EngineHost.SetAxis("joystick 1 analog 0", 1f);
+			Run(fSeconds);
+			EngineHost.SetAxis("joystick 1 analog 0", 0f);
+		}
+
 		private void NoErrors()
 		{
 			Assert.True(m_asErrors.Count == 0, string.Join("\n", m_asErrors));
@@ -187,27 +217,37 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// The pad's left stick pushes the cursor target around and the selection onto the sun's target, which rides on
-		/// it: in rotate mode the sun aims at that target as it moves, not at the mouse, and Action1 shoots the ray.
+		/// With a pad, Action1 on the sun holds the pad's pointer there and the left stick drags the sun right; on the
+		/// HUD's rotate button it turns rotate mode on: the cursor target shows, the stick pushes it around and the
+		/// selection onto it, and the sun aims at it as it moves; Action1 then shoots the ray.
 		/// </summary>
 		[Fact]
-		public void WithAPadTheSunAimsAtTheTargetTheLeftStickMoves()
+		public void WithAPadTheSunIsDraggedAndAimsAtTheTargetTheLeftStickMoves()
 		{
 			StartInGodState(InputType.JOYSTICK, EPower.CELESTIAL);
 			Sun oSun = Find<Sun>();
 			Transform trTarget = Named("SunTarget").transform;
-			Assert.True(Click("SunRotate"));
-			// Right onto the switch, right onto the target, then down.
-			for (int i = 0; i < 3; i++)
-			{
-				EngineHost.SetAxis(i < 2 ? "joystick 1 analog 0" : "joystick 1 analog 1", i < 2 ? 1f : -1f);
-				Run(0.3f);
-				EngineHost.SetAxis("joystick 1 analog 0", 0f);
-				EngineHost.SetAxis("joystick 1 analog 1", 0f);
-				Run(0.1f);
-				Assert.Equal(i > 0, Vector3.Angle(-oSun.transform.up, trTarget.position - oSun.transform.position) < 1f);
-			}
-			Assert.True(trTarget.position.x > 1f && trTarget.position.y < -0.5f);
+			float fStart = oSun.transform.position.x;
+			PadStepOnto("Sun");
+			PadHoldAndPushRight(0.5f);
+			Assert.True(oSun.Selected);
+			Assert.InRange(oSun.transform.position.x - fStart, 1f, 6f);
+			EngineHost.ReleaseKey("joystick 1 button 0");
+			Run(0.1f);
+			Assert.False(oSun.Selected);
+
+			PadStepOnto("SunRotate");
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(0.1f);
+			Assert.True(oSun.SunCanRotate);
+			Assert.Equal("cursor_target", CursorName());
+			PadStepOnto("SunTarget");
+			EngineHost.SetAxis("joystick 1 analog 1", -1f);
+			Run(0.3f);
+			EngineHost.SetAxis("joystick 1 analog 1", 0f);
+			Run(0.1f);
+			Assert.True(trTarget.position.y < -0.5f);
+			Assert.True(Vector3.Angle(-oSun.transform.up, trTarget.position - oSun.transform.position) < 1f);
 			EngineHost.HoldKey("joystick 1 button 0");
 			Run(0.1f);
 			Assert.True(oSun.IsSunRayActive);
@@ -253,32 +293,28 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// In god mode the platform shows its phase effects; the moon, once shown, joins the gamepad navigation
-		/// (highlighted) and the activation effect goes to its phase's effect, and follows the phase; after god mode
-		/// the effects hide and the daylight stays off while the moon shows.
+		/// In god mode the platform shows its phase effects; the pad's press on the sun/moon switch shows the moon, which
+		/// joins the pad's navigation (highlighted), and the activation effect goes to its phase's effect, and follows the
+		/// phase as the pad presses the moon; after god mode the effects hide and the daylight stays off while the moon
+		/// shows.
 		/// </summary>
 		[Fact]
 		public void TheMoonPlatformFollowsTheMoonsPhaseInGodMode()
 		{
-			StartInGodState(EPower.CELESTIAL);
+			StartInGodState(InputType.JOYSTICK, EPower.CELESTIAL);
 			Moon oMoon = Find<Moon>();
 			Transform trPlatform = Find<SFX_MoonPlatform>().transform;
 			Transform trActivation = trPlatform.Find("MoonActivationFX");
 			Assert.True(trPlatform.Find("NewMoonFX").gameObject.activeSelf);
 			Assert.True(trPlatform.Find("FullMoonArrowFX").gameObject.activeSelf);
 
-			Press(Named("SunMoonSwitch").transform.position);
-			Release();
+			PadStepOnto("SunMoonSwitch");
+			EngineHost.PressKey("joystick 1 button 0");
 			Run(0.1f);
 			Assert.True(Named("MoonSelection").GetComponent<Renderer>().enabled);
 			Assert.Equal(trPlatform.Find("NewMoonFX").position, trActivation.position);
-			// A pad's stick moves the selection from the switch back to the moon, the last; two presses take it to its
-			// full phase.
-			EngineHost.SetJoystickNames("Xbox One Controller");
-			Cursor.visible = false;
-			EngineHost.SetAxis("joystick 1 analog 0", -1f);
-			Run(0.1f);
-			EngineHost.SetAxis("joystick 1 analog 0", 0f);
+			// Two presses on the moon take it to its full phase.
+			PadStepOnto("Moon");
 			for (int i = 0; i < 2; i++)
 			{
 				EngineHost.PressKey("joystick 1 button 0");
@@ -296,28 +332,23 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// With a pad, the left stick steps the selection through the world's selectables onto the first cloud and
-		/// Action1 takes it.
+		/// With a pad, the left stick steps the selection onto the first cloud, Action1 takes it and, held, the stick
+		/// drags it right; let go, the cloud is dropped where it stopped.
 		/// </summary>
 		[Fact]
-		public void APadStepsOntoACloudAndAction1TakesIt()
+		public void APadTakesACloudAndTheLeftStickDragsIt()
 		{
 			StartInGodState(InputType.JOYSTICK, EPower.RAIN);
 			Cloud oCloud = Named("Cloud1").GetComponent<Cloud>();
-			FieldInfo oCursorCloud = typeof(RainPower).GetField("m_oCurrentCursorCloud", BindingFlags.NonPublic | BindingFlags.Instance);
-			for (int i = 0; i < 10 && (Cloud)oCursorCloud.GetValue(Find<RainPower>()) != oCloud; i++)
-			{
-				EngineHost.SetAxis("joystick 1 analog 0", 1f);
-				Run(0.1f);
-				EngineHost.SetAxis("joystick 1 analog 0", 0f);
-				Run(0.1f);
-			}
-			EngineHost.HoldKey("joystick 1 button 0");
-			Run(0.1f);
+			float fStart = oCloud.transform.position.x;
+			PadStepOnto("Cloud1");
+			PadHoldAndPushRight(1f);
 			Assert.NotEqual(-1, Find<RainPower>().GetIDFromCloud(oCloud));
+			Assert.InRange(oCloud.transform.position.x - fStart, 2f, 10f);
 			EngineHost.ReleaseKey("joystick 1 button 0");
 			Run(0.1f);
 			Assert.Equal(-1, Find<RainPower>().GetIDFromCloud(oCloud));
+			Assert.InRange(oCloud.transform.position.x - fStart, 2f, 10f);
 			NoErrors();
 		}
 
@@ -466,31 +497,29 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// Rift.cs:351: a slab pressed on the gamepad drags (cursor hidden) only once the press has lasted 0.2 s, on
-		/// the second press as on the first.
+		/// With a pad, Action1 held on a slab drags it with the left stick only once the press has lasted 0.2 s, on the
+		/// second press as on the first, and no further than the wall.
 		/// </summary>
 		[Fact]
-		public void AGamepadPressDragsTheSlabOnlyAfterItsDelayEachTime()
+		public void APadPressDragsTheSlabOnlyAfterItsDelayEachTime()
 		{
-			StartInGodState(EPower.RIFT);
-			Cursor.visible = false;
+			StartInGodState(InputType.JOYSTICK, EPower.RIFT);
 			Transform trRift = Named("Rift1").transform;
-			RiftSelectable oSelectable = trRift.GetComponent<RiftSelectable>();
 			Vector3 v3Start = trRift.position;
-
-			oSelectable.StartPressed();
-			Press(v3Start);
-			Run(0.3f);
-			Release();
-			oSelectable.StopPressed();
-
-			oSelectable.StartPressed();
-			Press(v3Start);
-			DragTo(v3Start + new Vector3(1f, 0f, 0f), 0.1f);
-			Assert.InRange(trRift.position.x, v3Start.x - 0.01f, v3Start.x + 0.01f);
-			Run(0.3f);
-			Assert.True(trRift.position.x > v3Start.x);
-			Release();
+			PadStepOnto("Rift1");
+			for (int i = 0; i < 2; i++)
+			{
+				float fFrom = trRift.position.x;
+				PadHoldAndPushRight(0.15f);
+				Assert.Equal(fFrom, trRift.position.x);
+				PadHoldAndPushRight(0.3f);
+				Assert.True(trRift.position.x > fFrom);
+				EngineHost.ReleaseKey("joystick 1 button 0");
+				Run(0.1f);
+			}
+			PadHoldAndPushRight(2f);
+			EngineHost.ReleaseKey("joystick 1 button 0");
+			Assert.InRange(trRift.position.x, -0.7f, -0.4f);
 			NoErrors();
 		}
 

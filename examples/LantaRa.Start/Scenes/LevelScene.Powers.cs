@@ -37,8 +37,8 @@ namespace LantaRa.Start
 			SceneKit.Set(oCursorManager, "m_oSun", oSun);
 			Moon oMoon = BuildMoon(oPowers, oKeeper, oCursorManager);
 			SceneKit.Set(oCelestialPower, "m_ePower", EPower.CELESTIAL, "m_oSun", oSun, "m_oSunSelectable", oSun.GetComponent<SunSelectable>(),
-				"m_oMoon", oMoon, "m_oMoonSelectable", oMoon.GetComponent<MoonSelectable>(),
-				"m_oSunMoonSwitchSelectable", Object.FindObjectOfType<SunMoonSwitchSelectable>(), "m_lmCelestialLayer", (LayerMask)(1 << mk_iSunLayer));
+				"m_oMoon", oMoon, "m_oSunMoonSwitchSelectable", Object.FindObjectOfType<SunMoonSwitchSelectable>(),
+				"m_oSunRotateSelectable", GameObject.Find("SunRotate").GetComponent<IngameUISelectable>(), "m_lmCelestialLayer", (LayerMask)(1 << mk_iSunLayer));
 			BuildRain(oPowers, oKeeper, oSun);
 			RiftPower oRiftPower = BuildRift(oPowers, oKeeper, oSun, oCursorManager);
 			EarthRotatePower oEarthRotatePower = BuildEarthRotation(oPowers, oKeeper, oSun);
@@ -158,8 +158,10 @@ namespace LantaRa.Start
 				"m_oSelectionRenderer", Selection("SunMoonSwitchSelection", oSwitch));
 
 			// The god HUD's button, always shown: rotate mode, where a press fires the ray. It stands at the screen's top
-			// right, off the HUD's other buttons.
-			SceneKit.Button("SunRotate", GameObject.Find("IngameMenuCanvas"), oSun.SunRotate).transform.position = new Vector3(Screen.width - 160f, Screen.height - 40f, 0f);
+			// right, off the HUD's other buttons; the pad selects it in god state.
+			UnityEngine.UI.Button oRotate = SceneKit.Button("SunRotate", GameObject.Find("IngameMenuCanvas"), oSun.SunRotate);
+			oRotate.transform.position = new Vector3(Screen.width - 160f, Screen.height - 40f, 0f);
+			Keep(oRotate.gameObject.AddComponent<IngameUISelectable>(), oKeeper);
 			return oSun;
 		}
 
