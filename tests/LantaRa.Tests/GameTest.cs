@@ -71,6 +71,24 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
+		/// Plugs a pad in and chooses it in the options as a player does (the main menu's, else the pause menu's),
+		/// which hides the cursor, and closes them again.
+		/// </summary>
+		protected void ChooseTheGamepadInTheOptions()
+		{
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			EngineHost.Step(Program.mk_fStep);
+			bool bPaused = Click("PauseButton");
+			Click(bPaused ? "PauseOptionsButton" : "OptionsButton");
+			Click("OptionsGamepadButton");
+			Click("OptionsBackButton");
+			if (bPaused)
+			{
+				Click("ResumeButton");
+			}
+		}
+
+		/// <summary>
 		/// Walks the tramp past x with the arrow key held, pressing it again where the tramp stopped (a mask taken on
 		/// the way turns input off for a moment); fails if the tramp stays put on two presses.
 		/// </summary>

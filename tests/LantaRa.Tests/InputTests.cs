@@ -141,7 +141,7 @@ namespace LantaRa.Tests
 			Frame();
 			Assert.Equal(new[] { "DOWN LEFT KEYBOARD 0,0", "UP LEFT KEYBOARD 0,0", "DOWN JUMP KEYBOARD 0,0" }, m_asCalls);
 
-			Cursor.visible = false;
+			ChooseTheGamepadInTheOptions();
 			EngineHost.PressKey("left");
 			Frame();
 			Frame();
@@ -161,10 +161,7 @@ namespace LantaRa.Tests
 			oJoystick.OnJoystickChanged += delegate (InControl.UnityInputDevice oDevice, bool bUnknown) { asDevices.Add(oDevice != null ? oDevice.Name : "none"); };
 			Listen(oInput, eInputState.HUMANSTATE, eInputType.DOWN, eInputCommand.JUMP);
 			Listen(oInput, eInputState.HUMANSTATE, eInputType.STICK, eInputCommand.LEFT_STICK);
-			Cursor.visible = false;
-
-			EngineHost.SetJoystickNames("Xbox One Controller");
-			Frame();
+			ChooseTheGamepadInTheOptions();
 			EngineHost.PressKey("joystick 1 button 0");
 			EngineHost.SetAxis("joystick 1 analog 1", 1f);
 			Frame();
@@ -203,8 +200,7 @@ namespace LantaRa.Tests
 			Assert.Equal(new Vector3(0.5f, 0f, 0f), v3Direction);
 			Assert.True(GameObject.Find("VirtualStick").activeSelf);
 
-			Cursor.visible = false;
-			EngineHost.SetJoystickNames("Xbox One Controller");
+			ChooseTheGamepadInTheOptions();
 			EngineHost.SetAxis("joystick 1 analog 0", -0.8f);
 			Frame();
 			Frame();

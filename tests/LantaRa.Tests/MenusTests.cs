@@ -408,7 +408,6 @@ namespace LantaRa.Tests
 			SaveLoad.SetInt(StoryChapterName.MEMORY_1.ToString(), 1);
 			LoadScene(Savenames.MainMenu);
 			Click("StoryButton");
-			Cursor.visible = false;
 			Click("StoryChapter1Button");
 			RectTransform oText = GameObject.Find("Chapter_MEMORY_1").GetComponentInChildren<RectTransform>();
 			string sVertical = Find<JoystickNavigation>().Vertical;
@@ -546,7 +545,7 @@ namespace LantaRa.Tests
 		public void OneItemDropdownScrollsToTheTop()
 		{
 			LoadScene(Savenames.MainMenu);
-			Cursor.visible = false;
+			ChooseTheGamepadInTheOptions();
 			Scrollbar oScrollbar = null;
 			EngineHost.Build(delegate
 			{
