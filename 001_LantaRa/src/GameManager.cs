@@ -297,6 +297,13 @@ public class GameManager : FSM {
         }
     }
 
+    /// <summary>
+    /// The level is over: EndLevel raises OnGameFinished.
+    /// </summary>
+    public void EndLevel() {
+        GoToState( m_csFSM_EndLevel );
+    }
+
     public void LoadLevel( string sLevelToLoad ) {
         if ( m_oIngameMenu != null )
         {

@@ -1,10 +1,11 @@
 using System;
+using TBR;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// A key of the level that the tramp collects by touching it (a trigger collider on it). Once
-/// taken it is saved (KeyManager) and stays taken on later starts.
+/// A key of the level. The tramp that reaches it (a trigger collider on it) is handed it and stops to take it
+/// (CharStateTrampKeyInteraction). Once taken it is saved (KeyManager) and stays taken on later starts.
 /// </summary>
 public class Key : BaseComponent
 {
@@ -46,6 +47,17 @@ public class Key : BaseComponent
             return;
         }
 
+        ((FSMTrampData)TrampController.CharData).m_oKey = this;
+        TrampController.GoToPoint(transform.position);
+    }
+    #endregion
+
+    #region Methods
+    /// <summary>
+    /// The tramp takes the key: it is saved and hidden, and OnCollected is raised.
+    /// </summary>
+    public void Collect()
+    {
         m_bCollected = true;
         KeyManager.AddKey(SceneManager.GetActiveScene().name, gameObject.name);
         gameObject.SetActive(false);

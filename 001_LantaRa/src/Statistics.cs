@@ -213,6 +213,14 @@ public class Statistics : GameComponent
 		m_bPlaying = true;
 	}
     
+	/// <summary>
+	/// The level that follows that one in the game's order (after the last, the first).
+	/// </summary>
+	public string NextLevel(string sLevel)
+	{
+		return mk_asLevelsName[(System.Array.IndexOf(mk_asLevelsName, sLevel) + 1) % mk_asLevelsName.Length];
+	}
+
 	private void OnLevelUnload()
 	{
 		// Sends pending collectible counts now instead of losing them with the discarded timer.

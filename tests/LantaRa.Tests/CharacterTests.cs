@@ -219,6 +219,25 @@ namespace LantaRa.Tests
 			Assert.Equal(Savenames.MainMenu, SceneManager.GetActiveScene().name);
 		}
 
+		/// <summary>
+		/// Past the steps the tramp drops into each dip, landing with the sound of its ground: wood, crystal, grass
+		/// and the water.
+		/// </summary>
+		[Fact]
+		public void EachDipPastTheStepsLandsWithTheSoundOfItsGround()
+		{
+			LoadLevel();
+			Place(59f, 0f, 0f);
+			string[] asSounds = { "sfx_char_land_wood", "sfx_char_land_crystal", "sfx_char_land_grass", "sfx_char_land_water_deep" };
+			for (int i = 0; i < asSounds.Length; i++)
+			{
+				WalkTo(63.5f + 6f * i);
+				Assert.Equal(-1.5f, m_oTramp.position.y);
+				Assert.True(SoundPlaying(asSounds[i]), asSounds[i]);
+				JumpWith(KeyCode.RightArrow);
+			}
+		}
+
 		[Fact]
 		public void TerrainNearTheTrampAndTheNearestOne()
 		{

@@ -330,6 +330,73 @@ namespace LantaRa.Tests
 			Assert.True(Find<RespawnManager>().CanBeRespawned());
 		}
 
+		/// <summary>
+		/// Walking right, the tramp stops at the key, takes it and walks on; past the spawn point the world state that
+		/// follows the key (the bridge) is due.
+		/// </summary>
+		[Fact]
+		public void TheTrampStopsForTheKeyTakesItAndWalksOn()
+		{
+			Level(false);
+			string sTakenIn = null;
+			LevelObject("Key_1").GetComponent<Key>().OnCollected += delegate { sTakenIn = Tramp.GetComponent<Animator>().CurrentControllerState; };
+			WalkTo(11f);
+			Assert.Equal("KeyInteraction", sTakenIn);
+			Assert.False(LevelObject("Key_1").activeSelf);
+			Assert.Equal(1, KeyManager.KeyCount(mk_sLevel));
+			Assert.Null(((TBR.FSMTrampData)Find<TBR.FSMTrampController>().CharData).m_oKey);
+			Assert.True(LevelObject("AfterKeyTaken").GetComponent<BasedOnKeyTaken>().IsSpawnPointFired);
+			Assert.Empty(m_asErrors);
+		}
+
+		/// <summary>
+		/// The tramp reaching the level's end finishes the game there and Level_02a loads; past its spawn point the map
+		/// offers both levels' points, and the teleport back to Level_01 works.
+		/// </summary>
+		[Fact]
+		public void TheLevelsEndLoadsTheNextLevelAndTheMapLeadsBack()
+		{
+			Level(false);
+			MoveTramp(10f);
+			MoveTramp(86f);
+			bool bFinished = false;
+			Find<GameManager>().OnGameFinished += delegate { bFinished = true; };
+			EngineHost.HoldKey(KeyCode.RightArrow);
+			Run(1f);
+			EngineHost.ReleaseKey(KeyCode.RightArrow);
+			Assert.True(bFinished);
+			Run(2f);
+			Assert.Equal("Level_02a", SceneManager.GetActiveScene().name);
+
+			WalkTo(10.5f);
+			Click("MapButton");
+			Assert.True(GameObject.Find("MapSpawnPoint_Level_02a").GetComponent<Button>().interactable);
+			Click("MapSpawnPoint_Level_01");
+			Click("AdviceYesButton");
+			Run(2f);
+			Assert.Equal(mk_sLevel, SceneManager.GetActiveScene().name);
+			Assert.Equal(10f, Tramp.position.x);
+			Assert.Empty(m_asErrors);
+		}
+
+		/// <summary>
+		/// The pause menu's options are inside the pause canvas: a pad's Start that resumes while they are open hides
+		/// them with it.
+		/// </summary>
+		[Fact]
+		public void APadsStartResumingFromThePauseOptionsHidesThem()
+		{
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			Level(false, TBR.InputType.JOYSTICK);
+			Click("PauseButton");
+			Click("PauseOptionsButton");
+			Assert.True(Shown("OptionsPanel"));
+			EngineHost.PressKey("joystick 1 button 7");
+			Run(0.5f);
+			Assert.Equal("Play", State());
+			Assert.False(Shown("OptionsPanel"));
+		}
+
 		[Fact]
 		public void CheckRestartWithNoSpawnPointReachedRestartsFromTheLevelStart()
 		{

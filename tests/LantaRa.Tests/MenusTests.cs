@@ -652,6 +652,35 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
+		/// With Spanish chosen, a new game's first play shows the Spanish film, and so does the story menu's intro.
+		/// </summary>
+		[Fact]
+		public void SpanishChosenTheLevelAndTheStoryMenuPlayTheSpanishIntro()
+		{
+			LoadScene(Savenames.MainMenu);
+			Click("OptionsButton");
+			Click("LanguageButton");
+			Click("Flag_Spanish");
+			Click("OptionsBackButton");
+			Click("PlayButton");
+			Click("InputTouchButton");
+			Run(2f);
+			MovieTexture oIntro = (MovieTexture)Get<RawImage>("IntroImage").texture;
+			Assert.Equal("TBR_INTRO_SPANISH", oIntro.name);
+			Assert.Same(oIntro.audioClip, Variation("mx_level_01").clip);
+			Key("space");
+			Run(4f);
+			Click("PauseButton");
+			Click("BackToMenuButton");
+			Click("AdviceYesButton");
+			Run(2f);
+
+			Click("StoryButton");
+			Click("StoryIntroButton");
+			Assert.Equal("TBR_INTRO_SPANISH", Get<RawImage>("StoryIntroImage").texture.name);
+		}
+
+		/// <summary>
 		/// The story menu's intro stays locked until a first play has shown the film; back in the menu it replays it.
 		/// </summary>
 		[Fact]

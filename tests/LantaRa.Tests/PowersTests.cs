@@ -397,6 +397,7 @@ namespace LantaRa.Tests
 
 			Press(v3Start);
 			DragTo(v3Start + new Vector3(3f, 0f, 0f), 1f);
+			Assert.True(DarkTonic.MasterAudio.MasterAudio.GetGroupInfo("sfx_powers_earthquake_rift_small").Sources[0].Source.isPlaying);
 			Release();
 			Assert.InRange(trRift1.position.x, -0.7f, -0.4f);
 

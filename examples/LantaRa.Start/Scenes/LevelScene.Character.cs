@@ -25,7 +25,9 @@ namespace LantaRa.Start
 			LayerMask lmTramp = 1 << oTramp.layer;
 
 			// The ground: rock from x -18 on, a sand pit left of it, a wall at its end. Past the spawn point (x 10) a pit
-			// (x 44 to 46) that a side jump clears, then steps of 1.5 m up to 4.5 m and a sand landing below them.
+			// (x 44 to 46) that a side jump clears, then steps of 1.5 m up to 4.5 m and a sand landing below them; past
+			// it (from x 58) rock with dips of 1.5 m, each 2 m wide and jumped out of: wood, crystal, grass and, at x 80
+			// to 82, the world part's water.
 			Solid("Ground", oWorld, new Vector3(13f, -0.5f, 0f), new Vector3(62f, 1f, 10f), "Rock");
 			Solid("GroundPastPit", oWorld, new Vector3(50.5f, -0.5f, 0f), new Vector3(9f, 1f, 10f), "Rock");
 			for (int i = 0; i < 3; i++)
@@ -34,7 +36,14 @@ namespace LantaRa.Start
 				Solid("Step_" + i, oWorld, new Vector3(52.5f + i, fTop / 2f, 0f), new Vector3(1f, fTop, 10f), "Rock");
 			}
 			Solid("SandLanding", oWorld, new Vector3(56.5f, -1.7f, 0f), new Vector3(3f, 1f, 10f), "Sand");
-			Solid("GroundPastLanding", oWorld, new Vector3(129f, -0.5f, 0f), new Vector3(142f, 1f, 10f), "Rock");
+			Solid("GroundPastLanding", oWorld, new Vector3(60f, -0.5f, 0f), new Vector3(4f, 1f, 10f), "Rock");
+			string[] asDips = { "Wood", "Crystal", "Grass" };
+			for (int i = 0; i < asDips.Length; i++)
+			{
+				Solid(asDips[i] + "Dip", oWorld, new Vector3(63f + 6f * i, -2f, 0f), new Vector3(2f, 1f, 10f), asDips[i]);
+				Solid("GroundPast" + asDips[i], oWorld, new Vector3(66f + 6f * i, -0.5f, 0f), new Vector3(4f, 1f, 10f), "Rock");
+			}
+			Solid("GroundPastWater", oWorld, new Vector3(141f, -0.5f, 0f), new Vector3(118f, 1f, 10f), "Rock");
 			Solid("SandPit", oWorld, new Vector3(-22f, -0.5f, 0f), new Vector3(8f, 1f, 10f), "Sand");
 			Solid("Wall", oWorld, new Vector3(-26.5f, 2.5f, 0f), new Vector3(1f, 5f, 4f), "Rock");
 			MasterAudio oAudio = Object.FindObjectOfType<MasterAudio>();
@@ -119,15 +128,16 @@ namespace LantaRa.Start
 			SceneKit.Set(oIdle, "m_oCharGravity", oGravity);
 			CharStateTrampPowerUnlock oPowerState = oTramp.AddComponent<CharStateTrampPowerUnlock>();
 			CharStateTrampPortal oPortalState = oTramp.AddComponent<CharStateTrampPortal>();
+			CharStateTrampKeyInteraction oKeyState = oTramp.AddComponent<CharStateTrampKeyInteraction>();
 
-			// The Animator's states (as its controller asset holds them), standing first. The code has no key state:
-			// its trigger leads back into the walk.
+			// The Animator's states (as its controller asset holds them), standing first.
 			Animator oAnimator = oTramp.AddComponent<Animator>();
 			oAnimator.AddControllerState("Idle", Mecanim("CharIdle"));
 			oAnimator.AddControllerState("Walk", Mecanim("CharWalk"));
 			oAnimator.AddControllerState("PowerUnlock", Mecanim("CharPowerUnlock"));
 			oAnimator.AddControllerState("PortalIn", Mecanim("CharPortalIn"));
 			oAnimator.AddControllerState("WalkThroughFinalDoor", Mecanim("CharWalkThroughFinalDoor"));
+			oAnimator.AddControllerState("KeyInteraction", Mecanim("CharKeyInteraction"));
 			oAnimator.AddControllerTransition("Idle", "IdleToWalk", "Walk");
 			oAnimator.AddControllerTransition("Walk", "WalkToIdle", "Idle");
 			oAnimator.AddControllerTransition("Walk", "PAFromWalk", "PowerUnlock");
@@ -135,8 +145,9 @@ namespace LantaRa.Start
 			oAnimator.AddControllerTransition("Walk", "PortalInFromWalk", "PortalIn");
 			oAnimator.AddControllerTransition("PortalIn", "WalkFromPortal", "Walk");
 			oAnimator.AddControllerTransition("Walk", "WalkToFinalWin", "WalkThroughFinalDoor");
-			oAnimator.AddControllerTransition("Walk", "KeyInteraction", "Walk");
-			SceneKit.Set(oController, "m_oAnimator", oAnimator, "m_aoStates", new FSMCharState[] { oIdle, oWalk, oPowerState, oPortalState, oDoorState },
+			oAnimator.AddControllerTransition("Walk", "KeyInteraction", "KeyInteraction");
+			oAnimator.AddControllerTransition("KeyInteraction", "WalkFromKey", "Walk");
+			SceneKit.Set(oController, "m_oAnimator", oAnimator, "m_aoStates", new FSMCharState[] { oIdle, oWalk, oPowerState, oPortalState, oDoorState, oKeyState },
 				"m_oCharTransform", oTramp.transform, "m_fKillHeight", -10f);
 
 			// The level's masks along the way, one per power.

@@ -1,6 +1,7 @@
 // The level scene's level-flow part: spawn points, a key with its gate and the world state that follows
 // them, collectables, a puzzle that the pause menu resets, the first play's intro film and cinematic with black bands, the map's
-// keys, a spawn point of another level and the trigger that unlocks the map. Along the tramp's path (x 3 to 30).
+// keys, a spawn point of another level and the trigger that unlocks the map. Along the tramp's path (x 3 to 30); the
+// level's end past it (x 90).
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -49,6 +50,9 @@ namespace LantaRa.Start
 			Trigger<Collectable>("Collectable_1", oLevel, 3f);
 			Trigger<Collectable>("Collectable_2", oLevel, 30f);
 
+			// The level's end, past the tramp's path.
+			Trigger<LevelEnd>("LevelEnd", oLevel, 90f);
+
 			// A puzzle around x 20 whose block the god HUD's reset puts back.
 			BoxCollider oArea = Trigger<BoxCollider>("PuzzleArea", oLevel, 20f);
 			oArea.size = new Vector3(6f, 4f, 4f);
@@ -68,7 +72,7 @@ namespace LantaRa.Start
 				"m_oBlackBandAnimator", oBandsCanvas.GetComponent<GUI_Animator>());
 			Cinematic oCinematic = SceneKit.Add<Cinematic>("FirstCinematic", oLevel);
 			SceneKit.Set(oCinematic, "m_oKeeper", oKeeper, "m_fDuration", 3f, "m_oBlackBands", oBands);
-			SceneKit.Set(oGameManager, "m_oDefaultIntro", IntroFilm(), "m_oFirstTimeCinematic", oCinematic,
+			SceneKit.Set(oGameManager, "m_oDefaultIntro", IntroFilm("TBR_INTRO"), "m_aoIntro", IntroFilms(typeof(GameManager)), "m_oFirstTimeCinematic", oCinematic,
 				"m_oInitialCameraTarget", SceneKit.Child("InitialCameraTarget", oLevel).transform,
 				"m_oSVCollection", new ShaderVariantCollection());
 
@@ -114,17 +118,35 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// The intro film of a first play and of the story menu (blank art), 26 s long, with its sound.
+		/// An intro film of a first play and of the story menu (blank art), 26 s long, with its sound of the same name.
 		/// </summary>
-		internal static MovieTexture IntroFilm()
+		internal static MovieTexture IntroFilm(string sName)
 		{
 			AudioClip oSound = new AudioClip();
-			oSound.name = "TBR_INTRO";
+			oSound.name = sName;
 			EngineHost.SetField(oSound, "m_fLength", 26f);
 			MovieTexture oFilm = new MovieTexture();
-			oFilm.name = "TBR_INTRO";
+			oFilm.name = sName;
 			SceneKit.Set(oFilm, "m_fDuration", 26f, "m_oAudioClip", oSound);
 			return oFilm;
+		}
+
+		/// <summary>
+		/// The intro table (m_aoIntro) of a GameManager or GUI_StoryMenu: a film per language, under the upper-cased
+		/// language's name.
+		/// </summary>
+		internal static object[] IntroFilms(System.Type tOwner)
+		{
+			System.Type tEntry = tOwner.GetNestedType("MovieTextureToLang", BindingFlags.NonPublic);
+			System.Array aeLanguages = System.Enum.GetValues(typeof(LanguageCode));
+			object[] aoIntro = new object[aeLanguages.Length];
+			for (int i = 0; i < aoIntro.Length; i++)
+			{
+				string sLang = aeLanguages.GetValue(i).ToString().ToUpper();
+				aoIntro[i] = System.Activator.CreateInstance(tEntry, true);
+				SceneKit.Set(aoIntro[i], "m_sLang", sLang, "m_oIntro", IntroFilm("TBR_INTRO_" + sLang));
+			}
+			return aoIntro;
 		}
 
 		/// <summary>

@@ -228,7 +228,7 @@ namespace LantaRa.Start
 		/// Two rock slabs of one group: the first moves up to 3 right and stops at the wall it meets, and goes back on
 		/// a respawn unless the level's spawn point fired; the second moves up to 2 up, into the trigger of a
 		/// breaking rift, which then drops its rock (at x -6) onto the shatter rock below it (LevelScene.World) and shows
-		/// the climbing hold. All within the camera's view from the level's start.
+		/// the climbing hold. All within the camera's view from the level's start. A moving slab rumbles.
 		/// </summary>
 		private static RiftPower BuildRift(GameObject oPowers, Keeper oKeeper, Sun oSun, CursorManager oCursorManager)
 		{
@@ -238,6 +238,7 @@ namespace LantaRa.Start
 			Rift oRift1 = Slab("Rift1", oPowers, oKeeper, new Vector3(-2f, -3f, 0f), new Vector2(3f, 0f), oRiftPower, oCursorManager, oSun);
 			Rift oRift2 = Slab("Rift2", oPowers, oKeeper, new Vector3(-8f, -4.5f, 0f), new Vector2(0f, 2f), oRiftPower, oCursorManager, oSun);
 			SceneKit.Set(SceneKit.Add<RiftGroup>("RiftGroup", oPowers), "m_aoRiftToCheck", new Rift[] { oRift1, oRift2 });
+			SoundGroup("sfx_powers_earthquake_rift_small");
 
 			// The first slab's contact, a little larger than the slab, feels the wall (default layer).
 			GameObject oContact = SceneKit.Child("Rift1Contact", oRift1.gameObject);

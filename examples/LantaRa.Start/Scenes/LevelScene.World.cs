@@ -1,8 +1,9 @@
 // The level scene's world part: SFX pools and collision effects, god-state graphics and lightmaps,
-// statistics with its areas, the debug overlay. The water, sparks and areas lie away from the tramp's path (x from 100),
-// so only what meets them on purpose sets them off; the fall-from-height area is above the sand landing below the
-// character part's steps; the shatter rock lies under the breaking rift's rock, and the backdrop, the electric arc, the
-// god state's sparks and mist and the cracked stone in view of the level's start.
+// statistics with its areas, the debug overlay. The water fills the last dip of the ground past the steps (x 80 to 82);
+// the sparks and areas lie away from the tramp's path (x from 100), so only what meets them on purpose sets them off;
+// the fall-from-height area is above the sand landing below the character part's steps; the shatter rock lies under
+// the breaking rift's rock, and the backdrop, the electric arc, the god state's sparks and mist and the cracked stone
+// in view of the level's start.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -54,8 +55,10 @@ namespace LantaRa.Start
 			SoundGroup("sfx_char_land_water_deep");
 
 			GameObject oWater = SceneKit.Child("Water", oWorld);
-			oWater.transform.position = new Vector3(110f, 0f, 0f);
-			oWater.AddComponent<BoxCollider>().size = new Vector3(4f, 1f, 4f);
+			oWater.transform.position = new Vector3(81f, -2f, 0f);
+			oWater.layer = mk_iGroundLayer;
+			oWater.tag = "Water";
+			oWater.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 10f);
 			SceneKit.Set(oWater.AddComponent<SFX_EmitterOnCollision>(),
 				"m_eSFX", SFXEnum.WATER_SPLASH, "m_fTimeSpan", 1f, "m_kLayer", lmTramp,
 				"m_kSFXManager", oSFXManager, "m_sSoundToPlayOnCollision", "sfx_char_land_water_deep");
@@ -195,6 +198,7 @@ namespace LantaRa.Start
 			SceneKit.Set(Object.FindObjectOfType<TBR.CharStateTrampPortal>(), "m_oStats", oStatistics);
 			SceneKit.Set(Object.FindObjectOfType<TBR.FSMTrampController>(), "m_oStats", oStatistics);
 			SceneKit.Set(Object.FindObjectOfType<RainMillMove>(), "m_oStats", oStatistics);
+			SceneKit.Set(Object.FindObjectOfType<LevelEnd>(), "m_oStats", oStatistics);
 
 			// Above the sand landing below the highest step: only a fall from there goes through it.
 			GameObject oFallArea = SceneKit.Child("FallFromHeightArea", oWorld);

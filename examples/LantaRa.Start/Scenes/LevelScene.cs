@@ -65,6 +65,7 @@ namespace LantaRa.Start
 			Button oPuzzleReset = SceneKit.Button("PuzzleResetButton", oGod, oMenu.PuzzleResetPressed);
 
 			GameObject oPause = SceneKit.Panel("PauseCanvas", oCanvas, true);
+			oOptionsPanel.transform.SetParent(oPause.transform, false); // The pause menu's options, hidden with it.
 			GameObject oPauseMenu = SceneKit.Panel("PauseMenu", oPause, true);
 			Button oResume = SceneKit.Button("ResumeButton", oPauseMenu, oMenu.BackfromPausePressed);
 			SceneKit.Button("PauseOptionsButton", oPauseMenu, delegate
@@ -120,8 +121,7 @@ namespace LantaRa.Start
 			// The flow: the Keeper's managers and GameManager.
 			GameManager oGameManager = SceneKit.Add<GameManager>("GameManager", oRoot);
 			SceneKit.Set(oGameManager, "m_oIngameMenu", oMenu, "m_sLevelMusicGroupName", "mx_" + sName.ToLower(),
-				"m_oInputSystem", oInput, "m_oOptions", oOptions, "m_oRawImage", SceneKit.Add<RawImage>("IntroImage", oCanvas.transform.parent.gameObject),
-				"m_aoIntro", new object[0]);
+				"m_oInputSystem", oInput, "m_oOptions", oOptions, "m_oRawImage", SceneKit.Add<RawImage>("IntroImage", oCanvas.transform.parent.gameObject));
 			SceneKit.Set(oKeeper, "m_oGameManager", oGameManager, "m_oRespawnManager", oRespawnManager, "m_oMaskManager", oMaskManager,
 				"m_oSFXManager", oSFXManager, "m_oGPManager", oGPManager, "m_oTrampController", oTrampController,
 				"m_oTrampTransform", oTramp.transform, "m_oCameraManager", oCameraManager, "m_oInputSystem", oInput,

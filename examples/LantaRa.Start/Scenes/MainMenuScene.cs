@@ -144,8 +144,8 @@ namespace LantaRa.Start
 				"m_oChapterFirstSelectable", oClose.gameObject.AddComponent<GUI_ButtonNavigation>(),
 				"m_aoScrollCanvas", aoScroll.ToArray(), "m_afScrollLimits", afLimits.ToArray(),
 				"m_oJoystickNavigation", oNavigation, "m_oBackground", SceneKit.Image("StoryBackground", oPanel),
-				"m_oRawImage", SceneKit.Add<RawImage>("StoryIntroImage", oPanel), "m_oDefaultIntro", LevelScene.IntroFilm(),
-				"m_aoIntro", new object[0]);
+				"m_oRawImage", SceneKit.Add<RawImage>("StoryIntroImage", oPanel), "m_oDefaultIntro", LevelScene.IntroFilm("TBR_INTRO"),
+				"m_aoIntro", LevelScene.IntroFilms(typeof(GUI_StoryMenu)));
 
 			// The story's buttons click with the menu's click sound.
 			aoButtons.Add(oClose);
