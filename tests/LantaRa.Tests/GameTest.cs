@@ -150,6 +150,14 @@ namespace LantaRa.Tests
 			}
 		}
 
+		/// <summary>
+		/// True while the level's sound group of that name plays.
+		/// </summary>
+		protected static bool SoundPlaying(string sGroup)
+		{
+			return GameObject.Find(sGroup).GetComponentInChildren<AudioSource>().isPlaying;
+		}
+
 		protected static T Find<T>() where T : UnityEngine.Object
 		{
 			return UnityEngine.Object.FindObjectOfType<T>();

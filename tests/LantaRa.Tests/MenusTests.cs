@@ -675,20 +675,27 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// The story menu's intro stays locked until a first play has shown the film; back in the menu it replays it,
-		/// counted as seen, and a key ends the replay.
+		/// The story menu's intro stays locked until a first play has shown the film of the chosen language (Spanish
+		/// here); back in the menu it replays that film, counted as seen, and a key ends the replay.
 		/// </summary>
 		[Fact]
-		public void AFirstPlaysIntroFilmUnlocksTheStoryMenusIntro()
+		public void AFirstPlaysIntroFilmInTheChosenLanguageUnlocksTheStoryMenusIntro()
 		{
 			LoadScene(Savenames.MainMenu);
 			Click("StoryButton");
 			Assert.False(Get<Button>("StoryIntroButton").interactable);
 			Click("StoryBackButton");
+			Click("OptionsButton");
+			Click("LanguageButton");
+			Click("Flag_Spanish");
+			Click("OptionsBackButton");
 			Click("PlayButton");
 			Click("InputTouchButton");
 			Run(2f);
 			Assert.True(Shown("IntroImage"));
+			MovieTexture oIntro = (MovieTexture)Get<RawImage>("IntroImage").texture;
+			Assert.Equal("TBR_INTRO_SPANISH", oIntro.name);
+			Assert.Same(oIntro.audioClip, Variation("mx_level_01").clip);
 			Key("space");
 			Run(4f);
 			Click("PauseButton");
@@ -699,6 +706,7 @@ namespace LantaRa.Tests
 			Click("StoryButton");
 			Assert.True(Click("StoryIntroButton"));
 			Assert.True(Shown("StoryIntroImage"));
+			Assert.Equal("TBR_INTRO_SPANISH", Get<RawImage>("StoryIntroImage").texture.name);
 			Assert.Equal(1, SaveLoad.GetInt(StoryChapterName.MEMORY_INTRO + "_Seen", 0));
 			Assert.True(Shown("StoryBackground"));
 			Assert.False(Shown("UnseenBadge"));

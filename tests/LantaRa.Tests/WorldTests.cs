@@ -47,11 +47,6 @@ namespace LantaRa.Tests
 			EngineHost.Step(Program.mk_fStep);
 		}
 
-		private static bool SoundPlaying(string sGroup)
-		{
-			return MasterAudio.GetGroupInfo(sGroup).Sources[0].Source.isPlaying;
-		}
-
 		private static void MousePress(Vector3 v3World)
 		{
 			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(v3World));
