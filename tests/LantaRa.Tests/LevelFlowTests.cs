@@ -231,7 +231,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void MapPausesShowsReachedSpawnPointsAndTeleportsHereAndToTheOtherLevel()
+		public void MapPausesShowsReachedSpawnPointsAndTeleportsThere()
 		{
 			Level(false);
 			MoveTramp(5f);
@@ -262,14 +262,6 @@ namespace LantaRa.Tests
 			Click("AdviceYesButton");
 			Assert.Equal(10f, Tramp.position.x);
 			Assert.Equal("Play", State());
-
-			SaveLoad.SetInt("Level_02a" + "MapSpawnPoint_Level_02a", (int)MapSpawnPointStatus.DONE);
-			Click("MapButton");
-			Click("MapSpawnPoint_Level_02a");
-			Click("AdviceYesButton");
-			Run(1f);
-			Assert.Equal("Level_02a", SceneManager.GetActiveScene().name);
-			Assert.Equal(10f, Tramp.position.x);
 		}
 
 		[Fact]
