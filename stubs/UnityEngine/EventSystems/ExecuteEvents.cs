@@ -37,19 +37,7 @@ namespace UnityEngine.EventSystems
         /// </summary>
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
-            if (target == null || !target.activeInHierarchy)
-            {
-                return false;
-            }
-            List<T> aoHandlers = new List<T>();
-            foreach (Component oComponent in target.GetComponents<Component>())
-            {
-                Behaviour oBehaviour = oComponent as Behaviour;
-                if (oComponent is T && (oBehaviour == null || oBehaviour.enabled))
-                {
-                    aoHandlers.Add((T)(object)oComponent);
-                }
-            }
+            List<T> aoHandlers = Handlers<T>(target);
             foreach (T oHandler in aoHandlers)
             {
                 functor(oHandler, eventData);
@@ -64,13 +52,9 @@ namespace UnityEngine.EventSystems
         {
             for (Transform trObject = root != null ? root.transform : null; trObject != null; trObject = trObject.parent)
             {
-                foreach (Component oComponent in trObject.GetComponents<Component>())
+                if (Handlers<T>(trObject.gameObject).Count > 0)
                 {
-                    Behaviour oBehaviour = oComponent as Behaviour;
-                    if (oComponent is T && (oBehaviour == null || oBehaviour.enabled) && trObject.gameObject.activeInHierarchy)
-                    {
-                        return trObject.gameObject;
-                    }
+                    return trObject.gameObject;
                 }
             }
             return null;
@@ -89,6 +73,28 @@ namespace UnityEngine.EventSystems
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The target's components that implement T and are active (a Behaviour must be enabled); none when the
+        /// target is missing or inactive in the hierarchy.
+        /// </summary>
+        private static List<T> Handlers<T>(GameObject target) where T : IEventSystemHandler
+        {
+            List<T> aoHandlers = new List<T>();
+            if (target == null || !target.activeInHierarchy)
+            {
+                return aoHandlers;
+            }
+            foreach (Component oComponent in target.GetComponents<Component>())
+            {
+                Behaviour oBehaviour = oComponent as Behaviour;
+                if (oComponent is T && (oBehaviour == null || oBehaviour.enabled))
+                {
+                    aoHandlers.Add((T)(object)oComponent);
+                }
+            }
+            return aoHandlers;
         }
         #endregion
     }
