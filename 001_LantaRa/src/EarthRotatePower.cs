@@ -112,6 +112,15 @@ public class EarthRotatePower : BasePower
         return m_oSun == null || (!m_oSun.Selected && !m_oSun.SunCanRotate);
     }
 
+    /// <summary>
+    /// Takes the world's angle again, once a puzzle's reset has put the world back.
+    /// </summary>
+    public override void ResetComponent()
+    {
+        base.ResetComponent();
+        m_fZRotation = m_trWorld.localEulerAngles.z;
+    }
+
     private void ResetInputs()
     {
         for (int i = 0; i < m_aoInputs.Length; i++)

@@ -41,7 +41,7 @@ namespace InControl
         /// <summary>
         /// PlayerPrefs key of the player's invert-Y choice (1 inverted), shared by every pad.
         /// </summary>
-        private const string mk_sInvertYKey = "InControl_InvertYAxis";
+        public const string InvertYKey = "InControl_InvertYAxis";
 
         private readonly UnityInputDeviceProfile m_oProfile;
         private bool m_bInvertY;
@@ -75,7 +75,7 @@ namespace InControl
         /// </summary>
         public void CheckInvertYAxis()
         {
-            m_bInvertY = PlayerPrefs.GetInt(mk_sInvertYKey, 0) == 1;
+            m_bInvertY = PlayerPrefs.GetInt(InvertYKey, 0) == 1;
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace InControl
         public void InvertYAxis()
         {
             m_bInvertY = !m_bInvertY;
-            PlayerPrefs.SetInt(mk_sInvertYKey, m_bInvertY ? 1 : 0);
+            PlayerPrefs.SetInt(InvertYKey, m_bInvertY ? 1 : 0);
         }
 
         private static bool IsStickY(InputControlType eControl)

@@ -165,7 +165,7 @@ namespace LantaRa.Tests
 		}
 
 		[Fact]
-		public void HudCountersGodHudPuzzleResetAndDeath()
+		public void HudCountersNoGodHudOutsideThePuzzleAndDeath()
 		{
 			Level(false);
 			Assert.True(Shown("HumanGUI"));
@@ -176,25 +176,14 @@ namespace LantaRa.Tests
 			MoveTramp(5f);
 			Assert.Equal("1", Text("KeyText"));
 
+			MoveTramp(10f);
 			Find<MaskManager>().StartGodMode();
 			Run(0.05f);
 			Assert.False(Shown("GodGUI"));
 			Find<MaskManager>().FinishGodMode();
-			MoveTramp(20f);
-			Transform oBlock = LevelObject("PuzzleBlock").transform;
-			oBlock.position = new Vector3(23f, 0f, 0f);
-			Find<MaskManager>().StartGodMode();
-			Run(0.05f);
-			Assert.True(Shown("GodGUI"));
-			Run(0.3f);
-			Assert.False(Shown("HumanGUI"));
-			Assert.True(Click("PuzzleResetButton"));
-			Assert.Equal(new Vector3(20f, 1f, 0f), oBlock.position);
-			Find<MaskManager>().FinishGodMode();
 			Run(0.05f);
 			Assert.True(Shown("HumanGUI"));
 
-			MoveTramp(10f);
 			WalkIntoThePit();
 			Run(0.5f);
 			Assert.False(Shown("HumanGUI"));
@@ -325,7 +314,8 @@ namespace LantaRa.Tests
 		}
 
 		/// <summary>
-		/// The tramp reaching the level's end finishes the game there and Level_02a loads; past its spawn point the map
+		/// On the way to the level's end the tramp passes the sparks and walks through the skate park; reaching the end
+		/// finishes the game there and Level_02a loads; past its spawn point the map
 		/// offers both levels' points, and the teleport back to Level_01 works.
 		/// </summary>
 		[Fact]
@@ -333,12 +323,15 @@ namespace LantaRa.Tests
 		{
 			Level(false);
 			MoveTramp(10f);
-			MoveTramp(86f);
+			MoveTramp(82.5f);
 			bool bFinished = false;
 			Find<GameManager>().OnGameFinished += delegate { bFinished = true; };
 			EngineHost.HoldKey(KeyCode.RightArrow);
 			Run(1f);
+			Assert.True(Find<SFXManager>().IsPlaying(SFXEnum.ELECTRIC_SPARKS, 0));
+			Run(2f);
 			EngineHost.ReleaseKey(KeyCode.RightArrow);
+			Assert.True(UnityAchievementManager.IsAchievementDone(AchievementType.WALK_IN_SKATEPARK));
 			Assert.True(bFinished);
 			Run(2f);
 			Assert.Equal("Level_02a", SceneManager.GetActiveScene().name);

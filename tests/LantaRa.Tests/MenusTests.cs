@@ -58,6 +58,17 @@ namespace LantaRa.Tests
 			Run(0.05f);
 		}
 
+		/// <summary>
+		/// The mouse pressed and let go where that shown button stands.
+		/// </summary>
+		private void PressWhere(string sButton)
+		{
+			EngineHost.SetMousePosition(GameObject.Find(sButton).transform.position);
+			Run(0.05f);
+			EngineHost.PressKey(KeyCode.Mouse0);
+			Run(0.1f);
+		}
+
 		private void PadA()
 		{
 			EngineHost.PressKey("joystick 1 button 0");
@@ -129,6 +140,31 @@ namespace LantaRa.Tests
 			EngineHost.PressKey(KeyCode.Mouse0);
 			Run(0.1f);
 			Assert.True(Shown("InputChoice"));
+		}
+
+		/// <summary>
+		/// A panel shown over the menu takes a press on its empty part: with the options open, a press where the Twitter
+		/// button stands beneath opens nothing while one on the sound button switches it; beside the Exit question's
+		/// buttons, on the Facebook button beneath, a press answers nothing and opens nothing.
+		/// </summary>
+		[Fact]
+		public void AnOpenPanelTakesAPressOnItsEmptyPart()
+		{
+			LoadScene(Savenames.MainMenu);
+			Click("OptionsButton");
+			PressWhere("TwitterButton");
+			Assert.Empty(EngineHost.OpenedUrls);
+			Assert.True(Shown("OptionsPanel"));
+			PressWhere("SoundButton");
+			Assert.True(Shown("SoundOff"));
+
+			Click("OptionsBackButton");
+			Run(0.3f);
+			Click("ExitButton");
+			PressWhere("FacebookButton");
+			Assert.Empty(EngineHost.OpenedUrls);
+			Assert.Equal(LocalizationManager.GetKeyText(LocalizationKey.LOC_ADV_EXIT), Advice());
+			Assert.False(EngineHost.IsQuitRequested);
 		}
 
 		[Fact]
@@ -212,6 +248,32 @@ namespace LantaRa.Tests
 			Run(4f);
 			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
 			Assert.Equal(1f, SaveLoad.GetFloat("Save_USE_PORTALS", 0f));
+		}
+
+		/// <summary>
+		/// The pad's invert Y is a setting: chosen in the options, it outlives New game and yes, and the new game's level
+		/// takes it up.
+		/// </summary>
+		[Fact]
+		public void ThePadsInvertYOutlivesANewGame()
+		{
+			SaveLoad.SetInt("SavegameAvailable", (int)ESave.YES);
+			EngineHost.SetJoystickNames("Xbox Controller");
+			LoadScene(Savenames.MainMenu);
+			Click("OptionsButton");
+			Click("OptionsGamepadButton");
+			Click("InvertYButton");
+			Click("OptionsBackButton");
+			Click("PlayButton");
+			Click("NewGameButton");
+			Click("AdviceYesButton");
+			Run(0.5f);
+			Click("InputGamepadButton");
+			Run(2f);
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(4f);
+			Assert.Equal("Level_01", SceneManager.GetActiveScene().name);
+			Assert.True(Find<LantaRa.InputSystem.JoystickInputController>().CurrentActiveJoystick.IsAxisInverted(InControl.InputControlType.LeftStickUp));
 		}
 
 		[Fact]
@@ -460,6 +522,14 @@ namespace LantaRa.Tests
 			Run(0.3f);
 			Assert.False(Shown("AdvicePanel"));
 			Assert.False(EngineHost.IsQuitRequested);
+
+			// The achievements dialog has only its Yes, which Escape takes.
+			Run(0.5f);
+			Click("AchievementsButton");
+			Run(0.5f);
+			Key("escape");
+			Run(0.3f);
+			Assert.False(Shown("AdvicePanel"));
 
 			Run(0.5f);
 			Click("OptionsButton");

@@ -424,9 +424,14 @@ namespace LantaRa.Tests
 			Transform trRift1 = Named("Rift1").transform;
 			Vector3 v3Start = trRift1.position;
 
+			// A slow drag rumbles for as long as the slab moves, past the rumble clip's second.
 			Press(v3Start);
-			DragTo(v3Start + new Vector3(3f, 0f, 0f), 1f);
+			for (int i = 1; i <= 7; i++)
+			{
+				DragTo(v3Start + new Vector3(0.15f * i, 0f, 0f), 0.3f);
+			}
 			Assert.True(DarkTonic.MasterAudio.MasterAudio.GetGroupInfo("sfx_powers_earthquake_rift_small").Sources[0].Source.isPlaying);
+			DragTo(v3Start + new Vector3(3f, 0f, 0f), 1f);
 			Release();
 			Assert.InRange(trRift1.position.x, -0.7f, -0.4f);
 
@@ -488,6 +493,69 @@ namespace LantaRa.Tests
 			Find<RespawnManager>().LoadLastSpawnPointOnCurrentLevel();
 			Assert.False(Find<SFXManager>().IsPlaying(SFXEnum.DUST_IMPACT, 0));
 			Assert.False(DarkTonic.MasterAudio.MasterAudio.GetGroupInfo("sfx_ambience_rockShatter").Sources[0].Source.isPlaying);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// In god state inside the puzzle at the level's start the god HUD offers its reset, which puts back the slab
+		/// dragged to the wall, the one dragged up with the rock it dropped, and the turned world; the world then turns
+		/// on from there.
+		/// </summary>
+		[Fact]
+		public void ThePuzzleResetPutsTheSlabsTheRockAndTheWorldBack()
+		{
+			StartInGodState(EPower.RIFT, EPower.EARTHROTATE);
+			Run(0.3f);
+			Assert.NotNull(Named("PuzzleResetButton"));
+			Transform[] atrParts = { Named("Rift1").transform, Named("Rift2").transform, Named("FallingRock").transform };
+			Vector3[] av3Starts = { atrParts[0].position, atrParts[1].position, atrParts[2].position };
+			Press(av3Starts[0]);
+			DragTo(av3Starts[0] + new Vector3(3f, 0f, 0f), 1f);
+			Release();
+			Press(av3Starts[1]);
+			DragTo(av3Starts[1] + new Vector3(0f, 3f, 0f), 0.5f);
+			Release();
+			Run(1f);
+			EngineHost.HoldKey(KeyCode.LeftArrow);
+			Run(1f);
+			EngineHost.ReleaseKey(KeyCode.LeftArrow);
+			Run(0.2f);
+			Assert.InRange(Named("FallingRock").transform.position.y, -4f, -3.5f);
+
+			Assert.True(Click("PuzzleResetButton"));
+			for (int i = 0; i < atrParts.Length; i++)
+			{
+				Assert.Equal(av3Starts[i], atrParts[i].position);
+			}
+			Assert.Equal(0f, Named("World").transform.localEulerAngles.z);
+			EngineHost.HoldKey(KeyCode.LeftArrow);
+			Run(0.5f);
+			EngineHost.ReleaseKey(KeyCode.LeftArrow);
+			Assert.InRange(Named("World").transform.localEulerAngles.z, 344f, 346f);
+			NoErrors();
+		}
+
+		/// <summary>
+		/// A pad pulled out in god state pauses the level only once the mask is off; in the human state, at once.
+		/// </summary>
+		[Fact]
+		public void APadPulledOutInGodStatePausesOnceTheMaskIsOff()
+		{
+			StartInGodState(InputType.JOYSTICK, EPower.CELESTIAL);
+			Assert.True(Find<MaskManager>().IsInGodState);
+			EngineHost.SetJoystickNames();
+			Run(0.5f);
+			Assert.Null(Named("PauseMenu"));
+			ToggleMask();
+			Assert.NotNull(Named("PauseMenu"));
+
+			Click("ResumeButton");
+			ChooseTheGamepadInTheOptions();
+			Run(0.5f);
+			Assert.Null(Named("PauseMenu"));
+			EngineHost.SetJoystickNames();
+			Run(0.1f);
+			Assert.NotNull(Named("PauseMenu"));
 			NoErrors();
 		}
 

@@ -12,9 +12,9 @@ namespace LantaRa
         #region Constants
         /// <summary>
         /// Settings rather than progress: a wiped save keeps them (sound and music switches, input
-        /// type, graphic settings of GUI_GraphicSettings).
+        /// type, the pad's invert Y, graphic settings of GUI_GraphicSettings).
         /// </summary>
-        private static readonly string[] mk_asSettingIntKeys = { Options.SoundOnKey, Options.MusicOnKey, TBR.TrampPlayerInput.TouchInputTypeKey, "Resolution", "Fullscreen", "Antialiasing", "Quality" };
+        private static readonly string[] mk_asSettingIntKeys = { Options.SoundOnKey, Options.MusicOnKey, TBR.TrampPlayerInput.TouchInputTypeKey, InControl.UnityInputDevice.InvertYKey, "Resolution", "Fullscreen", "Antialiasing", "Quality" };
         private static readonly string[] mk_asSettingStringKeys = { LocalizationManager.LanguageKey };
         #endregion
 

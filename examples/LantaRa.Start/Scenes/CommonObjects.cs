@@ -65,7 +65,7 @@ namespace LantaRa.Start
 		{
 			GUI_Advice oAdvice = SceneKit.Add<GUI_Advice>("Advice", oRoot);
 			oAdvice.gameObject.AddComponent<Canvas>().sortingOrder = 3;
-			GameObject oPanel = SceneKit.Panel("AdvicePanel", oAdvice.gameObject, true);
+			GameObject oPanel = SceneKit.Overlay("AdvicePanel", oAdvice.gameObject, true);
 			Button oYes = SceneKit.Button("AdviceYesButton", oPanel, delegate { oAdvice.CloseAdvice(true); });
 			Button oNo = SceneKit.Button("AdviceNoButton", oPanel, delegate { oAdvice.CloseAdvice(false); });
 			SceneKit.Set(oAdvice, "m_oAdvice", oPanel, "m_oAdviceAnimator", oPanel.GetComponent<GUI_Animator>(),
@@ -85,7 +85,7 @@ namespace LantaRa.Start
 			JoystickInputController oJoystick = oInput.GetComponent<JoystickInputController>();
 			GUI_Options oOptions = SceneKit.Add<GUI_Options>("Options", oRoot);
 			oOptions.gameObject.AddComponent<Canvas>().sortingOrder = 1;
-			GameObject oPanel = SceneKit.Panel("OptionsPanel", oOptions.gameObject, true);
+			GameObject oPanel = SceneKit.Overlay("OptionsPanel", oOptions.gameObject, true);
 
 			Button oSound = SceneKit.Button("SoundButton", oPanel, oOptions.OnSoundClick);
 			GameObject oSoundOff = SceneKit.Image("SoundOff", oSound.gameObject).gameObject;
@@ -105,7 +105,7 @@ namespace LantaRa.Start
 			SceneKit.Set(oInvertTransition, "m_kButton", oInvert, "m_oInputManager", oInput, "m_oToggle", oToggle,
 				"m_oJoystickInputController", oJoystick);
 
-			GameObject oLanguagePanel = SceneKit.Panel("LanguagePanel", oPanel, true);
+			GameObject oLanguagePanel = SceneKit.Overlay("LanguagePanel", oPanel, true);
 			SceneKit.Button("LanguageButton", oPanel, delegate
 			{
 				oLanguagePanel.GetComponent<GUI_Animator>().PlayIn();
@@ -137,7 +137,7 @@ namespace LantaRa.Start
 				oOptions.OnLanguageDiscard();
 			});
 
-			GameObject oTutorial = SceneKit.Panel("GamepadTutorial", oPanel, false);
+			GameObject oTutorial = SceneKit.Overlay("GamepadTutorial", oPanel, false);
 			SceneKit.Button("InputTutorialButton", oPanel, delegate
 			{
 				oTutorial.GetComponent<GUI_Animator>().PlayIn();
@@ -149,7 +149,7 @@ namespace LantaRa.Start
 				oOptions.InputTutorialDiscard();
 			});
 
-			GameObject oCredits = SceneKit.Panel("Credits", oPanel, true);
+			GameObject oCredits = SceneKit.Overlay("Credits", oPanel, true);
 			SceneKit.Add<RectTransform>("CreditsText", oCredits).gameObject.AddComponent<GUI_Credits>();
 			SceneKit.Button("CreditsButton", oPanel, delegate
 			{
@@ -164,6 +164,10 @@ namespace LantaRa.Start
 
 			SceneKit.Button("LegalButton", oPanel, oOptions.OnLegalClick);
 			SceneKit.Button("CloudSaveButton", oPanel, oOptions.OnCloudSaveClick);
+			foreach (GameObject oOver in new GameObject[] { oLanguagePanel, oTutorial, oCredits })
+			{
+				oOver.AddComponent<Canvas>().sortingOrder = 2; // Over the options' buttons, which come after it.
+			}
 
 			SceneKit.Set(oOptions, "m_oOptionsObjects", oPanel, "m_oSoundImage", oSoundOff, "m_oMusicImage", oMusicOff,
 				"m_oCredits", oCredits, "m_oInputTouch", TransitionOn(oTouch, oInput), "m_oInputVS", TransitionOn(oGamepad, oInput),

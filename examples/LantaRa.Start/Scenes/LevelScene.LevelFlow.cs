@@ -1,7 +1,7 @@
 // The level scene's level-flow part: spawn points, a key with its gate and the world state that follows
-// them, collectables, a puzzle that the pause menu resets, the first play's intro film and cinematic with black bands, the map's
+// them, collectables, the first play's intro film and cinematic with black bands, the map's
 // keys, a spawn point of another level and the trigger that unlocks the map. Along the tramp's path (x 3 to 30); the
-// level's end past it (x 90).
+// level's end past it (x 95).
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,19 +51,7 @@ namespace LantaRa.Start
 			Trigger<Collectable>("Collectable_2", oLevel, 30f);
 
 			// The level's end, past the tramp's path.
-			Trigger<LevelEnd>("LevelEnd", oLevel, 90f);
-
-			// A puzzle around x 20 whose block the god HUD's reset puts back.
-			BoxCollider oArea = Trigger<BoxCollider>("PuzzleArea", oLevel, 20f);
-			oArea.size = new Vector3(6f, 4f, 4f);
-			GameComponentReset oBlock = SceneKit.Add<GameComponentReset>("PuzzleBlock", oLevel);
-			oBlock.transform.position = new Vector3(20f, 1f, 0f);
-			PuzzleResetManager.PuzzleData kPuzzle = new PuzzleResetManager.PuzzleData();
-			kPuzzle.m_oArea = oArea;
-			kPuzzle.m_aoComponents = new BaseComponent[] { oBlock };
-			PuzzleResetManager oPuzzles = SceneKit.Add<PuzzleResetManager>("PuzzleResetManager", oLevel);
-			SceneKit.Set(oPuzzles, "m_oKeeper", oKeeper, "m_akPuzzles", new PuzzleResetManager.PuzzleData[] { kPuzzle });
-			SceneKit.Set(oMenu, "m_oPuzzleManager", oPuzzles);
+			Trigger<LevelEnd>("LevelEnd", oLevel, 95f);
 
 			// The first-play cinematic: black bands over the HUD for 3 s, seen from the level's start.
 			GUI_BlackBands oBands = SceneKit.Add<GUI_BlackBands>("BlackBands", oLevel);

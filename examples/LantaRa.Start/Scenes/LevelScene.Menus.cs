@@ -14,7 +14,7 @@ namespace LantaRa.Start
 			MainMenuScene.BuildAudio(oRoot, asMusic.ToArray(), new string[] { "sfx_transition", "sfx_gui_click", "sfx_gui_zoom_in", "sfx_gui_zoom_out" },
 				MainMenuScene.VoiceOvers().ToArray());
 
-			MainMenuScene.BuildBackButton(oRoot, false, "CreditsCloseButton", "LanguageBackButton", "TutorialCloseButton",
+			MainMenuScene.BuildBackButton(oRoot, false, "AdviceYesButton", "CreditsCloseButton", "LanguageBackButton", "TutorialCloseButton",
 				"OptionsBackButton", "MapCloseButton", "ResumeButton");
 
 			MainMenuScene.StartCredits(oRoot);

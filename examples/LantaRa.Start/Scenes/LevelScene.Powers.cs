@@ -1,5 +1,5 @@
 // The god-state powers' objects of a level: the sun and its ray, the moon and its platform, the clouds and
-// the sluice, the rock slabs, the earth rotation and the cursor. Positions are in world units; the camera looks
+// the sluice, the rock slabs, the earth rotation, the puzzle they make and the cursor. Positions are in world units; the camera looks
 // along +z at the plane z = 0, where the ray, the clouds and the slabs move.
 using System.Collections.Generic;
 using LantaRa.InputSystem;
@@ -44,6 +44,7 @@ namespace LantaRa.Start
 			EarthRotatePower oEarthRotatePower = BuildEarthRotation(oPowers, oKeeper, oSun);
 
 			SceneKit.Set(oKeeper.GPManager, "m_oEarthRotatePower", oEarthRotatePower, "m_oRiftPower", oRiftPower);
+			BuildPuzzle(oPowers, oKeeper, oEarthRotatePower);
 			NewMaskInput oMaskInput = Object.FindObjectOfType<NewMaskInput>();
 			TrampCursorSelect oTrampCursor = oMaskInput.gameObject.AddComponent<TrampCursorSelect>();
 			SceneKit.Set(oTrampCursor, "m_oMaskInput", oMaskInput, "m_oCursorManager", oCursorManager, "m_eToolTipKey", LocalizationKey.LOC_TIP_MASK);
@@ -51,13 +52,13 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// The camera's physics raycaster, so that the pointer's enter, exit, down and up on the sun, the moon, the
+		/// The camera's physics raycaster (all layers but Ignore Raycast), so that the pointer's enter, exit, down and up on the sun, the moon, the
 		/// slabs and the tramp reach their cursors; a cursor on each button of the HUD, the pause menu and the map, the
 		/// HUD's with their tooltips.
 		/// </summary>
 		private static void BuildPointerEvents(Keeper oKeeper, CursorManager oCursorManager, TrampCursorSelect oTrampCursor)
 		{
-			oKeeper.CameraManager.gameObject.AddComponent<PhysicsRaycaster>();
+			SceneKit.Set(oKeeper.CameraManager.gameObject.AddComponent<PhysicsRaycaster>(), "m_EventMask", (LayerMask)Physics.DefaultRaycastLayers);
 			SceneKit.CursorEvents(oKeeper.TrampTransform.gameObject, oTrampCursor);
 			foreach (CursorSelect oCursor in Object.FindObjectsOfType<CursorSelect>())
 			{
@@ -241,6 +242,8 @@ namespace LantaRa.Start
 			Rift oRift2 = Slab("Rift2", oPowers, oKeeper, new Vector3(-8f, -4.5f, 0f), new Vector2(0f, 2f), oRiftPower, oCursorManager, oSun);
 			SceneKit.Set(SceneKit.Add<RiftGroup>("RiftGroup", oPowers), "m_aoRiftToCheck", new Rift[] { oRift1, oRift2 });
 			SoundGroup("sfx_powers_earthquake_rift_small");
+			// The rumble loops while a slab moves; Rift fades it out when the slab stops.
+			Object.FindObjectOfType<DarkTonic.MasterAudio.MasterAudio>().transform.Find("sfx_powers_earthquake_rift_small").GetComponentInChildren<AudioSource>().loop = true;
 
 			// The first slab's contact, a little larger than the slab, feels the wall (default layer).
 			GameObject oContact = SceneKit.Child("Rift1Contact", oRift1.gameObject);
@@ -280,6 +283,33 @@ namespace LantaRa.Start
 				Keep(oObject.AddComponent<EarthRotateTouch>(), oKeeper) };
 			SceneKit.Set(oPower, "m_ePower", EPower.EARTHROTATE, "m_trWorld", SceneKit.Child("World", oPowers).transform, "m_aoInputs", aoInputs, "m_oSun", oSun);
 			return oPower;
+		}
+
+		/// <summary>
+		/// The puzzle around the level's start (x -9 to 9), where the powers change the level: the god HUD's reset puts
+		/// the slabs, the breaking rift's rock and the world's turn back.
+		/// </summary>
+		private static void BuildPuzzle(GameObject oPowers, Keeper oKeeper, EarthRotatePower oEarthRotatePower)
+		{
+			BoxCollider oArea = SceneKit.Add<BoxCollider>("PuzzleArea", oPowers);
+			oArea.gameObject.layer = 2; // Ignore Raycast: the pointer and the slabs' contacts pass through it.
+			oArea.isTrigger = true;
+			oArea.size = new Vector3(18f, 4f, 4f);
+			List<BaseComponent> aoParts = new List<BaseComponent>();
+			foreach (Rift oRift in oPowers.GetComponentsInChildren<Rift>())
+			{
+				aoParts.Add(Keep(oRift.gameObject.AddComponent<GameComponentReset>(), oKeeper));
+			}
+			aoParts.Add(oPowers.GetComponentInChildren<BreakingRift>());
+			aoParts.Add(Keep(oPowers.transform.Find("World").gameObject.AddComponent<GameComponentReset>(), oKeeper));
+			aoParts.AddRange(oEarthRotatePower.GetComponents<EarthRotateBase>());
+			aoParts.Add(oEarthRotatePower);
+			PuzzleResetManager.PuzzleData kPuzzle = new PuzzleResetManager.PuzzleData();
+			kPuzzle.m_oArea = oArea;
+			kPuzzle.m_aoComponents = aoParts.ToArray();
+			PuzzleResetManager oPuzzles = SceneKit.Add<PuzzleResetManager>("PuzzleResetManager", oPowers);
+			SceneKit.Set(oPuzzles, "m_oKeeper", oKeeper, "m_akPuzzles", new PuzzleResetManager.PuzzleData[] { kPuzzle });
+			SceneKit.Set(Object.FindObjectOfType<GUI_IngameMenu>(), "m_oPuzzleManager", oPuzzles);
 		}
 
 		/// <summary>

@@ -1,6 +1,6 @@
 // The level scene's world part: SFX pools and collision effects, god-state graphics and lightmaps,
 // statistics with its areas, the debug overlay. The water fills the last dip of the ground past the steps (x 80 to 82);
-// the sparks and areas lie away from the tramp's path (x from 100), so only what meets them on purpose sets them off;
+// past it, before the level's end, the sparks (x 84) and the skate park (x 84 to 94), where the walk to the end stops;
 // the fall-from-height area is above the sand landing below the character part's steps; the shatter rock lies under
 // the breaking rift's rock, and the backdrop, the electric arc, the god state's sparks and mist and the cracked stone
 // in view of the level's start.
@@ -64,7 +64,7 @@ namespace LantaRa.Start
 				"m_kSFXManager", oSFXManager, "m_sSoundToPlayOnCollision", "sfx_char_land_water_deep");
 
 			GameObject oSparks = SceneKit.Child("Sparks", oWorld);
-			oSparks.transform.position = new Vector3(120f, 2f, 0f);
+			oSparks.transform.position = new Vector3(84f, 2f, 0f);
 			oSparks.AddComponent<Renderer>();
 			SceneKit.Set(oSparks.AddComponent<FX_EmitOnVisible>(), "m_oFXManager", oSFXManager, "eType", SFXEnum.ELECTRIC_SPARKS);
 
@@ -186,9 +186,9 @@ namespace LantaRa.Start
 		private static void BuildStatistics(GameObject oWorld, LayerMask lmTramp)
 		{
 			GameObject oSkatePark = SceneKit.Child("SkatePark", oWorld);
-			oSkatePark.transform.position = new Vector3(130f, 0f, 0f);
+			oSkatePark.transform.position = new Vector3(89f, 0f, 0f);
 			BoxCollider oSkateArea = oSkatePark.AddComponent<BoxCollider>();
-			oSkateArea.size = new Vector3(6f, 2f, 6f);
+			oSkateArea.size = new Vector3(10f, 2f, 6f);
 			oSkateArea.isTrigger = true;
 
 			Statistics oStatistics = SceneKit.Add<Statistics>("Statistics", oWorld);

@@ -24,8 +24,6 @@ namespace LantaRa.Start
 			JoystickInputController oJoystick = oInput.GetComponent<JoystickInputController>();
 			CommonObjects.BuildLoader(oRoot);
 			CommonObjects.BuildAdvice(oRoot);
-			GUI_Options oOptions = CommonObjects.BuildOptions(oRoot, oInput);
-			GameObject oOptionsPanel = oOptions.transform.Find("OptionsPanel").gameObject;
 			CommonObjects.BuildToolTip(oRoot);
 
 			// Managers.
@@ -53,8 +51,12 @@ namespace LantaRa.Start
 				"m_acVSGroundMoveMapping", new AnimationCurve(), "m_aoOtherTouchTutorialObjects", new GameObject[0],
 				"m_aoOtherVSTutorialObjects", new GameObject[0]);
 
-			// The HUD, the pause menu and the map.
+			// The HUD, the pause menu and the map. The mask's end and the pad's change are heard in the project's script
+			// order: GameManager, then GUI_IngameMenu, then GUI_Options.
+			GameManager oGameManager = SceneKit.Add<GameManager>("GameManager", oRoot);
 			GUI_IngameMenu oMenu = SceneKit.Add<GUI_IngameMenu>("GUI_IngameMenu", oRoot);
+			GUI_Options oOptions = CommonObjects.BuildOptions(oRoot, oInput);
+			GameObject oOptionsPanel = oOptions.transform.Find("OptionsPanel").gameObject;
 			GameObject oCanvas = SceneKit.Child("IngameMenuCanvas", oRoot);
 			Canvas oIngameCanvas = oCanvas.AddComponent<Canvas>();
 			GameObject oHuman = SceneKit.Panel("HumanGUI", oCanvas, true);
@@ -65,8 +67,8 @@ namespace LantaRa.Start
 			Button oPuzzleReset = SceneKit.Button("PuzzleResetButton", oGod, oMenu.PuzzleResetPressed);
 
 			GameObject oPause = SceneKit.Panel("PauseCanvas", oCanvas, true);
-			oOptionsPanel.transform.SetParent(oPause.transform, false); // The pause menu's options, hidden with it.
-			GameObject oPauseMenu = SceneKit.Panel("PauseMenu", oPause, true);
+			GameObject oPauseMenu = SceneKit.Overlay("PauseMenu", oPause, true);
+			oOptionsPanel.transform.SetParent(oPause.transform, false); // The pause menu's options, over it and hidden with it.
 			Button oResume = SceneKit.Button("ResumeButton", oPauseMenu, oMenu.BackfromPausePressed);
 			SceneKit.Button("PauseOptionsButton", oPauseMenu, delegate
 			{
@@ -81,7 +83,7 @@ namespace LantaRa.Start
 			SceneKit.Button("InputTutorialPauseButton", oPauseMenu, oMenu.InputTutorialPressed);
 			SceneKit.Button("BackToMenuButton", oPauseMenu, oMenu.BackToMenuPressed);
 
-			GameObject oMapCanvas = SceneKit.Panel("MapCanvas", oCanvas, true);
+			GameObject oMapCanvas = SceneKit.Overlay("MapCanvas", oCanvas, true);
 			GUI_Map oMap = SceneKit.Add<RectTransform>("Map", oMapCanvas).gameObject.AddComponent<GUI_Map>();
 			MapNavigator oMapNavigator = oMap.gameObject.AddComponent<MapNavigator>();
 			GameObject oTrampMap = SceneKit.Add<RectTransform>("TrampOnMap", oMap.gameObject).gameObject;
@@ -119,7 +121,6 @@ namespace LantaRa.Start
 				"m_oJoystickNavigation", oNavigation, "m_oJoystickInputController", oJoystick);
 
 			// The flow: the Keeper's managers and GameManager.
-			GameManager oGameManager = SceneKit.Add<GameManager>("GameManager", oRoot);
 			SceneKit.Set(oGameManager, "m_oIngameMenu", oMenu, "m_sLevelMusicGroupName", "mx_" + sName.ToLower(),
 				"m_oInputSystem", oInput, "m_oOptions", oOptions, "m_oRawImage", SceneKit.Add<RawImage>("IntroImage", oCanvas.transform.parent.gameObject));
 			SceneKit.Set(oKeeper, "m_oGameManager", oGameManager, "m_oRespawnManager", oRespawnManager, "m_oMaskManager", oMaskManager,

@@ -34,7 +34,7 @@ namespace LantaRa.Start
 			}
 			SceneKit.Set(oStory, "m_afScrollLimits", afLimits);
 
-			BuildBackButton(oRoot, true, "CreditsCloseButton", "LanguageBackButton", "TutorialCloseButton",
+			BuildBackButton(oRoot, true, "AdviceYesButton", "CreditsCloseButton", "LanguageBackButton", "TutorialCloseButton",
 				"GraphicSettingsCloseButton", "OptionsBackButton", "StoryBackButton", "NewGameBackButton");
 
 			StartCredits(oRoot);
@@ -101,7 +101,8 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// The back button manager; Escape clicks the first shown of the named buttons (after the advice's No).
+		/// The back button manager; Escape clicks the first shown of the named buttons (after the advice's No, so a dialog
+		/// with only its Yes, the first named, closes with it).
 		/// </summary>
 		internal static BackButtonManager BuildBackButton(GameObject oRoot, bool bMainMenu, params string[] asButtons)
 		{

@@ -50,7 +50,7 @@ namespace LantaRa.Start
 			Button oTwitter = SceneKit.Button("TwitterButton", oMain, oMenu.TwitterPressed);
 			SceneKit.Button("ExitButton", oMain, oMenu.Exit);
 
-			GameObject oNewGame = SceneKit.Panel("NewGame", oCanvas, true);
+			GameObject oNewGame = SceneKit.Overlay("NewGame", oCanvas, true);
 			Button oContinue = SceneKit.Button("ContinueButton", oNewGame, oMenu.ContinuePressed);
 			SceneKit.Button("NewGameButton", oNewGame, oMenu.NewGamePressed);
 			SceneKit.Button("NewGameBackButton", oNewGame, delegate
@@ -59,7 +59,7 @@ namespace LantaRa.Start
 				oMenu.BackToMenu();
 			});
 
-			GameObject oInputChoice = SceneKit.Panel("InputChoice", oCanvas, true);
+			GameObject oInputChoice = SceneKit.Overlay("InputChoice", oCanvas, true);
 			Button oInputTouch = SceneKit.Button("InputTouchButton", oInputChoice, delegate { oMenu.OnInputTap((int)InputType.TOUCH); });
 			Button oInputGamepad = SceneKit.Button("InputGamepadButton", oInputChoice, delegate { oMenu.OnInputTap((int)InputType.JOYSTICK); });
 
@@ -102,7 +102,7 @@ namespace LantaRa.Start
 		private static Button BuildStoryMenu(GameObject oCanvas, GUI_MainMenu oMenu, GUI_Options oOptions, JoystickNavigation oNavigation)
 		{
 			GUI_StoryMenu oStory = SceneKit.Add<GUI_StoryMenu>("GUI_StoryMenu", oCanvas.transform.parent.gameObject);
-			GameObject oPanel = SceneKit.Panel("StoryMenu", oCanvas, true);
+			GameObject oPanel = SceneKit.Overlay("StoryMenu", oCanvas, true);
 			SceneKit.Button("StoryButton", oCanvas.transform.Find("MainMenuComponents").gameObject, delegate
 			{
 				oPanel.GetComponent<GUI_Animator>().PlayIn();
@@ -163,7 +163,7 @@ namespace LantaRa.Start
 		private static Button BuildGraphicSettings(GameObject oRoot, GameObject oOptionsPanel, GUI_Options oOptions, InputManager oInput, JoystickNavigation oNavigation)
 		{
 			GUI_GraphicSettings oSettings = SceneKit.Add<GUI_GraphicSettings>("GUI_GraphicSettings", oRoot);
-			GameObject oPanel = SceneKit.Panel("GraphicSettingsPanel", oRoot, true);
+			GameObject oPanel = SceneKit.Overlay("GraphicSettingsPanel", oRoot, true);
 			oPanel.AddComponent<Canvas>().sortingOrder = 2;
 			Button oOpen = SceneKit.Button("GraphicSettingsButton", oOptionsPanel, oSettings.Show);
 			Dropdown oResolution = Dropdown("ResolutionDropdown", oPanel, oNavigation);

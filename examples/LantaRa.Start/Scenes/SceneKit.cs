@@ -59,6 +59,20 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
+		/// A panel (Panel) shown over others: its first child is a full-screen image, as a scene's background image, so a
+		/// press on the panel's empty part stops there and nothing beneath it is clicked.
+		/// </summary>
+		public static GameObject Overlay(string sName, GameObject oParent, bool bShown)
+		{
+			GameObject oPanel = Panel(sName, oParent, bShown);
+			RectTransform oBackground = Add<RectTransform>(sName + "Background", oPanel);
+			oBackground.pivot = Vector2.zero;
+			oBackground.sizeDelta = new Vector2(Screen.width, Screen.height);
+			oBackground.gameObject.AddComponent<Image>();
+			return oPanel;
+		}
+
+		/// <summary>
 		/// A blank animation clip of that length, added to the Animation under its name.
 		/// </summary>
 		private static AnimationClip Clip(Animation oAnimation, string sName, float fLength)

@@ -158,14 +158,23 @@ namespace UnityEngine.EventSystems
 
         /// <summary>
         /// The topmost shown graphic whose rect holds the point (of the highest sorting order of its canvas, none
-        /// counting as 0; then the last one made), else the nearest collider a camera's PhysicsRaycaster finds, else
-        /// null. A graphic under a disabled canvas is not shown.
+        /// counting as 0; then the one drawn last, later in the hierarchy: roots in the order they were made, each
+        /// object's children after it in their order), else the nearest collider a camera's PhysicsRaycaster finds,
+        /// else null. A graphic under a disabled canvas is not shown.
         /// </summary>
         private static GameObject RaycastPointer(Vector2 v2Position)
         {
             GameObject oHit = null;
             int iHitOrder = int.MinValue;
-            foreach (Graphic oGraphic in FindObjectsOfType<Graphic>())
+            List<Graphic> aoGraphics = new List<Graphic>();
+            foreach (GameObject oRoot in EngineHost.s_aoObjects)
+            {
+                if (!oRoot.m_bDestroyed && oRoot.transform.parent == null)
+                {
+                    aoGraphics.AddRange(oRoot.GetComponentsInChildren<Graphic>());
+                }
+            }
+            foreach (Graphic oGraphic in aoGraphics)
             {
                 RectTransform trRect = oGraphic.transform as RectTransform;
                 Canvas oCanvas = oGraphic.GetComponentInParent<Canvas>();
