@@ -241,9 +241,8 @@ namespace LantaRa.Start
 			Rift oRift1 = Slab("Rift1", oPowers, oKeeper, new Vector3(-2f, -3f, 0f), new Vector2(3f, 0f), oRiftPower, oCursorManager, oSun);
 			Rift oRift2 = Slab("Rift2", oPowers, oKeeper, new Vector3(-8f, -4.5f, 0f), new Vector2(0f, 2f), oRiftPower, oCursorManager, oSun);
 			SceneKit.Set(SceneKit.Add<RiftGroup>("RiftGroup", oPowers), "m_aoRiftToCheck", new Rift[] { oRift1, oRift2 });
-			SoundGroup("sfx_powers_earthquake_rift_small");
 			// The rumble loops while a slab moves; Rift fades it out when the slab stops.
-			Object.FindObjectOfType<DarkTonic.MasterAudio.MasterAudio>().transform.Find("sfx_powers_earthquake_rift_small").GetComponentInChildren<AudioSource>().loop = true;
+			SoundGroup("sfx_powers_earthquake_rift_small").loop = true;
 
 			// The first slab's contact, a little larger than the slab, feels the wall (default layer).
 			GameObject oContact = SceneKit.Child("Rift1Contact", oRift1.gameObject);

@@ -77,9 +77,10 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// A sound group of the scene's MasterAudio (one variation, a second long), unless it has one of that name.
+		/// A sound group of the scene's MasterAudio (one variation, a second long), unless it has one of that name; returns
+		/// the group's variation (null when the scene has no MasterAudio).
 		/// </summary>
-		private static void SoundGroup(string sName)
+		private static AudioSource SoundGroup(string sName)
 		{
 			DarkTonic.MasterAudio.MasterAudio oAudio = Object.FindObjectOfType<DarkTonic.MasterAudio.MasterAudio>();
 			if (oAudio != null && oAudio.transform.Find(sName) == null)
@@ -89,6 +90,7 @@ namespace LantaRa.Start
 				EngineHost.SetField(oClip, "m_fLength", 1f);
 				SceneKit.Add<AudioSource>("Variation", SceneKit.Child(sName, oAudio.gameObject)).clip = oClip;
 			}
+			return oAudio != null ? oAudio.transform.Find(sName).GetComponentInChildren<AudioSource>() : null;
 		}
 
 		private static void SFXPoolParent(SFXManager oSFXManager, SFXEnum eType, int iCount)
