@@ -125,9 +125,12 @@ namespace PRITAVIA {
             // don't call Release if Initialize failed - else Native code will crash
             if (interfaces != null)
             {
-                // Clearing only drops the managed wrappers; their Dispose methods are not called
-                // here, so any event handler wrappers still set on services are not destroyed by
-                // this step.
+                // Each wrapper is disposed before the native release, so event handler wrappers
+                // still set on services are dropped by the services and destroyed.
+                foreach (var service in interfaces.Values)
+                {
+                    ((IDisposable)service).Dispose();
+                }
                 interfaces.Clear();
                 interfaces = null;
                 // The dictionary is nulled before the native release, so later QueryInterface
@@ -190,10 +193,11 @@ namespace PRITAVIA {
 
         public void Dispose()
         {
-            // The handler wrapper is disposed before the pointer is cleared, but the native
-            // service is not told to drop the handler here, unlike SetEventHandler(null).
+            // The native service drops the handler, as with SetEventHandler(null), before the
+            // handler wrapper is disposed and the pointer is cleared.
             if (eventHandlerWrapper1 != null)
             {
+                IApplicationService_SetEventHandler(this.interfacePtr, IntPtr.Zero);
                 eventHandlerWrapper1.Dispose();
                 eventHandlerWrapper1 = null;
             }
@@ -571,6 +575,7 @@ namespace PRITAVIA {
         {
             if (eventHandlerWrapper1 != null)
             {
+                IInputService_SetDeviceChangedHandler(this.interfacePtr, IntPtr.Zero);
                 eventHandlerWrapper1.Dispose();
                 eventHandlerWrapper1 = null;
             }

@@ -28,10 +28,11 @@ namespace PRITAVIA
 
 		public void Dispose()
 		{
-			// Disposing the event handler wrapper unregisters its callbacks and destroys its
-			// native handler.
+			// The native service drops the handler before the wrapper unregisters its callbacks
+			// and destroys its native handler.
 			if(eventHandlerWrapper1 != null)
 			{
+				IPlayerService_SetUserEventHandler(interfacePtr, IntPtr.Zero);
 				eventHandlerWrapper1.Dispose();
 				eventHandlerWrapper1 = null;
 			}
