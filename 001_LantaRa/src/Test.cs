@@ -17,8 +17,9 @@ public class Test : MonoBehaviour
     private int m_iRegisterCount = 10; // en el inspector
 
     /// <summary>
-    /// Each counter is also the next write index into its matching time array, so it must stay
-    /// below m_iRegisterCount or the next call throws IndexOutOfRangeException.
+    /// Each counter counts its callback's calls in the current round (one press makes
+    /// m_iRegisterCount of them) and is the next write index into its matching time array; the
+    /// call after a full round starts the next round at index 0.
     /// </summary>
     private int m_iCount_TapUpVARIANT1HS; // TapUp primer método de registro en estado humano
     private int m_iCount_TapUpVARIANT2HS; // TapUp segundo método de registro en estado humano
@@ -27,8 +28,8 @@ public class Test : MonoBehaviour
     private int m_iCount_TapUpVARIANT2GS; // TapUp segundo método de registro en estado GS
     private int m_iCount_DownGS; // Down en estado GS
     /// <summary>
-    /// Sized in Awake to m_iRegisterCount; nothing resets the counters, so each array holds only
-    /// the first m_iRegisterCount calls of its callback over the component's lifetime.
+    /// Sized in Awake to m_iRegisterCount; each array holds the times of its callback's latest
+    /// round of calls.
     /// </summary>
     private float[] m_afCallTime_TapUpVARIANT1HS;
     private float[] m_afCallTime_TapUpVARIANT2HS;
@@ -118,6 +119,7 @@ public class Test : MonoBehaviour
     /// <param name="iID">El ID del input</param>
     void DownHS(Vector3 v3Pos, int iID)
     { 
+        m_iCount_DownHS %= m_iRegisterCount;
         // Se guarda el tiempo actual
         m_afCallTime_DownHS[m_iCount_DownHS] = Time.realtimeSinceStartup;
         // Aumentar contador del input correspondiente
@@ -130,6 +132,7 @@ public class Test : MonoBehaviour
     /// </summary>
     void TapUpVARIANT1HS(Vector3 v3Pos, int iID)
     { 
+        m_iCount_TapUpVARIANT1HS %= m_iRegisterCount;
         // Se guarda el tiempo actual
         m_afCallTime_TapUpVARIANT1HS[m_iCount_TapUpVARIANT1HS] = Time.realtimeSinceStartup;
         // Aumentar contador del input correspondiente
@@ -139,6 +142,7 @@ public class Test : MonoBehaviour
     // Segundo método probar
     void TapUpVARIANT2HS(Vector3 v3Pos, int iID)
     {
+        m_iCount_TapUpVARIANT2HS %= m_iRegisterCount;
         // Se guarda el tiempo actual
         m_afCallTime_TapUpVARIANT2HS[m_iCount_TapUpVARIANT2HS] = Time.realtimeSinceStartup;
         // Aumentar contador del input correspondiente
@@ -164,6 +168,7 @@ public class Test : MonoBehaviour
     /// <param name="iID">El ID del input</param>
     void DownGS(Vector3 v3Pos, int iID)
     {
+        m_iCount_DownGS %= m_iRegisterCount;
         // Se guarda el tiempo actual
         m_afCallTime_DownGS[m_iCount_DownGS] = Time.realtimeSinceStartup;
         // Aumentar contador del input correspondiente
@@ -175,6 +180,7 @@ public class Test : MonoBehaviour
     /// </summary>
     void TapUpVARIANT1GS(Vector3 v3Pos, int iID)
     {
+        m_iCount_TapUpVARIANT1GS %= m_iRegisterCount;
         // Se guarda el tiempo actual
         m_afCallTime_TapUpVARIANT1GS[m_iCount_TapUpVARIANT1GS] = Time.realtimeSinceStartup;
         // Aumentar contador del input correspondiente
@@ -184,6 +190,7 @@ public class Test : MonoBehaviour
     // Segundo método probar
     void TapUpVARIANT2GS(Vector3 v3Pos, int iID)
     {
+        m_iCount_TapUpVARIANT2GS %= m_iRegisterCount;
         // Se guarda el tiempo actual
         m_afCallTime_TapUpVARIANT2GS[m_iCount_TapUpVARIANT2GS] = Time.realtimeSinceStartup;
         // Aumentar contador del input correspondiente

@@ -38,7 +38,7 @@ public class TestJoystick : MonoBehaviour
     // Unity Key codes
     sMsg += "\n Buttons: \n";
     // Scans the joystick button key codes in enum order and lists only the pressed ones.
-    for( int i = (int) KeyCode.Joystick1Button0; i < (int) KeyCode.Joystick8Button19; i++ )
+    for( int i = (int) KeyCode.Joystick1Button0; i <= (int) KeyCode.Joystick8Button19; i++ )
     {
       if( Input.GetKey( (KeyCode) i ) )
       {
