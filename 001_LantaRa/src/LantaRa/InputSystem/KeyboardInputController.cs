@@ -72,13 +72,12 @@ namespace LantaRa.InputSystem
         public override void SetPlatformPointerInputModule(PlatformPointerInputModule oPlatformPointerInputModule)
         {
             PlatformPointerInputModule = oPlatformPointerInputModule;
-            // Sized by the number of commands in use, not by the filtered key code count, so fewer
-            // commands than keyboard keys leaves UpdateExtraData indexing past the end.
+            // One slot per filtered key code, as UpdateExtraData and Process index them by key.
             if (m_iAllCommandLength > 0)
             {
                 // This relies on SetInputDispatcherAndSettings having run first; otherwise the
                 // length is 0 and no array is created.
-                m_aoPointExtraData = new PointExtraData[m_iAllCommandLength];
+                m_aoPointExtraData = new PointExtraData[m_aeAllKeyCodeUsed.Length];
                 for (int i = 0; i < m_aoPointExtraData.Length; i++)
                 {
                     m_aoPointExtraData[i] = new PointExtraData();

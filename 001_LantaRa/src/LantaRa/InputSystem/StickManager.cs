@@ -19,7 +19,6 @@ namespace LantaRa.InputSystem {
 		[SerializeField] private eInputState m_eInputState = eInputState.HUMANSTATE;
 		[SerializeField] private float m_fPhysicStickSqrDeadzone = 0.05f;
 
-		private float m_fHalfScreenX = Screen.width / 2f;
 		private int m_iOtherTouchID = -1;
 		private StickInput[] m_aoStickInputs = new StickInput[4];
 		private readonly Vector3 m_kv3KeyboardLeftStick = new Vector3(-1, 0, 0);
@@ -28,7 +27,7 @@ namespace LantaRa.InputSystem {
 		private readonly Vector3 m_kv3KeyboardDownStick = new Vector3(0, -1, 0);
 
 		private InputPriority m_eCurrentInputUsed = InputPriority.NONE;
-		private bool m_bActive = false, m_bInit = false, m_bResetX = false, m_bResetY = false;
+		private bool m_bActive = false, m_bInit = false, m_bResetLeft = false, m_bResetRight = false, m_bResetUp = false, m_bResetDown = false;
 
 		private PointExtraData m_oTempPointExtraData;
 		private StickInput m_oTempStickInput;
@@ -90,13 +89,17 @@ namespace LantaRa.InputSystem {
 
 				m_aoStickInputs[(int)InputPriority.KEYBOARD].m_iID = -1;
 				m_aoStickInputs[(int)InputPriority.JOYSTICK].m_iID = -1;
+				m_iOtherTouchID = -1;
+				m_liOrderedInputUsed.Clear();
 			}
 
-			// These flags make the next key release on each axis skip its subtraction. A key held
-			// across a Reset would otherwise leave the opposite value: 0 - (-1) = +1 after
-			// releasing Left.
-			m_bResetX = true;
-			m_bResetY = true;
+			// These flags make each key's next release skip its subtraction until that key is
+			// pressed again. A key held across a Reset would otherwise leave the opposite value:
+			// 0 - (-1) = +1 after releasing Left.
+			m_bResetLeft = true;
+			m_bResetRight = true;
+			m_bResetUp = true;
+			m_bResetDown = true;
 		}
 
 		/// <summary>
@@ -200,7 +203,11 @@ namespace LantaRa.InputSystem {
 		/// the input counts as unused until one is released.
 		/// </summary>
 		private void DownLeft(Vector3 v3ScreenPos, int iID) {
-			m_bResetX = false;
+			// Key commands are ignored while the mouse or a touch is the processed controller (a
+			// pointer's press can give them too, and GetInputPriority has no slot for it).
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
+
+			m_bResetLeft = false;
 			InputPriority eInputPriority = GetInputPriority();
 
 			m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
@@ -210,7 +217,9 @@ namespace LantaRa.InputSystem {
 			AddInputPriority(eInputPriority);
 		}
 		private void DownRight(Vector3 v3ScreenPos, int iID) {
-			m_bResetX = false;
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
+
+			m_bResetRight = false;
 			InputPriority eInputPriority = GetInputPriority();
 
 			m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
@@ -220,12 +229,10 @@ namespace LantaRa.InputSystem {
 			AddInputPriority(eInputPriority);
 		}
 		private void DownUp(Vector3 v3ScreenPos, int iID) {
-			// Vertical commands are ignored while the mouse or a touch is the processed controller
-			// (a pointer's press gives UP and DOWN too, and GetInputPriority has no slot for it).
-			// Only horizontal keys drive the stick then.
+			// A pointer's press gives UP and DOWN too.
 			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
 
-			m_bResetY = false;
+			m_bResetUp = false;
 			InputPriority eInputPriority = GetInputPriority();
 
 			m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
@@ -237,7 +244,7 @@ namespace LantaRa.InputSystem {
 		private void DownDown(Vector3 v3ScreenPos, int iID) {
 			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
 
-			m_bResetY = false;
+			m_bResetDown = false;
 			InputPriority eInputPriority = GetInputPriority();
 
 			m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
@@ -273,10 +280,12 @@ namespace LantaRa.InputSystem {
 			}
 		}
 		private void UpLeft(Vector3 v3ScreenPos, int iID) {
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
+
 			InputPriority eInputPriority = GetInputPriority();
 
-			// After a Reset the direction is already zero, so the release must not subtract again.
-			if (!m_bResetX) {
+			// A key held across a Reset added nothing since, so its release must not subtract.
+			if (!m_bResetLeft) {
 				m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
 				// Undoes DownLeft: releasing Left while Right is held gives 0 - (-1) = 1.
 				m_oTempStickInput.m_v3StickDirection = m_oTempStickInput.m_v3StickDirection - m_kv3KeyboardLeftStick;
@@ -286,9 +295,11 @@ namespace LantaRa.InputSystem {
 			RemoveInputPriority(eInputPriority);
 		}
 		private void UpRight(Vector3 v3ScreenPos, int iID) {
+			if (m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.MOUSE || m_oInputManager.GetCurrentInputControllerProcessed() == eInputController.TOUCH) return;
+
 			InputPriority eInputPriority = GetInputPriority();
 
-			if (!m_bResetX) {
+			if (!m_bResetRight) {
 				m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
 				m_oTempStickInput.m_v3StickDirection = m_oTempStickInput.m_v3StickDirection - m_kv3KeyboardRightStick;
 				m_oTempStickInput.m_v3StickDirection.x = Mathf.Clamp(m_oTempStickInput.m_v3StickDirection.x, -1, 1);
@@ -301,7 +312,7 @@ namespace LantaRa.InputSystem {
 
 			InputPriority eInputPriority = GetInputPriority();
 
-			if (!m_bResetY) {
+			if (!m_bResetUp) {
 				m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
 				m_oTempStickInput.m_v3StickDirection = m_oTempStickInput.m_v3StickDirection - m_kv3KeyboardUpStick;
 				m_oTempStickInput.m_v3StickDirection.y = Mathf.Clamp(m_oTempStickInput.m_v3StickDirection.y, -1, 1);
@@ -314,7 +325,7 @@ namespace LantaRa.InputSystem {
 
 			InputPriority eInputPriority = GetInputPriority();
 
-			if (!m_bResetY) {
+			if (!m_bResetDown) {
 				m_oTempStickInput = m_aoStickInputs[(int)eInputPriority];
 				m_oTempStickInput.m_v3StickDirection = m_oTempStickInput.m_v3StickDirection - m_kv3KeyboardDownStick;
 				m_oTempStickInput.m_v3StickDirection.y = Mathf.Clamp(m_oTempStickInput.m_v3StickDirection.y, -1, 1);
@@ -405,8 +416,8 @@ namespace LantaRa.InputSystem {
 
 		/// <summary>
 		/// Touches with x above this value go to the right-half touch; x equal to it counts as the
-		/// left (stick) side.
+		/// left (stick) side. Read from the screen's current width.
 		/// </summary>
-		public float HalfScreenX { get { return m_fHalfScreenX; } }
+		public float HalfScreenX { get { return Screen.width / 2f; } }
 	}
 }
