@@ -1,5 +1,6 @@
 // Tests of the character in the start's level scene, driven by typed keys where a player would.
 using LantaRa;
+using LantaRa.InputSystem;
 using LantaRa.Start;
 using TBR;
 using UnityEngine;
@@ -117,11 +118,10 @@ namespace LantaRa.Tests
 			Run(0.3f);
 			Assert.Equal(fTapX, m_oTramp.position.x);
 			EngineHost.ReleaseKey(KeyCode.Mouse0);
-			Run(0.3f);
-			EngineHost.ReleaseKey(KeyCode.LeftArrow);
-			Run(0.5f);
+			Run(0.8f);
 
-			// The press on the tramp also put the mask on: the tramp stays through the transition, then god state.
+			// The press on the tramp also put the mask on: the tramp stays through the transition (Left still held, let
+			// go in god state), then god state.
 			Assert.Equal(fTapX, m_oTramp.position.x);
 			Assert.True(Find<MaskManager>().IsInGodState);
 			float fGodX = m_oTramp.position.x;
@@ -131,6 +131,14 @@ namespace LantaRa.Tests
 			EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(m_oTramp.position + new Vector3(0f, 0.5f, 0f)));
 			Press(KeyCode.Mouse0);
 			Assert.False(Find<MaskManager>().IsInGodState);
+			// Left was let go in god state: back in the human state a finger on the left half is the stick.
+			Touch oTouch = new Touch();
+			oTouch.position = new Vector2(100f, 300f);
+			EngineHost.SetTouches(oTouch);
+			Run(0.1f);
+			Assert.Equal(StickManager.InputPriority.TOUCH, Find<StickManager>().CurrentInputUsed);
+			EngineHost.SetTouches();
+			Run(0.1f);
 
 			Click("PauseButton");
 			SaveLoad.SetInt(TrampPlayerInput.TouchInputTypeKey, (int)InputType.JOYSTICK);

@@ -175,7 +175,8 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// The stick's direction comes from the arrows, then (once they are let go) the touch that began first on the
-		/// left half as a virtual stick; a pad's left stick, the preferred source, wins over both.
+		/// left half as a virtual stick; a pad's left stick, the preferred source, wins over both. An arrow held while the
+		/// pause menu opens and closes leaves no direction when let go.
 		/// </summary>
 		[Fact]
 		public void StickFromArrowsTouchAndPreferredPad()
@@ -184,6 +185,19 @@ namespace LantaRa.Tests
 			StickManager oSticks = Find<StickManager>();
 			Vector3 v3Direction = Vector3.zero;
 			oSticks.OnStick += delegate (Vector3 v3Center, int iID, Vector3 v3Stick) { v3Direction = v3Stick; };
+
+			EngineHost.HoldKey("left");
+			Frame();
+			Click("PauseButton");
+			Click("ResumeButton");
+			EngineHost.PressKey("right");
+			Frame();
+			Frame();
+			EngineHost.ReleaseKey("left");
+			EngineHost.HoldKey("up");
+			Frame();
+			Assert.Equal(Vector3.up, v3Direction);
+			EngineHost.ReleaseKey("up");
 
 			EngineHost.HoldKey("right");
 			Frame();
@@ -257,7 +271,7 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// The game's test components: Test gets each repeated registration called in the state TestManager
-		/// sets (human first, god 6 s later); TestJoystick's diagnostic runs with a pad.
+		/// sets (human first, god 6 s later), press after press; TestJoystick's diagnostic runs with a pad.
 		/// </summary>
 		[Fact]
 		public void TestScenesRun()
@@ -271,11 +285,20 @@ namespace LantaRa.Tests
 			Assert.Equal(2, Count(oTest, "m_iCount_DownHS"));
 			Assert.Equal(2, Count(oTest, "m_iCount_TapUpVARIANT2HS"));
 			Assert.Equal(0, Count(oTest, "m_iCount_DownGS"));
+			EngineHost.PressKey("down");
+			EngineHost.PressKey("up");
+			Run(0.1f);
+			Assert.Equal(2, Count(oTest, "m_iCount_TapUpVARIANT2HS"));
 
 			Run(6f);
 			EngineHost.PressKey("down");
+			EngineHost.PressKey("up");
 			Run(0.1f);
 			Assert.Equal(2, Count(oTest, "m_iCount_DownGS"));
+			EngineHost.PressKey("down");
+			EngineHost.PressKey("up");
+			Run(0.1f);
+			Assert.Equal(2, Count(oTest, "m_iCount_TapUpVARIANT2GS"));
 			Assert.Contains("TestManager - GODSTATE", m_asLog);
 
 			EngineHost.SetJoystickNames("Xbox One Controller");
