@@ -116,7 +116,7 @@ public class CursorSelect : MonoBehaviour {
             return;
         }
 
-        if (CheckButton())
+        if (CheckButton() || m_bOver)
         {
             if (m_txtDefault != null)
                 m_oCursorManager.OnButtonOverExit(m_txtDefault, m_vDefaultOffset, m_bForceOverrideCursor);
@@ -147,7 +147,7 @@ public class CursorSelect : MonoBehaviour {
             if (m_fOverTimeElapsed < mk_fTimeBeforeShowToolTip)
             {
                 m_fOverTimeElapsed += Time.deltaTime;
-                if (m_fOverTimeElapsed >= mk_fTimeBeforeShowToolTip)
+                if (m_fOverTimeElapsed >= mk_fTimeBeforeShowToolTip && ToolTip.Instance != null)
                 {
                     ToolTip.Instance.Show(LocalizationManager.GetKeyText(m_eToolTipKey));
                 }
@@ -167,7 +167,10 @@ public class CursorSelect : MonoBehaviour {
             if (m_eToolTipKey != LocalizationKey.NONE)
             {
                 m_fOverTimeElapsed = float.MinValue;
-                ToolTip.Instance.Hide();
+                if (ToolTip.Instance != null)
+                {
+                    ToolTip.Instance.Hide();
+                }
             }
 
             if (m_txtDrag != null)
@@ -186,7 +189,10 @@ public class CursorSelect : MonoBehaviour {
 
         if (CheckButton())
         {
-            ToolTip.Instance.Hide();
+            if (m_eToolTipKey != LocalizationKey.NONE && ToolTip.Instance != null)
+            {
+                ToolTip.Instance.Hide();
+            }
 
             if (m_txtOver != null && m_txtDefault != null)
                 m_oCursorManager.OnButtonUp(m_txtOver, m_vOverOffset, m_txtDefault, m_vDefaultOffset, m_bForceOverrideCursor);

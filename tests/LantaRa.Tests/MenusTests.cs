@@ -609,6 +609,15 @@ namespace LantaRa.Tests
 			EngineHost.SetMousePosition(new Vector3(1500f, 500f, 0f));
 			Run(0.05f);
 			Assert.False(oImage.enabled);
+
+			// In a scene without a tooltip, a button with a tooltip is hovered and clicked as any other.
+			UnityEngine.Object.Destroy(GameObject.Find("ToolTipCanvas"));
+			EngineHost.SetMousePosition(GameObject.Find("WindowedButton").transform.position);
+			Run(0.3f);
+			EngineHost.PressKey(KeyCode.Mouse0);
+			Run(0.1f);
+			Assert.True(Get<GUI_InputButtonTransition>("WindowedButton").Selected);
+			Assert.True(m_asErrors.Count == 0, string.Join("\n", m_asErrors));
 		}
 
 		[Fact]
