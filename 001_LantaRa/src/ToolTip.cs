@@ -59,11 +59,11 @@ public class ToolTip : Singleton <ToolTip> {
          m_vOffset.x = l_vPos.x > Screen.width / 2f ? -m_vLimitOffset.x : m_vLimitOffset.x;
 
          // Pushes the box down by the overflow past the top edge; the lower branch lifts it by the
-         // amount below zero.
+         // amount its bottom edge lies below zero.
          if (l_fPos > Screen.height) {
             m_vOffset.y = Screen.height - l_fPos;
-         } else if (l_fPos < 0) {
-            m_vOffset.y = -l_fPos;
+         } else if (l_vPos.y - l_fHeight - m_vLimitOffset.y < 0) {
+            m_vOffset.y = l_fHeight + m_vLimitOffset.y - l_vPos.y;
          }
 
          m_oRctTransform.position = new Vector2 (l_vPos.x + m_vOffset.x, l_vPos.y + m_vOffset.y);

@@ -150,7 +150,8 @@ namespace LantaRa.Tests
 		#region Tests
 		/// <summary>
 		/// Hovering the shown sun gives the over cursor; the hidden moon and an unowned rift ignore the hover; the sun's
-		/// rotate mode shows the target cursor; leaving god mode the default.
+		/// rotate mode shows the target cursor; leaving god mode the default, which a button turned off under the
+		/// pointer keeps.
 		/// </summary>
 		[Fact]
 		public void HoverOnTheSunShowsItsCursorAndRotateModeTheTarget()
@@ -174,6 +175,24 @@ namespace LantaRa.Tests
 			Assert.Equal("cursor_target", CursorName());
 
 			ToggleMask();
+			Assert.Equal("cursor_default", CursorName());
+
+			// Rotate mode off, a button turned off under the pointer (the options' gamepad button as the pad is pulled
+			// out) gives the default cursor back as the pointer leaves it: the next mask taken brings no over cursor.
+			Assert.True(Click("SunRotate"));
+			EngineHost.SetJoystickNames("Xbox One Controller");
+			Run(0.1f);
+			Click("PauseButton");
+			Click("PauseOptionsButton");
+			EngineHost.SetMousePosition(Named("OptionsGamepadButton").transform.position);
+			Run(0.1f);
+			EngineHost.SetJoystickNames();
+			Run(0.1f);
+			EngineHost.SetMousePosition(Vector3.zero);
+			Run(0.1f);
+			Click("OptionsBackButton");
+			Click("ResumeButton");
+			WalkTo(Named("Mask_RIFT").transform.position.x + 0.5f);
 			Assert.Equal("cursor_default", CursorName());
 			NoErrors();
 		}
@@ -453,7 +472,8 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// In god state the slabs in the camera's view join the pad's navigation with their highlight; with the mouse
-		/// cursor shown none of them is the cursor's slab, so a press takes the slab under it.
+		/// cursor shown none of them is the cursor's slab, so a press takes the slab under it; the low one's tooltip
+		/// stays on screen.
 		/// </summary>
 		[Fact]
 		public void SlabsInViewJoinThePadNavigation()
@@ -461,6 +481,13 @@ namespace LantaRa.Tests
 			StartInGodState(EPower.RIFT);
 			Assert.True(Named("Rift1Selection").GetComponent<Renderer>().enabled);
 			Assert.True(Named("Rift2Selection").GetComponent<Renderer>().enabled);
+
+			// Hovered at its foot, near the screen's bottom, the slab's tooltip stands whole on the screen.
+			EngineHost.SetMousePosition(OnScreen(Named("Rift2").GetComponent<Collider>().bounds.min) + new Vector3(20f, 3f, 0f));
+			Run(0.3f);
+			RectTransform oToolTip = ToolTip.Instance.GetComponent<RectTransform>();
+			Assert.True(Named("ToolTipImage").GetComponent<UnityEngine.UI.Image>().enabled);
+			Assert.True(oToolTip.position.y + oToolTip.rect.yMin * Screen.height / oToolTip.GetComponentInParent<UnityEngine.UI.CanvasScaler>().referenceResolution.y >= 0f);
 			Press(Named("Rift2").transform.position);
 			Assert.True(Named("Rift2").GetComponent<Rift>().IsSelected);
 			Assert.False(Named("Rift1").GetComponent<Rift>().IsSelected);
