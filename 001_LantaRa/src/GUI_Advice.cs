@@ -80,14 +80,15 @@ public class GUI_Advice : MonoBehaviour
 
 	public void CloseAdvice(bool bChoice)
 	{
+		m_oAdviceAnimator.PlayOut();
 		if (m_aCallback != null)
 		{
-			// The callback is cleared after its single call, so a second Close only plays the out
-			// animation.
-			m_aCallback(bChoice);
+			// The callback is cleared before its single call, so a second Close only plays the out
+			// animation and a dialog that the callback opens keeps its own callback and stays shown.
+			Action<bool> aCallback = m_aCallback;
 			m_aCallback = null;
+			aCallback(bChoice);
 		}
-		m_oAdviceAnimator.PlayOut();
 	}
 
 	private void CloseBlockAdvice()

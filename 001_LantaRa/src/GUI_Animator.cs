@@ -42,12 +42,12 @@ public class GUI_Animator : MonoBehaviour
 	public void PlayIn()
 	{
 		gameObject.SetActive(true);
+		// Stops any running clip coroutine first so an earlier completion callback cannot fire
+		// after this one, for example deactivating the object.
+		StopAllCoroutines();
 
 		if (m_aAnimationIn != null)
 		{
-			StopAllCoroutines();
-			// Stops any running clip coroutine first so an earlier completion callback cannot fire
-			// after this one, for example deactivating the object.
 			StartCoroutine(PlayClip(m_aAnimationIn.name, m_sAnimationInSound, OnPlayInCompleted));
 		}
 		else
