@@ -37,6 +37,8 @@ public class DebugGUI : MonoBehaviour
 
 	private string m_sDebugText;
 
+	private readonly object m_oDebugTextLock = new object();
+
 	private bool m_bPressing;
 
 	private Vector3 m_v3FirstButton = Vector3.zero;
@@ -150,7 +152,10 @@ public class DebugGUI : MonoBehaviour
 	public void WriteDebugText(string logString, string stackTrace, LogType type)
 	{
 		// The log text grows without limit for as long as the object lives.
-		m_sDebugText = m_sDebugText + "\n" + logString;
+		lock (m_oDebugTextLock)
+		{
+			m_sDebugText = m_sDebugText + "\n" + logString;
+		}
 	}
 
 	public void Show()

@@ -21,10 +21,12 @@ public class GrabbableManager : MonoBehaviour
     private Transform m_oTrampTransform = null;
 
     private bool m_bActive = false;
+    private bool m_bStarted = false;
 
     #region INIT
     void Start()
     {
+        m_bStarted = true;
         StartCoroutine(UpdateColliderList());
     }
     #endregion
@@ -35,11 +37,17 @@ public class GrabbableManager : MonoBehaviour
     protected void OnEnable()
     {
         m_bActive = true;
+        // Start runs once, so a reactivation restarts the refresh that the deactivation stopped.
+        if (m_bStarted)
+        {
+            StartCoroutine(UpdateColliderList());
+        }
     }
 
     protected void OnDisable()
     {
         m_bActive = false;
+        StopAllCoroutines();
     }
     #endregion
     #endregion
@@ -56,12 +64,11 @@ public class GrabbableManager : MonoBehaviour
 
     public void RemoveGrabbable(Collider oCollider)
     {
-        if (m_aoGrabbable.Contains(oCollider))
+        int iIndex = m_aoGrabbable.IndexOf(oCollider);
+        if (iIndex >= 0)
         {
-            m_aoGrabbable.Remove(oCollider);
-            // Removing by transform drops the first entry with that transform. If two registered
-            // colliders share a transform, the lists can fall out of alignment.
-            m_aoGrabsTransforms.Remove(oCollider.transform);
+            m_aoGrabbable.RemoveAt(iIndex);
+            m_aoGrabsTransforms.RemoveAt(iIndex);
         }
     }
 
@@ -124,13 +131,13 @@ public class GrabbableManager : MonoBehaviour
         for (int i = 0; i < m_aoGrabbableColliders.Count; i++)
         {
             // Distance is measured to the collider's transform, not its bounds. Returns null when
-            // nothing is in range. GFTerrain is not required, so a nearer collider without one can
-            // yield null.
+            // nothing is in range. Colliders without a GFTerrain are skipped.
             float dist = Vector3.Distance(m_aoGrabbableColliders[i].transform.position, vPosition);
+            GFTerrain oTerrain = m_aoGrabbableColliders[i].gameObject.GetComponent<GFTerrain>();
 
-            if (dist < fNearest)
+            if (dist < fNearest && oTerrain != null)
             {
-                oCollider = m_aoGrabbableColliders[i].gameObject.GetComponent<GFTerrain>();
+                oCollider = oTerrain;
                 fNearest = dist;
             }
         }
@@ -152,18 +159,6 @@ public class GrabbableManager : MonoBehaviour
         Vector3 vBackTopRight = new Vector3(vCenter.x + vExtents.x, vCenter.y + vExtents.y, vCenter.z + vExtents.z);
         Vector3 vBackBottomLeft = new Vector3(vCenter.x - vExtents.x, vCenter.y - vExtents.y, vCenter.z + vExtents.z);
         Vector3 vBackBottomRight = new Vector3(vCenter.x + vExtents.x, vCenter.y - vExtents.y, vCenter.z + vExtents.z);
-
-        // The corners come from world-space bounds and are then transformed by this object's
-        // transform. The drawn box matches only when that transform is identity.
-        vFrontTopLeft = transform.TransformPoint(vFrontTopLeft);
-        vFrontTopRight = transform.TransformPoint(vFrontTopRight);
-        vFrontBottomLeft = transform.TransformPoint(vFrontBottomLeft);
-        vFrontBottomRight = transform.TransformPoint(vFrontBottomRight);
-
-        vBackTopLeft = transform.TransformPoint(vBackTopLeft);
-        vBackTopRight = transform.TransformPoint(vBackTopRight);
-        vBackBottomLeft = transform.TransformPoint(vBackBottomLeft);
-        vBackBottomRight = transform.TransformPoint(vBackBottomRight);
 
         Debug.DrawLine(vFrontTopLeft, vFrontTopRight, oColor);
         Debug.DrawLine(vFrontTopRight, vFrontBottomRight, oColor);
