@@ -25,7 +25,7 @@ public class SFX_GlyphsPulse : GameComponent
 
 		foreach (Material kMat in m_amMats)
 		{
-			if (!kMat.HasProperty(m_ssProperty))
+			if (kMat == null || !kMat.HasProperty(m_ssProperty))
 			{
 				Debug.LogWarning("SFX_GlyphsPulse - Material is null or without _EmissiveIntensity property.");
 			}
@@ -51,7 +51,10 @@ public class SFX_GlyphsPulse : GameComponent
 
 		foreach (Material kMat in m_amMats)
 		{
-			kMat.SetFloat(m_ssProperty, m_cPulse.Evaluate(m_fTime));
+			if (kMat != null)
+			{
+				kMat.SetFloat(m_ssProperty, m_cPulse.Evaluate(m_fTime));
+			}
 		}
 	}
 

@@ -103,6 +103,10 @@ namespace LantaRa.Tests
 			Assert.Equal(Color.yellow, Get<ParticleSystem>("Fireflies").startColor);
 			Assert.Equal(Color.white, Get<ParticleSystem>("Mist").startColor);
 			Assert.True(Get<Renderer>("Background").sharedMaterial.mainTextureOffset.x > 0f);
+
+			// The pulse's empty material slot is warned of and skipped.
+			Assert.Contains("SFX_GlyphsPulse - Material is null or without _EmissiveIntensity property.", m_asLog);
+			Assert.True(m_asErrors.Count == 0, string.Join("\n", m_asErrors));
 		}
 
 		[Fact]
@@ -163,11 +167,13 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// The level's route, walked once: the statistics count and save along it, the landings sound by ground and
-		/// height, and the sun's ray on the boss opens the final door, through which the tramp walks back to the menu.
+		/// height, and the sun's ray on the boss opens the final door, through which the tramp walks back to the menu;
+		/// there achievements cleared come back from the saved progress as the next level starts.
 		/// </summary>
 		[Fact]
 		public void TheLevelsRouteCountsStatisticsLandsByGroundAndEndsThroughTheFinalDoor()
 		{
+			SaveLoad.SetInt("SavegameAvailable", (int)ESave.YES);
 			SaveLoad.SetInt(TBR.TrampPlayerInput.TouchInputTypeKey, (int)TBR.InputType.TOUCH);
 			Level();
 			Run(0.5f);
@@ -269,6 +275,16 @@ namespace LantaRa.Tests
 			Assert.InRange(oTramp.position.x, -4f, -2f);
 			Run(6f);
 			Assert.Equal(Savenames.MainMenu, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+			// The debug overlay clears the achievements; the next level's start sends the saved progress back.
+			EngineHost.PressKey(KeyCode.X);
+			Run(0.1f);
+			Assert.True(Click("ClearStatsButton"));
+			EngineHost.PressKey(KeyCode.X);
+			Click("PlayButton");
+			Click("ContinueButton");
+			Run(2f);
+			Assert.Equal(1f, UnityAchievementManager.GetAchievementProgress(AchievementType.USE_PORTALS));
 		}
 
 		[Fact]

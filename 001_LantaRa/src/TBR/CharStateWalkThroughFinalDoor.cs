@@ -98,9 +98,9 @@ namespace TBR
 		private void PlaySoundWalkThroughFinalDoor()
 		{
 			// Play sound
-			if (m_trPosition != null && m_sSound != string.Empty)
+			if (m_sSound != string.Empty)
 			{
-				m_oAudioFade.PlayAndFadeIn(m_sSound, m_trPosition.position, m_fFadeInTime, 0f, m_bIsMusic);
+				m_oAudioFade.PlayAndFadeIn(m_sSound, m_trPosition != null ? m_trPosition.position : Vector3.zero, m_fFadeInTime, 0f, m_bIsMusic);
 			}
 		}
 

@@ -25,6 +25,7 @@ namespace TBR
 		// Animation pause
 		private Animation m_oAnimation = null;
 		private bool m_bOnPortalAnimation = false;
+		private string m_sPortalAnimation = string.Empty;
 		private float m_fOriginalAnimFPS = 0f;
 
 		protected override void Start()
@@ -59,10 +60,9 @@ namespace TBR
                         // Set status
                         m_bOnPortalAnimation = true;
 						m_oRigidBody.isKinematic = true;
-                        m_oAnimation.Play(m_asBoulderAnimations[i]);
-                        // Timer uses the default clip length, not that of the animation just
-                        // played.
-                        m_oTimer.Start(m_oAnimation.clip.length, PortalAnimationFinished);
+                        m_sPortalAnimation = m_asBoulderAnimations[i];
+                        m_oAnimation.Play(m_sPortalAnimation);
+                        m_oTimer.Start(m_oAnimation[m_sPortalAnimation].length, PortalAnimationFinished);
 			        }
 				}
 			}
@@ -80,9 +80,10 @@ namespace TBR
 
 			if (m_bOnPortalAnimation)
 			{
-				// Clip frame rate is set to zero to freeze the animation and restored on UnPause.
-				m_fOriginalAnimFPS = m_oAnimation.clip.frameRate;
-				m_oAnimation.clip.frameRate = 0f;
+				// The playing clip's frame rate is set to zero to freeze the animation and restored on
+				// UnPause.
+				m_fOriginalAnimFPS = m_oAnimation[m_sPortalAnimation].clip.frameRate;
+				m_oAnimation[m_sPortalAnimation].clip.frameRate = 0f;
 			}
 		}
 
@@ -92,7 +93,7 @@ namespace TBR
 
 			if (m_bOnPortalAnimation)
 			{
-				m_oAnimation.clip.frameRate = m_fOriginalAnimFPS;
+				m_oAnimation[m_sPortalAnimation].clip.frameRate = m_fOriginalAnimFPS;
 			}
 		}
 	}

@@ -107,9 +107,8 @@ namespace LantaRa.Start
 			CharStateWalkThroughFinalDoor oDoorState = oTramp.AddComponent<CharStateWalkThroughFinalDoor>();
 			SceneKit.Set(oDoorState, "m_oCharRotation", oRotation, "m_oCharGoToFinalWinCinematicAction", oFinalAction,
 				"m_oFinalBoss_Animation", oBossAnimation, "m_oFX_EndGame", oEndFXPlayer, "m_aoPathPoints", aoPath);
-			Transform trDoorSound = SceneKit.Child("FinalDoorSound", oDoor).transform;
 			Sound(oAudio, "sfx_final_door");
-			SceneKit.Set(oDoorState, "m_sSound", "sfx_final_door", "m_fDelayTime", 1f, "m_trPosition", trDoorSound);
+			SceneKit.Set(oDoorState, "m_sSound", "sfx_final_door", "m_fDelayTime", 1f);
 
 			// The boss stands in front of the door, where the sun aimed down-left from above the start can reach it
 			// with its ray; hit, it is beaten (its sun reaction, as set in the Inspector).
@@ -188,9 +187,8 @@ namespace LantaRa.Start
 			oPortalBoulder.transform.position = new Vector3(-9f, 0.5f, 3f);
 			oPortalBoulder.AddComponent<Rigidbody>();
 			oPortalBoulder.AddComponent<BoxCollider>();
-			AnimationClip oRoll = AnimClip("PortalBoulder01", 1.5f);
-			SceneKit.Set(oPortalBoulder.AddComponent<Animation>(), "m_oClip", oRoll,
-				"m_aoClips", new AnimationClip[] { AnimClip("PortalBoulder02", 1.5f) });
+			SceneKit.Set(oPortalBoulder.AddComponent<Animation>(), "m_oClip", AnimClip("PortalBoulder02", 3f),
+				"m_aoClips", new AnimationClip[] { AnimClip("PortalBoulder01", 1.5f) });
 			Transform oSnap = SceneKit.Child("PortalBoulderSnap", oWorld).transform;
 			oSnap.position = new Vector3(-6f, 0.5f, 3f);
 			SceneKit.Set(oPortalBoulder.AddComponent<PortalBoulder>(), "m_aoPossiblePortalSnapPosition", new Transform[] { oSnap },

@@ -104,10 +104,10 @@ namespace LantaRa.Start
 		}
 
 		/// <summary>
-		/// What the god state changes: a wall's materials and glyph pulse, a bridge hidden in god state, glyphs and
-		/// particles shown only in it (sparks only while on screen), fireflies' material and colour, a mist's colour,
-		/// the sun's stone's crack (one step per hit of the sun) kept across the material swap, and the lightmaps,
-		/// lights and ambient light; and a scrolling backdrop.
+		/// What the god state changes: a wall's materials and glyph pulse (one slot of its list left empty), a bridge
+		/// hidden in god state, glyphs and particles shown only in it (sparks only while on screen), fireflies' material
+		/// and colour, a mist's colour, the sun's stone's crack (one step per hit of the sun) kept across the material
+		/// swap, and the lightmaps, lights and ambient light; and a scrolling backdrop.
 		/// </summary>
 		private static void BuildGodStateGraphics(GameObject oWorld, Keeper oKeeper, MaskManager oMaskManager)
 		{
@@ -121,7 +121,7 @@ namespace LantaRa.Start
 			SceneKit.Set(oSwitch, "m_oNormalStateMaterials", new Material[] { oHumanRock }, "m_oGodStateMaterials", new Material[] { oGodRock });
 			SceneKit.Set(oWall.AddComponent<SFX_GlyphsPulse>(),
 				"m_cPulse", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 2f), new Keyframe(2f, 0f)),
-				"m_amMats", new Material[] { oGodRock });
+				"m_amMats", new Material[] { oGodRock, null });
 			SceneKit.Set(SceneKit.Add<GraphicStateSwitchManager>("GraphicStateSwitchManager", oWorld),
 				"m_oMaskManager", oMaskManager, "m_aoSwitches", new GraphicStateSwitch[] { oSwitch });
 
