@@ -578,6 +578,8 @@ public class GameManager : FSM {
         if ( m_oCurrentLangIntro != null )
         {
             m_oRawImage.gameObject.SetActive(false);
+            // The intro plays once a session; a restart goes straight to play.
+            m_oCurrentLangIntro = null;
         }
     }
 

@@ -114,6 +114,12 @@ namespace LantaRa.Tests
 			EngineHost.SetApplicationFocus(true);
 			Assert.Equal(1, iPauses);
 
+			// A fall before any spawn point restarts the level, without the intro seen at its start.
+			Tramp.position = new Vector3(-30f, 0f, 0f);
+			Run(3f);
+			Assert.Equal("Play", State());
+			Assert.False(Shown("IntroImage"));
+
 			Find<GameManager>().ResetAndRestart();
 			EngineHost.Step(Program.mk_fStep);
 			EngineHost.PressKey(KeyCode.Space);
