@@ -131,13 +131,13 @@ public class GrabbableManager : MonoBehaviour
         for (int i = 0; i < m_aoGrabbableColliders.Count; i++)
         {
             // Distance is measured to the collider's transform, not its bounds. Returns null when
-            // nothing is in range. Colliders without a GFTerrain are skipped.
+            // nothing is in range. GFTerrain is not required, so a nearer collider without one can
+            // yield null.
             float dist = Vector3.Distance(m_aoGrabbableColliders[i].transform.position, vPosition);
-            GFTerrain oTerrain = m_aoGrabbableColliders[i].gameObject.GetComponent<GFTerrain>();
 
-            if (dist < fNearest && oTerrain != null)
+            if (dist < fNearest)
             {
-                oCollider = oTerrain;
+                oCollider = m_aoGrabbableColliders[i].gameObject.GetComponent<GFTerrain>();
                 fNearest = dist;
             }
         }
@@ -159,6 +159,18 @@ public class GrabbableManager : MonoBehaviour
         Vector3 vBackTopRight = new Vector3(vCenter.x + vExtents.x, vCenter.y + vExtents.y, vCenter.z + vExtents.z);
         Vector3 vBackBottomLeft = new Vector3(vCenter.x - vExtents.x, vCenter.y - vExtents.y, vCenter.z + vExtents.z);
         Vector3 vBackBottomRight = new Vector3(vCenter.x + vExtents.x, vCenter.y - vExtents.y, vCenter.z + vExtents.z);
+
+        // The corners come from world-space bounds and are then transformed by this object's
+        // transform. The drawn box matches only when that transform is identity.
+        vFrontTopLeft = transform.TransformPoint(vFrontTopLeft);
+        vFrontTopRight = transform.TransformPoint(vFrontTopRight);
+        vFrontBottomLeft = transform.TransformPoint(vFrontBottomLeft);
+        vFrontBottomRight = transform.TransformPoint(vFrontBottomRight);
+
+        vBackTopLeft = transform.TransformPoint(vBackTopLeft);
+        vBackTopRight = transform.TransformPoint(vBackTopRight);
+        vBackBottomLeft = transform.TransformPoint(vBackBottomLeft);
+        vBackBottomRight = transform.TransformPoint(vBackBottomRight);
 
         Debug.DrawLine(vFrontTopLeft, vFrontTopRight, oColor);
         Debug.DrawLine(vFrontTopRight, vFrontBottomRight, oColor);
