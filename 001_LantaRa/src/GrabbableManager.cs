@@ -21,10 +21,12 @@ public class GrabbableManager : MonoBehaviour
     private Transform m_oTrampTransform = null;
 
     private bool m_bActive = false;
+    private bool m_bStarted = false;
 
     #region INIT
     void Start()
     {
+        m_bStarted = true;
         StartCoroutine(UpdateColliderList());
     }
     #endregion
@@ -35,11 +37,17 @@ public class GrabbableManager : MonoBehaviour
     protected void OnEnable()
     {
         m_bActive = true;
+        // Start runs once, so a reactivation restarts the refresh that the deactivation stopped.
+        if (m_bStarted)
+        {
+            StartCoroutine(UpdateColliderList());
+        }
     }
 
     protected void OnDisable()
     {
         m_bActive = false;
+        StopAllCoroutines();
     }
     #endregion
     #endregion
@@ -56,12 +64,11 @@ public class GrabbableManager : MonoBehaviour
 
     public void RemoveGrabbable(Collider oCollider)
     {
-        if (m_aoGrabbable.Contains(oCollider))
+        int iIndex = m_aoGrabbable.IndexOf(oCollider);
+        if (iIndex >= 0)
         {
-            m_aoGrabbable.Remove(oCollider);
-            // Removing by transform drops the first entry with that transform. If two registered
-            // colliders share a transform, the lists can fall out of alignment.
-            m_aoGrabsTransforms.Remove(oCollider.transform);
+            m_aoGrabbable.RemoveAt(iIndex);
+            m_aoGrabsTransforms.RemoveAt(iIndex);
         }
     }
 
