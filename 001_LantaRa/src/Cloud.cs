@@ -2,14 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// A rain cloud that the rain power grabs, drags and releases. A released cloud goes back to where
-/// it started once the rain power's reset delay has passed, unless it is grabbed again first.
+/// it started once the delay of its release has passed, unless it is grabbed again first.
 /// </summary>
 public class Cloud : MonoBehaviour
 {
     #region Variables
-    [SerializeField]
-    private RainPower m_oRainPower;
-
     private Vector3 m_v3StartPosition;
 
     /// <summary>
@@ -43,9 +40,9 @@ public class Cloud : MonoBehaviour
         m_fTimeBeforeReset = -1f;
     }
 
-    public void Deselect()
+    public void Deselect(float fResetDelay)
     {
-        m_fTimeBeforeReset = m_oRainPower.CloudResetPositionDelay;
+        m_fTimeBeforeReset = fResetDelay;
     }
 
     /// <summary>

@@ -173,7 +173,7 @@ public class RainPower : BasePower
 		if (m_bActive && m_hashTouchIDToCloud.ContainsKey(iID))
 		{
 			Cloud cloud = m_hashTouchIDToCloud[iID] as Cloud;
-			cloud.Deselect();
+			cloud.Deselect(fResetPosCloudTime);
 			m_hashTouchIDToCloud.Remove(iID);
 		}
 	}
@@ -259,7 +259,7 @@ public class RainPower : BasePower
 		foreach (DictionaryEntry item in m_hashTouchIDToCloud)
 		{
 			Cloud cloud = item.Value as Cloud;
-			cloud.Deselect();
+			cloud.Deselect(m_fResetPosCloudTime);
 		}
 		m_hashTouchIDToCloud.Clear();
 		ResetCursorCloud(m_oCurrentCursorCloud);

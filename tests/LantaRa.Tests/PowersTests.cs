@@ -354,7 +354,7 @@ namespace LantaRa.Tests
 		/// <summary>
 		/// Two fingers grab the two clouds and drag each over the mill; the mill turns and the sluice lets water
 		/// from the higher right pool into the left one; released, the clouds go back after the reset delay and the
-		/// mill stops.
+		/// mill stops; a cloud dropped by the sun's rotate mode goes back at once.
 		/// </summary>
 		[Fact]
 		public void TwoFingersDragTheCloudsOverTheMillAndTheSluiceMovesWater()
@@ -390,6 +390,17 @@ namespace LantaRa.Tests
 			Run(1.2f);
 			Assert.Equal(v3Start1, trCloud1.position);
 			Assert.Equal(0f, Find<RainMillMove>().MoveRatio);
+
+			// The sun's rotate mode drops the first finger's cloud, which goes back at once.
+			EngineHost.SetMousePosition(OnScreen(v3Start1));
+			EngineHost.SetTouches(Finger(0, v3Start1, TouchPhase.Began));
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.SetMousePosition(OnScreen(v3Target1));
+			EngineHost.SetTouches(Finger(0, v3Target1, TouchPhase.Moved));
+			Run(0.5f);
+			Assert.True(Click("SunRotate"));
+			Run(0.1f);
+			Assert.Equal(v3Start1, trCloud1.position);
 			NoErrors();
 		}
 

@@ -211,7 +211,6 @@ namespace LantaRa.Start
 			{
 				GameObject oCloud = Block("Cloud" + (i + 1), oPowers, new Vector3(-8f + 1.5f * i, 4.5f, 0f), mk_iCloudLayer);
 				aoClouds[i] = oCloud.AddComponent<Cloud>();
-				SceneKit.Set(aoClouds[i], "m_oRainPower", oRainPower);
 				// The cloud's blank art, which the camera sees: its selectable joins the pad's navigation while it is seen.
 				oCloud.AddComponent<Renderer>();
 				SceneKit.Set(Keep(oCloud.AddComponent<CloudSelectable>(), oKeeper), "m_oMyCloud", aoClouds[i], "m_oRainPower", oRainPower,
