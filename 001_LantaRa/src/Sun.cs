@@ -212,6 +212,7 @@ public class Sun : GameComponent
     void InputDeactivate()
     {
         m_bWasInputDeactivate = true;
+        ResetSunCanRotate();
     }
 
     private void ComputeBackToHumanPosition(float fRatio)

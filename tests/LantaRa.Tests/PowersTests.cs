@@ -150,7 +150,7 @@ namespace LantaRa.Tests
 		#region Tests
 		/// <summary>
 		/// Hovering the shown sun gives the over cursor; the hidden moon and an unowned rift ignore the hover; the sun's
-		/// rotate mode shows the target cursor; leaving god mode the default.
+		/// rotate mode shows the target cursor; leaving god mode the default, and the next mask taken leaves rotate mode off.
 		/// </summary>
 		[Fact]
 		public void HoverOnTheSunShowsItsCursorAndRotateModeTheTarget()
@@ -174,6 +174,10 @@ namespace LantaRa.Tests
 			Assert.Equal("cursor_target", CursorName());
 
 			ToggleMask();
+			Assert.Equal("cursor_default", CursorName());
+			// The next mask taken in the human state turns input off and on: rotate mode stays off.
+			WalkTo(Named("Mask_" + EPower.RIFT).transform.position.x + 0.5f);
+			Assert.False(oSun.SunCanRotate);
 			Assert.Equal("cursor_default", CursorName());
 			NoErrors();
 		}
