@@ -40,10 +40,10 @@ public class SunSelectable : IGOSelectable
 
     protected void Update()
     {
-        // Visibility tracking pauses while the sun can rotate.
-        if (m_bActive && !m_bSelected && !m_oSun.SunCanRotate)
+        // The shown sun is listed while it can be selected: covered, only while it cannot rotate.
+        if (m_bActive && !m_bSelected)
         {
-            if (m_oSun.IsVisible && IsSunVisible())
+            if (m_oSun.IsVisible && CanBeSelected())
             {
                 if (!m_bVisible)
                 {

@@ -222,7 +222,8 @@ namespace LantaRa.Tests
 		/// <summary>
 		/// With a pad, Action1 on the sun holds the pad's pointer there and the left stick drags the sun right; on the
 		/// HUD's rotate button it turns rotate mode on: the cursor target shows, the stick pushes it around and the
-		/// selection onto it, and the sun aims at it as it moves; Action1 then shoots the ray.
+		/// selection onto it, and the sun aims at it as it moves; Action1 then shoots the ray. Behind the cover the sun stays
+		/// in the navigation, unless rotate mode is on.
 		/// </summary>
 		[Fact]
 		public void WithAPadTheSunIsDraggedAndAimsAtTheTargetTheLeftStickMoves()
@@ -255,6 +256,21 @@ namespace LantaRa.Tests
 			Run(0.1f);
 			Assert.True(oSun.IsSunRayActive);
 			EngineHost.ReleaseKey("joystick 1 button 0");
+
+			// Rotate mode off, the sun dragged behind the cover stays in the pad's navigation; rotate mode on, it leaves it.
+			Renderer oHighlight = Named("SunSelection").GetComponent<Renderer>();
+			PadStepOnto("SunRotate");
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(0.1f);
+			Press(oSun.transform.position);
+			DragTo(Named("SunCover").transform.position, 0.5f);
+			Release();
+			Assert.InRange(oSun.transform.position.x - Named("SunCover").transform.position.x, -0.1f, 0.1f);
+			Assert.True(oHighlight.enabled);
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(0.1f);
+			Assert.True(oSun.SunCanRotate);
+			Assert.False(oHighlight.enabled);
 			NoErrors();
 		}
 

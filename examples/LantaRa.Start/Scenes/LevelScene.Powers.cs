@@ -106,7 +106,8 @@ namespace LantaRa.Start
 
 		/// <summary>
 		/// The sun (dragged within the band between its limits, aimed up to 60 degrees), its ray, a mirror that sends
-		/// the ray right onto a reactive element, a target for the gamepad and the gamepad's aiming cursor.
+		/// the ray right onto a reactive element, a rock that covers the sun, a target for the gamepad and the gamepad's
+		/// aiming cursor.
 		/// </summary>
 		private static Sun BuildSun(GameObject oPowers, Keeper oKeeper, CursorManager oCursorManager)
 		{
@@ -142,6 +143,8 @@ namespace LantaRa.Start
 			trReflection.rotation = Quaternion.Euler(0f, 0f, 90f);
 			SceneKit.Set(oMirror.AddComponent<SunReflectionSurface>(), "m_trReflection", trReflection, "m_oReflectionEffect", Fx("MirrorFX", oMirror));
 			Block("SunStone", oPowers, new Vector3(2f, 1.5f, 0f), mk_iRayLayer).AddComponent<SunReactiveElement>();
+			// A rock in the sky left of the sun, on the ray's layer: the sun dragged behind it is covered.
+			Block("SunCover", oPowers, new Vector3(-5f, 3.5f, 0f), mk_iRayLayer);
 
 			SunCursorTarget oCursorTarget = Keep(SceneKit.Add<SunCursorTarget>("SunCursorTarget", oPowers), oKeeper);
 			SceneKit.Set(oCursorTarget, "m_oSun", oSun, "m_vJoyPadCursorSpeed", new Vector3(10f, 10f, 0f),
