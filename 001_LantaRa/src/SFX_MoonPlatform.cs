@@ -293,8 +293,8 @@ public class SFX_MoonPlatform : BaseComponent
 	}
 
 	/// <summary>
-	/// Records availability even outside god mode; the arrow object is switched at once, and
-	/// GodModeStarted rechecks the flag.
+	/// Records availability even outside god mode; in god mode the arrow object is switched at
+	/// once, otherwise it stays hidden and GodModeStarted rechecks the flag.
 	/// </summary>
 	public void SetMoonSFXAvailable(Moon.eMoonPhase ePhase, bool bAvailable)
 	{
@@ -304,7 +304,7 @@ public class SFX_MoonPlatform : BaseComponent
 			m_bNewMoonSFX_Available = bAvailable;
 			if(m_oNewMoonSFX != null && m_oNewMoonArrowSFX != null)
 			{
-				if(m_bNewMoonSFX_Available)
+				if(m_bNewMoonSFX_Available && m_bGodState)
 				{
 					m_oNewMoonArrowSFX.gameObject.SetActive(true);
 				}
@@ -318,7 +318,7 @@ public class SFX_MoonPlatform : BaseComponent
 			m_bWaxingMoonSFX_Available = bAvailable;
 			if(m_oWaxingMoonSFX != null && m_oWaxingMoonArrowSFX != null)
 			{
-				if(m_bWaxingMoonSFX_Available)
+				if(m_bWaxingMoonSFX_Available && m_bGodState)
 				{
 					m_oWaxingMoonArrowSFX.gameObject.SetActive(true);
 				}
@@ -332,7 +332,7 @@ public class SFX_MoonPlatform : BaseComponent
 			m_bFullMoonSFX_Available = bAvailable;
 			if(m_oFullMoonSFX != null && m_oFullMoonArrowSFX != null)
 			{
-				if(m_bFullMoonSFX_Available)
+				if(m_bFullMoonSFX_Available && m_bGodState)
 				{
 					m_oFullMoonArrowSFX.gameObject.SetActive(true);
 				}
@@ -346,7 +346,7 @@ public class SFX_MoonPlatform : BaseComponent
 			m_bWaningMoonSFX_Available = bAvailable;
 			if(m_oWaningMoonSFX != null && m_oWaningMoonArrowSFX != null)
 			{
-				if(m_bWaningMoonSFX_Available)
+				if(m_bWaningMoonSFX_Available && m_bGodState)
 				{
 					m_oWaningMoonArrowSFX.gameObject.SetActive(true);
 				}
