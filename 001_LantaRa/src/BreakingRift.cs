@@ -157,8 +157,8 @@ public class BreakingRift : BaseComponent
 	#region Private methods
 
 	/// <summary>
-	/// Puts the rock back kinematic at its cached local position under its original parent, and
-	/// re-arms the trigger.
+	/// Puts the rock back kinematic at its cached local position under its original parent,
+	/// re-arms the trigger and hides the holds again.
 	/// </summary>
 	private void Reset()
 	{
@@ -174,6 +174,12 @@ public class BreakingRift : BaseComponent
 
 		//Reactivate collider
 		m_oTriggerCollider.enabled = true;
+
+		//Disable grabs
+		for(int i = 0; i < m_aoGrabToActive.Length; i++)
+		{
+			m_aoGrabToActive[i].SetActive(false);
+		}
 	}
 
 	#endregion

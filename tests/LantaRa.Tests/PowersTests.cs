@@ -529,8 +529,8 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// In god state inside the puzzle at the level's start the god HUD offers its reset, which puts back the slab
-		/// dragged to the wall, the one dragged up with the rock it dropped, and the turned world; the world then turns
-		/// on from there.
+		/// dragged to the wall, the one dragged up with the rock it dropped (the climbing hold hides again), and the turned
+		/// world; the world then turns on from there.
 		/// </summary>
 		[Fact]
 		public void ThePuzzleResetPutsTheSlabsTheRockAndTheWorldBack()
@@ -552,12 +552,14 @@ namespace LantaRa.Tests
 			EngineHost.ReleaseKey(KeyCode.LeftArrow);
 			Run(0.2f);
 			Assert.InRange(Named("FallingRock").transform.position.y, -4f, -3.5f);
+			Assert.NotNull(Named("ClimbHold"));
 
 			Assert.True(Click("PuzzleResetButton"));
 			for (int i = 0; i < atrParts.Length; i++)
 			{
 				Assert.Equal(av3Starts[i], atrParts[i].position);
 			}
+			Assert.Null(Named("ClimbHold"));
 			Assert.Equal(0f, Named("World").transform.localEulerAngles.z);
 			EngineHost.HoldKey(KeyCode.LeftArrow);
 			Run(0.5f);
