@@ -351,6 +351,7 @@ public class Rift : GameComponent
 	
 	void SelectableReleased()
 	{
+		m_oSelectionTimer.Discard();
 		m_bSelectablePressed = false;
 	}
 	
@@ -444,8 +445,8 @@ public class Rift : GameComponent
                     if(OnRiftMoved != null && !m_bFreenOnX && !m_bFreenOnY)
                     {
                         //Calculate ratio and include on event notify
-                        float fRatioX = Mathf.Abs((m_vOriginalPosition.x - v3Point.x) / m_fPositionOffset.x);
-                        float fRatioY = Mathf.Abs((m_vOriginalPosition.y - v3Point.y) / m_fPositionOffset.y);
+                        float fRatioX = Mathf.Abs((m_vOriginalPosition.x - transform.position.x) / m_fPositionOffset.x);
+                        float fRatioY = Mathf.Abs((m_vOriginalPosition.y - transform.position.y) / m_fPositionOffset.y);
 
                         fRatioX = float.IsNaN(fRatioX) ? 0.0f : fRatioX;
                         fRatioY = float.IsNaN(fRatioY) ? 0.0f : fRatioY;

@@ -594,7 +594,7 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// With a pad, Action1 held on a slab drags it with the left stick only once the press has lasted 0.2 s, on the
-		/// second press as on the first, and no further than the wall.
+		/// second press as on the first (and after a press let go sooner), and no further than the wall.
 		/// </summary>
 		[Fact]
 		public void APadPressDragsTheSlabOnlyAfterItsDelayEachTime()
@@ -603,6 +603,10 @@ namespace LantaRa.Tests
 			Transform trRift = Named("Rift1").transform;
 			Vector3 v3Start = trRift.position;
 			PadStepOnto("Rift1");
+			// A press let go before the delay does not spare the next one its wait.
+			PadHoldAndPushRight(0.1f);
+			EngineHost.ReleaseKey("joystick 1 button 0");
+			Run(0.3f);
 			for (int i = 0; i < 2; i++)
 			{
 				float fFrom = trRift.position.x;
