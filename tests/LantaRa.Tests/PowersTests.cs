@@ -151,7 +151,7 @@ namespace LantaRa.Tests
 		/// <summary>
 		/// Hovering the shown sun gives the over cursor; the hidden moon and an unowned rift ignore the hover; the sun's
 		/// rotate mode shows the target cursor; leaving god mode the default, which a button turned off under the
-		/// pointer keeps.
+		/// pointer keeps; the next mask taken leaves rotate mode off.
 		/// </summary>
 		[Fact]
 		public void HoverOnTheSunShowsItsCursorAndRotateModeTheTarget()
@@ -177,9 +177,9 @@ namespace LantaRa.Tests
 			ToggleMask();
 			Assert.Equal("cursor_default", CursorName());
 
-			// Rotate mode off, a button turned off under the pointer (the options' gamepad button as the pad is pulled
-			// out) gives the default cursor back as the pointer leaves it: the next mask taken brings no over cursor.
-			Assert.True(Click("SunRotate"));
+			// A button turned off under the pointer (the options' gamepad button as the pad is pulled out) gives the
+			// default cursor back as the pointer leaves it; the next mask taken turns input off and on: rotate mode stays
+			// off, and no over cursor comes back.
 			EngineHost.SetJoystickNames("Xbox One Controller");
 			Run(0.1f);
 			Click("PauseButton");
@@ -192,7 +192,8 @@ namespace LantaRa.Tests
 			Run(0.1f);
 			Click("OptionsBackButton");
 			Click("ResumeButton");
-			WalkTo(Named("Mask_RIFT").transform.position.x + 0.5f);
+			WalkTo(Named("Mask_" + EPower.RIFT).transform.position.x + 0.5f);
+			Assert.False(oSun.SunCanRotate);
 			Assert.Equal("cursor_default", CursorName());
 			NoErrors();
 		}
@@ -237,7 +238,8 @@ namespace LantaRa.Tests
 		/// <summary>
 		/// With a pad, Action1 on the sun holds the pad's pointer there and the left stick drags the sun right; on the
 		/// HUD's rotate button it turns rotate mode on: the cursor target shows, the stick pushes it around and the
-		/// selection onto it, and the sun aims at it as it moves; Action1 then shoots the ray.
+		/// selection onto it, and the sun aims at it as it moves; Action1 then shoots the ray. Behind the cover the sun stays
+		/// in the navigation, unless rotate mode is on.
 		/// </summary>
 		[Fact]
 		public void WithAPadTheSunIsDraggedAndAimsAtTheTargetTheLeftStickMoves()
@@ -270,6 +272,21 @@ namespace LantaRa.Tests
 			Run(0.1f);
 			Assert.True(oSun.IsSunRayActive);
 			EngineHost.ReleaseKey("joystick 1 button 0");
+
+			// Rotate mode off, the sun dragged behind the cover stays in the pad's navigation; rotate mode on, it leaves it.
+			Renderer oHighlight = Named("SunSelection").GetComponent<Renderer>();
+			PadStepOnto("SunRotate");
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(0.1f);
+			Press(oSun.transform.position);
+			DragTo(Named("SunCover").transform.position, 0.5f);
+			Release();
+			Assert.InRange(oSun.transform.position.x - Named("SunCover").transform.position.x, -0.1f, 0.1f);
+			Assert.True(oHighlight.enabled);
+			EngineHost.PressKey("joystick 1 button 0");
+			Run(0.1f);
+			Assert.True(oSun.SunCanRotate);
+			Assert.False(oHighlight.enabled);
 			NoErrors();
 		}
 
@@ -373,7 +390,7 @@ namespace LantaRa.Tests
 		/// <summary>
 		/// Two fingers grab the two clouds and drag each over the mill; the mill turns and the sluice lets water
 		/// from the higher right pool into the left one; released, the clouds go back after the reset delay and the
-		/// mill stops.
+		/// mill stops; a cloud dropped by the sun's rotate mode goes back at once.
 		/// </summary>
 		[Fact]
 		public void TwoFingersDragTheCloudsOverTheMillAndTheSluiceMovesWater()
@@ -409,6 +426,17 @@ namespace LantaRa.Tests
 			Run(1.2f);
 			Assert.Equal(v3Start1, trCloud1.position);
 			Assert.Equal(0f, Find<RainMillMove>().MoveRatio);
+
+			// The sun's rotate mode drops the first finger's cloud, which goes back at once.
+			EngineHost.SetMousePosition(OnScreen(v3Start1));
+			EngineHost.SetTouches(Finger(0, v3Start1, TouchPhase.Began));
+			EngineHost.Step(Program.mk_fStep);
+			EngineHost.SetMousePosition(OnScreen(v3Target1));
+			EngineHost.SetTouches(Finger(0, v3Target1, TouchPhase.Moved));
+			Run(0.5f);
+			Assert.True(Click("SunRotate"));
+			Run(0.1f);
+			Assert.Equal(v3Start1, trCloud1.position);
 			NoErrors();
 		}
 
@@ -525,8 +553,8 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// In god state inside the puzzle at the level's start the god HUD offers its reset, which puts back the slab
-		/// dragged to the wall, the one dragged up with the rock it dropped, and the turned world; the world then turns
-		/// on from there.
+		/// dragged to the wall, the one dragged up with the rock it dropped (the climbing hold hides again), and the turned
+		/// world; the world then turns on from there.
 		/// </summary>
 		[Fact]
 		public void ThePuzzleResetPutsTheSlabsTheRockAndTheWorldBack()
@@ -548,12 +576,14 @@ namespace LantaRa.Tests
 			EngineHost.ReleaseKey(KeyCode.LeftArrow);
 			Run(0.2f);
 			Assert.InRange(Named("FallingRock").transform.position.y, -4f, -3.5f);
+			Assert.NotNull(Named("ClimbHold"));
 
 			Assert.True(Click("PuzzleResetButton"));
 			for (int i = 0; i < atrParts.Length; i++)
 			{
 				Assert.Equal(av3Starts[i], atrParts[i].position);
 			}
+			Assert.Null(Named("ClimbHold"));
 			Assert.Equal(0f, Named("World").transform.localEulerAngles.z);
 			EngineHost.HoldKey(KeyCode.LeftArrow);
 			Run(0.5f);
@@ -588,7 +618,7 @@ namespace LantaRa.Tests
 
 		/// <summary>
 		/// With a pad, Action1 held on a slab drags it with the left stick only once the press has lasted 0.2 s, on the
-		/// second press as on the first, and no further than the wall.
+		/// second press as on the first (and after a press let go sooner), and no further than the wall.
 		/// </summary>
 		[Fact]
 		public void APadPressDragsTheSlabOnlyAfterItsDelayEachTime()
@@ -597,6 +627,10 @@ namespace LantaRa.Tests
 			Transform trRift = Named("Rift1").transform;
 			Vector3 v3Start = trRift.position;
 			PadStepOnto("Rift1");
+			// A press let go before the delay does not spare the next one its wait.
+			PadHoldAndPushRight(0.1f);
+			EngineHost.ReleaseKey("joystick 1 button 0");
+			Run(0.3f);
 			for (int i = 0; i < 2; i++)
 			{
 				float fFrom = trRift.position.x;
