@@ -61,9 +61,9 @@ namespace PRITAVIA
 			{
 				// The result is released as soon as the handler returns, so handlers must not keep
 				// it.
-				using (var plr = new PurchaseResult(interfacePtr))
+				using (var result = new PurchaseResult(interfacePtr))
 				{
-					eventHandler.OnPurchaseFinished(plr);
+					eventHandler.OnPurchaseFinished(result);
 				}
 
 				// Raised after the user handler. Purchase uses this to dispose this object, so
