@@ -87,9 +87,9 @@ public class EarthRotateTouch : EarthRotateBase
 			// Both directions are unit vectors between the two fingers, one taken at their start
 			// positions and one at their latest positions. Their angle about Vector3.forward is
 			// the twist.
-			Vector3 occluded = (oData.StartScreenNormalizedPosition - oData2.StartScreenNormalizedPosition).normalized;
-			Vector3 to = (oData.LastScreenNormalizedPosition - oData2.LastScreenNormalizedPosition).normalized;
-			fDegree = VectorUtils.Angle(occluded, Vector3.forward, to);
+			Vector3 v3From = (oData.StartScreenNormalizedPosition - oData2.StartScreenNormalizedPosition).normalized;
+			Vector3 v3To = (oData.LastScreenNormalizedPosition - oData2.LastScreenNormalizedPosition).normalized;
+			fDegree = VectorUtils.Angle(v3From, Vector3.forward, v3To);
 			return true;
 		}
 		fDegree = 0f;
