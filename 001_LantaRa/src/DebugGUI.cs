@@ -78,16 +78,16 @@ public class DebugGUI : MonoBehaviour
 		}
 		if (m_oJoystickInputController != null && m_oJoystickInputController.CurrentActiveJoystick != null && m_oJoystickNavigation != null && m_oMaskManager != null)
 		{
-			string @string = m_oJoystickInputController.CurrentActiveJoystick.GetString(InputControlType.Share);
-			if (@string != null)
+			string sShare = m_oJoystickInputController.CurrentActiveJoystick.GetString(InputControlType.Share);
+			if (sShare != null)
 			{
-				if (!IsActive && Input.GetKeyDown(@string))
+				if (!IsActive && Input.GetKeyDown(sShare))
 				{
 					Show();
 					m_oJoystickNavigation.ActivateCursor(activate: true);
 					m_oJoystickNavigation.SetMenuFirstSelectedObject(m_oFirstButton, m_v3FirstButton, removeOldSelection: true);
 				}
-				else if (IsActive && Input.GetKeyDown(@string))
+				else if (IsActive && Input.GetKeyDown(sShare))
 				{
 					Hide();
 					if (!m_oMaskManager.IsInGodState)
