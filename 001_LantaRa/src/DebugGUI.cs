@@ -138,14 +138,14 @@ public class DebugGUI : MonoBehaviour
 	private void ShowDebugText()
 	{
 		m_oDebugButton.color = Color.green;
-		m_oDebugButtonText.text = "Debug On";
+		m_oDebugButtonText.text = m_ksDebugOn;
 		m_oDebugText.gameObject.SetActive(value: true);
 	}
 
 	private void HideDebugText()
 	{
 		m_oDebugButton.color = Color.red;
-		m_oDebugButtonText.text = "Debug Off";
+		m_oDebugButtonText.text = m_ksDebugOff;
 		m_oDebugText.gameObject.SetActive(value: false);
 	}
 
