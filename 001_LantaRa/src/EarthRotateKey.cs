@@ -10,7 +10,7 @@ public class EarthRotateKey : EarthRotateBase
 	[SerializeField]
 	private float m_fKeySpeed = 30f;
 
-	private float m_iCurrentKeyboardSpeed;
+	private float m_fCurrentKeyboardSpeed;
 
 	private bool m_bActive;
 
@@ -36,16 +36,16 @@ public class EarthRotateKey : EarthRotateBase
 
 	public override bool IsEarthRotateWorking()
 	{
-		return m_iCurrentKeyboardSpeed != 0f;
+		return m_fCurrentKeyboardSpeed != 0f;
 	}
 
 	public override bool GetCurrentZRotation(float fZCurrentAngle, out float fZAngle)
 	{
-		if (m_iCurrentKeyboardSpeed != 0f)
+		if (m_fCurrentKeyboardSpeed != 0f)
 		{
 			// Speed is in degrees per second. At 30 and 60 fps, one frame turns the world by 30 *
 			// (1/60) = 0.5 degrees.
-			fZAngle = fZCurrentAngle + m_iCurrentKeyboardSpeed * Time.deltaTime;
+			fZAngle = fZCurrentAngle + m_fCurrentKeyboardSpeed * Time.deltaTime;
 			return true;
 		}
 		fZAngle = 0f;
@@ -54,7 +54,7 @@ public class EarthRotateKey : EarthRotateBase
 
 	public override void Reset()
 	{
-		m_iCurrentKeyboardSpeed = 0f;
+		m_fCurrentKeyboardSpeed = 0f;
 	}
 
 	public override void ResetComponent()
@@ -66,10 +66,10 @@ public class EarthRotateKey : EarthRotateBase
 	{
 		if (m_bActive)
 		{
-			m_iCurrentKeyboardSpeed += m_fKeySpeed * iSign;
+			m_fCurrentKeyboardSpeed += m_fKeySpeed * iSign;
 			// The clamp keeps the speed within ±m_fKeySpeed. Pressing right then left gives 30 -
 			// 30 = 0, which stops the turn while both keys are held.
-			m_iCurrentKeyboardSpeed = Mathf.Clamp(m_iCurrentKeyboardSpeed, 0f - m_fKeySpeed, m_fKeySpeed);
+			m_fCurrentKeyboardSpeed = Mathf.Clamp(m_fCurrentKeyboardSpeed, 0f - m_fKeySpeed, m_fKeySpeed);
 		}
 	}
 
