@@ -13,7 +13,7 @@ public class EarthRotateStick : EarthRotateBase
 	[SerializeField]
 	private float m_fThreashold = 0.2f;
 
-	private float m_iCurrentKeyboardSpeed;
+	private float m_fCurrentStickSpeed;
 
 	private bool m_bActive;
 
@@ -31,14 +31,14 @@ public class EarthRotateStick : EarthRotateBase
 
 	public override bool IsEarthRotateWorking()
 	{
-		return m_iCurrentKeyboardSpeed != 0f;
+		return m_fCurrentStickSpeed != 0f;
 	}
 
 	public override bool GetCurrentZRotation(float fZCurrentAngle, out float fZAngle)
 	{
-		if (m_iCurrentKeyboardSpeed != 0f)
+		if (m_fCurrentStickSpeed != 0f)
 		{
-			fZAngle = fZCurrentAngle + m_iCurrentKeyboardSpeed * Time.deltaTime;
+			fZAngle = fZCurrentAngle + m_fCurrentStickSpeed * Time.deltaTime;
 			return true;
 		}
 		fZAngle = 0f;
@@ -47,7 +47,7 @@ public class EarthRotateStick : EarthRotateBase
 
 	public override void Reset()
 	{
-		m_iCurrentKeyboardSpeed = 0f;
+		m_fCurrentStickSpeed = 0f;
 	}
 
 	public override void ResetComponent()
@@ -62,8 +62,8 @@ public class EarthRotateStick : EarthRotateBase
 			// Each stick event adds one step, and the clamp caps it, so the value reaches full
 			// speed on the first event. Reversing the stick takes two events to get from +30 to
 			// -30.
-			m_iCurrentKeyboardSpeed += m_fKeySpeed * iSign;
-			m_iCurrentKeyboardSpeed = Mathf.Clamp(m_iCurrentKeyboardSpeed, 0f - m_fKeySpeed, m_fKeySpeed);
+			m_fCurrentStickSpeed += m_fKeySpeed * iSign;
+			m_fCurrentStickSpeed = Mathf.Clamp(m_fCurrentStickSpeed, 0f - m_fKeySpeed, m_fKeySpeed);
 		}
 	}
 
@@ -81,7 +81,7 @@ public class EarthRotateStick : EarthRotateBase
 		}
 		else
 		{
-			m_iCurrentKeyboardSpeed = 0f;
+			m_fCurrentStickSpeed = 0f;
 		}
 	}
 
