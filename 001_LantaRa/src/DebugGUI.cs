@@ -78,16 +78,16 @@ public class DebugGUI : MonoBehaviour
 		}
 		if (m_oJoystickInputController != null && m_oJoystickInputController.CurrentActiveJoystick != null && m_oJoystickNavigation != null && m_oMaskManager != null)
 		{
-			string @string = m_oJoystickInputController.CurrentActiveJoystick.GetString(InputControlType.Share);
-			if (@string != null)
+			string sShare = m_oJoystickInputController.CurrentActiveJoystick.GetString(InputControlType.Share);
+			if (sShare != null)
 			{
-				if (!IsActive && Input.GetKeyDown(@string))
+				if (!IsActive && Input.GetKeyDown(sShare))
 				{
 					Show();
 					m_oJoystickNavigation.ActivateCursor(activate: true);
 					m_oJoystickNavigation.SetMenuFirstSelectedObject(m_oFirstButton, m_v3FirstButton, removeOldSelection: true);
 				}
-				else if (IsActive && Input.GetKeyDown(@string))
+				else if (IsActive && Input.GetKeyDown(sShare))
 				{
 					Hide();
 					if (!m_oMaskManager.IsInGodState)
@@ -138,14 +138,14 @@ public class DebugGUI : MonoBehaviour
 	private void ShowDebugText()
 	{
 		m_oDebugButton.color = Color.green;
-		m_oDebugButtonText.text = "Debug On";
+		m_oDebugButtonText.text = m_ksDebugOn;
 		m_oDebugText.gameObject.SetActive(value: true);
 	}
 
 	private void HideDebugText()
 	{
 		m_oDebugButton.color = Color.red;
-		m_oDebugButtonText.text = "Debug Off";
+		m_oDebugButtonText.text = m_ksDebugOff;
 		m_oDebugText.gameObject.SetActive(value: false);
 	}
 
