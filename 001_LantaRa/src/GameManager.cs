@@ -503,10 +503,10 @@ public class GameManager : FSM {
 
                 m_oOptions.PlayIntroAudio( m_oCurrentLangIntro.audioClip );
 
-                int nSeenCount = SaveLoad.GetInt(ms_sKeyUnseenMemory, 0);
+                int iUnseenCount = SaveLoad.GetInt(ms_sKeyUnseenMemory, 0);
                 // Counts one more unseen memory and marks the intro memory as seen, each time the
                 // intro starts.
-                SaveLoad.SetInt(ms_sKeyUnseenMemory, nSeenCount += 1);
+                SaveLoad.SetInt(ms_sKeyUnseenMemory, iUnseenCount += 1);
 
                 SaveLoad.SetInt( ( StoryChapterName.MEMORY_INTRO ).ToString(), 1 );
             }
