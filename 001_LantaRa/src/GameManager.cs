@@ -394,13 +394,13 @@ public class GameManager : FSM {
         m_oLevelMusicFade.SetPitch( fPitch );
     }
 
-    public void PlayVOFadeIn( string m_sVO, float fTime )
+    public void PlayVOFadeIn( string sVO, float fTime )
     {
         FadeOutLevelMusic(fTime);
         // One-shot handler: PlayVOChangeVolumeTransition unsubscribes itself, so each call adds
         // exactly one subscription.
         m_oVOMusicFade.OnAudioFadedIn += PlayVOChangeVolumeTransition;
-        m_oVOMusicFade.PlayAndFadeIn( m_sVO, Vector3.zero, fTime, 0, true);
+        m_oVOMusicFade.PlayAndFadeIn( sVO, Vector3.zero, fTime, 0, true);
         
     }
 
