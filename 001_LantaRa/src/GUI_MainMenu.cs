@@ -186,8 +186,7 @@ public class GUI_MainMenu : MonoBehaviour
 
         // Fades out the loading overlay left by the previous scene; this assumes a LevelLoader
         // exists in the scene.
-        Loading kLoading = m_oLoader.GetComponent<Loading>();
-        kLoading.FadeOut();
+        m_oLoader.GetComponent<Loading>().FadeOut();
 
         m_scpNewGameAnimator = m_oNewGame.GetComponent<GUI_Animator>();
         m_scpInputChoiceAnimator = m_oInputChoice.GetComponent<GUI_Animator>();
