@@ -394,13 +394,13 @@ public class GameManager : FSM {
         m_oLevelMusicFade.SetPitch( fPitch );
     }
 
-    public void PlayVOFadeIn( string m_sVO, float fTime )
+    public void PlayVOFadeIn( string sVO, float fTime )
     {
         FadeOutLevelMusic(fTime);
         // One-shot handler: PlayVOChangeVolumeTransition unsubscribes itself, so each call adds
         // exactly one subscription.
         m_oVOMusicFade.OnAudioFadedIn += PlayVOChangeVolumeTransition;
-        m_oVOMusicFade.PlayAndFadeIn( m_sVO, Vector3.zero, fTime, 0, true);
+        m_oVOMusicFade.PlayAndFadeIn( sVO, Vector3.zero, fTime, 0, true);
         
     }
 
@@ -503,10 +503,10 @@ public class GameManager : FSM {
 
                 m_oOptions.PlayIntroAudio( m_oCurrentLangIntro.audioClip );
 
-                int nSeenCount = SaveLoad.GetInt(ms_sKeyUnseenMemory, 0);
+                int iUnseenCount = SaveLoad.GetInt(ms_sKeyUnseenMemory, 0);
                 // Counts one more unseen memory and marks the intro memory as seen, each time the
                 // intro starts.
-                SaveLoad.SetInt(ms_sKeyUnseenMemory, nSeenCount += 1);
+                SaveLoad.SetInt(ms_sKeyUnseenMemory, iUnseenCount += 1);
 
                 SaveLoad.SetInt( ( StoryChapterName.MEMORY_INTRO ).ToString(), 1 );
             }
