@@ -257,7 +257,7 @@ namespace LantaRa.InputSystem
                 m_bForceNotifyDevice = false;
                 if (OnJoystickChanged != null)
                 {
-                    OnJoystickChanged((UnityInputDevice)null, m_bUnkownDevice);
+                    OnJoystickChanged(null, m_bUnkownDevice);
                 }
             }
         }
