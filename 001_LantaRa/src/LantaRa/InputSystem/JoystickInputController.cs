@@ -15,7 +15,7 @@ namespace LantaRa.InputSystem
     {
         #region Variables
         #region Constants
-        private const eInputController m_eInputType = eInputController.JOYSTICK;
+        private const eInputController m_eInputController = eInputController.JOYSTICK;
         private const string m_ksAnalog = "analog";
         private const string m_ksButton = "button";
         /// <summary>
