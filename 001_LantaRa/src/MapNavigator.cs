@@ -167,11 +167,11 @@ public class MapNavigator : GameComponent
     /// </summary>
     private void ComputeSpawnPointVisibility()
     {
-        for (int iCount = 0; iCount < m_aoSpawnPointSelectable.Length; iCount++)
+        for (int i = 0; i < m_aoSpawnPointSelectable.Length; i++)
         {
-            if (m_aoSpawnPointSelectable[iCount].Selectable)
+            if (m_aoSpawnPointSelectable[i].Selectable)
             {
-                RectTransform oRectTransform = m_aoSpawnPointSelectable[iCount].GetComponent<RectTransform>();
+                RectTransform oRectTransform = m_aoSpawnPointSelectable[i].GetComponent<RectTransform>();
                 // Offset from screen centre as a fraction of screen size; a point at (1440, 540)
                 // on a 1920x1080 screen gives (0.25, 0).
                 Vector2 v2Distance = new Vector2(oRectTransform.position.x / Screen.width - 0.5f, oRectTransform.position.y / Screen.height - 0.5f);
@@ -182,11 +182,11 @@ public class MapNavigator : GameComponent
                     && Mathf.Abs(v2Distance.y) < mk_fMinDistanceForActivate
                     )
                 {
-                    m_aoSpawnPointSelectable[iCount].AddToList();
+                    m_aoSpawnPointSelectable[i].AddToList();
                 }
                 else
                 {
-                    m_aoSpawnPointSelectable[iCount].RemoveFromList();
+                    m_aoSpawnPointSelectable[i].RemoveFromList();
                 }
             }
         }
