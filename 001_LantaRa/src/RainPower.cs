@@ -198,17 +198,17 @@ public class RainPower : BasePower
 		Misc.RayAndDistance rayToPlane = Misc.GetRayToPlane(oPlane, pointerEventData.position);
 		if (rayToPlane != null)
 		{
-			Vector3 vector = Vector3.zero;
-			Vector3 vector2 = Vector3.zero;
-			vector = rayToPlane.m_oRay.GetPoint(rayToPlane.m_fRayDistance);
-			vector2 = vector - oCloud.transform.position;
+			Vector3 v3Point = Vector3.zero;
+			Vector3 v3Movement = Vector3.zero;
+			v3Point = rayToPlane.m_oRay.GetPoint(rayToPlane.m_fRayDistance);
+			v3Movement = v3Point - oCloud.transform.position;
 			// The cloud closes a third of the gap each frame, then each axis is capped. With the
 			// mouse at 14 units/s and 60 fps the cap is about 0.23 units per frame.
-			vector2 *= 0.33f;
-			vector2.x = Mathf.Clamp(vector2.x, (0f - m_fMaxSpeed) * Time.deltaTime, m_fMaxSpeed * Time.deltaTime);
-			vector2.y = Mathf.Clamp(vector2.y, (0f - m_fMaxSpeed) * Time.deltaTime, m_fMaxSpeed * Time.deltaTime);
-			vector = oCloud.transform.position + vector2;
-			oCloud.UpdatePosition(vector);
+			v3Movement *= 0.33f;
+			v3Movement.x = Mathf.Clamp(v3Movement.x, (0f - m_fMaxSpeed) * Time.deltaTime, m_fMaxSpeed * Time.deltaTime);
+			v3Movement.y = Mathf.Clamp(v3Movement.y, (0f - m_fMaxSpeed) * Time.deltaTime, m_fMaxSpeed * Time.deltaTime);
+			v3Point = oCloud.transform.position + v3Movement;
+			oCloud.UpdatePosition(v3Point);
 		}
 	}
 
