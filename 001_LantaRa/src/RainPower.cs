@@ -204,7 +204,7 @@ public class RainPower : BasePower
 			v3Movement = v3Point - oCloud.transform.position;
 			// The cloud closes a third of the gap each frame, then each axis is capped. With the
 			// mouse at 14 units/s and 60 fps the cap is about 0.23 units per frame.
-			v3Movement *= 0.33f;
+			v3Movement *= mk_fCloudMoveSensibility;
 			v3Movement.x = Mathf.Clamp(v3Movement.x, (0f - m_fMaxSpeed) * Time.deltaTime, m_fMaxSpeed * Time.deltaTime);
 			v3Movement.y = Mathf.Clamp(v3Movement.y, (0f - m_fMaxSpeed) * Time.deltaTime, m_fMaxSpeed * Time.deltaTime);
 			v3Point = oCloud.transform.position + v3Movement;
