@@ -129,7 +129,7 @@ public class RainPower : BasePower
 		// A cloud under the controller cursor takes priority over a raycast at the pointer
 		// position.
 		Cloud cloud = ((m_oCurrentCursorCloud != null) ? m_oCurrentCursorCloud : Misc.GetSelectedObject<Cloud>(v3Point, m_iCloudLayer, 100f));
-		if ((bool)cloud)
+		if (cloud)
 		{
 			// A new grab cancels any pending timer before the drag starts.
 			m_oTimer.Discard();

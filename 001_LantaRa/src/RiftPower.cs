@@ -49,7 +49,7 @@ public class RiftPower : BasePower
 		Rift rift = ((m_oCurrentCursorRift != null) ? m_oCurrentCursorRift : Misc.GetSelectedObject<Rift>(v3Point, m_iRiftLayer, 100f));
 		// Rifts that are already selected are skipped, so the list never holds the same rift twice
 		// through this path.
-		if ((bool)rift && !rift.IsSelected)
+		if (rift && !rift.IsSelected)
 		{
 			rift.SelectRift(v3Point, iID);
 			m_aoRiftSelected.Add(rift);
