@@ -217,8 +217,7 @@ public class Sun : GameComponent
 
     private void ComputeBackToHumanPosition(float fRatio)
     {
-        Vector3 vPos = Vector3.Lerp(m_vStartPositionFromGod, m_vOriginalPosition, fRatio);
-        transform.localPosition = vPos;
+        transform.localPosition = Vector3.Lerp(m_vStartPositionFromGod, m_vOriginalPosition, fRatio);
     }
 
     /// <summary>
@@ -265,8 +264,7 @@ public class Sun : GameComponent
         Vector3 v3Angles = Vector3.zero;
         v3Angles.z = m_fCurrentZRotation;
 
-        Quaternion qRotation = Quaternion.Euler(v3Angles);
-        transform.localRotation = qRotation;
+        transform.localRotation = Quaternion.Euler(v3Angles);
     }
 
     /// <summary>
