@@ -14,7 +14,6 @@ public class SFX_ElectricLookAt : MonoBehaviour {
     vDirTo.Normalize();
     // Forward is the negated local position taken as a world direction, and the up hint leans
     // toward the camera.
-    Quaternion vRotation = Quaternion.LookRotation( -this.transform.localPosition, vDirTo );
-    this.transform.rotation = vRotation;
+    this.transform.rotation = Quaternion.LookRotation( -this.transform.localPosition, vDirTo );
   }
 }
