@@ -257,7 +257,7 @@ public class SunRay : GameComponent
 
         for (int i = 0; i < mk_iMaxRays; i++)
         {
-            m_aoGraphicRays[i] = Instantiate(m_oRayGraphic) as GameObject;
+            m_aoGraphicRays[i] = Instantiate(m_oRayGraphic);
             m_aoGraphicRays[i].transform.parent = transform;
             m_aoGraphicRays[i].SetActive(false);
         }
