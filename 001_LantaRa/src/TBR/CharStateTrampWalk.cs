@@ -318,29 +318,29 @@ namespace TBR
 			if (LastGroundedHeight - Position.y > m_fMinJumpHeightForGroundedSound)
 			{
 				// Find nearest ground
-				string sSuffix = (string)m_oSoundsTagAssociation["Rock"];
+				string sSound = (string)m_oSoundsTagAssociation["Rock"];
 				if (m_oCharGravity.NearestGround != null)
 				{
-					sSuffix = m_oSoundsTagAssociation.Contains(m_oCharGravity.NearestGround.tag) ? (string)m_oSoundsTagAssociation[m_oCharGravity.NearestGround.tag] : (string)m_oSoundsTagAssociation["Rock"];
+					sSound = m_oSoundsTagAssociation.Contains(m_oCharGravity.NearestGround.tag) ? (string)m_oSoundsTagAssociation[m_oCharGravity.NearestGround.tag] : (string)m_oSoundsTagAssociation["Rock"];
 				}
 
 				// Check it's high jump
 				string sHighSuffix = LastGroundedHeight - Position.y > m_fMinJumpHeightForHighSound ? mk_sHighJumpSuffix : string.Empty; ;
-				sSuffix += sHighSuffix;
+				sSound += sHighSuffix;
 
 				// Empezar el sonido
-				AudioManager.Play3DSoundAtPosition(sSuffix, m_oTargetTransform.position);
+				AudioManager.Play3DSoundAtPosition(sSound, m_oTargetTransform.position);
 			}
 		}
 
 		protected override void PlayEnterInWaterSound()
 		{
-			string sSuffix = mk_sWaterEnterSound;
+			string sSound = mk_sWaterEnterSound;
 			if (LastGroundedHeight - Position.y > m_fMinJumpHeightForHighSound)
 			{
-				sSuffix += mk_sHighJumpSuffix;
+				sSound += mk_sHighJumpSuffix;
 			}
-			AudioManager.Play3DSoundAtPosition(sSuffix, m_oTargetTransform.position);
+			AudioManager.Play3DSoundAtPosition(sSound, m_oTargetTransform.position);
 		}
 
 		/// <summary>
