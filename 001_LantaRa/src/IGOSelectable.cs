@@ -28,10 +28,10 @@ public class IGOSelectable : BaseComponent
     protected bool m_bVisible;
 
     /// <summary>
-    /// True when the selected look is the selection texture moved by mk_fSelectedTextureOffsetX.
+    /// True when the selected look is the selection texture moved by m_fSelectedTextureOffsetX.
     /// </summary>
     protected bool m_bUseSelectionTextureOffset;
-    protected float mk_fSelectedTextureOffsetX;
+    protected float m_fSelectedTextureOffsetX;
     #endregion
 
     #region Monobehaviour events
@@ -125,7 +125,7 @@ public class IGOSelectable : BaseComponent
 
     protected virtual void ShowSelected()
     {
-        SetSelectionTextureOffset(mk_fSelectedTextureOffsetX);
+        SetSelectionTextureOffset(m_fSelectedTextureOffsetX);
     }
 
     protected void HideSelected()

@@ -11,7 +11,7 @@ public class SunSelectable : IGOSelectable
 
         m_bUseSelectionTextureOffset = true;
         // Offsets the selection texture for the sun's highlight.
-        mk_fSelectedTextureOffsetX = 0.75f;
+        m_fSelectedTextureOffsetX = 0.75f;
     }
 
     public override bool CanBeSelected()
